@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Evdenex.Core;
+using Evdenex.Math;
+using Evdenex.Tasks;
+
+namespace Solmeren.CharacterBuilding
+{
+    /// <summary>
+    /// Keeps one remembered colour value per colour id and shows one item per colour range, marking
+    /// as locked any range the selection model does not offer for the current part.
+    /// </summary>
+    public class AChBuilderUIColorPicker : MonoBehaviour, IChBuilderObject
+    {
+        public AChBuilderUIColorPickerItem SelectedItem { get; private set; }
+        public AChBuilderUIColorPickerItem prefabItem;
+        public Transform parentItem;
+        public Action<Color> OnChange { get; set; }
+        public AChBuilderUIColorSlider slider;
+        void SetStateSlider() 
+        {
+            var curvalue = GetColorValue(SelectedItem.Id);
+            slider.CurrentValue = curvalue;
+        }
+        
+        public void Show(bool flag) 
+        {
+            gameObject.SetActive(flag);
+            if (flag) 
+            {
+                SetStateSlider();
+            }
+        }
+        void OnTapItem(AChBuilderUIColorPickerItem item)
+        {
+            SelectedItem = item;
+            // Saves the tapped item's value under the current part id so the slider can restore it
+            // when the picker is shown again.
+            _cacheColorValues[_curPartModel.id] = item.Value;
+
+            var slide  = item.Range;
+            slider.SetData(slide, item.Value);
+            for (int i = 0; i < parentItem.childCount; i++)
+            {
+                var oldItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
+                oldItem.IsSelected = (item == oldItem);
+            }
+            OnChange?.Invoke(AchColors.ColorModel.GetColor(item.Id));
+        }
+        
+        AChBuilderController _controller;
+        CharacterPartModel _curPartModel;
+        CharPartSelectionModel _selectionModel;
+        public AChBuilderUIColorPicker SetModel(CharPartSelectionModel selectionModel, CharacterPartModel partModel)
+        {
+            _curPartModel = partModel;
+            _selectionModel = selectionModel;
+            // Items are built only once. Later calls reuse them and their locks even if the part
+            // changes.
+            if (parentItem.childCount == 0) 
+            {
+                
+                var controller = this._controller;
+                var parts = selectionModel.GetAvailablePartColors(_curPartModel.id);
+                var colorModel = selectionModel.ColorRangeDatas;
+                foreach (var slide in colorModel)
+                {
+                    var newItem = Instantiate(prefabItem, parentItem);
+                    var isContain = parts.Contains(slide.min);
+                    newItem.SetData(slide, GetColorValue(slide.min) );
+                    if (!isContain)
+                    {
+                        newItem.transform.Find("lock").gameObject.SetActive(true);
+                        // The locked item shows its lock icon but hides the lock's foreground.
+                        newItem.transform.Find("lock/fg").gameObject.SetActive(false);
+                    }
+                    newItem.OnTap = () =>
+                    {
+                        // A locked colour leaves the scene only in Custom wardrobe mode. In every
+                        // other mode it is selected like any other colour.
+                        if (_controller.config.customWardrobe == CustomWardrobe.Custom)
+                        {
+                            if (!isContain)
+                            {
+                                controller.ToPrevScene();
+                                return;
+                            }
+                        }
+                        OnTapItem(newItem);
+                    };
+                }
+            }
+            // Always selects the first item, which also pushes its colour out through OnChange.
+            var item = parentItem.GetChild(0).GetComponent<AChBuilderUIColorPickerItem>();
+            item.gameObject.SetActive(true);
+            for (int i = 0; i < parentItem.childCount; i++)
+            {
+                var curItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
+                if (curItem == item)
+                {
+                    OnTapItem(curItem);
+                }
+            }
+            return this;
+        }
+        public void InitObject(AChBuilderController controller)
+        {
+            _controller = controller;
+            slider.InitSlider(controller);
+            // Every colour id starts with a value of 0.
+            _cacheColorValues = new Dictionary<string, float> ();
+            var models = AchColors.ColorModel.Values;
+            foreach (var item in models) 
+            {
+                _cacheColorValues.Add(item.Key, 0);
+            }
+            slider.OnChangeValue = (v) =>
+            {
+                SelectedItem.SetColorValue(v);
+                OnChange?.Invoke(AchColors.ColorModel.GetColor(SelectedItem.Id));
+            };
+        }
+
+        float GetColorValue(string id) 
+        {
+            if (_cacheColorValues.ContainsKey(id))
+                return _cacheColorValues[id];
+            // An unknown id reads as 0, so the slider starts at the beginning of the range.
+            return 0;
+        }
+        SolmerenCacheGO<AChBuilderUIColorPickerItem> _cacheObject;
+        Dictionary<string, float> _cacheColorValues;
+    }
+}

@@ -1,0 +1,32 @@
+using TMPro;
+using UnityEngine;
+
+namespace Solmeren.Cook {
+    /// <summary>
+    /// A milkshake or cupcake order matched by Id and Level.
+    /// </summary>
+    public class ACFoodBeverageOrderModel : IOrderModel {
+        public bool IsServed { get; set; }
+
+        public string Id { get; set; }
+
+        public int Level { get; set; }
+
+        public static ACFoodBeverageOrderModel CreateMilkshake(int lvl) {
+            return null;
+        }
+
+        public static ACFoodBeverageOrderModel CreateCupcake(int lvl) {
+            return null;
+        }
+
+        public bool TryServe(ACFoodBeverageOrderModel other) {
+            // Each order is served at most once; a null item, a different Id or a different Level
+            // is rejected without changing IsServed.
+            if (IsServed == true || other == null || other.Id != Id || other.Level != Level) return false;
+            IsServed = true;
+
+            return true;
+        }
+    }
+}

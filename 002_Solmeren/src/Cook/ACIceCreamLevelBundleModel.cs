@@ -1,0 +1,30 @@
+namespace Solmeren.Cook {
+
+    /// <summary>
+    /// Pairs a level's static definition with the player's progress for it. Idx is the level's
+    /// position as set by the caller.
+    /// </summary>
+    public class ACIceCreamLevelBundleModel {
+        int _idx;
+        ACIceCreamLevelModel _origin;
+        ACIceCreamProgressLevelModel _progress;
+
+        /// <summary>
+        /// A negative levelNow marks a locked level; level 0 counts as unlocked.
+        /// </summary>
+        public bool IsUnlocked => LevelNumber >= 0;
+        public int LevelNumber => Origin.levelNow;
+        public int Idx {
+            get { return _idx; }
+            set { _idx = value; }
+        }
+        public ACIceCreamLevelModel Origin {
+            get { return _origin; }
+            set { _origin = value; }
+        }
+        public ACIceCreamProgressLevelModel Progress {
+            get { return _progress; }
+            set { _progress = value; }
+        }
+    }
+}

@@ -1,0 +1,231 @@
+using System;
+using UnityEngine;
+using Evdenex.Core;
+using Evdenex.Forms;
+using Evdenex.Tasks;
+
+namespace Solmeren.Cook.IceCream
+{
+    /// <summary>
+    /// Drives a level's lifecycle: intro, objective panel, optional tutorial, timer, and scene
+    /// changes between the level scene and the one after it.
+    /// </summary>
+    public class ACICGameController : SolmerenCookIceCreamController
+    {
+        public ACICScreenEnd screenEnd;
+        public ACICScreenPause screenPause;
+        public ATWIceCreamObjective screenObjective;
+        public ACICGameTutorial gameTutorial;
+        public TMPro.TMP_Text txtLevel;
+
+        WTaskQueue _sceneLoader;
+        ACICSystem _sys;
+
+        public override Solmeren.CharacterBuilding.CharacterModel GetCharacterModel()
+        {
+            if (SolmerenCookUiCharacterCreator.Instance != null)
+            {
+                return SolmerenCookUiCharacterCreator.Instance.CurrentCharacter;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Past the last configured level it wraps to level 1 and clears the random-completion
+        /// flag. Going beyond the highest reached level leaves for scenes[1]; otherwise scenes[0]
+        /// reloads for the next level.
+        /// </summary>
+        public override void SetNextLevel()
+        {
+            int nextLevel = base.DataSystem.CurrentLevel + 1;
+            if (nextLevel > ACICLevelConfigs.Instance.Count)
+            {
+                nextLevel = 1;
+                base.DataSystem.CompletedRandom = false;
+            }
+
+            int highestCurLevel = base.DataSystem.HighestLevel;
+            if (isRandomMode)
+            {
+                // Once a random run is marked complete, no scene change happens here at all.
+                if (DataSystem.CompletedRandom)
+                {
+                    return;
+                }
+
+                if (nextLevel > highestCurLevel)
+                {
+                    // Both calls pass false, so moving on after a level never tries to show ads.
+                    ChangeScene(base.scenes[1], false);
+                    DataSystem.CompletedRandom = true;
+                    return;
+                }
+            }
+            else if (nextLevel > highestCurLevel)
+            {
+                ChangeScene(base.scenes[1], false);
+                return;
+            }
+
+            ChangeScene(base.scenes[0], false);
+        }
+
+        public override void Restart()
+        {
+            // Ignored while the tween is running, so a tap mid-animation cannot queue a second
+            // scene change.
+            if ((_tw != null) && _tw.State == TweeningState.Running)
+            {
+                return;
+            }
+
+            goNext = false;
+            ChangeScene(base.scenes[0]);
+        }
+
+        public override void BackOut()
+        {
+            if ((_tw != null) && _tw.State == TweeningState.Running)
+            {
+                return;
+            }
+
+            goNext = false;
+            // Only the app with this exact product name returns to scenes[0]; every other build
+            // leaves to scenes[1].
+            var toLevelStart = Application.productName == "Solmeren.Cooking.IceCreamKidsCook";
+            ChangeScene(toLevelStart ? base.scenes[0] : base.scenes[1]);
+        }
+
+        public override void InitSceneController(ISceneStarter sceneStarter)
+        {
+            SolmerenCookIceCreamUiMultiItemPrep[] uiPrep2 = default;
+            // uiPrep2 is always the default value here, so SetData receives null.
+            GetComponent<ACICSpecialToppingTakerMulti>().SetData(uiPrep2);
+            RuntimeBottomNotification.Set(ButtonHome, screenPause.ToHome, 0.5f);
+            CurrentLevel = DataSystem.CurrentLevel;
+            _sceneLoader = new WTaskQueue();
+            _PendingQueue = new WTaskQueue();
+            // The intro is queued and only advances the pending queue once its show callback has
+            // hidden it and started the cutscene.
+            _PendingQueue.Push(delegate {
+                screenIntro.Show(delegate
+                {
+                    cg.blocksRaycasts = false;
+                    screenIntro.SetActive(false);
+                    StartCutscene();
+                    _PendingQueue.Next();
+                });
+            });
+            dpItemQueue = new WTaskQueue();
+            ACICSubGameController.CrateMultiLifeCapUsed = 0;
+            RefreshMoreGamesBtn();
+            sceneStarter.OnStart();
+        }
+
+        /// <summary>
+        /// Does nothing while either transition is still running, so repeated calls cannot stack
+        /// loads.
+        /// </summary>
+        void ChangeScene(string id, bool tryShowAds = true)
+        {
+            if (transitionOut.IsTransitioning || transitionIn.IsTransitioning)
+            {
+                return;
+            }
+            if (tryShowAds)
+            {
+                base.AdsManager.TryShowAds(1f);
+            }
+            // Three queued steps: transition out, then load asynchronously and advance the queue
+            // once loaded, then transition in, then a final transition chosen by direction.
+            _sceneLoader.Push(delegate
+            {
+                transitionOut.Transit(delegate
+                {
+                    SceneManager.LoadSceneAsyncOnWTask(id, _sceneLoader.Next);
+                });
+            });
+            _sceneLoader.Push(transitionIn.Transit);
+            _sceneLoader.Push(delegate
+            {
+                if (lastTransitDir < 1)
+                {
+                    transitionIn.Transit();
+                }
+                else
+                {
+                    transitionOut.Transit();
+                }
+            });
+            ACICDataSystem dataSystem = DataSystem;
+            // The level moves by the last direction before it is reset to 1, so a later change
+            // with no direction set advances by one.
+            dataSystem.CurrentLevel += lastTransitDir;
+            lastTransitDir = 1;
+        }
+
+        private void StartPlaying()
+        {
+            PlayMusicGame();
+            GetComponent<ACICTimer>().StartTick();
+        }
+
+        private void StartLevel(bool flag)
+        {
+            ACICSystem sys = _sys;
+            txtLevel.text = StringHelper.AleFormat(sys.CurrentLevel.ToString());
+            _sys.Stat = SolmerenCookIceCreamGameState.Playing;
+            RefreshNextLevelBtn();
+            RuntimeFacebook.OnLevelStart();
+            RuntimeTenjin.OnLevelStart(_sys.CurrentLevel);
+            gameTutorial.transform.parent.gameObject.SetActive(isTutorial);
+            // The default path just starts the timer once the intro is done; the tutorial path
+            // replaces it.
+            Action onIntroDone = delegate
+            {
+                GetComponent<ACICTimer>().StartTick();
+            };
+            if (isTutorial)
+            {
+                onIntroDone = delegate
+                {
+                    GetComponent<ACICTimer>().Init();
+                    // The tutorial gets its own 90 second timer; finishing it resets and restarts
+                    // the normal timer and then picks the next scene.
+                    GetComponent<ACICTimer>().SetTTL(90);
+                    gameTutorial.Init(delegate
+                    {
+                        FinishTutorial(true);
+                        SetNextLevel();
+                    });
+                };
+            }
+            Action onScreenObjectiveDone = delegate
+            {
+                onIntroDone();
+                screenObjective.gameObject.SetActive(false);
+            };
+            int level = _sys.CurrentLevel;
+            // Levels are 1-based, so level 1 reads LevelModels[0]; a level of 0 or above Count
+            // goes out of range.
+            ACIceCreamLevelModel ACIceCreamLevelModel = ACICLevelConfigs.Instance.LevelModels[level - 1];
+            screenObjective.Init(this, ACIceCreamLevelModel);
+            screenObjective.OnDone = onScreenObjectiveDone;
+        }
+
+        private void FinishTutorial(bool flag)
+        {
+            gameTutorial.Kill();
+            GetComponent<ACICTimer>().Init();
+            GetComponent<ACICTimer>().StartTick();
+            ACICSystem sys = _sys;
+            sys.ProgressText = StringHelper.AleFormat(_sys.CurrentLevel);
+            SetChallengeText();
+            RefreshNextLevelBtn();
+            RuntimeFacebook.OnLevelStart();
+            RuntimeTenjin.OnLevelStart(_sys.CurrentLevel);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace Solmeren.Cook.IceCream
+{
+    using System.Collections.Generic;
+
+    using Solmeren.CharacterBuilding;
+
+    using UnityEngine;
+
+    public class APHCharacterHead : AChCharacterPartBase
+    {
+        /// <summary>
+        /// The head is drawn with several renderers, set in the Inspector.
+        /// </summary>
+        public List<SpriteRenderer> srParts;
+
+        public override void UpdateColor()
+        {
+        }
+
+        /// <summary>
+        /// Called by UpdateColor for each renderer part.
+        /// </summary>
+        private void UpdatePartColor(SpriteRenderer part)
+        {
+
+        }
+    }
+}

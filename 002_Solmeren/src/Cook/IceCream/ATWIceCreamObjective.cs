@@ -1,0 +1,142 @@
+using System;
+using Evdenex.Chrono;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+namespace Solmeren.Cook.IceCream
+{
+    public partial class ATWIceCreamObjective : MonoBehaviour
+    {
+        Action _onDone;
+        public Action OnDone
+        {
+            get => _onDone;
+            set => _onDone = value;
+        }
+
+        public Image bg;
+        public float durationShow;
+        public RectTransform panel;
+
+        public TMP_Text txtLevel;
+        public TMP_Text txtObjectiveTitle;
+        public TMP_Text txtObjectiveSubtitle;
+
+        public Rect PanelRect => panel.rect;
+
+        ACICGameController _gc;
+
+        ObservableTimer _delay;
+
+        public Image imgServe;
+        public System.Collections.Generic.List<ServeIcon> serveIcons;
+
+        public Image imgTrash;
+        public Image imgAngry;
+
+        ISceneAudioController _sfx;
+
+        /// <summary>
+        /// Puts the trash icon at a random x inside its own width, fills in the text, then waits
+        /// durationShow before sliding in, unless the background is tapped first.
+        /// </summary>
+        public void Init(ACICGameController gc, ACIceCreamLevelModel levelModel)
+        {
+            var trashX = 0f;
+            trashX = UnityEngine.Random.Range(0f, imgTrash.rectTransform.rect.width);
+            imgTrash.rectTransform.anchoredPosition = new Vector2(trashX, imgTrash.rectTransform.anchoredPosition.y);
+            _gc = gc;
+            txtLevel.text = StringHelper.AleFormat(_gc.sys.CurrentLevel);
+            ACICSystem sys = _gc.sys;
+            // The title reads "Objective" when IsChallenge is true and shows the challenge counter
+            // otherwise.
+            txtObjectiveTitle.text = sys.IsChallenge ? StringHelper.AleFormat("Objective") : StringHelper.AleFormat($"Challenge {ACICDataSystem.Instance.ChallengeCurrent}/{ACICDataSystem.Instance.ChallengeMax}");
+            txtObjectiveSubtitle.text = string.Empty;
+            _sfx = ACIceCreamBaseGameController.CurrentController.SfxManager;
+            imgServe.gameObject.SetActive(levelModel.ServingIfs());
+            imgTrash.gameObject.SetActive(levelModel.ThrowingIfs());
+            imgAngry.gameObject.SetActive(false);
+            Action onDone = delegate
+            {
+                Show(delegate
+                {
+                    Hide(OnDone);
+                });
+            };
+            bg.raycastTarget = true;
+            // The tap listener destroys itself on the first tap so a second tap cannot start the
+            // slide again; the delay timer still runs and may call onDone a second time.
+            bg.GetComponent<ButtonTapListener>().OnTap = delegate
+            {
+                try
+                {
+                    UnityEngine.Object.Destroy(bg.GetComponent<ButtonTapListener>());
+                }
+                catch (System.Exception ex)
+                {
+                    Debug.Log("Exception: " + ex.Message + "\n" + ex.TargetSite);
+                }
+                onDone();
+            };
+            Delay(durationShow, onDone);
+        }
+
+        void Show(Action onDone)
+        {
+            var pos = panel.anchoredPosition;
+            Action onDone2 = delegate
+            {
+                Delay(0.35f, onDone);
+            };
+            bg.gameObject.SetActive(true);
+            // Comes up from one hidden offset below, overshoots upward, and settles at the
+            // starting position while the background fades in.
+            Move(pos.OffsetY(-HiddenOffset()), pos.OffsetY(OvershootOffset()), pos, 0f, 0.73f, onDone2);
+        }
+
+        void Hide(Action onDone = null)
+        {
+            var pos = panel.anchoredPosition;
+            var height = PanelRect.height;
+            // Drops two panel heights below and fades the background to zero. OnDone runs before
+            // the background is hidden.
+            Move(pos, pos.OffsetY(height * -2f), pos.OffsetY(height * -2f), 0.73f, 0f, delegate
+            {
+                Action onDone2 = onDone;
+                if (onDone2 != null)
+                {
+                    onDone2();
+                }
+                bg.gameObject.SetActive(false);
+            });
+        }
+
+        void Move(Vector2 fromPos, Vector2 controlPos, Vector2 toPos, float fromAlpha, float toAlpha, Action onDone = null)
+        {
+            bg.color = BgColor.OffsetA(toAlpha);
+            SolmerenMath.TimeBasedBezierMove(panel, fromPos, controlPos, toPos, t =>
+            {
+                bg.color = BgColor.OffsetA(Mathf.Lerp(fromAlpha, toAlpha, t));
+            }, delegate
+            {
+                onDone?.Invoke();
+            });
+        }
+
+        /// <summary>
+        /// A single timer is reused, so a new delay replaces any pending one.
+        /// </summary>
+        void Delay(float duration, Action onDone)
+        {
+            _delay ??= new ObservableTimer();
+            _delay.Duration = duration;
+            _delay.Start(onDone);
+        }
+
+        void Update()
+        {
+            _delay?.Update(Time.deltaTime);
+        }
+    }
+}

@@ -1,0 +1,318 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Solmeren.CharacterBuilding;
+using UnityEngine;
+using UnityEngine.Rendering;
+using Evdenex;
+using Evdenex.Chrono;
+
+namespace Solmeren.Cook
+{
+	/// <summary>
+	/// Base for an on-screen customer; subclasses define ordering and serving rules.
+	/// </summary>
+	public abstract class SolmerenCookCustomer : MonoBehaviour
+	{
+		public virtual void OnServed([Optional] Action onDone)
+		{
+			this.TalkByTag("Satisfied");
+			this.SetGrateful();
+		}
+
+		public abstract bool IsOrdering { get; }
+
+		public abstract bool IsAllOrdersServed();
+
+		public Action OnAngry { get; set; }
+
+		public Action OnIgnored { get; set; }
+
+		/// <summary>
+		/// Scans the non-null renderers for extreme edges, but every path returns an empty default
+		/// Bounds.
+		/// </summary>
+		public Bounds MaxBounds
+		{
+			get
+			{
+				float? x = null;
+				float? y = null;
+				float? z = null;
+				float num = float.MaxValue;
+				float num2 = float.MinValue;
+				float num3 = float.MaxValue;
+				float num4 = float.MinValue;
+				foreach (SpriteRenderer spriteRenderer in this.srBounds)
+				{
+					if (!(spriteRenderer == null))
+					{
+						Vector3 center = spriteRenderer.bounds.center;
+						Vector3 min = spriteRenderer.bounds.min;
+						Vector3 max = spriteRenderer.bounds.max;
+						if (min.x < num)
+						{
+							x = new float?(center.x);
+							num = min.x;
+						}
+						if (min.y < num3)
+						{
+							y = new float?(center.y);
+							num3 = min.y;
+						}
+						if (max.y > num4)
+						{
+							z = new float?(center.z);
+							num4 = max.y;
+						}
+						if (max.x > num2)
+						{
+							num2 = max.x;
+						}
+					}
+				}
+				return default(Bounds);
+			}
+		}
+
+		public bool IsMoving
+		{
+			get
+			{
+				return this._isMoving;
+			}
+		}
+
+		public bool IsMovingOut { get; private set; }
+
+		public bool IsBeingServed { get; set; }
+
+		public float SpawnPos { get; set; }
+
+		public void TalkByTag(string tag)
+		{
+			this.eyes.TalkByTag(tag, -1f);
+			this.mouth.TalkByTag(tag, -1f);
+		}
+
+		public void ResetToInit()
+		{
+			this.OnAngry = null;
+			this.OnIgnored = null;
+			this.SetPosHideRandom();
+			if (this._timer != null)
+			{
+				this._timer.Pause();
+			}
+			// One below the controller's order, drawing behind whatever uses that order.
+			this.sortingGroup.sortingOrder = this._gc.SortingOrder - 1;
+		}
+
+		public void SetWorry()
+		{
+			Vector3 min = this._cam.rect.min;
+			Vector3 pos = this._cam.rect.max;
+			Vector3 position = this.character.transform.position;
+			// Targets the nearer screen edge; ties go to the right edge.
+			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - pos.x)) ? pos.x : min.x;
+			this.Move(x, UnityEngine.Random.Range(this.durationServed.min, this.durationServed.max), null);
+			this.eyes.SetWorry();
+			this.mouth.SetWorry();
+		}
+
+		public void SetAngry()
+		{
+			Vector3 min = this._cam.rect.min;
+			Vector3 pos = this._cam.rect.max;
+			Vector3 position = this.character.transform.position;
+			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - pos.x)) ? pos.x : min.x;
+			this.Move(x, UnityEngine.Random.Range(this.durationServed.min, this.durationServed.max), null);
+			this.eyes.SetAngry();
+			this.mouth.SetAngry();
+		}
+
+		public void SetGrateful()
+		{
+			Vector3 min = this._cam.rect.min;
+			Vector3 pos = this._cam.rect.max;
+			Vector3 position = this.character.transform.position;
+			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - pos.x)) ? pos.x : min.x;
+			this.Move(x, UnityEngine.Random.Range(this.durationServed.min, this.durationServed.max), null);
+			this.eyes.SetGrateful();
+			this.mouth.SetGrateful();
+		}
+
+		public virtual void ClearOrder()
+		{
+		}
+
+		public void SetPosHideRandom()
+		{
+			// Picks either screen edge with roughly equal odds as the spawn side.
+			this.SpawnPos = ((UnityEngine.Random.value <= 0.5f) ? this._cam.rect.min.x : this._cam.rect.max.x);
+			this.IsMovingOut = false;
+			// Clears movement and serving flags so a reused customer starts fresh.
+			this.IsBeingServed = false;
+		}
+
+		/// <summary>
+		/// Tweens only x from the current spot; IsMoving stays true until the tween completes.
+		/// </summary>
+		public void Move(float toX, float duration, [Optional] Action onDone)
+		{
+			this._isMoving = true;
+			float fromX = this.character.transform.position.x;
+			LeanTween.value(this.character.gameObject, delegate(float t)
+			{
+				Vector3 position = this.character.transform.position;
+				// With fromX 0, toX 4, t 0.25 places the character at x 1.
+				position.x = fromX + (toX - fromX) * t;
+				this.character.transform.position = position;
+			}, 0f, 1f, duration).setOnComplete(delegate()
+			{
+				this._isMoving = false;
+				if (onDone != null)
+				{
+					onDone();
+				}
+			});
+		}
+
+		public void MoveOutToLeft(float duration, [Optional] Action onDone)
+		{
+			this.MoveOut(this._cam.rect.min.x, duration, onDone);
+		}
+
+		public void MoveOutToRight(float duration, [Optional] Action onDone)
+		{
+			this.MoveOut(this._cam.rect.max.x, duration, onDone);
+		}
+
+		public void MoveOutRandom(float duration, [Optional] Action onDone)
+		{
+			float num;
+			// Leaves on the side opposite the spawn edge, measured against the screen midpoint.
+			if (this.SpawnPos <= (this._cam.rect.min.x + this._cam.rect.max.x) * 0.5f)
+			{
+				num = this._cam.rect.max.x;
+			}
+			else
+			{
+				num = this._cam.rect.min.x;
+			}
+			float toX = num;
+			this.MoveOut(toX, duration, onDone);
+		}
+
+		public void MoveOutContinue(float duration, [Optional] Action onDone)
+		{
+			float num;
+			// Keeps walking the way it was last heading; with no recorded motion it returns to the
+			// spawn side.
+			if (this._lastDeltaMoveX < 0f)
+			{
+				num = this._cam.rect.min.x;
+			}
+			else if (this._lastDeltaMoveX > 0f)
+			{
+				num = this._cam.rect.max.x;
+			}
+			else
+			{
+				num = this.SpawnPos;
+			}
+			float toX = num;
+			this.MoveOut(toX, duration, onDone);
+		}
+
+		public virtual void Init(ISolmerenCookGameController gc, AChBuilderConfig chConfig, CharacterModel chModel, RangeData patienceSpeed)
+		{
+			// Overwrites any inspector value: served moves take five to six seconds.
+			this.durationServed = new RangeData(5f, 6f);
+			this.character.Init(chConfig, chModel);
+			this._timer = Main.I.chrono.CreateTimer<ObservableTimer>(patienceSpeed);
+			this._gc = gc;
+			this._cam = this._gc.SolmerenCam;
+			// Zero duration snaps the character to the left edge at once.
+			this.MoveOutToLeft(0f, null);
+		}
+
+		protected virtual void Update()
+		{
+			// The patience timer only runs while being served; otherwise it is held paused.
+			if (!this.IsBeingServed && this._timer != null && !this._timer.IsPaused)
+			{
+				this._timer.Pause();
+			}
+			// When idle, the last motion is cleared and x is clamped into the screen edges.
+			if (!this.IsMoving)
+			{
+				this._lastDeltaMoveX = 0f;
+				Vector2 vector = new Vector2(this._cam.rect.min.x, this._cam.rect.max.x);
+				Vector3 position = this.character.transform.position;
+				if (position.x < vector.x)
+				{
+					position.x = vector.x;
+					this.character.transform.position = position;
+				}
+				else if (position.x > vector.y)
+				{
+					position.x = vector.y;
+					this.character.transform.position = position;
+				}
+			}
+			else
+			{
+				// Sign of offset from the spawn point tells MoveOutContinue which way to continue.
+				this._lastDeltaMoveX = this.character.transform.position.x - this.SpawnPos;
+			}
+		}
+
+		private void MoveOut(float toX, float duration, [Optional] Action onDone)
+		{
+			// Exit is tracked through IsMovingOut rather than IsMoving, so Update clamps x during
+			// the exit.
+			this._isMoving = false;
+			this.IsMovingOut = true;
+			float fromX = this.character.transform.position.x;
+			this.IsBeingServed = false;
+			LeanTween.value(this.character.gameObject, delegate(float t)
+			{
+				Vector3 position = this.character.transform.position;
+				position.x = fromX + (toX - fromX) * t;
+				this.character.transform.position = position;
+			}, 0f, 1f, duration).setOnComplete(delegate()
+			{
+				this.IsMovingOut = false;
+				if (onDone != null)
+				{
+					onDone();
+				}
+			});
+		}
+
+		public SortingGroup sortingGroup;
+
+		public AChCharacter character;
+
+		public Animator animator;
+
+		public SolmerenCookCustomerEyes eyes;
+
+		public SolmerenCookCustomerMouth mouth;
+
+		public List<SpriteRenderer> srBounds;
+
+		public RangeData durationServed;
+
+		private ISolmerenCookGameController _gc;
+
+		private bool _isMoving;
+
+		private Camera _cam;
+
+		private ObservableTimer _timer;
+
+		private float _lastDeltaMoveX;
+	}
+}

@@ -1,0 +1,84 @@
+namespace Solmeren.Cook
+{
+    using UnityEngine;
+    using UnityEngine.UI;
+    using UnityEngine.Rendering;
+    using System;
+
+    /// <summary>
+    /// A drink that pops in with a scale sequence and fills through a pulse driven by its model.
+    /// </summary>
+    public class SolmerenCookDrink : MonoBehaviour
+    {
+        public SolmerenCookDrinkModel Model { get; private set; }
+
+        public SortingGroup sortGroup;
+        public SpriteRenderer srFill;
+        public SpriteRenderer srBack;
+        public SpriteRenderer srFront;
+        private SolmerenCookPulser _pulser;
+
+        public void StartFill()
+        {
+            Action<float> pulse = f =>
+            {
+                srFill.transform.localScale = Vector3.one * f;
+                srFront.transform.localScale = Vector3.one * f;
+
+                // Finishes the fill half a second after the pulse reaches full scale. This needs f
+                // to hit exactly 1.
+                if (f == 1)
+                    Tween.SendValue(0.5f, _ => { }).OnDone(() => { DoneFill(); }).Play();
+            };
+            // Init must run before this, since Model is dereferenced without a null check.
+            _pulser = Model.Pulse(pulse);
+            _pulser.Launch();
+        }
+
+        public void DoneFill()
+        {
+            Model.Fill = true;
+            // The pulser is null if DoneFill runs before StartFill.
+            _pulser?.Destroy();
+        }
+        
+        public void SetFillSprite(Sprite spr)
+        {
+            srFill.sprite = spr;
+        }
+        
+        public void Show()
+        {
+            srBack.transform.localScale = Vector3.zero;
+            srFill.transform.localScale = Vector3.zero;
+            srFront.transform.localScale = Vector3.zero;
+            // Starts every part at zero scale so the sequence grows the drink from nothing. The
+            // fill stays at zero until StartFill pulses it.
+            transform.localScale = Vector2.zero;
+
+            var seq = Tween.Sequence();
+            seq.Append(Tween.Transform(transform).ScaleTo(Vector3.one, 0.2f).SetEase(EaseMethod.Linear))
+               .Append(Tween.Transform(srBack.transform).ScaleTo(Vector3.one * 1.7f, 0.2f).SetEase(EaseMethod.OutBack))
+               .Append(Tween.Transform(srFill.transform).ScaleTo(Vector3.zero, 0.2f).SetEase(EaseMethod.Linear))
+               .Append(Tween.Transform(srFront.transform).ScaleTo(Vector3.one * 1.7f, 0.2f).SetEase(EaseMethod.OutBack));
+
+            seq.Play();
+        }
+
+        public virtual void Init(SolmerenCookDrinkModel model)
+        {
+            Model = model;
+        }
+
+        /// <summary>
+        /// Copies the model's sorting order every frame, so changes to it show up without an
+        /// explicit call.
+        /// </summary>
+        protected virtual void Update()
+        {
+            if (Model != null)
+                sortGroup.sortingOrder = Model.SortingOrder;
+        }
+
+    }
+}

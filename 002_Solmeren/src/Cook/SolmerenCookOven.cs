@@ -1,0 +1,86 @@
+namespace Solmeren.Cook
+{
+	using System;
+	using UnityEngine;
+	using UnityEngine.EventSystems;
+	using Evdenex.Generic;
+
+	public class SolmerenCookOven
+		: MonoBehaviour, IPointerClickHandler
+	{
+		public SolmerenCookHudRadialProgress timer;
+		public SpriteRenderer srBody, srOpen, srClose, srBaking;
+		public string sfxBakeStart, sfxBakeDone;
+		SolmerenCookPulser _pulser;
+		ISceneAudioController _sfx;
+
+		public SolmerenCookOvenModel Model { get; private set; }
+		public WObservable<bool> IsOpen { get; private set; } = new WObservable<bool> ();
+		public Action OnStart { get; set; }
+
+		public Action OnBaked { get; set; }
+
+		public void OnPointerClick (PointerEventData ed)
+		{
+			var model = Model;
+			// Derives the timer fill from the sine of the progress ratio. The divisor is floored
+			// at 0.001 so a zero cookTime cannot divide by zero.
+			var level = Mathf.Abs (Mathf.Sin (model.currentCookTime /
+				Mathf.Max (model.cookTime, 0.001f)));
+			level = Mathf.Clamp01 (level);
+			timer.Show (level, 1f);
+			Bake ();
+		}
+
+		public virtual void Init (ISolmerenCookGameController gc, SolmerenCookOvenModel model)
+		{
+			_ = gc;
+			Model = model;
+			GetComponent<CircleCollider2D> ().enabled = false;
+			// The value is set before subscribing. Whether the handler runs right away depends on
+			// WObservable.
+			IsOpen.Value = true;
+			IsOpen.Subscribe (v => {
+				// A closed oven collapses to zero width on x.
+				transform.localScale = new Vector3 (v ? 1f : 0f, 1, 1);
+				srClose.enabled = IsOpen.Value;
+				srOpen.enabled = !srClose.enabled;
+				// Closing marks the model baked, so the next tap can start another bake.
+				if (IsOpen.Value == false) {
+					Model.baked = true;
+				}
+			});
+			RenderSprite (srBody, "Artworks/Cook/Bakery/Oven/body");
+			RenderSprite (srOpen, "Artworks/Cook/Bakery/Oven/open");
+			RenderSprite (srClose, "Artworks/Cook/Bakery/Oven/close");
+		}
+
+		void Bake ()
+		{
+			// A bake only starts while the model is marked baked. The state flips once the start
+			// sound callback fires.
+			if (!Model.baked)
+				return;
+			_sfx.PlayS (sfxBakeStart, (src) => {
+				Model.baked = false;
+				IsOpen.Value = false;
+			});
+		}
+
+		void RenderSprite (SpriteRenderer sr, string path)
+		{
+			var pic = Extensions.GetSprite (path);
+			sr.sprite = pic;
+			Extensions.FitSprite (sr);
+		}
+
+		void Update ()
+		{
+			if (null == _sfx) {
+				// The audio source is looked up lazily because the controller may not be ready at
+				// Init.
+				_sfx = FindObjectOfType<SolmerenCookGameController> ().Sfx.GetSource ("COOK-SFX");
+			}
+		}
+	}
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Evdenex.Core;
+using Evdenex.Utility;
+
+namespace Solmeren
+{
+    public class SolmerenSceneSfxManager : MonoBehaviour, ISceneAudioController, ISceneController
+    {
+        public AudioSource audioSource;
+        public string resourcePath;
+
+        ISettingsProvider _settingsProvider;
+        Dictionary<string, AudioClip> _audioClips;
+
+        float _initVolume;
+
+        public float Volume
+        {
+            get => audioSource.volume;
+            set => audioSource.volume = value;
+        }
+
+        public void ResetVolume()
+        {
+            audioSource.volume = _initVolume;
+        }
+
+        public void FadeOut(float duration = 0.3f, Action onDone = null)
+        {
+            // Tick speed is the fade duration divided by 360; for the default 0.3 s that is about
+            // 0.00083.
+            var duration360 = (duration / 360);
+            Lerpers._(t => audioSource.volume = t, audioSource.volume, 0, duration)
+                .AddSpeedTick(duration360, () =>
+                {
+                    // Forces exact silence at the end instead of trusting the lerp's last value.
+                    audioSource.volume = 0;
+                    onDone?.Invoke();
+                });
+        }
+
+        public void Stop()
+        {
+            audioSource.Stop();
+        }
+
+        public bool Play(string name)
+        {
+            var clip = GetAudioClip(name);
+            if (clip == null) return false;
+            audioSource.PlayOneShot(clip);
+            return true;
+        }
+
+        public void InitSceneController(ISceneStarter sceneStarter)
+        {
+            _settingsProvider = sceneStarter.SettingsProvider;
+            // Scales the inspector volume by the player's SFX setting once; this product becomes
+            // the baseline that ResetVolume and Update restore.
+            audioSource.volume *= _settingsProvider.SettingsData.MySFXVolume;
+            _initVolume = audioSource.volume;
+        }
+
+        void Update()
+        {
+            // Every frame the volume eases back toward the baseline, so a fade or manual Volume
+            // change only lasts while it keeps being applied.
+            audioSource.volume =
+                Mathf.MoveTowards(audioSource.volume, _initVolume, Ex.GetSmoothStepper(0.1f, 0.05f, 0.1f));
+        }
+
+        AudioClip GetAudioClip(string sfxName)
+        {
+            // Clips are cached by name, including misses: a failed Resources.Load stores null, so
+            // a missing clip is looked up only once and Play keeps returning false.
+            _audioClips ??= new Dictionary<string, AudioClip>();
+
+            if (!_audioClips.TryGetValue(sfxName, out var clip))
+            {
+                clip = Resources.Load<AudioClip>($"{resourcePath}/{sfxName}");
+                _audioClips[sfxName] = clip;
+            }
+
+            return clip;
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Evdenex;
+using Evdenex.Chrono;
+using Evdenex.Utility;
+
+namespace Solmeren
+{
+    public class SolmerenTalkingController
+    {
+        Dictionary<string, TalkingData> _data;
+        Dictionary<string, List<TalkingData>> _tags;
+
+        int _curIdx;
+        TalkingData _curPlaying;
+        PeriodicTimer _timer;
+
+        ISceneAudioController _sfx;
+
+        public Action<UnityEngine.Sprite> OnChangeSprite { get; set; }
+        public Action OnDone { get; set; }
+
+        public bool Play(string id)
+        {
+            // Clearing the timer stops any running sequence so this line is not overwritten.
+            _timer = null;
+            _data.TryGetValue(id, out var data);
+            if (data != null)
+            {
+                OnChangeSprite?.Invoke(data.sprite);
+
+                data.action?.Invoke();
+                _curPlaying = data;
+                return true;
+            }
+
+            // An unknown id ends talking at once through OnDone.
+            OnDone?.Invoke();
+            return false;
+
+        }
+
+        /// <summary>
+        /// Play Bicara Random By Tag
+        /// </summary>
+        /// <returns>False: No Data for playing, true: still play the source</returns>
+        public bool PlayRandomByTag(string tag)
+        {
+            // Lewati jika masih bicara
+            if (_timer != null) return true;
+
+            var data = GetFromTag(tag);
+            _curIdx = 0;
+
+            // A tag without a list is tried as a single id instead.
+            if (data == null) return Play(tag);
+
+            data.ShuffleSelf();
+            // The shared id map is replaced by the shuffled tag lines, so later Play calls see
+            // only these ids.
+            _data.Clear();
+            for (var i = 0; i < data.Count; i++)
+                _data[data[i].id] = data[i];
+
+            SchedulePlay();
+            return true;
+        }
+
+        public List<TalkingData> GetFromTag(string tag)
+        {
+            if (tag.IsEmpty()) return null;
+            _tags.TryGetValue(tag, out var list);
+            return list;
+        }
+
+        public void Update(float dt)
+        {
+            _timer?.Tick(dt);
+        }
+
+        #region Implementation
+        void SchedulePlay()
+        {
+            // Each line shows for 2.5 s before WaitPlay advances.
+            _timer = 2.5f.CreateTimerRepeater(WaitPlay);
+        }
+
+        void TryPlayNext(TalkingData data, int a)
+        {
+            if (data == null)
+            {
+                OnDone?.Invoke();
+                // Clearing the timer lets the next PlayRandomByTag start a new sequence.
+                _timer = null;
+            }
+            else
+            {
+                OnChangeSprite?.Invoke(data.sprite);
+                data.action?.Invoke();
+                _curPlaying = data;
+                _curIdx = a + 1;
+            }
+        }
+
+        void WaitPlay()
+        {
+            // ElementAt relies on dictionary enumeration order to follow insertion; past the end,
+            // null ends the sequence.
+            TryPlayNext(_curIdx < _data.Count ? _data.Values.ElementAt(_curIdx) : null, _curIdx);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Evdenex;
+using Evdenex.Audio;
+using Evdenex.Core;
+using Evdenex.Tween;
+
+namespace Solmeren
+{
+    /// <summary>
+    /// Customizable popup with confirm actions. 
+    /// </summary>
+    [RequireComponent(typeof(RectTransform))]
+    public class SolmerenUIPopConfirm : MonoBehaviour
+    {
+        /// <summary>
+        /// The text component that contains the displayed text message.
+        /// </summary>
+        public Text txtContent;
+
+        /// <summary>
+        /// Confirm button callback when tapped.
+        /// </summary>
+        public Button btnYes;
+
+        /// <summary>
+        /// Decline button callback when tapped.
+        /// </summary>
+        public Button btnNo;
+
+        /// <summary>
+        /// Duration before automatically hide this pop confirm when shown.
+        /// </summary>
+        public float durationShow;
+
+        /// <summary>
+        /// (Localize ScriptableObject) text ID.
+        /// </summary>
+        public string locTextId;
+
+        /// <summary>
+        /// Value will be used as ID of SoundFXshotSO.
+        /// </summary>
+        public string sfxYes;
+        public string sfxNo;
+
+        private RectTransform _rt;
+        private RectTransform _rtParent;
+        // saves the initial position
+        private Vector2 _posInit;
+        private WSfxManager _sfx;
+        private WLocaleSystem _locale;
+
+        public void Show(bool flag, Action onDone = null)
+        {
+            // Activated first so the slide tween can run even when hiding an already hidden popup.
+            gameObject.SetActive(true);
+            _sfx = WSfxManager.GetSceneInstance();
+            _locale = WLocaleSystem.GetSceneInstance(false);
+            // The resting position is captured only on the first Show, so it is the layout
+            // position from before any slide.
+            if (_rt == null)
+            {
+                _rt = this.As<RectTransform>();
+                _rtParent = transform.parent.As<RectTransform>();
+                _posInit = _rt.position;
+            }
+
+            // The hidden spot is a fixed world y of -1440 below the resting x, regardless of
+            // screen size.
+            var posHidden = new Vector2(_posInit.x, -1920 * 0.75f);
+            // Snapping to the start before tweening keeps a repeated call from sliding from a
+            // half-finished position.
+            _rt.position = flag ? posHidden : _posInit;
+
+            this.Tween(flag ? posHidden : _posInit, flag ? _posInit : posHidden, new Timing(.25f, 0f),
+                pos =>
+                {
+                    _rt.position = pos;
+                },
+                () =>
+                {
+                    // Deactivation waits until the slide out completes so the exit animation stays
+                    // visible.
+                    if (!flag)
+                    {
+                        gameObject.SetActive(false);
+                    }
+                    onDone?.Invoke();
+                });
+
+            if (_locale != null && !string.IsNullOrEmpty(locTextId)
+				&& txtContent != null)
+            {
+                txtContent.text = $"{_locale.Get(locTextId)}";
+            }
+        }
+
+        public SolmerenUIPopConfirm Reset()
+        {
+            gameObject.SetActive(false);
+            return this;
+        }
+
+        /// <summary>
+        /// Sets the "yes" button callback and will hide this pop confirm.
+        /// </summary>
+        /// <param name="onTap"></param>
+        /// <returns></returns>
+        public SolmerenUIPopConfirm Yes(Action onTap)
+        {
+            // The callback runs before hiding, so the popup is still active while it executes.
+            btnYes.OnTap(() =>
+            {
+                onTap?.Invoke();
+                Show(false);
+            });
+
+            return this;
+        }
+
+        /// <summary>
+        /// Sets the "no" button callback and will hide this pop confirm.
+        /// </summary>
+        /// <param name="onTap"></param>
+        /// <returns></returns>
+        public SolmerenUIPopConfirm No(Action onTap)
+        {
+            btnNo.OnTap(() =>
+            {
+                onTap?.Invoke();
+                Show(false);
+            });
+
+            return this;
+        }
+
+        /// <summary>
+        /// Required to initialize at least once.
+        /// </summary>
+        /// <param name="sceneStarter"></param>
+        public void Init(ISceneStarter sceneStarter)
+        {
+            // durationShow counts down in UpdatePopUp and is only refilled here, so call Init
+            // again before each showing to restore the full time.
+            durationShow = sceneStarter.GetCurrentLevelSettings().durationPopUpConfirm;
+            if (sceneStarter.GetCurrentLevelSettings().isCustomPopUpConfirm)
+            {
+                txtContent.fontSize = sceneStarter.GetCurrentLevelSettings().fontSizePopUpConfirm;
+                txtContent.color = Color.black;
+            }
+            else
+            {
+                txtContent.color = Color.white;
+            }
+        }
+
+        public void UpdatePopUp(float dt)
+        {
+            if (gameObject.activeInHierarchy)
+            {
+                // The countdown only advances while the popup is active, so hidden time is not
+                // counted.
+                durationShow -= dt;
+
+                // Once the time is used up, Show(false) is called on every active frame until the
+                // slide out deactivates the popup.
+                if (durationShow <= 0f)
+                {
+                    Show(false);
+                }
+            }
+        }
+        
+    }
+}
