@@ -1,0 +1,247 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): a billing service that knows the products it is given and declines every purchase unless a test pays it.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Purchasing.Extension;
+
+namespace UnityEngine.Purchasing
+{
+    /// <summary>The test-only switch: set by a test, the next purchase is paid. Nothing else sets it.</summary>
+    public static class StandInBilling
+    {
+        public static bool PayNextPurchase;
+    }
+
+    public enum ProductType
+    {
+        Consumable,
+        NonConsumable,
+        Subscription
+    }
+
+    public enum InitializationFailureReason
+    {
+        PurchasingUnavailable,
+        NoProductsAvailable,
+        AppNotKnown
+    }
+
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable,
+        ExistingPurchasePending,
+        ProductUnavailable,
+        SignatureInvalid,
+        UserCancelled,
+        PaymentDeclined,
+        DuplicateTransaction,
+        Unknown
+    }
+
+    public enum PurchaseProcessingResult
+    {
+        Complete,
+        Pending
+    }
+
+    public class ProductDefinition
+    {
+        public string id { get; }
+        public ProductType type { get; }
+
+        public ProductDefinition(string id, ProductType type)
+        {
+            this.id = id;
+            this.type = type;
+        }
+    }
+
+    public class ProductMetadata
+    {
+        public string localizedPriceString { get; }
+        public string localizedTitle { get; }
+
+        internal ProductMetadata(string localizedPriceString, string localizedTitle)
+        {
+            this.localizedPriceString = localizedPriceString;
+            this.localizedTitle = localizedTitle;
+        }
+    }
+
+    public class Product
+    {
+        private static readonly string[] _prices = { "$0.99", "$2.99", "$4.99" };
+
+        public ProductDefinition definition { get; }
+        public ProductMetadata metadata { get; }
+        public bool hasReceipt { get; internal set; }
+
+        internal Product(ProductDefinition definition)
+        {
+            this.definition = definition;
+            metadata = new ProductMetadata(_prices[(int) definition.type], definition.id);
+        }
+    }
+
+    public class ProductCollection
+    {
+        public Product[] all { get; }
+
+        internal ProductCollection(Product[] all)
+        {
+            this.all = all;
+        }
+
+        public Product WithID(string id)
+        {
+            return Array.Find(all, p => p.definition.id == id);
+        }
+    }
+
+    public class PurchaseEventArgs
+    {
+        public Product purchasedProduct { get; }
+
+        internal PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+    }
+
+    public interface IStoreListener
+    {
+        void OnInitializeFailed(InitializationFailureReason error);
+        void OnInitializeFailed(InitializationFailureReason error, string message);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs purchaseEvent);
+        void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+    }
+
+    public interface IDetailedStoreListener : IStoreListener
+    {
+        void OnPurchaseFailed(Product product, PurchaseFailureDescription failureDescription);
+    }
+
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+        void InitiatePurchase(Product product);
+        void InitiatePurchase(string productId);
+    }
+
+    public interface IStoreExtension
+    {
+    }
+
+    public interface IGooglePlayStoreExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool, string> callback);
+    }
+
+    public interface IExtensionProvider
+    {
+        T GetExtension<T>() where T : IStoreExtension;
+    }
+
+    public class StandardPurchasingModule : IPurchasingModule
+    {
+        public static StandardPurchasingModule Instance()
+        {
+            return new StandardPurchasingModule();
+        }
+    }
+
+    public class ConfigurationBuilder
+    {
+        internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
+
+        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            products.Add(new ProductDefinition(id, type));
+            return this;
+        }
+    }
+
+    public static class UnityPurchasing
+    {
+        /// <summary>Initialises at once with the builder's products.</summary>
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            var store = new Store(listener, builder.products.ConvertAll(d => new Product(d)).ToArray());
+            listener.OnInitialized(store, store);
+        }
+
+        private class Store : IStoreController, IExtensionProvider, IGooglePlayStoreExtensions
+        {
+            private readonly IStoreListener _listener;
+
+            public ProductCollection products { get; }
+
+            public Store(IStoreListener listener, Product[] all)
+            {
+                _listener = listener;
+                products = new ProductCollection(all);
+            }
+
+            public void InitiatePurchase(string productId)
+            {
+                InitiatePurchase(products.WithID(productId));
+            }
+
+            public void InitiatePurchase(Product product)
+            {
+                if (product != null && StandInBilling.PayNextPurchase)
+                {
+                    StandInBilling.PayNextPurchase = false;
+                    product.hasReceipt = true;
+                    Debug.Log("[billing] paid " + product.definition.id);
+                    _listener.ProcessPurchase(new PurchaseEventArgs(product));
+                    return;
+                }
+                var reason = product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined;
+                Debug.Log("[billing] declined " + product?.definition.id);
+                if (_listener is IDetailedStoreListener detailed)
+                    detailed.OnPurchaseFailed(product, new PurchaseFailureDescription(product?.definition.id, reason, "declined by the billing stand-in"));
+                else
+                    _listener.OnPurchaseFailed(product, reason);
+            }
+
+            public T GetExtension<T>() where T : IStoreExtension
+            {
+                return (T) (object) this;
+            }
+
+            /// <summary>Restoring finds nothing to restore.</summary>
+            public void RestoreTransactions(Action<bool, string> callback)
+            {
+                Debug.Log("[billing] restore: nothing to restore");
+                callback(true, null);
+            }
+        }
+    }
+}
+
+namespace UnityEngine.Purchasing.Extension
+{
+    public interface IPurchasingModule
+    {
+    }
+
+    public class PurchaseFailureDescription
+    {
+        public string productId { get; }
+        public PurchaseFailureReason reason { get; }
+        public string message { get; }
+
+        public PurchaseFailureDescription(string productId, PurchaseFailureReason reason, string message)
+        {
+            this.productId = productId;
+            this.reason = reason;
+            this.message = message;
+        }
+    }
+}

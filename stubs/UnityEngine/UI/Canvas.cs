@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Canvas and CanvasGroup (the state they hold).
+namespace UnityEngine
+{
+    public sealed class Canvas : Behaviour { }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.Rect (x/y/width/height rectangle).
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
+
+        public Vector2 size => new Vector2(width, height);
+        public Vector2 min => new Vector2(xMin, yMin);
+        public Vector2 max => new Vector2(xMax, yMax);
+        public float xMin => Math.Min(x, x + width);
+        public float xMax => Math.Max(x, x + width);
+        public float yMin => Math.Min(y, y + height);
+        public float yMax => Math.Max(y, y + height);
+
+        public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
+    }
+}
