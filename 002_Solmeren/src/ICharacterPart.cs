@@ -1,6 +1,4 @@
 using UnityEngine;
-using Spine.Unity;
-using Spine;
 
 namespace Solmeren
 {
@@ -9,6 +7,8 @@ namespace Solmeren
 	/// </summary>
 	public interface ICharacterPart
 	{
+		Transform transform { get; }
+
 		void InitCharacterPart(SolmerenCharacter c);
 	}
 }

@@ -39,30 +39,35 @@ namespace Solmeren
             public Sprite sprite;
         }
 
-        public bool IsAnimating { get; }
+        public bool IsAnimating => _panel != null && _panel.IsAnimating;
+
+        private SolmerenTweenPanel _panel;
 
         public SolmerenAlertSystem Warning()
         {
-            return null;
+            return Show(Type.Warning);
         }
 
         public SolmerenAlertSystem Error()
         {
-            return null;
+            return Show(Type.Error);
         }
 
         public SolmerenAlertSystem Success()
         {
-            return null;
+            return Show(Type.Success);
         }
 
         public SolmerenAlertSystem Show(Type t)
         {
-            return null;
+            imgIcon.sprite = icons.Find(i => i.type == t)?.sprite;
+            Animate(true);
+            return this;
         }
 
         public void Hide()
         {
+            Animate(false);
         }
 
         /// <summary>
@@ -70,12 +75,13 @@ namespace Solmeren
         /// </summary>
         public SolmerenAlertSystem SetLocaleTitle(string titleId)
         {
-            return null;
+            return SetTitle(_locale.Get(titleId));
         }
 
         public SolmerenAlertSystem SetTitle(string title)
         {
-            return null;
+            txtTitle.text = title;
+            return this;
         }
 
         /// <summary>
@@ -83,20 +89,39 @@ namespace Solmeren
         /// </summary>
         public SolmerenAlertSystem SetLocaleDesc(string descId)
         {
-            return null;
+            return SetDesc(_locale.Get(descId));
         }
 
         public SolmerenAlertSystem SetDesc(string desc)
         {
-            return null;
+            txtDesc.text = desc;
+            return this;
         }
 
-        public void InitSystem() { }
+        public void InitSystem()
+        {
+            _panel = new SolmerenTweenPanel(viewGroup, panelContent);
+            viewGroup.alpha = 0;
+            viewGroup.gameObject.SetActive(false);
+        }
 
-        public void StartSystem(WEngine gameEngine) { }
+        public void StartSystem(WEngine gameEngine)
+        {
+            _locale = gameEngine.GetManager<WLocaleSystem>();
+        }
 
-        public void UpdateSystem(float dt) { }
+        public void UpdateSystem(float dt)
+        {
+            _panel.Update(dt);
+        }
 
-        private void Animate(bool flag) { }
+        /// <summary>
+        /// Fades the view in or out while the panel slides.
+        /// </summary>
+        private void Animate(bool flag)
+        {
+            _isShowing = flag;
+            _panel.Show(flag);
+        }
     }
 }

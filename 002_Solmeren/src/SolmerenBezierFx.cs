@@ -40,8 +40,7 @@ namespace Solmeren
             main.loop = false;
             main.playOnAwake = false;
 
-            Instantiate(prefabFx, transform);
-            _fx = GetComponent<ParticleSystem>();
+            _fx = Instantiate(prefabFx, transform);
 
             _options = op;
             _bezier = new WBezierCurve(WBezierCurve.Direction.Up, _options._control);
@@ -61,10 +60,8 @@ namespace Solmeren
                 return v;
             }
 
-            Evdenex.Tween.WTween.RunParam(
-                pos => transform.position = pos,
-                () => Func(0),
-                () => Func(1)
+            Evdenex.Tween.WTween.Run(
+                t => transform.position = Func(t)
                 ).Duration(_options.Duration).OnEnd(
                 () =>
                 {
@@ -72,7 +69,7 @@ namespace Solmeren
                     _fx.Stop();
                     onDone?.Invoke();
                 }
-            ).OnUpdate(t => progress?.Invoke(t));
+            ).OnUpdate(t => progress?.Invoke(t)).Start(this);
 
             // Started after the tween is set up; it is stopped in the tween's end callback before
             // onDone runs.

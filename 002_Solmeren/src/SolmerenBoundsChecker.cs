@@ -36,21 +36,24 @@ namespace Solmeren {
 
 
         /// <summary>
-        /// Each axis reports -1, 0 or 1; the offset argument is not read.
+        /// Each axis reports -1 (past the left or bottom edge), 0 or 1 (past the right or top edge);
+        /// offset widens the screen by that much of the viewport on each side.
         /// </summary>
         public static Status CheckBounds(Bounds bounds, Vector2 offset, Camera c) {
             var status = new Status();
 
-            var v = new Vector2(-1f, -1f);
-            // The min corner is compared against viewport -1, so x must be more than a full
-            // viewport width left before -1 is set.
+            var v = -offset;
             var p = c.WorldToViewportPoint((bounds.min));
 
             if (p.x < v.x) {
                 status.OutOfScreenX = -1;
             }
 
-            v = new Vector2(1f, 1f);
+            if (p.y < v.y) {
+                status.OutOfScreenY = -1;
+            }
+
+            v = Vector2.one + offset;
             // The max corner overrides an x of -1 with 1 when it also lies past the right edge.
             p = c.WorldToViewportPoint((bounds.max));
 
@@ -58,8 +61,6 @@ namespace Solmeren {
                 status.OutOfScreenX = 1;
             }
 
-            v = new Vector2(1f, 1f);
-            // Only the top edge is checked for y, so a value of -1 is never set.
             p = c.WorldToViewportPoint((bounds.max));
 
             if (p.y > v.y) {

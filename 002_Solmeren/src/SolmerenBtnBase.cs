@@ -18,6 +18,8 @@ namespace Solmeren
         /// </summary>
         public virtual void InitBtn(Camera c, Action onTap)
         {
+            InitTappable(c);
+            OnClickAction = _ => onTap();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Evdenex;
+using Evdenex.ListExt;
 using Object = UnityEngine.Object;
 
 namespace Solmeren
@@ -20,11 +21,19 @@ namespace Solmeren
         TComponent _prefab;
         Transform _parent;
 
+        public SolmerenCacheGO(TComponent prefab, Transform parent)
+        {
+            _prefab = prefab;
+            _parent = parent;
+            _poolItems = new Queue<TComponent>();
+            ActiveItems = new List<TComponent>();
+        }
+
         /// <param name="count">number of GO to reserve</param>
         /// <param name="eachItem">while reserve/create</param>
         public void Reserve(int count = 1, Action<TComponent> eachItem = null)
         {
-            count.NTimes(_ => Release(eachItem));
+            0.Until(count, _ => Release(eachItem));
         }
 
         /// <summary>

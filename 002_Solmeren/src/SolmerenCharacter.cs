@@ -38,11 +38,9 @@ namespace Solmeren {
         /// duration of 1 gives a 0.7 second tween.
         /// </summary>
         public SolmerenCharacter MoveX(float x, float duration, float delay, Action onDone = null) {
-            var t = default(Status);
-
             var p = transform.localPosition;
-            t.SetFrom(p.x).SetTo(x).SetEase(Ease.InBack).SetLoopType(LoopType.Once).SetTime(duration - 0.3f).OnComplete(
-                _ => {
+            var t = WTween.Run(v => transform.localPosition = new Vector3(Mathf.LerpUnclamped(p.x, x, v), p.y, p.z)).SetEasing(Easing.InBack).Duration(duration - 0.3f).OnEnd(
+                () => {
                     if (onDone != null) {
                         onDone();
                     }
@@ -51,7 +49,7 @@ namespace Solmeren {
             // The play step is added to the shared delay timer's done event, so a later Delay or
             // Move call stops and restarts the same timer.
             _timerDelay.OnDone.Add(evt => {
-                t.Play();
+                t.Start(this);
             }, 1f);
 
             if (delay > 0f) {
@@ -82,18 +80,16 @@ namespace Solmeren {
         }
 
         public SolmerenCharacter Move(Vector2 toPos, float duration, float delay, Action onDone = null) {
-            var t = default(Status);
-
             var p = transform.localPosition;
-            t.SetFrom(p).SetTo(toPos).SetEase(Ease.InBack).SetLoopType(LoopType.Once).
-                    SetTime(duration - 0.3f).OnComplete(_ => {
+            var t = WTween.Run(v => transform.localPosition = Vector3.LerpUnclamped(p, toPos, v)).SetEasing(Easing.InBack).
+                    Duration(duration - 0.3f).OnEnd(() => {
                 if (onDone != null) {
                     onDone();
                 }
             });
 
             _timerDelay.OnDone.Add(evt => {
-                t.Play();
+                t.Start(this);
             }, 1f);
 
             if (delay > 0f) {
@@ -212,7 +208,7 @@ namespace Solmeren {
                 var p = ts[i].GetComponent<SolmerenCharacterPart>();
 
                 if (p != null) {
-                    p.InitCharacterPart();
+                    p.InitCharacterPart(this);
 
                     _parts.Add(p);
                 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Evdenex;
 using Evdenex.Generic;
+using Evdenex.ListExt;
 using Time = UnityEngine.Time;
 
 namespace Solmeren

@@ -18,6 +18,11 @@ namespace Solmeren
 	public class SolmerenDialogueChunkModel
 	{
 		public List<SolmerenDialogueTextModel> texts;
+
+		/// <summary>
+		/// The chunk's texts, one per line.
+		/// </summary>
+		public string Text => string.Join("\n", texts.ConvertAll(x => x.text));
 	}
 
 	[System.Serializable]

@@ -1,23 +1,30 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Solmeren {
     public class SolmerenDoubleTapChecker {
         private List<DateTime> _taps;
         private double _msFromLast;
 
+        /// <param name="window">seconds within which a second tap counts as a double tap</param>
+        public SolmerenDoubleTapChecker(float window) {
+            _msFromLast = window * 1000;
+            _taps = new List<DateTime>();
+        }
+
         public void Clear() {
             _taps.Clear();
         }
 
         /// <summary>
-        /// Needs at least two stored taps, so the first two taps never count as a double tap.
+        /// True when the previous tap came less than the window before this one.
         /// </summary>
         public bool Tap() {
             var isDoubleTap = false;
-            var now = DateTime.Now;
+            var now = DateTime.MinValue.AddSeconds(Time.timeAsDouble);
 
-            if (_taps.Count > 1) {
+            if (_taps.Count > 0) {
                 if ((now - _taps[_taps.Count - 1]).TotalMilliseconds < _msFromLast) {
                     isDoubleTap = true;
                 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Evdenex.Core;
 using Evdenex.TwoDee;
+using Evdenex.Tween;
 
 namespace Solmeren
 {
@@ -13,13 +14,15 @@ namespace Solmeren
         public Image imgFilled;
         
         private SolmerenHudBulletContainer _container;
+        private WTween _tween;
         
         /// <summary>
         /// Returns the marker itself, so calls can be chained.
         /// </summary>
         public SolmerenHudBullet Show(bool flag)
         {
-            return null;
+            gameObject.SetActive(flag);
+            return this;
         }
         
         /// <summary>
@@ -27,7 +30,10 @@ namespace Solmeren
         /// </summary>
         public SolmerenHudBullet Fill(bool flag, float duration)
         {
-            return null;
+            var from = imgFilled.fillAmount;
+            var to = flag ? 1f : 0f;
+            _tween = WTween.Run(t => imgFilled.fillAmount = Mathf.Lerp(from, to, t)).Duration(duration).Restart();
+            return this;
         }
         
         /// <summary>
@@ -35,10 +41,13 @@ namespace Solmeren
         /// </summary>
         public void InitBullet(SolmerenHudBulletContainer container)
         {
+            _container = container;
+            imgFilled.fillAmount = 0f;
         }
         
         public void UpdateBullet(float dt)
         {
+            _tween?.Update(dt);
         }
     }
 }

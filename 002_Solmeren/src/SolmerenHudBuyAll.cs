@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Evdenex;
 using Evdenex.Core;
-using Evdenex.Extension;
 using Evdenex.TwoDee;
+using Evdenex.Tween;
 
 namespace Solmeren
 { 
@@ -50,11 +50,9 @@ namespace Solmeren
             {
                 _localeTexts.Add(lt);
                 AssignLocale(lt);
-                lt.Refresh();
             }
 
-            // The pooled object is cast with as, so a pool of another type leaves this field null.
-            _particlePool = sceneStarter.Engine.Pool.GetMinObjPool(particle, 0, transform) as WParticlePool;
+            _particlePool = new WParticlePool(particle, transform);
             return this;
         }
 
@@ -67,11 +65,11 @@ namespace Solmeren
                 return;
             }
 
-            ParticlePack single = _particlePool.Get().Value;
+            ParticlePack single = _particlePool.Get();
             single.Transform.position = btn.position;
             single.P.Play();
             
-            SolmerenAudioSystem.Play(Sfx.UiConfirm);
+            ISceneAudioController.FindAudioController()?.Play("UiConfirm");
 
             // Punch scales btn by 0.2 on each axis over 0.2 seconds.
             TweenUtils.Punch(gameObject, null, btn.transform, Vector3.one * 0.2f, 0.2f,null);
@@ -89,7 +87,7 @@ namespace Solmeren
         private void AssignLocale(SolmerenLocaleText lt)
         {
             _locale = WServices.Get<WLocaleSystem>();
-            lt.locale = _locale;
+            lt.InitLocaleText(_locale);
         }
 #endregion
     }

@@ -40,6 +40,7 @@ namespace Solmeren
 		protected int _firstIndex;
 		protected Camera _camera;
 		private bool _hasFocus;
+		private bool _isDragged;
 
 		#endregion
 
@@ -55,27 +56,40 @@ namespace Solmeren
 
 		public void OnPointerDown(PointerEventData ed)
 		{
+			_isDragged = false;
 		}
 
 		public void OnPointerUp(PointerEventData ed)
 		{
+			if (!_isDragged)
+			{
+				// A press without a drag taps the active item nearest the pointer.
+				var near = _curActiveIdxs.Select(i => _items[i]).OrderBy(x => Mathf.Abs(x.transform.position.x - ed.position.x)).FirstOrDefault();
+				if (near != null) TapItem(near);
+				return;
+			}
 			if (!IsSnapping)
 			{
+				var first = _items[_curActiveIdxs[0]];
+				float d = first.transform.position.x - SlotX(0);
+				// Dragged far enough, the window moves one item against the drag.
+				if (Mathf.Abs(d) >= minDeltaToSnap)
+				{
+					int pre = SolmerenGamePlayConfig.HudCarouselPreLen;
+					_curActiveIdxs[pre] = Wrap(_curActiveIdxs[pre] + (d > 0 ? -1 : 1));
+					Refresh(durationSnap);
+					return;
+				}
 				foreach (SolmerenHudCarouselItemBase it in _items)
 				{
 					if (it.gameObject.activeSelf && !it.IsSnapping)
 					{
-						// With spacing 100 on a 1080-wide screen, sp is 640, so every active item
-						// targets 540, the screen centre.
-						float sp = Screen.width * 0.5f + spacing;
 						// snap
 						foreach (SolmerenHudCarouselItemBase item in _items)
 						{
 							if (!item.gameObject.activeSelf) continue;
-							float curX = item.transform.position.x;
-							// This works out to sp - spacing, the screen's horizontal centre, for
-							// every item.
-							float nextX = curX + (sp - spacing - curX);
+							// Back to the item's slot in the window.
+							float nextX = SlotX(_curActiveIdxs.IndexOf(_items.IndexOf(item)));
 							item.SnapTo(nextX, durationSnap);
 						}
 
@@ -90,6 +104,7 @@ namespace Solmeren
 		public void OnBeginDrag(PointerEventData ed)
 		{
 			_hasFocus = true;
+			_isDragged = true;
 			OnDragStart?.Invoke(ed);
 			if (!IsSnapping)
 			{
@@ -149,7 +164,9 @@ namespace Solmeren
 			_items.ForEach(it =>
 			{
 				it.InitItem(this);
+				OnInitItem?.Invoke(it);
 			});
+			Refresh(0);
 		}
 
 		public virtual void UpdateCarousel(float dt)
@@ -170,8 +187,8 @@ namespace Solmeren
 			int postLen = SolmerenGamePlayConfig.HudCarouselPostLen;
 			List<int> indexes = new List<int>();
 			// On the first refresh the start index is random in [initIndex, item count); after
-			// that it reuses the first active index.
-			_firstIndex = _curActiveIdxs.Count > 0 ? _curActiveIdxs[0] : Random.Range(initIndex, _items.Count);
+			// that it reuses the centre of the window.
+			_firstIndex = _curActiveIdxs.Count > 0 ? _curActiveIdxs[preLen] : Random.Range(initIndex, _items.Count);
 
 			int countAfter = postLen;
 			int countBefore = preLen;
@@ -192,9 +209,8 @@ namespace Solmeren
 			// countAfter after it.
 			for (int i = _firstIndex - countBefore; i < _firstIndex + countAfter + 1; i++)
 			{
-				// Indices below zero are shifted up by initIndex and those past the end are
-				// shifted down, so the window wraps within [initIndex, count).
-				int index = i < 0 ? i + initIndex : (i >= _items.Count ? i - (_items.Count - initIndex) : i);
+				// The window wraps within [initIndex, count).
+				int index = Wrap(i);
 				indexes.Add(index);
 			}
 
@@ -221,6 +237,20 @@ namespace Solmeren
 
 		#region PRIVATE
 
+		private int Wrap(int i)
+		{
+			int n = _items.Count - initIndex;
+			return initIndex + ((i - initIndex) % n + n) % n;
+		}
+
+		/// <summary>
+		/// The x of the k-th item of the window: the last sits at sp, each earlier one spacing left.
+		/// </summary>
+		private float SlotX(int k)
+		{
+			return Screen.width * 0.5f + spacing - spacing * (_curActiveIdxs.Count - 1 - k);
+		}
+
 		private void HideAll()
 		{
 			_items.ForEach(it => it.gameObject.SetActive(false));
@@ -236,5 +266,11 @@ namespace Solmeren
 		}
 
 		#endregion
+	}
+
+	public static class SolmerenGamePlayConfig
+	{
+		public static int HudCarouselPreLen = 1;
+		public static int HudCarouselPostLen = 1;
 	}
 }

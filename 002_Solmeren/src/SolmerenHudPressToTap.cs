@@ -1,11 +1,8 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Evdenex.Audio;
 using Evdenex.Chrono;
 using Evdenex.Core;
-using Evdenex.Event;
 using Evdenex.Generic;
-using Evdenex.Tweening;
 
 namespace Solmeren
 {
@@ -19,7 +16,7 @@ namespace Solmeren
         public float scaleStart;
         public float scaleEnd;
         public string sfxPress;
-        protected WSfxManager _sfx;
+        protected ISceneAudioController _sfx;
 
         public System.Action OnTap { set; get; }
         public System.Action OnReset { set; get; }
@@ -40,27 +37,24 @@ namespace Solmeren
 
             if (!string.IsNullOrEmpty(sfxPress))
             {
-                _sfx.AttachAudioClip(sfxPress);
-                _sfx.PlayContinous(sfxPress);
+                _sfx.Play(sfxPress, isLoop: true);
             }
 
-            // Tweens from 0 to durationPress over durationPress seconds, so with durationPress 2
-            // the Progress values run 0 to 2, not 0 to 1.
-            _timer = Timer.TweenFloat(0, durationPress, durationPress, OnProgressUpdate, onComplete: OnProgressComplete);
+            // Tweens from 0 to 1 over durationPress seconds.
+            _timer = Timer.TweenFloat(0, 1, durationPress, OnProgressUpdate, onComplete: OnProgressComplete);
         }
 
         public void OnPointerUp(PointerEventData ed)
         {
-            // Releasing or leaving before completion only raises OnReset; the timer itself is not
-            // destroyed here.
+            // Releasing or leaving before completion stops the timer and raises OnReset.
             if (_timer != null && !_timer.OnComplete)
-                OnReset?.Invoke();
+                Reset();
         }
 
         public void OnPointerExit(PointerEventData ed)
         {
             if (_timer != null && !_timer.OnComplete)
-                OnReset?.Invoke();
+                Reset();
         }
 
         public void Reset()
@@ -68,13 +62,14 @@ namespace Solmeren
             // Destroys any running timer before reporting the reset, so OnTap cannot fire
             // afterwards.
             _timer?.Destroy();
+            _timer = null;
             OnReset?.Invoke();
         }
 
         public virtual void InitPress(ISceneStarter sceneStarter)
         {
             _timer = null;
-            _sfx = sceneStarter.GetController<WSfxManager>();
+            _sfx = sceneStarter.GetSceneController<ISceneAudioController>();
         }
 
         public void UpdatePress(float dt)

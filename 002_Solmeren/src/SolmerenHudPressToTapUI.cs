@@ -11,8 +11,7 @@ namespace Solmeren
         public override void InitPress(ISceneStarter sceneStarter)
         {
             base.InitPress(sceneStarter);
-            // Progress values feed fillAmount directly, so the fill only spans the whole image
-            // when durationPress is 1.
+            // Progress values run 0 to 1 and feed fillAmount directly.
             Progress = UpdateFill;
             OnReset = ResetScale;
         }

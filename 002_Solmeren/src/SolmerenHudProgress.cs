@@ -140,6 +140,7 @@ namespace Solmeren
                 // back to incomplete.
                 btn.IsComplete.OnValueChange = a => {
                     IsDone.Value = AllDone;
+                    if (a) OnItemComplete?.Invoke(btn.Model);
 
                     btn.particleDone.PlayVFX();
                 };
@@ -154,5 +155,11 @@ namespace Solmeren
         public void UpdateContainer(float dt)
         {
         }
+    }
+
+    [System.Serializable]
+    public class SpriteModel
+    {
+        public string id;
     }
 }

@@ -16,6 +16,7 @@ namespace Solmeren
         public override void InitTappable(Camera c)
         {
             base.InitTappable(c);
+            OnOpen ??= Application.OpenURL;
             OnPointerDownAction = OnPressDown;
             OnClickAction = OnClick;
             OnPointerUpAction = OnPressUp;
@@ -43,6 +44,7 @@ namespace Solmeren
             // the button away from its rest angle.
             _pingPong = null;
             OnCompleteShake();
+            OnOpen?.Invoke(SolmerenConstants.RateUsUrl.Get());
         }
 
         void OnPressUp(UnityEngine.EventSystems.PointerEventData a)

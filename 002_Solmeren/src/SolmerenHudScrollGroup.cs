@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Evdenex.Tween;
+using Evdenex;
 
 namespace Solmeren {
 	[ExecuteInEditMode]
@@ -19,11 +20,11 @@ namespace Solmeren {
 			return false;
 		}
 		public bool OnPointerDown(Vector2 worldPos) {
-			var screenPos = Camera.main.WorldToScreenPoint(worldPos);
-			var hit = Physics2D.Raycast(screenPos, Vector2.zero);
+			var hit = Physics2D.Raycast(worldPos, Vector2.zero);
 			var closedItem = default(SolmerenHudScrollItemBase);
 			if (hit.collider != null && hit.collider.SafeGetComponent(out closedItem)) {
 				closedItem.Dragged();
+				OnItemFocused?.Invoke(closedItem);
 				return true;
 			}
 			return false;

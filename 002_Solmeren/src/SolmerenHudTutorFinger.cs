@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Evdenex;
 using Evdenex.Tween;
 
 namespace Solmeren
@@ -121,7 +122,7 @@ namespace Solmeren
         public SolmerenHudTutorFinger SetAlpha(float a)
         {
             // Only alpha changes, so any tint already on the sprite is kept.
-            srFinger.color = srFinger.color.SolmerenSetAlpha(a);
+            srFinger.color = srFinger.color.SetAlpha(a);
             return this;
         }
 
@@ -185,9 +186,8 @@ namespace Solmeren
                 srFinger.gameObject.SetActive(true);
             }
 
-            // The start point is applied as a local position, but the tween below writes world
-            // positions, so from and to act as world points during the move.
-            transform.localPosition = from;
+            // The tween below writes world positions, so from and to are world points.
+            transform.position = from;
 
             if (moveData == null)
             {
@@ -203,23 +203,20 @@ namespace Solmeren
                     var ct = moveData.ControlT;
                     // ControlT is compared against the same t scale as Duration, so with Duration
                     // 2 a ControlT of 0.5 means a quarter of the way through time.
-                    if (ct > 0)
+                    // A zero ControlPoint counts as unset, so a path through the exact origin
+                    // cannot be requested.
+                    if (ct > 0 && moveData.ControlPoint != Vector2.zero)
                     {
-                        // A zero ControlPoint counts as unset, so a path through the exact origin
-                        // cannot be requested.
-                        if (t < ct 
-                            && moveData.ControlPoint != Vector2.zero)
+                        if (t < ct)
                         {
                             transform.position =
                                 CurveUtils.SolmerenSlerp(from, moveData.ControlPoint, ct, t);
                         }
                         else
                         {
-                            // After ControlT the curve is still measured from the original start,
-                            // not from the control point, so the finger can jump when it switches
-                            // segments.
+                            // After ControlT the second leg runs from the control point to the end.
                             transform.position =
-                                CurveUtils.SolmerenSlerp(from, to, moveData.Duration, t);
+                                CurveUtils.SolmerenSlerp(moveData.ControlPoint, to, moveData.Duration - ct, t - ct);
                         }
                     }
                     else
@@ -241,7 +238,7 @@ namespace Solmeren
                         this.Tween(.65f, 0, new Timing(.5f),
                             v =>
                             {
-                                srFinger.color = srFinger.color.SolmerenSetAlpha(v);
+                                srFinger.color = srFinger.color.SetAlpha(v);
                             },
                             () =>
                             {
@@ -323,7 +320,7 @@ namespace Solmeren
                     {
                         // Maps progress 0..1 onto alpha 1.0 down to 0.25, so the finger never
                         // fully disappears while pulsing.
-                        srFinger.color = srFinger.color.SolmerenSetAlpha(
+                        srFinger.color = srFinger.color.SetAlpha(
                             CurveUtils.SolmerenLerpRange(from, to, 0, 1, t));
                     }, false)
                 .TimingPingPong(new Timing(duration, delay))

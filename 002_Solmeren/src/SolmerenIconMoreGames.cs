@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using TMPro;
 using Evdenex.Chrono;
 using Evdenex.Core;
-using Evdenex.Sound;
+using Evdenex;
 using Evdenex.Tween;
 using Evdenex.Utilities;
 
@@ -65,10 +65,10 @@ namespace Solmeren {
 				_rt.gameObject.SetActive(false);
 				return;
 			}
-			var cp = SolmerenData.NormalizePoint(_rt.anchoredPosition);
+			var cp = _rt.anchoredPosition;
 			var cp0 = WUtils.GetBezierMedPoint(cp, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), true);
 			var dis = Vector2.Distance(cp0, cp);
-			_bezier = new WBezierCurve(models[_curModelIdx].Url, cp, cp0, cp, dis / 250f);
+			_bezier = new WBezierCurve(cp, cp0, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), dis / 250f);
 			_bezier.onAct = pos => {
 				txtDesc.alpha = Mathf.Clamp01(txtDesc.alpha - 0.025f);
 				_rt.anchoredPosition = pos;
@@ -84,7 +84,7 @@ namespace Solmeren {
 			if (models[_curModelIdx].Url.IsEmpty())
 				return;
 			Application.OpenURL(models[_curModelIdx].Url);
-			SoundManager.PlaySfx("ButtonClick", SolmerenData.cvsfx);
+			ISceneAudioController.FindAudioController()?.Play("ButtonClick");
 		}
 
 		public SolmerenIconMoreGames Init(ISceneStarter sceneStarter) {
@@ -101,7 +101,7 @@ namespace Solmeren {
 				if (_rt.gameObject.activeSelf)
 					Render();
 				if (models.Count > 1)
-					_delayer = ObservableTimer.Schedule(5f, ScheduleAutoNext);
+					_delayer = ObservableTimer.Schedule(delayShowNext, ScheduleAutoNext);
 			};
 			sceneStarter.OnUnfocus += flag => {
 				_delayer?.Cancel();
@@ -111,8 +111,10 @@ namespace Solmeren {
 
 		void ScheduleAutoNext() {
 			SetNextModel();
-			_delayer = ObservableTimer.Schedule(5f, ScheduleAutoNext);
+			_delayer = ObservableTimer.Schedule(delayShowNext, ScheduleAutoNext);
 		}
+
+		public void Refresh() => Render();
 
 		void Render() {
 			var appModel = CurModel;
@@ -151,9 +153,10 @@ namespace Solmeren {
 		}
 
 		void Update() {
+			if (_twShake == null) return;
 			Shake();
-			_twShake.Next(Time.deltaTime);
-			_bezier?.Next(Time.deltaTime);
+			_twShake.Update(Time.deltaTime);
+			_bezier?.Update(Time.deltaTime);
 		}
 	}
 }

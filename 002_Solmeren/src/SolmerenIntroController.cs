@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Assertions.Must;
 using Evdenex;
 using Evdenex.Chrono;
 using Evdenex.Tween;
@@ -43,11 +42,11 @@ namespace Solmeren
 
         void Start()
         {
-            // The logo's completion shows the Solmeren piece, which is given no completion
-            // callback.
+            // The logo's completion shows the Solmeren piece, whose completion shows the Games
+            // piece, whose completion starts the delay before the next scene.
             Show(srLogo, Vector2.up * 2.56f, Show_Solmeren);
 
-            SoundManager.PlayBgm(AssetSRC.I.ss.bgmMenu);
+            audioSource.Play();
 
             // Created after the tweens start; their callbacks run on later frames, so the timer
             // exists by then.
@@ -58,7 +57,7 @@ namespace Solmeren
         void LoadNextScene()
         {
             // Music is stopped before the scene switch.
-            SoundManager.StopBgm();
+            audioSource.Stop();
             SceneManager.LoadScene(nextSceneIdx);
         }
 
@@ -68,7 +67,7 @@ namespace Solmeren
             _timer?.Update(Time.deltaTime);
         }
 
-        void Show_Solmeren() => Show(srSolmeren, Vector2.up * 3.56f, null);
+        void Show_Solmeren() => Show(srSolmeren, Vector2.up * 3.56f, Show_Games);
         void Show_Games() => Show(srGames, Vector2.down * 3.56f, Start_Delay);
         void Start_Delay() => _timer.Start(1f);
     }

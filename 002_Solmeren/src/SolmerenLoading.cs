@@ -13,7 +13,7 @@ namespace Solmeren {
 
 		/// <summary>
 		/// Repeated calls with the current state return early, so a pending timeout is kept. A
-		/// positive timeout schedules an automatic hide.
+		/// positive timeout schedules an automatic hide on every show.
 		/// </summary>
 		public void Show(bool flag, float timeout = 0f) {
 			if (IsShowing == flag)
@@ -21,6 +21,10 @@ namespace Solmeren {
 			IsShowing = flag;
 
 			StopTimer();
+			if (timeout > 0)
+				_timer = ObservableTimer.Schedule(timeout, delegate {
+					Show(false);
+				});
 			if (flag) {
 				if (_isCreated) {
 					_obj.gameObject.SetActive(true);
@@ -29,17 +33,17 @@ namespace Solmeren {
 				// The overlay object is created once on first show; later shows only reactivate
 				// it.
 				_isCreated = true;
-				_obj = prefabLoadingObj.Create(transform);
+				_obj = transform.NewGO(prefabLoadingObj);
 				_obj.Init();
+				_obj.gameObject.SetActive(true);
 			}
 			else
 				_obj.gameObject.SetActive(false);
-
-			if (timeout > 0)
-				_timer = ObservableTimer.Schedule(timeout, delegate {
-					Show(false);
-				});
 		}
+
+		public void Show() => Show(true);
+
+		public void Hide() => Show(false);
 
 		public void InitSystem() { }
 		public void StartSystem(WEngine gameEngine) {

@@ -41,6 +41,7 @@ namespace Solmeren {
 			if (_animController == null) {
 				_animController = new CAnimations(transform, duration);
 				_animController.AddAnimation(animId, 0, _sprites.Count - 1);
+				_animController.GetData().callbackStepUpdate = SetFrame;
 				_animController.DoAnimation(animId, DefaultData.loopAni, PlayMode.StopSameLayer);
 			}
 			_animController.Update();

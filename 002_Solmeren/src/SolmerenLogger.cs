@@ -4,6 +4,7 @@ using UnityEngine;
 using TMPro;
 using Unity.Profiling;
 using System;
+using Evdenex;
 using Evdenex.Core;
 
 namespace Solmeren {
@@ -35,6 +36,7 @@ namespace Solmeren {
 			prefabTxt?.gameObject.Show();
 			_txt = prefabTxt;
 			_systemUsedMemoryRec = ProfilerRecorder.StartNew(ProfilerCategory.Memory, "System Used Memory");
+			Application.logMessageReceived += (msg, stack, type) => AddLog(msg);
 		}
 
 		public void UpdateSystem(float dt) {
@@ -49,7 +51,7 @@ namespace Solmeren {
 			// Elapsed time since startup in milliseconds, not per-frame CPU time.
 			var cpuTime = $"{(Time.timeAsDouble * 1000).ToString("F3")} ms"; // ms
 			sb.AppendLine($"CPU = {cpuTime.ToString()}" );
-			sb.AppendLine($"Language = {SolmerenData.cl.ToString()}" );
+			sb.AppendLine($"Language = {WServices.Get<WLocaleSystem>()?.Lang}" );
 			var systemMemory = ToMB(_systemUsedMemoryRec.LastValue);
 			sb.AppendLine($"Mem = {systemMemory}" );
 			sb.AppendLine(" ");

@@ -10,6 +10,12 @@ namespace Solmeren {
         private Material _first;
         private Material _second;
 
+        public SolmerenMaterialToggler(Material first, Material second) {
+            _first = first;
+            _second = second;
+            CurMaterial = _curMaterial = new WObservable<Material>();
+        }
+
         /// <summary>
         /// Emits only when the material actually changes, including the first set from null, so
         /// listeners are not told of repeats.
@@ -17,20 +23,16 @@ namespace Solmeren {
         public void SetFirst() {
             if (_curMaterial.Value == null) {
                 _curMaterial.Value = _first;
-                _curMaterial.Emit();
             } else if (_curMaterial.Value != _first) {
                 _curMaterial.Value = _first;
-                _curMaterial.Emit();
             }
         }
 
         public void SetSecond() {
             if (_curMaterial.Value == null) {
                 _curMaterial.Value = _second;
-                _curMaterial.Emit();
             } else if (_curMaterial.Value != _second) {
                 _curMaterial.Value = _second;
-                _curMaterial.Emit();
             }
         }
     }

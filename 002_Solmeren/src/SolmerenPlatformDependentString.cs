@@ -10,6 +10,14 @@ namespace Solmeren {
 
         private SolmerenPlatformChecker _platformChecker;
 
+        /// <param name="std">used for web when web is not given</param>
+        public SolmerenPlatformDependentString(string android, string ios, string web, string std) {
+            _platformChecker = new SolmerenPlatformChecker();
+            google = android;
+            this.ios = ios;
+            this.web = web ?? std;
+        }
+
         /// <summary>
         /// Every platform except iOS gets the google text, so the web field is never returned.
         /// </summary>

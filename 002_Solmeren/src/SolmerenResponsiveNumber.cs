@@ -1,3 +1,4 @@
+using System;
 using Evdenex.Generic;
 using Evdenex.Tween;
 
@@ -6,7 +7,24 @@ namespace Solmeren {
         private WObservable<int> _curVal;
 
         public WObservable<int> CurrentValue { get; private set; }
-        private Timing _timing;
+        private InterpolationInt _timing;
+        private float _duration;
+        private float _delay;
+
+        /// <param name="duration">seconds per unit of change</param>
+        public SolmerenResponsiveNumber(float duration, float delay, Action<int> onChange) {
+            _duration = duration;
+            _delay = delay;
+            CurrentValue = _curVal = new WObservable<int>(onChange, 0);
+        }
+
+        /// <summary>
+        /// The value counted towards; setting it counts there from the value shown.
+        /// </summary>
+        public int Value {
+            get => _timing != null ? _timing.Value : CurrentValue.Value;
+            set => Add(value - Value);
+        }
 
         /// <summary>
         /// Stops any running count animation so the new value is not overwritten by later updates.
@@ -15,10 +33,10 @@ namespace Solmeren {
             if (CurrentValue.Value != newValue) {
                 if (_timing != null) {
                     _timing.Stop();
+                    _timing = null;
                 }
 
                 CurrentValue.Value = newValue;
-                CurrentValue.Emit();
             }
         }
 
@@ -31,16 +49,15 @@ namespace Solmeren {
                 if (_timing != null) {
                     _timing.Value += delta;
 
-                    _timing.Reset(delta);
+                    _timing.Reset(Math.Abs(_timing.Value - CurrentValue.Value) * _duration);
                 } else {
-                    _timing = new Timing();
-                    // Counts from the current value to value plus delta over 3 seconds, emitting
+                    _timing = new InterpolationInt();
+                    // Counts from the current value to value plus delta, duration per unit, emitting
                     // each step, and clears the timing when done.
-                    _timing.SetEasing(Easing.Sine.Out).SetValue(CurrentValue.Value, CurrentValue.Value + delta, 3f).OnComplete(() => {
+                    _timing.SetEasing(Easing.OutQuad).SetValue(CurrentValue.Value, CurrentValue.Value + delta, Math.Abs(delta) * _duration, _delay).OnComplete(() => {
                         _timing = null;
                     }).OnUpdate(v => {
                         CurrentValue.Value = v;
-                        CurrentValue.Emit();
                     });
                 }
 

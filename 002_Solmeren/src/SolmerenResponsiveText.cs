@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using Evdenex;
 
 namespace Solmeren
 {
@@ -48,10 +49,10 @@ namespace Solmeren
         /// <param name="newValue"></param>
         public void ForceSet(int newValue)
         {
-            _controller.Value = newValue;
-            // Writing Text directly shows the final number at once, skipping the counting
+            _controller.Set(newValue);
+            // Writing the text directly shows the final number at once, skipping the counting
             // transition.
-            _controller.Text = newValue.ToString();
+            _text.text = newValue.ToString();
         }
 
         /// <summary>

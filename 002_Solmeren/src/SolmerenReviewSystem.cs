@@ -1,14 +1,21 @@
 using System;
+using System.Collections;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using Evdenex.Core;
-using Evdenex.Monetization.Inapp;
 
 namespace Solmeren
 {
     public class ReviewStatus
     {
+        public static readonly ReviewStatus NotAvailable = new ReviewStatus();
+        public static readonly ReviewStatus Ready = new ReviewStatus { Success = true };
         public bool Success { get; set; }
+    }
+
+    public interface IReviewController
+    {
+        IEnumerator RequestReview(Action<ReviewStatus> stat);
     }
 
     public class SolmerenReviewSystem : MonoBehaviour, ISystem
@@ -18,9 +25,14 @@ namespace Solmeren
         /// <summary>
         /// With [Optional], callers may omit stat, and it then arrives as null.
         /// </summary>
-        public void Show([Optional] Action<ReviewStatus> stat) { }
+        public void Show([Optional] Action<ReviewStatus> stat) {
+            StartCoroutine(_reviewController.RequestReview(stat ?? (_ => { })));
+        }
 
-        public void InitSystem() { }
+        public void InitSystem() {
+            _platformChecker = new SolmerenPlatformChecker();
+            _reviewController = _platformChecker.IsIos ? new SolmerenReview_iOS() : new SolmerenReview_Android();
+        }
 
         public void StartSystem(WEngine gameEngine) { }
 

@@ -7,6 +7,10 @@ namespace Solmeren {
     public class SolmerenReview_Android : IReviewController {
         private ReviewManager _reviewManager;
 
+        public SolmerenReview_Android() {
+            _reviewManager = new ReviewManager();
+        }
+
         /// <summary>
         /// The callback gets NotAvailable if either Play step reports an error, and Ready only
         /// after the review flow has been launched without error.

@@ -4,9 +4,10 @@ using System.Collections;
 namespace Solmeren {
     public class SolmerenReview_iOS : IReviewController {
         /// <summary>
-        /// The coroutine ends at once and never invokes the callback.
+        /// No review flow is available here: the coroutine reports NotAvailable at once.
         /// </summary>
         public IEnumerator RequestReview(Action<ReviewStatus> stat) {
+            stat(ReviewStatus.NotAvailable);
             yield break;
         }
     }

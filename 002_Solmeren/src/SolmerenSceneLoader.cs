@@ -21,7 +21,7 @@ namespace Solmeren
         {
             base.InitSystem();
 
-            InitLerp(0, 1, Hide);
+            InitLerp(1, 0, Hide);
         }
 
         public override void UpdateSystem(float dt)
@@ -39,6 +39,7 @@ namespace Solmeren
             // Load re-runs InitSystem, so every call starts another alpha lerp that hides the
             // cover when it ends.
             InitSystem();
+            base.Load(_debts);
         }
 
         void InitLerp(float from, float to, Action callback)
@@ -47,7 +48,7 @@ namespace Solmeren
                ._(v =>
                {
                    canvasGroup.alpha = v;
-               })
+               }, from, to, 1f)
                .AddSpeedTick(0.01f * to, callback);
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Evdenex;
 using Evdenex.Core;
 using Evdenex.Utility;
 
@@ -13,8 +14,10 @@ namespace Solmeren
 
         ISettingsProvider _settingsProvider;
         Dictionary<string, AudioClip> _audioClips;
+        List<AudioSource> _loops = new List<AudioSource>();
 
         float _initVolume;
+        float _targetVolume;
 
         public float Volume
         {
@@ -25,6 +28,7 @@ namespace Solmeren
         public void ResetVolume()
         {
             audioSource.volume = _initVolume;
+            _targetVolume = _initVolume;
         }
 
         public void FadeOut(float duration = 0.3f, Action onDone = null)
@@ -32,6 +36,7 @@ namespace Solmeren
             // Tick speed is the fade duration divided by 360; for the default 0.3 s that is about
             // 0.00083.
             var duration360 = (duration / 360);
+            _targetVolume = 0;
             Lerpers._(t => audioSource.volume = t, audioSource.volume, 0, duration)
                 .AddSpeedTick(duration360, () =>
                 {
@@ -54,6 +59,42 @@ namespace Solmeren
             return true;
         }
 
+        /// <summary>
+        /// A looping clip gets its own source, faded in from silence over fadeInFor.
+        /// </summary>
+        public bool Play(string name, bool isLoop, float fadeInFor = 0f)
+        {
+            if (!isLoop) return Play(name);
+            var clip = GetAudioClip(name);
+            if (clip == null) return false;
+            var src = gameObject.AddComponent<AudioSource>();
+            src.clip = clip;
+            src.loop = true;
+            src.volume = fadeInFor > 0f ? 0f : _initVolume;
+            src.Play();
+            _loops.Add(src);
+            if (fadeInFor > 0f)
+                Lerpers._(v => src.volume = v, 0f, _initVolume, fadeInFor).AddSpeedTick(0f, null);
+            return true;
+        }
+
+        public void PlayS(string name, Action<AudioSource> onPlay)
+        {
+            if (Play(name)) onPlay?.Invoke(audioSource);
+        }
+
+        public void PauseAll()
+        {
+            audioSource.Pause();
+            _loops.ForEach(s => s.Pause());
+        }
+
+        public void UnpauseAll()
+        {
+            audioSource.UnPause();
+            _loops.ForEach(s => s.UnPause());
+        }
+
         public void InitSceneController(ISceneStarter sceneStarter)
         {
             _settingsProvider = sceneStarter.SettingsProvider;
@@ -61,14 +102,15 @@ namespace Solmeren
             // the baseline that ResetVolume and Update restore.
             audioSource.volume *= _settingsProvider.SettingsData.MySFXVolume;
             _initVolume = audioSource.volume;
+            _targetVolume = _initVolume;
         }
 
         void Update()
         {
-            // Every frame the volume eases back toward the baseline, so a fade or manual Volume
-            // change only lasts while it keeps being applied.
+            // Every frame the volume eases toward its target: the baseline, or silence once FadeOut
+            // has run, so a manual Volume change only lasts while it keeps being applied.
             audioSource.volume =
-                Mathf.MoveTowards(audioSource.volume, _initVolume, Ex.GetSmoothStepper(0.1f, 0.05f, 0.1f));
+                Mathf.MoveTowards(audioSource.volume, _targetVolume, Ex.GetSmoothStepper(0.1f, 0.05f, 0.1f));
         }
 
         AudioClip GetAudioClip(string sfxName)

@@ -15,12 +15,16 @@ namespace Solmeren
 
         public Action OnReset { get; set; }           
 
+        public SolmerenScheduler()
+        {
+            Reset();
+        }
+
         /// <summary>
         /// Jalankan timer
         /// </summary>
         public void Tick(float dt)
         {
-            // Tick needs Reset to have built the timer first.
             _timer.Tick(dt);
         }
 

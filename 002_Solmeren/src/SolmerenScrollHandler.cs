@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Evdenex.Utility;
 
 namespace Solmeren
@@ -10,10 +11,18 @@ namespace Solmeren
         int _scrollDirection;
         bool _shouldScroll;
         Options _options;
+        float _scrollTarget;
 
         bool _hasDragged;
         float _lastDragPos;
         bool _isFocus;
+
+        public SolmerenScrollHandler(Options options)
+        {
+            _options = options;
+        }
+
+        public float Value => _options.CurValue();
 
         /// <summary>
         /// Intervensi otomatis (Stopping, Scroll)
@@ -28,6 +37,7 @@ namespace Solmeren
             // Returns false when clamping leaves no movement, e.g. already at the limit, so no
             // scroll starts.
             if (to == prevPos) return false;
+            _scrollTarget = to;
             _scrollDirection = to > prevPos ? 1 : -1;
             _scrollVelocity = _options.Velocity;
 
@@ -65,6 +75,8 @@ namespace Solmeren
             _isFocus = false;
             _shouldScroll = false;
 
+            // The content follows the pointer, within the limits.
+            _options.OnScroll(Ex.Clamp(_options.CurValue() + pos - _lastDragPos, _options.MinLimit, _options.MaxLimit));
             _lastDragPos = pos;
         }
 
@@ -89,34 +101,37 @@ namespace Solmeren
         /// <summary>
         /// Update pergerakan scroll view or swipe menu layout (momentumChange)
         /// </summary>
-        public void Update(float dt)
+        public bool Update(float dt)
         {
             // While focused after a drag, the finger owns the position and momentum is suspended.
-            if (_isFocus && _hasDragged) return;
+            if (_isFocus && _hasDragged) return false;
             var curPosition = _options.CurValue();
             // Remembers whether a forced scroll was running at frame start, to tell a limit hit
             // apart from an idle frame.
             var shouldScrollForcing = _shouldScroll;
 
-            // Forced scrolling ends once the position reaches either limit.
-            if (_shouldScroll && (curPosition >= _options.MaxLimit || curPosition <= _options.MinLimit))
+            // Forced scrolling ends once the position reaches the limit it is heading for.
+            if (_shouldScroll && (curPosition >= _options.MaxLimit && _scrollDirection > 0 || curPosition <= _options.MinLimit && _scrollDirection < 0))
                 _shouldScroll = false;
 
             if (_shouldScroll)
-                curPosition += _scrollDirection * _scrollVelocity * dt;
+                curPosition = Mathf.MoveTowards(curPosition, _scrollTarget, _scrollVelocity * dt);
             else if (_options.Velocity != 0 && _initVelocity != 0)
                 curPosition += _scrollDirection * Ex.GetSmoothStepper(_scrollVelocity * dt, _initVelocity, 0.1f);
 
-            var stopped = _shouldScroll && shouldScrollForcing &&
-                (curPosition >= _options.MaxLimit || curPosition <= _options.MinLimit);
+            var stopped = _shouldScroll && shouldScrollForcing && curPosition == _scrollTarget;
 
             // Direction is cleared when scrolling stops, which also lets OnUnfocus start a new
             // scroll.
             if (stopped || !_shouldScroll)
+            {
                 _scrollDirection = 0;
+                _shouldScroll = false;
+            }
 
             // The position is reported every frame even when unchanged.
             _options.OnScroll(curPosition);
+            return shouldScrollForcing;
         }
 
         public class Options

@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using Evdenex;
 using Evdenex.Core;
-using Evdenex.Audio;
 using Evdenex.Generic;
 using Evdenex.Serialization;
 using Evdenex.UI;
@@ -22,7 +21,7 @@ namespace Solmeren
 		public string sfxTap;
 		public Button btnSettings;
 
-		public string SavePath => null;
+		public string SavePath => "settings.json";
 
 		public Action<bool> OnChangeSfx { get; set; }
 
@@ -32,24 +31,24 @@ namespace Solmeren
 
 		public WLocaleSystem LocaleSystem { get; private set; }
 
-		public WSfxManager Sfx { get; private set; }
+		public ISceneAudioController Sfx { get; private set; }
 
 		public bool IsSfxOn
 		{
-			get => default(bool);
-			set { }
+			get => _saveModel.sfxOn;
+			set { _saveModel.sfxOn = value; Save(); OnSfxChanged(value); }
 		}
 
 		public bool IsBgmOn
 		{
-			get => default(bool);
-			set { }
+			get => _saveModel.bgmOn;
+			set { _saveModel.bgmOn = value; Save(); OnBgmChanged(value); }
 		}
 
 		public string Language
 		{
-			get => null;
-			set { }
+			get => _saveModel.lang;
+			set { _saveModel.lang = value; Save(); LocaleSystem?.SetLang(value); }
 		}
 
 		protected SaveModel _saveModel;
@@ -58,47 +57,58 @@ namespace Solmeren
 
 		public void Save()
 		{
-
+			_serializer.Save(_saveModel, SavePath);
 		}
 
 		public void Show()
 		{
-
+			view.Show(true);
 		}
 
 		public void Hide()
 		{
-
+			view.Show(false);
 		}
 
 		public virtual void InitSystem()
 		{
-
+			_serializer = new WJsonSerializer();
+			_saveModel = _serializer.Exists(SavePath)
+				? _serializer.Load<SaveModel>(SavePath)
+				: new SaveModel { sfxOn = true, bgmOn = true, lang = "en" };
 		}
 
 		public virtual void StartSystem(WEngine gameEngine)
 		{
-
+			Engine = gameEngine;
+			LocaleSystem = gameEngine.GetManager<WLocaleSystem>();
+			Sfx = ISceneAudioController.FindAudioController();
+			LocaleSystem?.SetLang(Language);
+			view.InitView(this);
+			btnSettings.onClick.AddListener(Show);
 		}
 
 		public virtual void UpdateSystem(float dt)
 		{
-
+			view.UpdateView(dt);
 		}
 
 		private void PlayTapSound()
 		{
-
+			if (IsSfxOn)
+				Sfx?.Play(sfxTap);
 		}
 
 		private void OnSfxChanged(bool a)
 		{
-
+			OnChangeSfx?.Invoke(a);
+			PlayTapSound();
 		}
 
 		private void OnBgmChanged(bool flag)
 		{
-
+			OnChangeBgm?.Invoke(flag);
+			PlayTapSound();
 		}
 
 		/// <summary>
@@ -123,17 +133,20 @@ namespace Solmeren
 
 		public void InitBtnToggle(Camera c, bool defaultState)
 		{
-
+			InitTappable(c);
+			IsSelected = new WObservable<bool>(OnSelectedChanged, defaultState);
+			OnSelectedChanged(defaultState);
+			OnClickAction = OnTapped;
 		}
 
 		private void OnSelectedChanged(bool flag)
 		{
-
+			imgCheck.gameObject.SetActive(flag);
 		}
 
 		private void OnTapped(PointerEventData a)
 		{
-
+			IsSelected.Value = true;
 		}
 	}
 
@@ -156,17 +169,21 @@ namespace Solmeren
 
 		public void InitBtnToggle(Camera c, bool defaultState)
 		{
-
+			InitTappable(c);
+			_img = GetComponent<Image>();
+			IsOn = new WObservable<bool>(_ => Refresh(), defaultState);
+			Refresh();
+			OnClickAction = OnTapped;
 		}
 
 		private void Refresh()
 		{
-
+			_img.sprite = IsOn.Value ? sprOn : sprOff;
 		}
 
 		private void OnTapped(PointerEventData a)
 		{
-
+			IsOn.Value = !IsOn.Value;
 		}
 	}
 
@@ -192,56 +209,79 @@ namespace Solmeren
 
 		public Action<bool> OnEndShow { get; set; }
 
-		public bool IsAnimating { get; }
+		public bool IsAnimating => _panel.IsAnimating;
+
+		private SolmerenTweenPanel _panel;
 
 		public void PrivacyPolicy()
 		{
-
+			Application.OpenURL(urlPrivacyPolicy);
 		}
 
 		public void RestorePurchase()
 		{
-
+			_store.RestorePurchase();
 		}
 
 		public void Hide()
 		{
-
+			Show(false);
 		}
 
 		public void Show(bool flag, Action onDone = null)
 		{
-
+			OnStartShow?.Invoke(flag);
+			_panel.Show(flag, () =>
+			{
+				OnEndShow?.Invoke(flag);
+				onDone?.Invoke();
+			});
 		}
 
 		public SolmerenSettingsView InitView(SolmerenSettings controller)
 		{
-			return null;
+			_controller = controller;
+			_store = controller.Engine.GetManager<SolmerenStoreSystem>();
+			_panel = new SolmerenTweenPanel(canvasGroup, panel);
+			btnSfx.InitBtnToggle(Camera.main, controller.IsSfxOn);
+			btnSfx.IsOn.AddListenerOnce(OnSfxToggled);
+			btnBgm.InitBtnToggle(Camera.main, controller.IsBgmOn);
+			btnBgm.IsOn.AddListenerOnce(OnBgmToggled);
+			_btnLanguages = new List<SolmerenSettingsBtnLanguage>(GetComponentsInChildren<SolmerenSettingsBtnLanguage>(true));
+			_btnLanguages.ForEach(OnLanguageButtonInit);
+			canvasGroup.alpha = 0;
+			canvasGroup.gameObject.SetActive(false);
+			return this;
 		}
 
 		public void UpdateView(float dt)
 		{
-
+			_panel.Update(dt);
 		}
 
 		private void OnSelectedLang(SolmerenSettingsBtnLanguage btnLanguage)
 		{
-
+			_controller.Language = btnLanguage.id;
+			_btnLanguages.ForEach(b => b.IsSelected.Value = b == btnLanguage);
 		}
 
 		private void OnLanguageButtonInit(SolmerenSettingsBtnLanguage lb)
 		{
-
+			lb.InitBtnToggle(Camera.main, lb.id == _controller.Language);
+			lb.IsSelected.AddListenerOnce(flag =>
+			{
+				if (flag) OnSelectedLang(lb);
+			});
 		}
 
 		private void OnSfxToggled(bool flag)
 		{
-
+			_controller.IsSfxOn = flag;
 		}
 
 		private void OnBgmToggled(bool flag)
 		{
-
+			_controller.IsBgmOn = flag;
 		}
 	}
 

@@ -31,9 +31,12 @@ namespace Solmeren
         public abstract List<StoreProductData> StoreProducts { get; }
         
         private IStoreAdapter _storeAdapter;
+
+        public bool IsInitialized => _storeAdapter != null && _storeAdapter.HasInit;
         
         public virtual void RestorePurchase()
         {
+            _storeAdapter.RestorePurchase();
         }
         
         /// <summary>
@@ -41,6 +44,7 @@ namespace Solmeren
         /// </summary>
         public void MakePurchase(string id)
         {
+            _storeAdapter.MakePurchase(id);
         }
         
         /// <summary>
@@ -56,6 +60,7 @@ namespace Solmeren
         
         public virtual void StartSystem(WEngine gameEngine)
         {
+            _storeAdapter = new UnityStoreAdapter(this);
         }
         
         public virtual void UpdateSystem(float dt)

@@ -4,6 +4,8 @@ using System.Linq;
 using Evdenex;
 using Evdenex.Chrono;
 using Evdenex.Utility;
+using Evdenex.Core;
+using Evdenex.ListExt;
 
 namespace Solmeren
 {
@@ -56,7 +58,7 @@ namespace Solmeren
             // A tag without a list is tried as a single id instead.
             if (data == null) return Play(tag);
 
-            data.ShuffleSelf();
+            data.Shuffle();
             // The shared id map is replaced by the shuffled tag lines, so later Play calls see
             // only these ids.
             _data.Clear();
@@ -110,5 +112,12 @@ namespace Solmeren
             TryPlayNext(_curIdx < _data.Count ? _data.Values.ElementAt(_curIdx) : null, _curIdx);
         }
         #endregion
+    }
+
+    public class TalkingData
+    {
+        public string id;
+        public UnityEngine.Sprite sprite;
+        public Action action;
     }
 }

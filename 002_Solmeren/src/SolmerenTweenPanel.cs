@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Evdenex.Tween;
 
@@ -11,17 +12,45 @@ namespace Solmeren
         /// <summary>
         /// Read-only to callers.
         /// </summary>
-        public bool IsAnimating { get; }
+        public bool IsAnimating => _tween != null && _tween.IsPlaying;
         private CanvasGroup _viewGroup;
         private RectTransform _panelContent;
         private bool _isShowing;
-        
-        public void Show(bool flag)
+        private Vector2 _posShown;
+        private WTween _tween;
+
+        public SolmerenTweenPanel(CanvasGroup viewGroup, RectTransform panelContent)
         {
+            _viewGroup = viewGroup;
+            _panelContent = panelContent;
+            _posShown = panelContent.anchoredPosition;
+        }
+        
+        /// <summary>
+        /// Fades the group from its alpha now while the content slides up from one panel height
+        /// below (or back down); hidden at the end of a hide.
+        /// </summary>
+        public void Show(bool flag, Action onDone = null)
+        {
+            _isShowing = flag;
+            _viewGroup.gameObject.SetActive(true);
+            var from = _viewGroup.alpha;
+            var to = flag ? 1f : 0f;
+            _tween = WTween.Run(t =>
+            {
+                var a = Mathf.Lerp(from, to, t);
+                _viewGroup.alpha = a;
+                _panelContent.anchoredPosition = _posShown + Vector2.down * (1f - a) * _panelContent.rect.height;
+            }).Duration(.25f).OnEnd(() =>
+            {
+                _viewGroup.gameObject.SetActive(_isShowing);
+                onDone?.Invoke();
+            }).Restart();
         }
         
         public void Update(float dt)
         {
+            _tween?.Update(dt);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Evdenex;
-using Evdenex.Audio;
 using Evdenex.Core;
 using Evdenex.Tween;
 
@@ -49,15 +48,15 @@ namespace Solmeren
         private RectTransform _rtParent;
         // saves the initial position
         private Vector2 _posInit;
-        private WSfxManager _sfx;
+        private ISceneAudioController _sfx;
         private WLocaleSystem _locale;
 
         public void Show(bool flag, Action onDone = null)
         {
             // Activated first so the slide tween can run even when hiding an already hidden popup.
             gameObject.SetActive(true);
-            _sfx = WSfxManager.GetSceneInstance();
-            _locale = WLocaleSystem.GetSceneInstance(false);
+            _sfx = ISceneAudioController.FindAudioController();
+            _locale = WServices.Get<WLocaleSystem>();
             // The resting position is captured only on the first Show, so it is the layout
             // position from before any slide.
             if (_rt == null)
@@ -114,6 +113,7 @@ namespace Solmeren
             btnYes.OnTap(() =>
             {
                 onTap?.Invoke();
+                _sfx?.Play(sfxYes);
                 Show(false);
             });
 
@@ -130,6 +130,7 @@ namespace Solmeren
             btnNo.OnTap(() =>
             {
                 onTap?.Invoke();
+                _sfx?.Play(sfxNo);
                 Show(false);
             });
 
@@ -164,9 +165,8 @@ namespace Solmeren
                 // counted.
                 durationShow -= dt;
 
-                // Once the time is used up, Show(false) is called on every active frame until the
-                // slide out deactivates the popup.
-                if (durationShow <= 0f)
+                // Show(false) is called once, on the frame the time runs out.
+                if (durationShow <= 0f && durationShow + dt > 0f)
                 {
                     Show(false);
                 }

@@ -10,10 +10,6 @@ namespace GoogleMobileAds.Api
 
     public class LoadAdError
     {
-        public string GetMessage()
-        {
-            return "";
-        }
     }
 
     public class Reward
@@ -57,8 +53,6 @@ namespace GoogleMobileAds.Api
         private readonly string _adUnitId;
         private bool _shown;
 
-        public event Action OnAdFullScreenContentClosed;
-
         private RewardedAd(string adUnitId)
         {
             _adUnitId = adUnitId;
@@ -74,13 +68,12 @@ namespace GoogleMobileAds.Api
             return !_shown;
         }
 
-        /// <summary>The ad is watched to the end: the reward is reported, then the ad closes.</summary>
+        /// <summary>The ad is watched to the end, so the reward is reported.</summary>
         public void Show(Action<Reward> userRewardEarnedCallback)
         {
             _shown = true;
             Debug.Log("[ads] rewarded " + _adUnitId + " shown, watched to the end");
             userRewardEarnedCallback?.Invoke(new Reward { Type = "reward", Amount = 1 });
-            OnAdFullScreenContentClosed?.Invoke();
         }
     }
 }

@@ -9,8 +9,6 @@ public class SolmerenCookAnalytics
 
     public void SendPopUp(string popUp) { Send("PopUp", popUp); }
 
-    public void SendTabNew(object levelType) { Send("TabNew", levelType); }
-
     public void SendPlayLevel(int level) { Send("PlayLevel", level); }
 
     public void SendUpgradeIngr(string ingredId, int priceCoin) { Send("UpgradeIngr", ingredId, priceCoin); }

@@ -13,10 +13,8 @@ namespace Google.Play.Common
             Error = error;
         }
 
-        public bool IsDone => true;
-        public bool IsSuccessful => true;
         public TError Error { get; }
-        public override bool keepWaiting => !IsDone;
+        public override bool keepWaiting => false;
 
         public TResult GetResult()
         {

@@ -14,27 +14,19 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        PurchasingUnavailable
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
         UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        DuplicateTransaction
     }
 
     public enum PurchaseProcessingResult
@@ -58,27 +50,24 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; }
-        public string localizedTitle { get; }
 
-        internal ProductMetadata(string localizedPriceString, string localizedTitle)
+        internal ProductMetadata(string localizedPriceString)
         {
             this.localizedPriceString = localizedPriceString;
-            this.localizedTitle = localizedTitle;
         }
     }
 
     public class Product
     {
-        private static readonly string[] _prices = { "$0.99", "$2.99", "$4.99" };
+        private static readonly string[] _prices = { "$0.99", "$2.99" };
 
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
-        public bool hasReceipt { get; internal set; }
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata(_prices[(int) definition.type], definition.id);
+            metadata = new ProductMetadata(_prices[(int) definition.type]);
         }
     }
 
@@ -125,7 +114,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreExtension
@@ -187,27 +175,20 @@ namespace UnityEngine.Purchasing
                 products = new ProductCollection(all);
             }
 
-            public void InitiatePurchase(string productId)
-            {
-                InitiatePurchase(products.WithID(productId));
-            }
-
             public void InitiatePurchase(Product product)
             {
-                if (product != null && StandInBilling.PayNextPurchase)
+                if (StandInBilling.PayNextPurchase)
                 {
                     StandInBilling.PayNextPurchase = false;
-                    product.hasReceipt = true;
                     Debug.Log("[billing] paid " + product.definition.id);
                     _listener.ProcessPurchase(new PurchaseEventArgs(product));
                     return;
                 }
-                var reason = product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PaymentDeclined;
-                Debug.Log("[billing] declined " + product?.definition.id);
+                Debug.Log("[billing] declined " + product.definition.id);
                 if (_listener is IDetailedStoreListener detailed)
-                    detailed.OnPurchaseFailed(product, new PurchaseFailureDescription(product?.definition.id, reason, "declined by the billing stand-in"));
+                    detailed.OnPurchaseFailed(product, new PurchaseFailureDescription(product.definition.id, PurchaseFailureReason.PaymentDeclined, "declined by the billing stand-in"));
                 else
-                    _listener.OnPurchaseFailed(product, reason);
+                    _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
 
             public T GetExtension<T>() where T : IStoreExtension

@@ -10,12 +10,32 @@ namespace Solmeren.CharacterBuilding
         /// <summary>
         /// Returns null when no entry wraps the given part model; matches the first one found.
         /// </summary>
-        public CharPartSelectionModel GetPartModel(CharacterPartModel partModel) => partModels.Find(x=>x.partModel==partModel);
+        public CharPartSelectionModel GetPartModel(CharacterPartModel partModel) => partModels.Find(x=>x.id==partModel.id);
         
         public string partResourcePath;
         
         public string partIconPath;
 
         public List<CharPartSelectionModel> partModels;
+
+        public List<AChColorRangeData> colorRanges;
+
+        public List<CharacterModel> characters;
+
+        public CustomWardrobe customWardrobe;
+
+        public AChZOrderMapper ZOrderPartMapper;
+
+        public string GetPartRandomSprite(string id)
+        {
+            var paths = partModels.Find(x => x.id == id).paths;
+            return paths[Random.Range(0, paths.Count)];
+        }
+    }
+
+    public enum CustomWardrobe
+    {
+        None,
+        Custom
     }
 }

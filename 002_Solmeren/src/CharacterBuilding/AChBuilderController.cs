@@ -10,7 +10,7 @@ namespace Solmeren.CharacterBuilding
     public class AChBuilderController : MonoBehaviour, ISceneController
     {
         public Action OnStart { get; set; }
-        public CharacterPartModel SelectedPartModel { get; private set; }
+        public CharPartSelectionModel SelectedPartModel { get; private set; }
         public Camera renderCamera;
         public AChBuilderConfig config;
         public List<GameObject> rootObjects;
@@ -29,7 +29,7 @@ namespace Solmeren.CharacterBuilding
         SolmerenSceneSfxManager _sfxManager;
         public string sfxTap;
 
-        public CharacterPartModel GetPartModel(string id) 
+        public CharPartSelectionModel GetPartModel(string id) 
         {
             // Throws when no part has this id, because FindIndex returns -1 and indexing the list
             // with it is out of range.
@@ -41,7 +41,7 @@ namespace Solmeren.CharacterBuilding
         public void PlayTapSfx()
         {
             // Does nothing when no sfx manager was found in the scene.
-            _sfxManager?.PlayOneShot(sfxTap);
+            _sfxManager?.Play(sfxTap);
         }
         bool _isFirstTap = false;
         public void ToPrevScene()
@@ -78,8 +78,8 @@ namespace Solmeren.CharacterBuilding
             }
             var parts = _dataProvider.GetParts();
 
-            var defaults = new List<CharacterPartModel>();
-            character.InitCharacter(renderCamera);
+            var defaults = new List<CharPartSelectionModel>();
+            character.InitCharacter(sceneStarter, config, new CharacterModel { parts = parts.ConvertAll(x => new CharacterPartModel { id = x.id }) });
             foreach (var item in parts) 
             {
                 // Parts without a default get their first path swapped in right away and are
@@ -94,6 +94,7 @@ namespace Solmeren.CharacterBuilding
             var save = _dataProvider.GetSave(defaults);
         
             btnContainer.SetBtns(parts);
+            InitBtnEvents();
             foreach (var item in parts) 
             {
                 if (!item.paths.Contains("Default"))
@@ -110,7 +111,7 @@ namespace Solmeren.CharacterBuilding
             // Requires the save to contain a BG_COLOR entry, because an index of -1 would throw
             // here.
             var bgId = save[indexBg].value;
-            var bgc = AchColors.ColorModel.Values[bgId];
+            var bgc = AchColors.ColorModel.Values[bgId].Value;
             SetBgColor(bgc);
             
             character.SetPose((AChCharacter.Pose)_dataProvider.GetSavePose());
@@ -151,9 +152,10 @@ namespace Solmeren.CharacterBuilding
                 // Tapping the part that is already selected while the colour picker is open
                 // switches the view to the part picker instead.
                 var flagHideColorPicker = colorPicker.gameObject.activeSelf && btnContainer.SelectedBtn.partModel == btn.partModel;
+                SelectedPartModel = GetPartModel(btn.partModel.id);
+                if (!flagHideColorPicker) colorPicker.SetModel(SelectedPartModel, character.Model.GetPart(SelectedPartModel.id));
                 colorPicker.Show(!flagHideColorPicker);
                 partPicker.Show( flagHideColorPicker);
-                SelectedPartModel = GetPartModel(btn.partModel.id);
 
                 if (!partPicker.gameObject.activeSelf)
                 {
@@ -162,15 +164,21 @@ namespace Solmeren.CharacterBuilding
                 }
                 partPicker.ShowItemsAt(0, flagHideColorPicker, SelectedPartModel.paths);
             };
+            colorPicker.OnChange = (c) =>
+            {
+                character.UpdatePartColor(new CharacterPartModel { id = SelectedPartModel.id, color = new ColorModel { Value = c } });
+                _dataProvider.Save(SelectedPartModel.id + "_color", AchColors.ColorModel.IndexOf(colorPicker.SelectedItem.Id));
+            };
         }
 
         void SetBgColor(Color c)
         {
             renderCamera.backgroundColor = c;
         }
-        void SetPart(string partPath) 
+        public void SetPart(string partPath) 
         {
             SelectedPartModel.value = partPath;
+            _dataProvider.Save(SelectedPartModel.id, SelectedPartModel.paths.IndexOf(partPath));
             character.SwapPart(SelectedPartModel.id, partPath);
         }
         void TapTo(IChBuilderObject ob)

@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Evdenex.Core;
-using Evdenex.Math;
 using Evdenex.Tasks;
 
 namespace Solmeren.CharacterBuilding
@@ -40,7 +39,7 @@ namespace Solmeren.CharacterBuilding
             SelectedItem = item;
             // Saves the tapped item's value under the current part id so the slider can restore it
             // when the picker is shown again.
-            _cacheColorValues[_curPartModel.id] = item.Value;
+            _cacheColorValues[item.Id] = item.Value;
 
             var slide  = item.Range;
             slider.SetData(slide, item.Value);
@@ -49,7 +48,7 @@ namespace Solmeren.CharacterBuilding
                 var oldItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
                 oldItem.IsSelected = (item == oldItem);
             }
-            OnChange?.Invoke(AchColors.ColorModel.GetColor(item.Id));
+            OnChange?.Invoke(item.Range.GetColor(item.Value));
         }
         
         AChBuilderController _controller;
@@ -59,14 +58,13 @@ namespace Solmeren.CharacterBuilding
         {
             _curPartModel = partModel;
             _selectionModel = selectionModel;
-            // Items are built only once. Later calls reuse them and their locks even if the part
-            // changes.
+            // Items are built only once. Later calls reuse them and set their locks for the part.
             if (parentItem.childCount == 0) 
             {
                 
                 var controller = this._controller;
-                var parts = selectionModel.GetAvailablePartColors(_curPartModel.id);
-                var colorModel = selectionModel.ColorRangeDatas;
+                var parts = selectionModel.colors.ConvertAll(x => x.min);
+                var colorModel = _controller.config.colorRanges;
                 foreach (var slide in colorModel)
                 {
                     var newItem = Instantiate(prefabItem, parentItem);
@@ -84,7 +82,7 @@ namespace Solmeren.CharacterBuilding
                         // other mode it is selected like any other colour.
                         if (_controller.config.customWardrobe == CustomWardrobe.Custom)
                         {
-                            if (!isContain)
+                            if (!IsOffered(newItem))
                             {
                                 controller.ToPrevScene();
                                 return;
@@ -94,12 +92,13 @@ namespace Solmeren.CharacterBuilding
                     };
                 }
             }
-            // Always selects the first item, which also pushes its colour out through OnChange.
-            var item = parentItem.GetChild(0).GetComponent<AChBuilderUIColorPickerItem>();
+            // Always selects the first item the part offers, which also pushes its colour out through OnChange.
+            var item = Array.Find(parentItem.GetComponentsInChildren<AChBuilderUIColorPickerItem>(true), IsOffered);
             item.gameObject.SetActive(true);
             for (int i = 0; i < parentItem.childCount; i++)
             {
                 var curItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
+                curItem.transform.Find("lock").gameObject.SetActive(!IsOffered(curItem));
                 if (curItem == item)
                 {
                     OnTapItem(curItem);
@@ -121,9 +120,11 @@ namespace Solmeren.CharacterBuilding
             slider.OnChangeValue = (v) =>
             {
                 SelectedItem.SetColorValue(v);
-                OnChange?.Invoke(AchColors.ColorModel.GetColor(SelectedItem.Id));
+                OnChange?.Invoke(SelectedItem.Range.GetColor(v));
             };
         }
+
+        bool IsOffered(AChBuilderUIColorPickerItem item) => _selectionModel.colors.Exists(x => x.min == item.Id);
 
         float GetColorValue(string id) 
         {

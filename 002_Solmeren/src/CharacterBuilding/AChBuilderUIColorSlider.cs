@@ -3,7 +3,6 @@ using System.Security.Authentication;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Evdenex.Math;
 using WTask = Evdenex.Tasks.WTask;
 
 namespace Solmeren.CharacterBuilding
@@ -84,7 +83,10 @@ namespace Solmeren.CharacterBuilding
         }
         void OnPointerChange(Vector2 screenPos) 
         {
-            CurrentValue = _data.GetValue( screenPos );
+            // The bar's local point, from 0 at its start to 1 at its end along the slider's direction.
+            var rect = (RectTransform)transform;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, screenPos, _camera, out var local);
+            CurrentValue = Mathf.Clamp01((local[IntDirection] - rect.rect.min[IntDirection]) / rect.rect.size[IntDirection]);
         }
         void Refresh() 
         {

@@ -2,12 +2,23 @@ using System.Collections.Generic;
 using UnityEngine;
 using Evdenex.Core;
 using Evdenex.ListExt;
-using Evdenex.Self;
 
 namespace Solmeren.CharacterBuilding {
 
 public class AChCharacter: MonoBehaviour
 {
+    public enum Pose
+    {
+        hero_angry_1,
+        hero_angry_2,
+        hero_happy_1,
+        hero_happy_2,
+        hero_idle_1,
+        hero_idle_2
+    }
+
+    public Pose pose;
+
     public ISceneStarter SceneStarter { get; private set; }
 
     private AChBuilderConfig _config;
@@ -18,6 +29,13 @@ public class AChCharacter: MonoBehaviour
 
     public List<SpriteRenderer> PartRenderers =>
         _parts.Map(x => x.Renderer);
+
+    /// <summary>
+    /// The renderer of the model's first part (the body).
+    /// </summary>
+    public SpriteRenderer MainRenderer => _parts[0].Renderer;
+
+    public SpriteRenderer rend => MainRenderer;
 
     public CharacterModel Model
     {
@@ -47,6 +65,8 @@ public class AChCharacter: MonoBehaviour
         foreach (var part in parts)
             part.UpdateSprite(spriteId);
     }
+
+    public void SwapPart(string partId, string spriteId) => UpdatePartSprite(partId, spriteId);
 
     public void UpdatePartColor(CharacterPartModel m)
     {
@@ -101,6 +121,29 @@ public class AChCharacter: MonoBehaviour
         }
 
         _parts.ForEach(p => p.InitPart(this, suffix));
+    }
+
+    /// <summary>
+    /// Reloads every part's sprite in the pose's variant.
+    /// </summary>
+    public void SetPose(Pose p)
+    {
+        pose = p;
+        _parts.ForEach(x => x.InitPart(this, "_" + p));
+    }
+
+    /// <summary>
+    /// Each entry is "partId_color" with an index into the colour registry; entries naming no
+    /// part (the background) change nothing.
+    /// </summary>
+    public void SetColors(List<CharPartSaveModel> colors)
+    {
+        foreach (var c in colors)
+            UpdatePartColor(new CharacterPartModel
+            {
+                id = c.id.Replace("_color", ""),
+                color = new ColorModel { Value = AchColors.ColorModel.Values[c.value].Value }
+            });
     }
 }
 }

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using Evdenex.Self;
 
 namespace Solmeren.CharacterBuilding {
 
@@ -35,7 +34,7 @@ public abstract class AChCharacterPartBase: MonoBehaviour, IChCharacterPart
     public virtual void UpdateSprite(string spriteId)
     {
         _model.spriteId = spriteId;
-        SetSprite(_character.Config.GetPartSprite(id, spriteId));
+        SetSprite(_model.SpritePath + _suffix);
     }
 
     public virtual void UpdateColor()
@@ -44,7 +43,7 @@ public abstract class AChCharacterPartBase: MonoBehaviour, IChCharacterPart
         // in the model, so later calls reuse it.
         if (_model.color == null)
         {
-            var c = _character.Config.GetPart(id).colors.First().colors.First();
+            var c = _character.Config.GetPartModel(_model).colors.First().colors.First();
             _model.color = c;
             srTarget.color = c.Value;
             return;

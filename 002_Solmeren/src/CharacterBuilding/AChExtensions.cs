@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Evdenex.Core;
 using Evdenex.ListExt;
-using Evdenex.Self;
 using Random = UnityEngine.Random;
 
 namespace Solmeren.CharacterBuilding {
@@ -30,7 +29,7 @@ public static class AChExtensions
             config.characters[Random.Range(0, config.characters.Count)]));
 
         foreach (var c in characters) 
-            config.parts.ForEach(pm => 
+            config.partModels.ForEach(pm => 
             c.GetPart(pm.id).color = pm.colors.GetRandomElement().colors.GetRandomElement());            
             
         return characters.GetRandomElement();

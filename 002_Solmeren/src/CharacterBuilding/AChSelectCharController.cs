@@ -52,7 +52,7 @@ namespace Solmeren.CharacterBuilding
 	#region ISceneController Implementation
 		public void OnPointerDown(PointerEventData ed)
 		{
-			_scrollHandler.DragStart();
+			_scrollHandler.OnFocus(renderCamera.ScreenToWorldPoint(ed.position).x);
 			// A press starts as a tap and is cleared as soon as an item claims it or the pointer
 			// drags.
 			_isTapped = true;
@@ -67,7 +67,8 @@ namespace Solmeren.CharacterBuilding
 
 		public void OnDrag(PointerEventData ed)
 		{
-			_scrollHandler.Drag(ed.delta.x);
+			_lastScrollGroupX = scrollGroup.localPosition.x;
+			_scrollHandler.OnDrag(renderCamera.ScreenToWorldPoint(ed.position).x);
 
 			_isTapped = false;
 			_isDragged = true;
@@ -91,18 +92,27 @@ namespace Solmeren.CharacterBuilding
 
 			// Items see the release before the scroll handler ends the drag, so they still read
 			// this gesture's drag state.
-			_scrollHandler.DragEnd();
+			// The last drag step, ten times over, carries on as momentum.
+			_scrollHandler.OnUnfocus((scrollGroup.localPosition.x - _lastScrollGroupX) * 10);
 		}
 
 		public virtual void InitSceneController(ISceneStarter sceneStarter)
 		{
 			SceneStarter = sceneStarter;
+			_sfxManager = sceneStarter.GetSceneController<ISceneAudioController>();
 			Items = new List<AChSelectCharItem>();
-			_scrollHandler = new SolmerenScrollHandler();
-			// Items is still empty here, so both limits start at zero until they are set again
-			// later.
-			_scrollHandler.minValue = -Items.Count * charSpacing;
-			_scrollHandler.maxValue = Items.Count * charSpacing;
+			// Characters stand left of the placeholder, which is last at x 0.
+			for (var i = 0; i < charConfig.characters.Count; i++)
+				AddItem(charConfig.characters[i], (i - charConfig.characters.Count) * charSpacing);
+			AddItem(null, 0);
+			_scrollHandler = new SolmerenScrollHandler(new SolmerenScrollHandler.Options
+			{
+				MinLimit = -Items.Count * charSpacing,
+				MaxLimit = Items.Count * charSpacing,
+				Velocity = charSpacing * 4,
+				CurValue = () => scrollGroup.localPosition.x,
+				OnScroll = x => scrollGroup.localPosition = new Vector3(x, 0, 0),
+			});
 		}
 
 		public virtual bool CanTap(AChSelectCharItem item)
@@ -117,7 +127,7 @@ namespace Solmeren.CharacterBuilding
 			{
 				scrollGroup.localPosition = new Vector3(_scrollHandler.Value, 0, 0);
 			}
-			else if (_scrollHandler.IsDragged)
+			else if (_isDragged)
 			{
 				// While dragging, if the placeholder leaves the range 0 to charSpacing in world x,
 				// the group eases so it lands back inside.
@@ -126,7 +136,7 @@ namespace Solmeren.CharacterBuilding
 						&& (item.transform.position.x < 0
 						|| item.transform.position.x > charSpacing))
 					{
-						_scrollHandler.EaseTo(charSpacing);
+						_scrollHandler.Scroll(charSpacing - item.transform.position.x);
 						break;
 					}
 			}
@@ -137,7 +147,7 @@ namespace Solmeren.CharacterBuilding
 			// Only real characters open the builder; the placeholder just plays the button sound.
 			if (item.Placeholder == null)
 			{
-				_sfxManager.PlayOneShot(sfxTapMonster);
+				_sfxManager.Play(sfxTapMonster);
 				// The builder reads this key to know which character it replaces.
 				SceneStarter.State.SaveString("replacedCharId", item.Model.id);
 
@@ -145,7 +155,7 @@ namespace Solmeren.CharacterBuilding
 			}
 			else
 			{
-				_sfxManager.PlayOneShot(sfxTapBtn);
+				_sfxManager.Play(sfxTapBtn);
 			}
 		}
 
@@ -154,6 +164,8 @@ namespace Solmeren.CharacterBuilding
 			AChSelectCharItem item = Instantiate(prefabItem, scrollGroup);
 			item.Init(this, model, addMonsterFee, x);
 			// The handler captures the item, so each tap reports its own slot.
+			// A character's own tap picks it, so only the placeholder's tap reaches HandleTap.
+			if (item.IsPlaceholder)
 			item.OnTap += delegate
 			{
 				HandleTap(item);

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Evdenex;
-using Evdenex.Reflow;
 
 namespace Solmeren.CharacterBuilding
 {
@@ -32,7 +31,7 @@ namespace Solmeren.CharacterBuilding
 		CharacterModel _model;
 		LerpFloatModel _pulseModel;
 
-		float _dragDistance;
+		float _dragDistance, _pressX;
 		bool _isFocused, _hasDragged;
 		AChCharacter _activeChar;
 
@@ -41,6 +40,7 @@ namespace Solmeren.CharacterBuilding
 			// Drag state is reset on every press so an earlier drag cannot block this tap.
 			_dragDistance = 0;
 			_hasDragged = false;
+			_pressX = pos.x;
 
 			bool isActive = false;
 			foreach (SpriteRenderer sr in _tapRenderers)
@@ -62,7 +62,7 @@ namespace Solmeren.CharacterBuilding
 			// The placeholder only tracks drag distance when the controller allows it to be
 			// tapped.
 			if (!IsPlaceholder || _controller.CanTap(this))
-				_dragDistance = Mathf.Abs(pos.x - transform.position.x);
+				_dragDistance = Mathf.Abs(pos.x - _pressX);
 		}
 		public bool OnPointerUp(Vector2 pos)
 		{
@@ -89,6 +89,7 @@ namespace Solmeren.CharacterBuilding
 		public void Init(AChSelectCharController controller, CharacterModel model, int fee, float x)
 		{
 			_controller = controller;
+			_pulseModel = new LerpFloatModel { Duration = durationFocus };
 			// The slot keeps the podium's local y, so only x spaces the slots apart.
 			transform.localPosition = new Vector3(x, srPodium.transform.localPosition.y, 0);
 			_tapRenderers = new List<SpriteRenderer>();
@@ -101,7 +102,7 @@ namespace Solmeren.CharacterBuilding
 
 				// init char
 				_activeChar = Instantiate(prefabCharacter, transform);
-				_activeChar.InitChar(_model, 3, 3, _model.gender);
+				_activeChar.InitCharacter(_controller.SceneStarter, _controller.charConfig, _model);
 				// Moves the child so its renderer's center offset lines up with the podium's, for
 				// example a podium offset of 1 and a body offset of 0.4 give a 0.6 shift.
 				_activeChar.transform.localPosition = (srPodium.bounds.center - srPodium.bounds.min) - (_activeChar.MainRenderer.bounds.center - _activeChar.MainRenderer.bounds.min);
@@ -137,9 +138,9 @@ namespace Solmeren.CharacterBuilding
 		{
 			_isFocused = flag;
 
-			_pulseModel.startValue = transform.localScale.x;
+			_pulseModel.From = transform.localScale.x;
 			// Pressed items grow to 1.1 and return to 1 on release.
-			_pulseModel.endValue = (flag) ? 1.1f : 1;
+			_pulseModel.To = (flag) ? 1.1f : 1;
 			_pulseModel.Reset();
 		}
 

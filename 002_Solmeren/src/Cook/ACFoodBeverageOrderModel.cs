@@ -12,13 +12,19 @@ namespace Solmeren.Cook {
 
         public int Level { get; set; }
 
+        public WordMatchResult endToppingCheckResult { get; set; }
+
         public static ACFoodBeverageOrderModel CreateMilkshake(int lvl) {
-            return null;
+            return new ACFoodBeverageOrderModel { Id = ACIceCreamConstants.MilkshakeId, Level = lvl };
         }
 
         public static ACFoodBeverageOrderModel CreateCupcake(int lvl) {
-            return null;
+            return new ACFoodBeverageOrderModel { Id = ACIceCreamConstants.CupcakeId, Level = lvl };
         }
+
+        public ACIceCreamItemModel GetItem() => new ACFoodBeverageModel { name = Id };
+
+        public void AttachTo(SolmerenCookIceCreamCustomer customer) => customer.Order.FoodBeverages.Add(this);
 
         public bool TryServe(ACFoodBeverageOrderModel other) {
             // Each order is served at most once; a null item, a different Id or a different Level

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Linq;
 
 namespace Solmeren.Cook {
     /// <summary>
@@ -8,7 +9,7 @@ namespace Solmeren.Cook {
     /// </summary>
     [Serializable]
     public class ACKitchenwareUpgradeStepModel {
-        public string DurationStr => null;
+        public string DurationStr => TimeSpan.FromSeconds(duration).ToString(@"m\:ss");
 
         public int duration;
         public int slot;
@@ -32,26 +33,36 @@ namespace Solmeren.Cook {
         /// Looks up a kitchenware upgrade step by item id and level.
         /// </summary>
         public ACKitchenwareUpgradeStepModel GetKitchenwareStep(string id, int lvl) {
-            return null;
+            var prices = kitchenwareUpgrades.Find(x => x.id == id).upgradePrice;
+            return lvl < prices.Length ? new ACKitchenwareUpgradeStepModel { cost = prices[lvl] } : null;
+        }
+
+        /// <summary>
+        /// The next upgrade step of an ingredient, or null once it is capped.
+        /// </summary>
+        public ACIngredStepUpgradeModel GetIngredStep(ACIceCreamItemProgressModel curProgress) {
+            if (curProgress.HasMaxed(MaxIngredSteps(curProgress.id))) return null;
+            var prices = ingredUpgrades.Find(x => x.id == curProgress.id).upgradePrice;
+            return new ACIngredStepUpgradeModel { priceCoin = prices[curProgress.Level], allPriceCoin = prices.Take(curProgress.Level + 1).Where(p => p > 0).Sum() };
         }
 
         public int GetIngredCost(string id, ACIceCreamItemProgressModel curProgress) {
-            return 0;
+            return ingredUpgrades.Find(x => x.id == id).upgradePrice[curProgress.Level];
         }
 
         /// <summary>
         /// Total cost of upgrading each listed ingredient at its current progress.
         /// </summary>
         public int GetIngredsCost(List<string> ids, ACIceCreamProgressModel progress) {
-            return 0;
+            return ids.ConvertAll(id => GetIngredCost(id, progress.GetIngredProgress(id))).Sum();
         }
 
         public int MaxIngredSteps(string id) {
-            return 0;
+            return ingredUpgrades.Find(x => x.id == id).upgradePrice.Length;
         }
 
         public int MaxKitchenwareSteps(string id) {
-            return 0;
+            return kitchenwareUpgrades.Find(x => x.id == id).upgradePrice.Length;
         }
     }
 }

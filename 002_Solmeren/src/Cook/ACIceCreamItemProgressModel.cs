@@ -7,28 +7,36 @@ namespace Solmeren.Cook {
     [Serializable]
     public class ACIceCreamItemProgressModel {
         public string id;
-        public ACIceCreamItemProgressLevelModel lvl;
+        /// <summary>
+        /// 0 while locked, 1 once unlocked, then one more per upgrade.
+        /// </summary>
+        public int level;
+        public int points;
+        public bool isNew = true;
 
         public int Level {
-            get { return 0; }
+            get { return level; }
         }
 
         public string Title {
-            get { return null; }
+            get { return $"{id} Lv.{level}"; }
         }
 
         public bool HasMaxed(int maxLvl) {
-            return false;
+            return level >= maxLvl;
         }
 
         /// <summary>
         /// Moves up one level unless maxLvl has been reached; returns whether it did.
         /// </summary>
         public bool Upgrade(int maxLvl) {
-            return false;
+            if (HasMaxed(maxLvl)) return false;
+            level++;
+            return true;
         }
 
         public void UnNew() {
+            isNew = false;
         }
     }
 }

@@ -10,10 +10,10 @@ namespace Solmeren.Cook {
         ACIceCreamProgressLevelModel _progress;
 
         /// <summary>
-        /// A negative levelNow marks a locked level; level 0 counts as unlocked.
+        /// The unlock is saved in the level's progress; LevelNumber is shown from 1.
         /// </summary>
-        public bool IsUnlocked => LevelNumber >= 0;
-        public int LevelNumber => Origin.levelNow;
+        public bool IsUnlocked => Progress.unlocked;
+        public int LevelNumber => Idx + 1;
         public int Idx {
             get { return _idx; }
             set { _idx = value; }

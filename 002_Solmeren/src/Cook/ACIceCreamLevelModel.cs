@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Evdenex;
 
@@ -29,25 +30,33 @@ namespace Solmeren.Cook {
         /// Range from which each customer's patience speed is drawn.
         /// </summary>
         public RangeData patienceSpeed;
+        /// <summary>
+        /// Customers the level still brings in; the spawner counts it down.
+        /// </summary>
+        public int orderSpawn;
+        public ACIceCreamItemLevelModel coneLevel;
+        public ACIceCreamItemLevelModel fnbLevel;
+        public List<ACIceCreamItemLevelModel> itemLevels;
 
         public bool HasTimeLimit {
-            get { return false; }
+            get { return timeLimit > 0; }
         }
 
         public string ObjectiveTitle {
-            get { return null; }
+            get { return $"Serve {serveCount} {Pluralize(serveCount)}"; }
         }
 
         public string ObjectiveSubTitle {
-            get { return null; }
+            get { return (cantTrash ? "Don't trash. " : "") + (cantAngry ? "Don't let a customer get angry." : ""); }
         }
 
         public string TimeLimitInfo {
-            get { return null; }
+            get { return HasTimeLimit ? $"in {timeLimit} seconds" : ""; }
         }
 
         string Pluralize(int i) {
-            return null;
+            var name = serveType == ServeType.Cupcake ? "cupcake" : serveType == ServeType.Milkshake ? "milkshake" : "ice cream";
+            return i == 1 ? name : name + "s";
         }
     }
 }

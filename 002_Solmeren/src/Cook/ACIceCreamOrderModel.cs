@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Solmeren.Cook {
     /// <summary>
@@ -6,11 +7,11 @@ namespace Solmeren.Cook {
     /// </summary>
     public class ACIceCreamOrderModel : IOrderModel {
         public int CreamCount {
-            get { return 0; }
+            get { return CreamIds?.Count ?? 0; }
         }
         
         public List<string> IngredIds {
-            get { return null; }
+            get { return new List<string> { ConeId, ToppingId }.Concat(CreamIds ?? new List<string>()).Where(x => x != null).ToList(); }
         }
 
         public string ConeId { get; set; }
@@ -21,19 +22,39 @@ namespace Solmeren.Cook {
 
         public bool IsServed { get; set; }
 
+        public WordMatchResult endToppingCheckResult { get; set; }
+
         /// <summary>
         /// Marks this order served when the given ice cream matches it.
         /// </summary>
         public bool TryServe(ACIceCreamOrderModel order) {
-            return false;
+            if (IsServed || !Eq(order)) return false;
+            IsServed = true;
+            return true;
         }
 
+        /// <summary>
+        /// Same cone, same topping and the same creams in the same order.
+        /// </summary>
         public bool Eq(ACIceCreamOrderModel other) {
-            return false;
+            return other != null && other.ConeId == ConeId && other.ToppingId == ToppingId
+                && (other.CreamIds ?? new List<string>()).SequenceEqual(CreamIds ?? new List<string>());
         }
 
+        /// <summary>
+        /// Wrong once the ice cream can no longer become this order: another cone or topping, more
+        /// creams, or a cream that differs at its place.
+        /// </summary>
         public bool IsWrongOrder(ACIceCreamOrderModel curIceCream) {
-            return false;
+            if (IsServed || curIceCream == null) return false;
+            var creams = curIceCream.CreamIds ?? new List<string>();
+            return (curIceCream.ConeId != null && curIceCream.ConeId != ConeId)
+                || (curIceCream.ToppingId != null && curIceCream.ToppingId != ToppingId)
+                || creams.Count > CreamCount || !creams.SequenceEqual(CreamIds.Take(creams.Count));
         }
+
+        public ACIceCreamItemModel GetItem() => new ACIceCreamModel { name = CreamIds?.FirstOrDefault() };
+
+        public void AttachTo(SolmerenCookIceCreamCustomer customer) => customer.Order.IceCreams.Add(this);
     }
 }

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Solmeren.AssetBundleService;
-using Solmeren.Data;
-using Solmeren.Game.Services;
 
 namespace Solmeren.Cook {
 
@@ -26,7 +23,7 @@ namespace Solmeren.Cook {
         }
         public string ConcatIngredWithLevel(string id)
         {
-            return id + ACIceCreamGameController.concatSymbol + GetIngredLevel(id);
+            return id + IceCream.ACICGameController.concatSymbol + GetIngredLevel(id);
         }
 
         public int GetKitchenwareLevel(string id)
@@ -38,7 +35,7 @@ namespace Solmeren.Cook {
         /// Returns true only when the coins were spent and the level went up. The price is read at
         /// the current level, so upgradePrice needs at least maxLvl entries.
         /// </summary>
-        public bool UpgradeKitchenware(string id, int maxLvl)
+        public bool UpgradeKitchenware(string id, int maxLvl, List<ACKitchenwareUpgradeModel> upgrades, Func<int, bool> spend)
         {
             var model = GetOrCreateNew(kitchenware, id);
 
@@ -47,19 +44,18 @@ namespace Solmeren.Cook {
                 return false;
             }
 
-            // Find returns null for an id missing from the bundle JSON, and the price lookup then
+            // Find returns null for an id missing from the config, and the price lookup then
             // throws.
-            var km = ABCell.Get<AC_Cook_IceCream>().ReadJson<List<ACKitchenwareUpgradeModel>>().Find(x => x.id == id);
-            UserModel.EnsureBank(ACEconomy.Bank.AC_Cook_Common);
+            var km = upgrades.Find(x => x.id == id);
             int price = km.upgradePrice[model.level];
             
             if(price < 0 && price--== -1)
             {
                 return false;
             }
-            // The level is raised only after Spend succeeds, so a failed payment leaves progress
+            // The level is raised only after spend succeeds, so a failed payment leaves progress
             // unchanged.
-            if(!UserModel.Spend(ACEconomy.Bank.AC_Cook_Common, price))
+            if(!spend(price))
 			{
                 return false;
             }
@@ -74,7 +70,7 @@ namespace Solmeren.Cook {
         /// <summary>
         /// Follows the same rules as UpgradeKitchenware, but uses the ingredient upgrade table.
         /// </summary>
-        public bool UpgradeIngredient(string id, int maxLvl)
+        public bool UpgradeIngredient(string id, int maxLvl, List<ACIngredUpgradeModel> upgrades, Func<int, bool> spend)
         {
             var model = GetOrCreateNew(ingredients, id);
 
@@ -83,15 +79,14 @@ namespace Solmeren.Cook {
                 return false;
             }
 
-            var im = ABCell.Get<AC_Cook_IceCream>().ReadJson<List<ACIngredUpgradeModel>>().Find(x => x.id == id);
-            UserModel.EnsureBank(ACEconomy.Bank.AC_Cook_Common);
+            var im = upgrades.Find(x => x.id == id);
             int price = im.upgradePrice[model.level];
 
             if(price < 0 && price--== -1)
             {
                 return false;
             }
-            if(!UserModel.Spend(ACEconomy.Bank.AC_Cook_Common, price))
+            if(!spend(price))
 			{
                 return false;
             }

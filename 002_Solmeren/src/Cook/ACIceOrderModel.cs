@@ -11,19 +11,19 @@ namespace Solmeren.Cook {
         private List<ACFoodBeverageOrderModel> _foodBeverages;
 
         public int TotalOrders {
-            get { return 0; }
+            get { return IceCreams.Count + FoodBeverages.Count; }
         }
 
         public bool HasIceCream {
-            get { return false; }
+            get { return IceCreams.Count > 0; }
         }
 
         public bool HasFoodBeverage {
-            get { return false; }
+            get { return FoodBeverages.Count > 0; }
         }
 
         public bool IsAllServed {
-            get { return false; }
+            get { return IceCreams.TrueForAll(x => x.IsServed) && FoodBeverages.TrueForAll(x => x.IsServed); }
         }
 
         public List<ACIceCreamOrderModel> IceCreams {

@@ -29,6 +29,23 @@ namespace Solmeren.Cook
 		public Action OnIgnored { get; set; }
 
 		/// <summary>
+		/// Called when the customer leaves the queue; the flag tells whether it was served.
+		/// </summary>
+		public Action<SolmerenCookCustomer, bool> OnWait { get; set; }
+
+		public SpotCategory SpotCategory { get; set; }
+
+		public int OccupiedSpotIndex { get; set; }
+
+		public int Rank { get; set; }
+
+		public int SortingOrder
+		{
+			get { return this.sortingGroup.sortingOrder; }
+			set { this.sortingGroup.sortingOrder = value; }
+		}
+
+		/// <summary>
 		/// Scans the non-null renderers for extreme edges, but every path returns an empty default
 		/// Bounds.
 		/// </summary>
@@ -93,6 +110,42 @@ namespace Solmeren.Cook
 		{
 			this.eyes.TalkByTag(tag, -1f);
 			this.mouth.TalkByTag(tag, -1f);
+		}
+
+		/// <summary>
+		/// The customer is at the counter: its order is being served and its patience runs.
+		/// </summary>
+		public void Foreground()
+		{
+			this.IsBeingServed = true;
+		}
+
+		/// <summary>
+		/// A walk to x: OnDone sets what runs on arrival, Invoke starts it with an expression.
+		/// </summary>
+		public SolmerenCookCustomerMove GoTo(float x)
+		{
+			return new SolmerenCookCustomerMove(this, x);
+		}
+
+		public void Happy()
+		{
+			this.TalkByTag("Happy");
+		}
+
+		public void Sad()
+		{
+			this.TalkByTag("Sad");
+		}
+
+		/// <summary>
+		/// Turns the character to face the way it last walked.
+		/// </summary>
+		public void Transverse()
+		{
+			Vector3 scale = this.character.transform.localScale;
+			scale.x = Mathf.Abs(scale.x) * ((this._lastDeltaMoveX < 0f) ? -1f : 1f);
+			this.character.transform.localScale = scale;
 		}
 
 		public void ResetToInit()
@@ -229,10 +282,10 @@ namespace Solmeren.Cook
 		{
 			// Overwrites any inspector value: served moves take five to six seconds.
 			this.durationServed = new RangeData(5f, 6f);
-			this.character.Init(chConfig, chModel);
-			this._timer = Main.I.chrono.CreateTimer<ObservableTimer>(patienceSpeed);
+			this.character.InitCharacter(gc.SceneStarter, chConfig, chModel);
+			this._timer = new ObservableTimer(EChronoType.Scaled, UnityEngine.Random.Range(patienceSpeed.min, patienceSpeed.max));
 			this._gc = gc;
-			this._cam = this._gc.SolmerenCam;
+			this._cam = this._gc.RenderCamera;
 			// Zero duration snaps the character to the left edge at once.
 			this.MoveOutToLeft(0f, null);
 		}
@@ -291,6 +344,8 @@ namespace Solmeren.Cook
 			});
 		}
 
+		public const float impatientRate = 0.3f;
+
 		public SortingGroup sortingGroup;
 
 		public AChCharacter character;
@@ -314,5 +369,36 @@ namespace Solmeren.Cook
 		private ObservableTimer _timer;
 
 		private float _lastDeltaMoveX;
+	}
+
+	/// <summary>
+	/// A customer's walk to a spot, started by Invoke.
+	/// </summary>
+	public class SolmerenCookCustomerMove
+	{
+		private readonly SolmerenCookCustomer _customer;
+		private readonly float _toX;
+		private Action _onDone;
+
+		public SolmerenCookCustomerMove(SolmerenCookCustomer customer, float toX)
+		{
+			this._customer = customer;
+			this._toX = toX;
+		}
+
+		public SolmerenCookCustomerMove OnDone(Action onDone)
+		{
+			this._onDone = onDone;
+			return this;
+		}
+
+		/// <summary>
+		/// Shows the expression and walks there in a second.
+		/// </summary>
+		public void Invoke(Action expression)
+		{
+			expression?.Invoke();
+			this._customer.Move(this._toX, 1f, this._onDone);
+		}
 	}
 }

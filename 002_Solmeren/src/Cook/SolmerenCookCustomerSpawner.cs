@@ -27,6 +27,19 @@ namespace Solmeren.Cook
         private Dictionary<int, List<float>> _mapPositions;
         private int _initSortOrder;
 
+        public SolmerenCookCustomerSpawner(InitOptions initOptions)
+        {
+            _initOptions = initOptions;
+            _curCustomers = new List<TCustomer>();
+            _pool = new Queue<TCustomer>();
+            _timer = new ObservableTimer();
+            _initSortOrder = initOptions.GameController.SortingOrder;
+            // One free x per starting slot that InitCustomers places a customer at.
+            _mapPositions = new Dictionary<int, List<float>>();
+            for (var i = 0; i < initOptions.MaxSpawn; i++)
+                _mapPositions[Mathf.FloorToInt(5 - i * 2.5f)] = new List<float> { Mathf.FloorToInt(5 - i * 2.5f) * 2.5f };
+        }
+
         public ISolmerenCookGameController GameController => _initOptions.GameController;
 
         public Action<TCustomer> OnSpawn
@@ -66,7 +79,24 @@ namespace Solmeren.Cook
         public int MinSortOrder =>
             _curCustomers.Count == 0
                 ? _initSortOrder - 1
-                : _curCustomers.Aggregate(_curCustomers[0].Order, (p, c) => Mathf.Min(p, c.Order));
+                : _curCustomers.Aggregate(_curCustomers[0].SortingOrder, (p, c) => Mathf.Min(p, c.SortingOrder));
+
+        /// <summary>
+        /// Fills the queue up to the level's maximum (no spot given), or brings in one more
+        /// customer while the level has orders left.
+        /// </summary>
+        public void SpawnCustomer(int spot = -1)
+        {
+            if (spot < 0)
+            {
+                InitCustomers();
+                return;
+            }
+            if (GameController.GetLevelModel().orderSpawn <= 0) return;
+            var customer = _pool.Count > 0 ? _pool.Dequeue() : UnityEngine.Object.Instantiate(_initOptions.PrefabCustomer, _initOptions.ParentCustomer);
+            customer.Init(GameController, _initOptions.CharacterConfig, _initOptions.GetCharacterModel(), _initOptions.PatienceSpeed);
+            ServeCustomer(customer);
+        }
 
         /// <summary>
         /// Moves the customer to the next free serve spot, fires OnSpawn and uses up one order.
@@ -83,13 +113,13 @@ namespace Solmeren.Cook
                 .OnDone(() => customer.Foreground())
                 .Invoke(customer.Happy);
 
-            _onSpawn.Invoke(customer);
-
             // Counts down the level's remaining orders, which RearrangeCustomers checks before it
             // wraps up the round.
             GameController.GetLevelModel().orderSpawn--;
 
             Retain(customer);
+
+            _onSpawn.Invoke(customer);
 
             onDone?.Invoke();
         }
@@ -124,9 +154,6 @@ namespace Solmeren.Cook
                 return;
             }
 
-            var drinkName = characterConfig.builder.drinkPrefab.name;
-            var character = characterConfig.builder.modelObject;
-
             Action<int> spawn = i =>
             {
                 // Reuses pooled customers while index i is below the pool size, and instantiates
@@ -142,24 +169,9 @@ namespace Solmeren.Cook
                 positions.RemoveAt(positions.Count - 1);
                 customer.OccupiedSpotIndex = Mathf.FloorToInt(5 - i * 2.5f);
 
-                customer.SetDrink(drinkName);
-                customer.SetPatience(_initOptions.PatienceSpeed);
-                _initOptions.GetCharacterModel();
-
-                if (character.transform.TryGetComponent<SortingGroup>(out var compo))
-                {
-                    compo.sortingOrder = customer.SortingOrder;
-                }
-
-                customer.Appearance = characterConfig;
-                Retain(customer);
+                customer.Init(GameController, characterConfig, _initOptions.GetCharacterModel(), _initOptions.PatienceSpeed);
+                ServeCustomer(customer);
             };
-
-            // Clears the shared model object's children before the spawn loop runs.
-            while (characterConfig.builder.modelObject.transform.childCount > 0)
-            {
-                UnityEngine.Object.DestroyImmediate(characterConfig.builder.modelObject.transform.GetChild(0).gameObject);
-            }
 
             var index = 0;
             while (index < maxSpawn)
@@ -231,6 +243,7 @@ namespace Solmeren.Cook
                     {
                         cust.Transverse();
                     }
+                    if (isFirst) cust.Foreground();
                 })
                 .Invoke(isFirst ? cust.Happy : cust.Sad);
 

@@ -28,11 +28,10 @@ namespace Solmeren.Cook
                 // Finishes the fill half a second after the pulse reaches full scale. This needs f
                 // to hit exactly 1.
                 if (f == 1)
-                    Tween.SendValue(0.5f, _ => { }).OnDone(() => { DoneFill(); }).Play();
+                    LeanTween.value(gameObject, _ => { }, 0f, 1f, 0.5f).setOnComplete(() => { DoneFill(); });
             };
             // Init must run before this, since Model is dereferenced without a null check.
-            _pulser = Model.Pulse(pulse);
-            _pulser.Launch();
+            LeanTween.value(gameObject, pulse, 0f, 1f, 0.5f);
         }
 
         public void DoneFill()
@@ -56,13 +55,23 @@ namespace Solmeren.Cook
             // fill stays at zero until StartFill pulses it.
             transform.localScale = Vector2.zero;
 
-            var seq = Tween.Sequence();
-            seq.Append(Tween.Transform(transform).ScaleTo(Vector3.one, 0.2f).SetEase(EaseMethod.Linear))
-               .Append(Tween.Transform(srBack.transform).ScaleTo(Vector3.one * 1.7f, 0.2f).SetEase(EaseMethod.OutBack))
-               .Append(Tween.Transform(srFill.transform).ScaleTo(Vector3.zero, 0.2f).SetEase(EaseMethod.Linear))
-               .Append(Tween.Transform(srFront.transform).ScaleTo(Vector3.one * 1.7f, 0.2f).SetEase(EaseMethod.OutBack));
+            ScaleTo(transform, Vector3.one, 0f);
+            ScaleTo(srBack.transform, Vector3.one * 1.7f, 0.2f);
+            ScaleTo(srFill.transform, Vector3.zero, 0.4f);
+            ScaleTo(srFront.transform, Vector3.one * 1.7f, 0.6f);
+        }
 
-            seq.Play();
+        /// <summary>
+        /// Scales the part from zero to the given scale over 0.2 s after the delay.
+        /// </summary>
+        void ScaleTo(Transform t, Vector3 to, float delay)
+        {
+            LeanTween.value(gameObject, f => t.localScale = to * f, 0f, 1f, 0.2f).setDelay(delay);
+        }
+
+        public void Select(Action onDone)
+        {
+            onDone?.Invoke();
         }
 
         public virtual void Init(SolmerenCookDrinkModel model)

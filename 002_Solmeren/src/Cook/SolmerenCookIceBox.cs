@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -11,6 +12,9 @@ namespace Solmeren.Cook
         
         public string id;
         public SpriteRenderer sr;
+        public UnityEngine.UI.Text label;
+
+        public ACIceCreamModel model { set => SetModel(value); }
         
         private SolmerenCookIceCreamController _gc;
         private SolmerenCookPulser _pulser;
@@ -23,23 +27,37 @@ namespace Solmeren.Cook
             if (IsLocked)
             { return; }
             
-            _gc.PickIce(this);
+            _gc.OnSelectBox(this);
         }
 
         public void SetModel (ACIceCreamModel model)
         {
             Model = model;
             
-            // Uses the first avatar entry that matches; with no match the sprite keeps its old
-            // value.
-            for (int i = 0; i < _gc.Avatars.Length; i++)
-            {
-                if (model.avatar == _gc.Avatars[i].avatar)
-                {
-                    sr.sprite = _gc.Avatars[i].content;
-                    return;
-                }
-            }
+            sr.sprite = model.Image;
+            SetCaption();
+        }
+
+        public void SetCaption ()
+        {
+            if (label != null) label.text = Model?.name;
+        }
+
+        /// <summary>
+        /// Pulses the box, then runs onDone.
+        /// </summary>
+        public void Select (Action onDone)
+        {
+            _pulser?.Pulse();
+            onDone?.Invoke();
+        }
+
+        /// <summary>
+        /// A scoop flies from the box to the ice cream.
+        /// </summary>
+        public void Fly (SolmerenCookIceCream target)
+        {
+            SolmerenCookFly.Fly(sr, target.transform.position, 0.3f);
         }
 
         public void SetLocked ()

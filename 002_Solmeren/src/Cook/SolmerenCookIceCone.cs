@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -17,12 +18,32 @@ namespace Solmeren.Cook
         /// </summary>
         public void OnPointerClick (PointerEventData ed)
         {
-            _gc.PickIceCream(this);
+            _gc.OnSelectCone(this);
         }
 
         public void SetModel (ACIceConeModel model)
         {
             Model = model;
+        }
+
+        public void Select (Action onDone)
+        {
+            _pulser?.Pulse();
+            onDone?.Invoke();
+        }
+
+        /// <summary>
+        /// The cone flies onto the ice cream; onDone runs when it lands.
+        /// </summary>
+        public void Fly (SolmerenCookIceCream target, Action onDone)
+        {
+            SolmerenCookFly.Fly(sr, target.transform.position, 0.3f, onDone);
+        }
+
+        public void MakeBounce (Action onStart, Action onDone)
+        {
+            onStart?.Invoke();
+            (_pulser ??= new SolmerenCookPulser(this.gameObject, 0)).Pulse(onDone);
         }
 
         public SolmerenCookIceCone Init (SolmerenCookIceCreamController gc)

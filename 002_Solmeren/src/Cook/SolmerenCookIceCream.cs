@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
 using Evdenex;
+using System.Linq;
 
 namespace Solmeren.Cook
 {
@@ -17,20 +18,25 @@ namespace Solmeren.Cook
 
         public bool HasCone => ConeModel != null;
         public bool HasTopping => ToppingModel != null;
-        public bool HasCream => _cacheCream.Items.Count > 0;
+        public bool HasCream => _cacheCream.ActiveItems.Count > 0;
         /// <summary>
         /// Full once the scoop count reaches the limit taken from the scoop prefab in Init.
         /// </summary>
-        public bool HasCreamFull => _cacheCream.Items.Count >= _maxCreamStack;
+        public bool HasCreamFull => _cacheCream.ActiveItems.Count >= _maxCreamStack;
+        public bool IsEnableSelection => _gc.IsInteractable;
         public ACIceConeModel ConeModel { get; private set; }
         public ACIceToppingModel ToppingModel { get; private set; }
+        /// <summary>
+        /// The cream on top, or null with no cream.
+        /// </summary>
+        public ACIceCreamModel Cream => HasCream ? _cacheCream.ActiveItems[_cacheCream.ActiveItems.Count - 1].Model : null;
         public float ConeWidth => srCone.sprite.bounds.extents.x;
 
         /// <summary>
         /// Rebuilt from the current cone, topping and scoops on every read, and read every frame by
         /// Update.
         /// </summary>
-        public ACIceCreamOrderModel OrderModel => ACIceCreamOrderModel.Create(ConeModel, ToppingModel, _cacheCream.Items.SeekOps(x => x.Model));
+        public ACIceCreamOrderModel OrderModel => new ACIceCreamOrderModel { ConeId = ConeModel?.name, ToppingId = ToppingModel?.name, CreamIds = _cacheCream.ActiveItems.Select(x => x.Model.name).ToList() };
 
 
         public SpriteRenderer srCone;
@@ -68,20 +74,18 @@ namespace Solmeren.Cook
             // the pool's item list.
             if (prefabTopping != null)
             {
-                _cacheCream.Items.SeekObjsOps(x => x.Destroy());
-                _cacheCream.Items.Clear();
+                _cacheCream.ActiveItems.ForEach(x => Destroy(x.gameObject));
+                _cacheCream.ActiveItems.Clear();
             }
 
-            if (prefabFxReady != null && _fxReady != null) _fxReady.Destroy();
-            if (prefabTopping != null && _topping != null) _topping.Destroy();
+            if (prefabFxReady != null && _fxReady != null) Destroy(_fxReady.gameObject);
+            if (prefabTopping != null && _topping != null) Destroy(_topping.gameObject);
 
             ConeModel = null;
             ToppingModel = null;
 
-            var d = default(Evdenex.UI.Dif);
-            d.useSlowDown = true;
             // The shake leaves a rotation behind, so the completion callback zeroes it.
-            Evdenex.UI.Dif.Shake(gameObject, 1f, 5f, d).ActionComplete(() => transform.localEulerAngles = Vector3.zero);
+            Shake();
         }
 
         /// <summary>
@@ -89,24 +93,26 @@ namespace Solmeren.Cook
         /// </summary>
         public void AddCream(ACIceCreamModel model)
         {
-            var ic = _cacheCream.Get();
-            ic.iceCream.sr.sprite = model.Image;
+            SolmerenCookIce ic = null;
+            _cacheCream.Retain(x => ic = x);
+            ic.SetModel(model, -1, 0f);
+            ic.sr.sprite = model.Image;
             // The count is read after Get, so it already includes this scoop. With a half-height
             // of 0.5 and three scoops, the new one sits at 0.5 * 2 * 3 = 3.
-            ic.transform.localPosition = new Vector3(0f, prefabIce.iceCream.sr.sprite.bounds.extents.y * 2f * _cacheCream.Items.Count, 0f);
-            Evdenex.UI.Dif.Comeout(ic.gameObject, 0f, new Vector3(0f, ic.iceCream.sr.sprite.bounds.extents.y * 5f, 0f));
+            ic.transform.localPosition = new Vector3(0f, prefabIce.sr.sprite.bounds.extents.y * 2f * _cacheCream.ActiveItems.Count, 0f);
+            ic.sr.gameObject.SetActive(true);
 
             // The ready effect fires only on the exact add that reaches the limit, so later adds
             // do not spawn it again.
-            if (prefabFxReady != null && _cacheCream.Items.Count == _maxCreamStack)
+            if (prefabFxReady != null && _cacheCream.ActiveItems.Count == _maxCreamStack)
             {
-                _fxReady = prefabFxReady.Clone();
-                _fxReady.Replay(true);
+                _fxReady = Instantiate(prefabFxReady, transform);
+                _fxReady.Play();
             }
 
             // The collider grows with the stack so taps on any scoop reach OnPointerClick.
-            GetComponent<BoxCollider2D>().offset = new Vector2(0f, prefabIce.iceCream.sr.sprite.bounds.extents.y * _cacheCream.Items.Count);
-            GetComponent<BoxCollider2D>().size = new Vector2(prefabIce.iceCream.sr.bounds.size.x, prefabIce.iceCream.sr.bounds.size.y * _cacheCream.Items.Count);
+            GetComponent<BoxCollider2D>().offset = new Vector2(0f, prefabIce.sr.sprite.bounds.extents.y * _cacheCream.ActiveItems.Count);
+            GetComponent<BoxCollider2D>().size = new Vector2(prefabIce.sr.bounds.size.x, prefabIce.sr.bounds.size.y * _cacheCream.ActiveItems.Count);
         }
 
         public void AddTopping(ACIceToppingModel model)
@@ -115,10 +121,11 @@ namespace Solmeren.Cook
 
             if (prefabTopping != null)
             {
-                _topping = prefabTopping.Clone();
+                _topping = Instantiate(prefabTopping, transform);
+                _topping.SetModel(model, transform.position);
                 // Sits above the scoop stack plus its own half-height, so the topping rests on top
                 // instead of being centred on the last scoop.
-                _topping.transform.localPosition = new Vector3(0f, (prefabIce.iceCream.sr.sprite.bounds.extents.y * 2f * _cacheCream.Items.Count) + prefabTopping.sr.sprite.bounds.extents.y, 0f);
+                _topping.transform.localPosition = new Vector3(0f, (prefabIce.sr.sprite.bounds.extents.y * 2f * _cacheCream.ActiveItems.Count) + prefabTopping.srTarget.sprite.bounds.extents.y, 0f);
             }
         }
 
@@ -127,14 +134,12 @@ namespace Solmeren.Cook
             ConeModel = model;
 
             srCone.sprite = model.Image;
-            GetComponent<BoxCollider2D>().offset = new Vector2(0f, prefabIce.iceCream.sr.sprite.bounds.extents.y * _cacheCream.Items.Count);
+            GetComponent<BoxCollider2D>().offset = new Vector2(0f, prefabIce.sr.sprite.bounds.extents.y * _cacheCream.ActiveItems.Count);
             // The height covers only one scoop here, unlike AddCream, which scales it by the stack
             // count.
-            GetComponent<BoxCollider2D>().size = new Vector2(prefabIce.iceCream.sr.bounds.size.x, prefabIce.iceCream.sr.bounds.size.y);
+            GetComponent<BoxCollider2D>().size = new Vector2(prefabIce.sr.bounds.size.x, prefabIce.sr.bounds.size.y);
 
-            var d = default(Evdenex.UI.Dif);
-            d.useSlowDown = true;
-            Evdenex.UI.Dif.Shake(gameObject, 1f, 5f, d).ActionComplete(() => transform.localEulerAngles = Vector3.zero);
+            Shake();
         }
 
 
@@ -144,7 +149,7 @@ namespace Solmeren.Cook
         /// </summary>
         public void OnPointerClick(PointerEventData ed)
         {
-            if (_doubleTapCheck.IsDoubleTap())
+            if (_doubleTapCheck.Tap())
                 ClearCurrent();
 
             // OnUpdated must be set before the first tap, because it is invoked without a null
@@ -156,30 +161,40 @@ namespace Solmeren.Cook
         public void Init(SolmerenCookIceCreamController gc, float x)
         {
             _gc = gc;
-            _pulser = GetComponent<SolmerenCookPulser>();
+            _pulser = new SolmerenCookPulser(gameObject, 1f);
 
             _cacheCream = new SolmerenCacheGO<SolmerenCookIce>(prefabIce, parentIce);
-            _cacheCream.PushPrefab();
+            _cacheCream.Reserve();
 
 
-            // The stack limit equals the number of default prefabs on the scoop prefab.
-            _maxCreamStack = prefabIce.iceCream.defaultPrefabs.Count;
+            // The stack limit is the level's number of stacked creams.
+            _maxCreamStack = gc.CurLevel.maxCream;
             
             // Drops the station so the cone sprite's base lines up with the bottom of this
             // transform's sprite height.
-            transform.localPosition = new Vector3(x, -((srCone.sprite.bounds.size.y * .5f) - (transform.GetSpriteHeight() * .5f)), 0f);
+            transform.localPosition = new Vector3(x, -((srCone.sprite.bounds.size.y * .5f) - (srCone.bounds.size.y * .5f)), 0f);
 
             // Two taps within 0.6 s count as a double tap.
             _doubleTapCheck = new SolmerenDoubleTapChecker(0.6f);
         }
 
 
+        /// <summary>
+        /// Rocks the station for a second; the rotation is zeroed at the end.
+        /// </summary>
+        void Shake()
+        {
+            LeanTween.value(gameObject, t => transform.localEulerAngles = new Vector3(0f, 0f, Mathf.Sin(t * 40f) * 5f * (1f - t)), 0f, 1f, 1f)
+                .setOnComplete(() => transform.localEulerAngles = Vector3.zero);
+        }
+
         void Update()
         {
             // Pulsing is left unchanged while the game is not playing.
-            if (!_gc.IsPlaying) return;
+            if (!_gc.IsGameStarted.Value) return;
 
-            if (OrderModel != null && ACIceCreamFeedbackController.Instance.IsInSequence(OrderModel))
+            // Pulses while the ice cream is what the customer at the counter ordered.
+            if (HasCone && _gc.customer?.Order?.IceCreams.Exists(x => !x.IsServed && x.Eq(OrderModel)) == true)
                 _pulser.StartPulse();
             else _pulser.StopPulse();
         }

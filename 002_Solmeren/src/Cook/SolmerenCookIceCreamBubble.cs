@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Evdenex;
+using System.Linq;
 
 namespace Solmeren.Cook
 {
@@ -52,7 +53,7 @@ namespace Solmeren.Cook
 
 
             OrderModel = model;
-            var list = OrderModel.OrderModels;
+            var list = OrderModel.IceCreams.Cast<IOrderModel>().Concat(OrderModel.FoodBeverages).ToList();
 
             // Entries from the old order are not hidden here, so callers should Clear first or
             // they stay visible.
@@ -101,7 +102,7 @@ namespace Solmeren.Cook
                 _iceCreams = new List<SolmerenCookIceCreamBubbleContentIceCream>();
 
             // Reuses the first hidden entry and instantiates a new one only when none is free.
-            var item = _iceCreams.Seek(x => x.transform.localScale == Vector3.zero);
+            var item = _iceCreams.Find(x => x.transform.localScale == Vector3.zero);
             if (item == null)
             {
                 item = Instantiate(prefabIceCream, prefabIceCream.transform.parent);
@@ -118,7 +119,7 @@ namespace Solmeren.Cook
             if (_fbs == null)
                 _fbs = new List<SolmerenCookIceCreamBubbleContentFB>();
 
-            var item = _fbs.Seek(x => x.transform.localScale == Vector3.zero);
+            var item = _fbs.Find(x => x.transform.localScale == Vector3.zero);
             if (item == null)
             {
                 item = Instantiate(prefabFB, prefabFB.transform.parent);

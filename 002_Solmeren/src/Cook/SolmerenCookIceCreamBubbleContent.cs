@@ -51,6 +51,7 @@ namespace Solmeren.Cook
         public override void Init(ISolmerenCookGameController gc, SolmerenCookIceCreamBubble bubble)
         {
             base.Init(gc, bubble);
+            iceCream.Init(gc as SolmerenCookIceCreamController);
         }
 
         public void Set(ACIceCreamOrderModel model, float y)
@@ -64,7 +65,7 @@ namespace Solmeren.Cook
             // Rows that were never set are left untouched.
             if (_model == null) return;
 
-            iceCream.Set(_model.Cone, _model.Topping, _model.Creams);
+            iceCream.Set(_model);
         }
 
         public override void Clear()
@@ -93,11 +94,11 @@ namespace Solmeren.Cook
         public override void Refresh()
         {
             // Refresh reads _model without a null check, so Set must be called before it.
-            if (string.IsNullOrEmpty(_model.FoodOrBeverage)) return;
+            if (string.IsNullOrEmpty(_model.Id)) return;
 
             if (_cacheSprite == null)
-                _cacheSprite = new WResourcesCache<Sprite>(path: Path.Combine("Sprites", _model.FoodOrBeverage),
-                    assetName: _model.FoodOrBeverage);
+                _cacheSprite = new WResourcesCache<Sprite>(path: Path.Combine("Sprites", _model.Id),
+                    assetName: _model.Id);
 
             if(srContent.sprite != _cacheSprite.Load) srContent.sprite = _cacheSprite.Load;
         }

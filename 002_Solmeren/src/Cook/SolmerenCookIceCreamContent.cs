@@ -1,7 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
-using Solmeren.Core.UnityExtension;
-using Solmeren.Extension.Accompany;
 using UnityEngine;
 using Evdenex.Tween;
 
@@ -19,6 +19,8 @@ namespace Solmeren.Cook
         private SolmerenCookIceCreamController _gc;
         private SolmerenCacheGO<SpriteRenderer> _cache;
         private WBezierCurve _mover;
+
+        public bool IsPlaying { get; private set; }
 
         public void Move(Vector2 from, Vector2 to, float duration, Action onDone = null)
         {
@@ -84,128 +86,71 @@ namespace Solmeren.Cook
         /// </summary>
         public SolmerenCookIceCreamContent Set(ACIceCreamOrderModel model)
         {
-            var season = model.Season;
-
-            prefabSr.Do(sr =>
+            Clear();
+            // The cone at the bottom, each cream 0.15 above the one before it, the topping on top.
+            var y = 0f;
+            foreach (var id in new[] { model.ConeId }.Concat(model.CreamIds ?? new List<string>()).Concat(new[] { model.ToppingId }))
             {
-                _cache.AddRange(model.Servings.Select((x, idx) =>
+                if (string.IsNullOrEmpty(id)) continue;
+                _cache.Retain(sr =>
                 {
-                    var c = _cache.Get();
-
-                    // Each serving is raised 0.15 more than the one before it: index 0 is +0.15
-                    // and index 2 is +0.45.
-                    var y = 0.15f * (idx + 1f);
-                    var spacing = 0.9f / season.Call(s => s.ConfigsFlavors.Count, () => 1);
-
-                    foreach (var sprite in season.Call(s => s.ConfigsFlavors, () => { }))
-                    {
-                        c.SetSprite(sprite.GetSprite(x)).Call(sr1 =>
-                        {
-                            {
-                                var position = sr1.transform.position;
-                                position = new Vector3(position.x, position.y + y, position.z);
-                                sr1.transform.position = position;
-                            }
-
-                            {
-                                var localScale = sr1.transform.localScale;
-                                localScale = new Vector3(localScale.x + x, localScale.y + x, localScale.z);
-                                sr1.transform.localScale = localScale;
-                            }
-
-                            {
-                                var parent = transform.parent;
-
-                                // Each serving pushes the parent further back in z. With a parent
-                                // z of 0, index 0 gives -0.11 and index 1 gives -0.21. The value
-                                // comes from the world z but is written to the local position.
-                                var z = parent.position.z - ((0.1f * (idx + 1)) + 0.01f);
-                                var localPosition = parent.localPosition;
-                                localPosition = new Vector3(localPosition.x, localPosition.y, z);
-                                parent.localPosition = localPosition;
-                            }
-                        });
-                    }
-
-                    // The color always resolves to white, whatever the renderer had before.
-                    c.Call(sr1 => sr1.color.Call(color => Color.white), () => Color.white)
-                        .Call(color => c.color = color);
-
-                    return c;
-                }));
-            });
-
-            var season1 = model.Season;
-            srTopping.Do(sr =>
-            {
-                if (season1 && season1.PrefabToppings != null)
-                {
-                    // Toppings whose cooked ID matches no season prefab are dropped by SkipNull,
-                    // so the topping count can be lower than model.Toppings.
-                    var prefabs = model.Toppings.Select(x =>
-                            season1.PrefabToppings.FirstOrDefault(t => t.ConfigTopping.CookedId.Equals(x.ID)))
-                        .SkipNull()
-                        .Select(x => x.GetSprite(model));
-
-                    _cache.AddRange(
-                        prefabs.Select(x =>
-                        {
-                            var c = _cache.Get()
-                                .SetSprite(x)
-                                .Call(sr1 =>
-                                {
-                                    // Each topping renderer grows by 0.1 on x and y on top of its
-                                    // current scale.
-                                    var localScale = sr1.transform.localScale;
-                                    localScale = new Vector3(localScale.x + 0.1f, localScale.y + 0.1f,
-                                        localScale.z);
-                                    sr1.transform.localScale = localScale;
-                                }
-                            );
-                            // Toppings take the season color, or white when there is no season.
-                            c.color = season1.Call(s => s.Color.GetColor(Color.white), () => Color.white);
-                            return c;
-                        })
-                    );
-                }
-            });
+                    sr.sprite = Resources.Load<Sprite>(id);
+                    sr.color = Color.white;
+                    sr.transform.localPosition = new Vector3(0f, y, 0f);
+                });
+                y += 0.15f;
+            }
             return this;
         }
 
 
         public SolmerenCookIceCreamContent Set(ACFoodBeverageOrderModel model)
         {
-            prefabSr.Do(sr =>
-            {
-                _cache.AddRange(model.Servings.Select(x =>
-                {
-                    var season = model.Season;
-                    // Every serving uses the last ice-cream prefab of the season, so each one gets
-                    // the same sprite on its own renderer.
-                    var original = season.Call(s => s.PrefabIceCream, () => { }).Last();
-                    var spr = original.Call(s => s.GetSprite(model.BoostServ), () => { });
-                    return _cache.Get().SetSprite(spr);
-                }));
-            });
+            Clear();
+            _cache.Retain(sr => sr.sprite = Resources.Load<Sprite>(model.Id));
             return this;
+        }
+
+        public void Clear()
+        {
+            while (_cache.ActiveItems.Count > 0) _cache.Release(sr => sr.sprite = null);
+        }
+
+        /// <summary>
+        /// Shows the order at the ice cream station and flies it to the customer at the counter;
+        /// onDone runs when it lands.
+        /// </summary>
+        public IEnumerator AnimateIceOrdered(ACIceCreamOrderModel order, Action onDone)
+        {
+            Set(order);
+            IsPlaying = true;
+            var landed = false;
+            Move(_gc.iceCream.transform.position, _gc.customer != null ? (Vector2)_gc.customer.character.transform.position : (Vector2)transform.position, 0.5f, () => landed = true);
+            while (!landed) yield return null;
+            onDone?.Invoke();
+        }
+
+        /// <summary>
+        /// The customer takes the ice cream: the content empties.
+        /// </summary>
+        public void AnimateToThank(SolmerenCookIceCreamCustomer customer)
+        {
+            customer?.OnServed();
+            Clear();
+            IsPlaying = false;
         }
 
         public void Init(SolmerenCookIceCreamController gc)
         {
             _gc = gc;
-        }
-
-        private void Update()
-        {
-            // Every frame the sprite on each cached renderer is cleared, so the content only shows
-            // if it is set again that frame.
-            _cache.Cache((x) => x.sprite = null);
+            _cache = new SolmerenCacheGO<SpriteRenderer>(prefabSr, transform);
+            _mover = GetComponent<WBezierCurve>() ?? gameObject.AddComponent<WBezierCurve>();
         }
 
         private void RetainCache()
         {
             // Retained renderers snap back to this object's local origin.
-            _cache.Retain((c, g) => c.transform.localPosition = Vector3.zero);
+            _cache.ActiveItems.ForEach(c => c.transform.localPosition = Vector3.zero);
         }
     }
 }

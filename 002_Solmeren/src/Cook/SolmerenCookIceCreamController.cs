@@ -8,15 +8,12 @@ using Evdenex.Core;
 using Evdenex.Generic;
 using Solmeren.CharacterBuilding;
 using Solmeren.Cook.IceCream;
-using Evdenex.Audio;
 using Evdenex.TwoDee;
-using Evdenex.Serializable;
 using Evdenex.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Evdenex.Util;
-using static Evdenex.ListExt;
+using Evdenex.ListExt;
 
 namespace Solmeren.Cook {
     /** Controller for the Ice Cream business. */
@@ -96,7 +93,7 @@ namespace Solmeren.Cook {
 
         public ACIceCreamLevelModel CurLevel => gameModel?.curIceCreamLevel;
         
-        public List<SolmerenCookIceCreamCustomer> CurActiveCustomers => _customerSpawner?.ActiveCustomers;
+        public List<SolmerenCookIceCreamCustomer> CurActiveCustomers => _customerSpawner?.CurCustomers;
         
         public ServeType CurServeType => CurLevel?.serveType ?? default;
         
@@ -141,10 +138,10 @@ namespace Solmeren.Cook {
         public bool HasCupcake => cupcakeArea.isActiveAndEnabled;
 
         public bool CanTrash {
-            get => YesOrNo;
+            get => !CurLevel.cantTrash;
         }
         public bool CanAngry {
-            get => YesOrNo;
+            get => !CurLevel.cantAngry;
         }
 
         /// <summary>
@@ -156,11 +153,11 @@ namespace Solmeren.Cook {
         public int CurServeValue {
             get {
                 var ret = 0;
-                var coins = hudEarnedCoins;
+                var coins = DataProvider.CookConfig;
                 if (CurServeType == ServeType.IceCream || CurServeType == ServeType.IceCreamMilkshake) {
                     foreach (var i in gameModel.curIceCreamOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
-                        Find(x => x.item.name == i.item.name);
+                        Find(x => x.item.name == i.GetItem().name);
                         var ic = levelModel.item as ACIceCreamModel;
                         // For example, 2 creams with iceCreamCost set to 3 give 6, whatever the
                         // items' own values are.
@@ -169,16 +166,16 @@ namespace Solmeren.Cook {
 
                     foreach (var i in gameModel.curFbOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
-                        Find(x => x.item.name == i.item.name);
-                        var tp = levelModel.item as SolmerenCookDrink;
+                        Find(x => x.item.name == i.GetItem().name);
+                        var tp = levelModel.item as ACFoodBeverageModel;
                         ret += (coins.iceCreamToppingCost > 0) ? coins.iceCreamToppingCost : tp.value;
                     }
                 }
                 if (CurServeType == ServeType.Milkshake || CurServeType == ServeType.IceCreamMilkshake) {
                     foreach (var i in gameModel.curFbOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
-                        Find(x => x.item.name == i.item.name);
-                        var tp = levelModel.item as SolmerenCookDrink;
+                        Find(x => x.item.name == i.GetItem().name);
+                        var tp = levelModel.item as ACFoodBeverageModel;
                         ret += (coins.ccCost > 0) ? coins.ccCost : tp.value;
                     }
                 }
@@ -186,8 +183,8 @@ namespace Solmeren.Cook {
                 if (CurServeType == ServeType.Cupcake) {
                     foreach (var i in gameModel.curFbOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
-                        Find(x => x.item.name == i.item.name);
-                        var cu = levelModel.item as SolmerenCookOvenProduct;
+                        Find(x => x.item.name == i.GetItem().name);
+                        var cu = levelModel.item as SolmerenCookOvenProductModel;
                         ret += cu.value;
                     }
                 }
@@ -218,22 +215,23 @@ namespace Solmeren.Cook {
         public void Resume() {
             IsPaused.Value = false;
             _sfx?.UnpauseAll();
-            // Resuming resets the tracker rather than continuing it. The elapsed time itself comes
-            // from gameModel.
+            // Resuming runs the tracker on from the time it had counted.
             _countdown.Reset();
         }
 
         public virtual void SetNextLevel() {}
         
-        public virtual void Restart() {}
+        public virtual void Restart() => OnRestart?.Invoke();
         
         public virtual void BackOut() {}
         
         public virtual CharacterModel GetCharacterModel() => 
-            DataProvider?.CharacterConfig.Model;
+            characterConfig.GetRandomCharModel();
 
         public bool UseCandy() {
-            if (hudEarnedCoins.CanUseCandy()) {
+            if (DataProvider.Candies > 0) {
+                DataProvider.Candies--;
+                customer?.FillMax();
                 hudCantAngry.Validate(true);
                 OnUseCandy?.Invoke();
                 return true;
@@ -264,8 +262,8 @@ namespace Solmeren.Cook {
             // The milkshake is only mixed once both the first cream and the first food or beverage
             // of the order have been served into the area. Both order lists must be non-empty.
             void Moisturize() {
-                var iceCream = gameModel.curIceCreamOrder[0].item.name;
-                var fAndB = gameModel.curFbOrder[0].item.name;
+                var iceCream = gameModel.curIceCreamOrder[0].GetItem().name;
+                var fAndB = gameModel.curFbOrder[0].GetItem().name;
                 if (milkshakeArea.IsServed(iceCream) &&
                     milkshakeArea.IsServed(fAndB)) {
                     
@@ -279,7 +277,7 @@ namespace Solmeren.Cook {
                 switch (CurServeType)
                 {
                     case ServeType.IceCream:
-                        if (!iceCream.HasTopping) Serve(gameModel.curIceCreamOrder[0]);
+                        if (gameModel.GetIceCreamOrderNotComplete() is ACIceCreamOrderModel order && order.Eq(iceCream.OrderModel)) Serve(order);
                         break;
                         
                     case ServeType.IceCreamMilkshake:
@@ -287,9 +285,9 @@ namespace Solmeren.Cook {
                         {
                             Moisturize();
                         }
-                        else
+                        else if (gameModel.GetIceCreamOrderNotComplete() is ACIceCreamOrderModel mixed && mixed.Eq(iceCream.OrderModel))
                         {
-                            Serve(gameModel.curIceCreamOrder[0]);
+                            Serve(mixed);
                         }
                         break;
                 }
@@ -301,6 +299,7 @@ namespace Solmeren.Cook {
         
         public void OnTrashIceCream() {
             if (CanTrash) {
+                trash.OnTrash();
                 DataProvider.HandleIceCreamTrashEvent();
                 DestroyControlIceCream();
                 stateController.ResetState();
@@ -309,13 +308,10 @@ namespace Solmeren.Cook {
                 // can't-trash objective is flagged, except in Milkshake mode.
                 ++iceCreamTrashedCount;
                 
-                EarnedCoins.Value += hudEarnedCoins.iceCreamTrashCost;
+                EarnedCoins.Value += DataProvider.CookConfig.iceCreamTrashCost;
                 
                 if (!IsGameOver.Value && !IsGameComplete.Value)
                 {
-                    hudEarnedCoins.Validate(false);
-                    hudEarnedCoins.ValidateServe(false);
-                    
                     switch (stateController.IceCurrentState)
                     {
                         case IceCreamState.Served:
@@ -323,7 +319,6 @@ namespace Solmeren.Cook {
                             
                         case IceCreamState.Ordering:
                         case IceCreamState.Producing:
-                            hudEarnedCoins.CancelTimer();
                             break;
                     }
                 }
@@ -378,15 +373,15 @@ namespace Solmeren.Cook {
                         if (iceCream.HasTopping) return;
                         if (cone.isActiveAndEnabled)
                             cone.Select(() => {
-                                if (iceCream.HasCreams && !iceCream.HasTopping) {
+                                if (iceCream.HasCream && !iceCream.HasTopping) {
                                 
                                     cone.Fly(iceCream, () => {
-                                        iceCream.ShowCone();
+                                        iceCream.SetConeModel(cone.Model);
                                     });
                                 }else {
                                     iceCone.transform.SetAsLastSibling();
                                     iceCone.MakeBounce(null, () => {
-                                        iceCream.ShowCone();
+                                        iceCream.SetConeModel(iceCone.Model);
                                     });
                                 }
                             });
@@ -404,7 +399,7 @@ namespace Solmeren.Cook {
                     case ServeType.IceCream:
                         if ((!iceCream.HasTopping) && (toppingBox.isActiveAndEnabled))
                             toppingBox.Select(() => {
-                                iceCream.Topping = toppingBox.Model.name;
+                                iceCream.AddTopping(toppingBox.Model);
                                 toppingBox.Detach(() => {
                                     toppingBox.enabled = false;
                                     toppingBox.transform.SetAsFirstSibling();
@@ -418,6 +413,7 @@ namespace Solmeren.Cook {
         public bool OnSelectMilkshake(SolmerenCookDrink milkshake) {
             if (iceCream.IsEnableSelection) {
                 switch (CurServeType) {
+                    case ServeType.IceCreamMilkshake:
                     case ServeType.Milkshake:
                         if (milkshake.isActiveAndEnabled) {
                             milkshake.Select(() => {
@@ -435,13 +431,12 @@ namespace Solmeren.Cook {
             return false;
         }
         
-        void OnMilkshakeServeComplete(SolmerenFlyBehavior fly) {
-            iceCream.TryStopDropping();
+        void OnMilkshakeServeComplete(SolmerenCookDrink fly) {
             if (milkshakeArea.SelectedMilkshake.Value is ACFoodBeverageModel orderTp) {
                 
                 IOrderModel orderModel = gameModel.GetFoodOrderNotComplete();
-                if (orderModel.GetItem() == orderTp) {
-                    ConfirmOrder();
+                if (orderModel != null) {
+                    HandleOrder(customer, orderModel, fly.transform.position);
                 }
             }
         }
@@ -468,17 +463,13 @@ namespace Solmeren.Cook {
 
                                         if (!toSameParent) return;
 
-                                        var ccAnim = cupcake.head.GetComponent<SolmerenCookOvenTapToFlip>();
-                                        ccAnim.enabled = false;
-                                        ccAnim.DisableCollider();
-                                        
                                         IOrderModel orderModel = gameModel.GetFoodOrderNotComplete();
-                                        if (orderModel.GetItem() == cupcake.Model) {
-                                            ConfirmOrder();
+                                        if (orderModel != null) {
+                                            HandleOrder(customer, orderModel, cupcake.transform.position);
                                             return;
                                         }
                                     
-                                        cupcake.participant.PlayFromStart(SolmerenCookCommonSfx.Splat);
+                                        _sfx?.Play(SolmerenCookCommonSfx.Splat);
                                     });
                                 }                                    
                             );
@@ -486,7 +477,7 @@ namespace Solmeren.Cook {
                             return true;
                         }
                         
-                        cupcake.participant.PlayFromStart(SolmerenCookCommonSfx.Splat);
+                        _sfx?.Play(SolmerenCookCommonSfx.Splat);
                     break;
                 }
             }
@@ -494,6 +485,14 @@ namespace Solmeren.Cook {
         }
 
         public virtual void InitSceneController(ISceneStarter sceneStarter) {
+            DataProvider = sceneStarter.GetController<ICookIceCreamDataProvider>();
+            _sfx = sceneStarter.GetSceneController<ISceneAudioController>();
+            gameModel = new SolmerenCookIceCreamGameModel(this);
+            IsGameStarted = new WObservable<bool>();
+            IsGameOver = new WObservable<bool>();
+            IsGameComplete = new WObservable<bool>();
+            IsPaused = new WObservable<bool>();
+            EarnedCoins = new WObservable<int>();
             IsGameStarted.AddListenerOnce         (assignGameStarted);
             // A true IsGameOver calls SetGameOver(false), and a true IsGameComplete calls
             // SetGameOver(true). Both handlers are registered with AddListenerOnce.
@@ -505,35 +504,15 @@ namespace Solmeren.Cook {
             });
             IsPaused.AddListenerOnce              (assignPaused);
             EarnedCoins.AddListenerOnce           (OnCoinEarned);
-            hudEarnedCoins.AttachAssignments(EarnedCoins);
-            candyJar.AttachAssignments(EarnedCoins);
 
-            DataProvider.OnPropertyChanged((handler, args) => {
-                if ( args.PropertyName == nameof(DataProvider.LocaleSystem) && DataProvider.LocaleSystem != default )
-                    _locale = new WLocaleSystem(DataProvider.LocaleSystem);
-                else if ( _locale != default && args.CollectionName == nameof(DataProvider.FxAssetPaths) && DataProvider.FxAssetPaths[DataProvider.CurLevelIdx] != default )
-                    _fxPool?.InjectTo(gameObject);
-            });
-
-            if ( DataProvider.LocaleSystem != default )
-                _locale = new WLocaleSystem(DataProvider.LocaleSystem);
-
-            // Everything inside this handler is wired onto the first spawned customer only. The
-            // handler clears itself, and OnCustomerServed, at its end, so customers spawned later
-            // get none of these callbacks from here.
+            // Everything inside this handler is wired onto every spawned customer, which then
+            // gets its first order.
             OnCustomerSpawned = customer => {
-                hudEarnedCoins.Validate(false);
-                hudEarnedCoins.ValidateServe(false);
-                
                 customer.OnComplete = () => {
-                    hudEarnedCoins.CancelTimer();
-                    // When the level is failed, the order state is evaluated and the result
-                    // recorded first. The level then ends as a loss after 1.3 seconds, so no
+                    // When the level is failed, it ends as a loss after 1.3 seconds, so no
                     // further customer is spawned.
                     if (gameModel.IsLevelFailed()) {
                         DestroyControlIceCream();
-                        gameModel.EvaluateIceCreamMilkOrder();
-                        gameModel.UpdateOrderResult();
                         StartCoroutine(new WWait(1.3f, () => {
                             SetGameOver(false);
                             customer.Leave();
@@ -541,37 +520,30 @@ namespace Solmeren.Cook {
                         return;
                     }
                     
-                    if (_customerSpawner && _customerSpawner.WaitingCustomers.Count > 0)
-                        _customerSpawner.SpawnCustomer(gameModel.GetWeightedSpawnPosExcept(new[] {customer.queuePosition}));
-                    else
+                    if (_customerSpawner != null && CurLevel.orderSpawn > 0)
+                        _customerSpawner.SpawnCustomer(gameModel.GetWeightedSpawnPosExcept(new[] {customer.OccupiedSpotIndex}));
+                    else if (CurActiveCustomers.Count == 0)
                         StartCoroutine(new WWait(1.3f, () => {
-                            SetGameOver(true);
+                            SetGameOver(gameModel.IsMissionCompleted());
                             customer.Leave();
                         }));
                 
                 };
                 customer.OnOrderMade = () => {
-                    hudEarnedCoins.Validate(true);
                 };
                 customer.OnServe = HandleOrder;
-                // When the customer leaves, a new order is tried for the same customer.
-                // GenerateOrder returns null once the mission is complete, and only then does the
-                // customer really leave. CheckGameComplete runs on both paths.
+                // Once the whole order is served the level checks its goal and the customer leaves;
+                // an angry customer leaves too and breaks the can't-angry rule.
                 customer.OnLeave = () => {
-                    var newOrder = GenerateOrder();
-                    if (newOrder != null) {
-                        CheckGameComplete();
-                        customer.activeOrderModel = newOrder;
-                        customer.ProcessOrder();
-                        return;
-                    }
-                    
                     CheckGameComplete();
                     customer.Leave();
                 };
+                customer.OnAngry = () => {
+                    hudCantAngry.Validate(true);
+                    customer.Leave();
+                };
 
-                OnCustomerSpawned = null;
-                OnCustomerServed = null;
+                GenerateOrder();
             };
             
             // Handlers are added with += and never removed here, so each call to
@@ -594,6 +566,9 @@ namespace Solmeren.Cook {
         /// </summary>
         protected void StartGame() {
             gameModel.GenerateLevel();
+            IsGameOver.Value = IsGameComplete.Value = false;
+            CPCLock = null;
+            Violation = ViolationType.None;
             
             PlayTapSfx();
 
@@ -612,24 +587,20 @@ namespace Solmeren.Cook {
             
             _sfx?.Play(playClip, isLoop: true, fadeInFor: 1.5f);
             
-            var lvlProgress = HUD.HUDIceCreamLevels?.GetNextLvlUnCompleted(DataProvider.CurLevelIdx);
-            if (lvlProgress != null) lvlProgress.ValidateImage(false);
-            
             stateController.ResetState();
 
             iceCreamTrashedCount = 0;
-            _customerSpawner = new SolmerenCookCustomerSpawner<SolmerenCookIceCreamCustomer>(prefabCustomer, parentCustomer, DataProvider.CookConfig.
-                SpawnConfigs[DataProvider.CurLevelIdx].timeSpawns, DataProvider.CookConfig.
-                SpawnConfigs[DataProvider.CurLevelIdx].posSpawns);
-            // The spawner is rebuilt from the spawn configuration for the current level index.
-            // That index must be within the bounds of SpawnConfigs.
-            _customerSpawner.SpawnCustomer();
-            
             // The stations and the countdown are only rebuilt if the game is not over, or if time
             // ran out. _isTimeOut is cleared before the new tracker starts, so Update resumes
             // ticking.
             if (!IsGameOver.Value || _isTimeOut) {
                 _orderAnims = new Queue<SolmerenCookIceCreamContent>();
+                iceCream.Init(this, iceCream.transform.localPosition.x);
+                iceCream.OnUpdated = () => OnTapIceCream();
+                iceBoxes.ForEach(b => b.Init(this));
+                iceCones.ForEach(c => c.Init(this));
+                iceCone.Init(this);
+                toppingBoxes.ForEach(b => b.Init(this));
                 
                 InitIceBoxes();
                 InitIceCones();
@@ -645,7 +616,17 @@ namespace Solmeren.Cook {
                     gameModel.GetIceCreamLvlTimeoutInSecs, CheckTimeOut, repeats: true);
                 _countdown.Init();
                 _countdown.Reset();
+                hudTimer.Tracker = _countdown;
             }
+            
+            _customerSpawner = new SolmerenCookCustomerSpawner<SolmerenCookIceCreamCustomer>(new SolmerenCookCustomerSpawner<SolmerenCookIceCreamCustomer>.InitOptions {
+                GameController = this, CharacterConfig = characterConfig, PrefabCustomer = prefabCustomer, ParentCustomer = parentCustomer,
+                MaxSpawn = CurLevel.maxCustomer, PatienceSpeed = CurLevel.patienceSpeed, GetCharacterModel = GetCharacterModel });
+            _customerSpawner.OnSpawn = c => OnCustomerSpawned?.Invoke(c);
+            _customerSpawner.OnFinalized = CheckGameComplete;
+            // The spawner is rebuilt for the current level and fills the queue; orders are made
+            // from what the stations hold.
+            _customerSpawner.SpawnCustomer();
             
             _delayStartGame = null;
         }
@@ -655,6 +636,7 @@ namespace Solmeren.Cook {
             // CheckTimeOut cannot fire again after the level has ended. It also does nothing
             // before StartGame has created the tracker.
             if (!CanUpdateGameProgress && _countdown != null) _countdown.Update();
+            if (_countdown != null && CurLevel.HasTimeLimit) hudTimer.SetText(TimeSpan.FromSeconds(Mathf.CeilToInt(_countdown.TimeLeft)).ToString(@"m\:ss"));
         }
         
         /// <summary>
@@ -665,7 +647,7 @@ namespace Solmeren.Cook {
             if (gameModel.IsMissionCompleted()) return null;
             
             var order = gameModel.CreateOrder();
-            CurActiveCustomers.Last().activeOrderModel = order;
+            CurActiveCustomers.Last().SetOrder(order);
             CurActiveCustomers.Last().ProcessOrder();
             return order;
         }
@@ -673,10 +655,10 @@ namespace Solmeren.Cook {
         void HandleOrder(SolmerenCookIceCreamCustomer customer, IOrderModel orderModel, Vector2 fromPos) {
             // Only the customer currently being served, the spawner's Servant, can be credited,
             // and a null order is ignored.
-            if (customer != _customerSpawner.Servant || orderModel == null)
+            if (customer != _customerSpawner.CurCustomers.FirstOrDefault() || orderModel == null)
                 return;
             
-            switch (DataProvider.CurServeType) {
+            switch (CurServeType) {
                     
                 case ServeType.IceCream: {
                     IOrderModel iceCreamOrder = gameModel.GetIceCreamOrderNotComplete();
@@ -684,12 +666,12 @@ namespace Solmeren.Cook {
                     // Coins are credited only when the served order is the same object as the next
                     // incomplete ice cream order.
                     if (iceCreamOrder != null && orderModel == iceCreamOrder)
-                        EarnedCoins.Value   += hudEarnedCoins.iceCreamCost;
+                        EarnedCoins.Value   += DataProvider.CookConfig.iceCreamCost;
                     break;
                 }
                     
                 case ServeType.Milkshake:
-                    EarnedCoins.Value   += hudEarnedCoins.ccCost;
+                    EarnedCoins.Value   += DataProvider.CookConfig.ccCost;
                     break;
                     
                 case ServeType.IceCreamMilkshake: {
@@ -697,19 +679,18 @@ namespace Solmeren.Cook {
                     // item: an ice cream model pays iceCreamCost and a food or beverage model pays
                     // ccCost. Any other item type pays nothing.
                     switch (orderModel.GetItem()) {
-                        case ACIceCreamModel _: EarnedCoins.Value += hudEarnedCoins.iceCreamCost;     			break;
-                        case ACFoodBeverageModel _: EarnedCoins.Value += hudEarnedCoins.ccCost; 				break;
+                        case ACIceCreamModel _: EarnedCoins.Value += DataProvider.CookConfig.iceCreamCost;     			break;
+                        case ACFoodBeverageModel _: EarnedCoins.Value += DataProvider.CookConfig.ccCost; 				break;
                     }
                     break;
                 }
             }
             
-            CheckOrder(customer);
+            CheckOrder(customer, orderModel);
         }
         
-        void CheckOrder(SolmerenCookIceCreamCustomer customer) {
+        void CheckOrder(SolmerenCookIceCreamCustomer customer, IOrderModel served = null) {
             void sub() {
-                hudEarnedCoins.CancelTimer();
                 DestroyControlIceCream();
                 customer.ProcessLeaving();
             }
@@ -718,7 +699,7 @@ namespace Solmeren.Cook {
                 case ServeType.IceCream: {
                     var iceCreamOrder = gameModel.GetIceCreamOrderNotComplete();
                         
-                    if (iceCreamOrder != null) ConfirmOrder();
+                    if (iceCreamOrder != null) ConfirmOrder(iceCreamOrder);
                     
                     if (gameModel.IsIceCreamOrderingComplete())
                         sub();
@@ -726,28 +707,29 @@ namespace Solmeren.Cook {
                 }
 
                 case ServeType.IceCreamMilkshake: {
-                    var foodOrder = gameModel.GetFoodOrderNotComplete();
+                    // The item just served is the one confirmed: its ice cream or its milkshake.
+                    var foodOrder = served ?? gameModel.GetFoodOrderNotComplete();
                     // From level index 5 onward, an existing pending food order is replaced with a
                     // random one: a drink or an ice cream, each with odds of 5 in 10.
                     if (foodOrder == default || DataProvider.CurLevelIdx >= 5) {
-                        var orderType = IvyRandom.Range(10) < 5;
+                        var orderType = UnityEngine.Random.Range(0, 10) < 5;
                         if(Equals(orderType,true)){
-                             foodOrder = new ACFoodBeverageOrderModel(DataProvider.WeightedRandFoodBeverage);
+                             foodOrder = ACFoodBeverageOrderModel.CreateMilkshake(DataProvider.CurLevelIdx);
                         }
                         else {
-                            foodOrder = new ACIceCreamOrderModel(null, DataProvider.WeightedRandIceCream, 0.1f);
+                            foodOrder = new ACIceCreamOrderModel { ConeId = CurLevel.coneLevel.id, CreamIds = GetRandomCreams() };
                             foodOrder.AttachTo(customer);
                         }
                     }
                     
                     // An ice cream order served while the ice cream has toppings but no cream is
                     // thrown away without being confirmed.
-                    if (foodOrder?.GetItem() is ACIceCreamModel && iceCream.isActiveAndEnabled && iceCream.Toppings.IsNotNull() && !iceCream.HasCream) {
+                    if (foodOrder?.GetItem() is ACIceCreamModel && iceCream.isActiveAndEnabled && iceCream.HasTopping && !iceCream.HasCream) {
                         DestroyControlIceCream();
                         return;
                     }
                         
-                    if (foodOrder != null) ConfirmOrder();
+                    if (foodOrder != null) ConfirmOrder(foodOrder);
                     
                     if (gameModel.IsIceCreamMilkshakeOrderingComplete())
                         sub();
@@ -757,11 +739,11 @@ namespace Solmeren.Cook {
                 case ServeType.Milkshake: {
                     var foodOrder = gameModel.GetFoodOrderNotComplete();
                     if (foodOrder == default) {
-                        foodOrder = new ACFoodBeverageOrderModel(DataProvider.WeightedRandFoodBeverage);
+                        foodOrder = ACFoodBeverageOrderModel.CreateMilkshake(DataProvider.CurLevelIdx);
                         foodOrder.AttachTo(customer);
                     }
                         
-                    ConfirmOrder();
+                    ConfirmOrder(foodOrder);
 
                     if (gameModel.IsMilkshakeOrderingComplete())
                         sub();
@@ -771,11 +753,11 @@ namespace Solmeren.Cook {
                 case ServeType.Cupcake: {
                     var cupcakeOrder = gameModel.GetCupcakeOrderNotComplete();
                     if (cupcakeOrder == default) {
-                        cupcakeOrder = new ACFoodBeverageOrderModel(DataProvider.WeightedRandFoodBeverage);
+                        cupcakeOrder = ACFoodBeverageOrderModel.CreateCupcake(DataProvider.CurLevelIdx);
                         cupcakeOrder.AttachTo(customer);
                     }
                         
-                    ConfirmOrder();
+                    ConfirmOrder(cupcakeOrder);
 
                     if (gameModel.IsCupcakeOrderingComplete())
                         sub();
@@ -812,9 +794,9 @@ namespace Solmeren.Cook {
         /// </summary>
         int IceCreamCost(ACIceCreamOrderModel orderModel) {
             switch (orderModel.endToppingCheckResult) {
-                case WordMatchResult.Perfect: return hudEarnedCoins.iceCreamCost;
-                case WordMatchResult.Minor: return hudEarnedCoins.victory90Cost;
-                case WordMatchResult.Major: return hudEarnedCoins.victory50Cost;
+                case WordMatchResult.Perfect: return DataProvider.CookConfig.iceCreamCost;
+                case WordMatchResult.Minor: return DataProvider.CookConfig.victory90Cost;
+                case WordMatchResult.Major: return DataProvider.CookConfig.victory50Cost;
             }
             
             return 0;
@@ -822,9 +804,9 @@ namespace Solmeren.Cook {
         
         int FnBCost(ACFoodBeverageOrderModel orderModel) {
             switch (orderModel.endToppingCheckResult) {
-                case WordMatchResult.Perfect: return hudEarnedCoins.ccCost;
-                case WordMatchResult.Minor: return hudEarnedCoins.victory90Cost;
-                case WordMatchResult.Major: return hudEarnedCoins.victory50Cost;
+                case WordMatchResult.Perfect: return DataProvider.CookConfig.ccCost;
+                case WordMatchResult.Minor: return DataProvider.CookConfig.victory90Cost;
+                case WordMatchResult.Major: return DataProvider.CookConfig.victory50Cost;
             }
 
             return 0;
@@ -833,14 +815,14 @@ namespace Solmeren.Cook {
         
         
         bool YesOrNo {
-            get => CurrentCustomerId.Value != null;
+            get => customer != null;
         }
         
         void CheckGameComplete() {
             if (!gameModel.IsMissionCompleted()) return;
             
             InvokeCPCOnce((time, reason) => {
-                this.audioSource.PlayFromStart(SolmerenCookCommonSfx.SuccessClip);
+                _sfx?.Play(SolmerenCookCommonSfx.SuccessClip);
                 EarnedCoins.Value += time;
                 SetGameOver(true);            
             });
@@ -851,7 +833,7 @@ namespace Solmeren.Cook {
         /// of the time.
         /// </summary>
         List<string> GetRandomCreams() {
-            var listNum = IvyRandomize.GetRandomIdx(
+            var listNum = GetRandomIdx(
                 new[] { 1, 2, 3 },
                 new [] { 3.0f, 5.0f, 2.0f }
                 );
@@ -859,13 +841,13 @@ namespace Solmeren.Cook {
             switch (listNum) {
                 case 1: return (from i in CurLevel.itemLevels 
                     where i.item is ACIceCreamModel select i.item.name)
-                    .RndNonRepeatingSlct(1);
+                    .OrderBy(_ => UnityEngine.Random.value).Take(1).ToList();
                 case 2: return (from i in CurLevel.itemLevels 
                     where i.item is ACIceCreamModel select i.item.name)
-                    .RndNonRepeatingSlct(2);
+                    .OrderBy(_ => UnityEngine.Random.value).Take(2).ToList();
                 case 3: return (from i in CurLevel.itemLevels 
                     where i.item is ACIceCreamModel select i.item.name)
-                    .RndNonRepeatingSlct(3);
+                    .OrderBy(_ => UnityEngine.Random.value).Take(3).ToList();
             }
             
             return null;
@@ -873,14 +855,16 @@ namespace Solmeren.Cook {
         
         string GetRandomTopping() =>
             (from i in gameModel.GetFbLvlItems() 
-            where i.item is SolmerenCookDrink select i.item.name).RndNonRepeatingSlct();
+            where i.item is SolmerenCookDrinkModel select i.item.name).OrderBy(_ => UnityEngine.Random.value).FirstOrDefault();
         
         SolmerenCookIceCreamContent GetOrderAnim() {
-            // An animation is reused only while the one at the front of the queue is still
-            // playing. Otherwise a new one is instantiated, and the queue keeps growing.
-            if (_orderAnims.Count > 0 && _orderAnims.Peek().participant.State != WParticipant.PlayState.Stopped)
+            // The animation at the front of the queue is reused once it has stopped playing.
+            // Otherwise a new one is instantiated.
+            if (_orderAnims.Count > 0 && !_orderAnims.Peek().IsPlaying)
                 return _orderAnims.Dequeue();
-            return Instantiate(prefabOrderAnim, parentOrderAnim);
+            var oa = Instantiate(prefabOrderAnim, parentOrderAnim);
+            oa.Init(this);
+            return oa;
         }
         
         void RetainOrderAnim(SolmerenCookIceCreamContent oa) => _orderAnims.Enqueue(oa);
@@ -900,7 +884,7 @@ namespace Solmeren.Cook {
                         break;
                     case 1:
                         various[1] = iceBoxes[1].label;
-                        switch(IvyRandom.Range(5)) {
+                        switch(UnityEngine.Random.Range(0, 5)) {
                             case 0:
                                 iceBoxes[i].model = CurLevel.itemLevels.
                                 Find(x => x.item.name == "c0039").item as ACIceCreamModel;
@@ -925,7 +909,7 @@ namespace Solmeren.Cook {
                         break;
                     case 2:
                         various[2] = iceBoxes[2].label;
-                        switch(IvyRandom.Range(3)) {
+                        switch(UnityEngine.Random.Range(0, 3)) {
                             case 0:
                                 iceBoxes[i].model = CurLevel.itemLevels.
                                 Find(x => x.item.name == "c0025").item as ACIceCreamModel;
@@ -950,56 +934,71 @@ namespace Solmeren.Cook {
         
         void InitIceCones() {
             foreach (var cone in iceCones) {
-                cone.Configure(new ACIceCreamInfo(CurLevel, CurLevel.coneLevel.item));
+                cone.SetModel(CurLevel.coneLevel.item as ACIceConeModel);
             }
             
-            iceCone.Configure(new ACIceCreamInfo(CurLevel, CurLevel.coneLevel.item));
+            iceCone.SetModel(CurLevel.coneLevel.item as ACIceConeModel);
         }
 
         void InitIceToppings() {
             
                 foreach(var m in toppingBoxes)
                 {
+                    var tm = CurLevel.itemLevels.Find(x => x.id == m.id)?.item as ACIceToppingModel;
+                    m.gameObject.SetActive(tm != null);
+                    if (tm == null) continue;
+                    m.SetModel(tm, true);
                     m.SetCaption();
-                    switch (m.model.name)
+                    switch (m.Model.name)
                     {
                         case @"il0001":
-                            m.modelImg.sprite = Resources.Load<Sprite>(@"il0001");
+                            m.srFill.sprite = Resources.Load<Sprite>(@"il0001");
                             break;
                         case @"il0002":
-                            m.modelImg.sprite = Resources.Load<Sprite>(@"il0002");
+                            m.srFill.sprite = Resources.Load<Sprite>(@"il0002");
                             break;
                         case @"il0003":
-                            m.modelImg.sprite = Resources.Load<Sprite>(@"il0003");
+                            m.srFill.sprite = Resources.Load<Sprite>(@"il0003");
                             break;
                         case @"il0004":
-                            m.modelImg.sprite = Resources.Load<Sprite>(@"il0004");
+                            m.srFill.sprite = Resources.Load<Sprite>(@"il0004");
                             break;
                         case @"il0005":
-                            m.modelImg.sprite = Resources.Load<Sprite>(@"il0005");
+                            m.srFill.sprite = Resources.Load<Sprite>(@"il0005");
                             break;
                         case @"il0006":
-                            m.modelImg.sprite = Resources.Load<Sprite>(@"il0006");
+                            m.srFill.sprite = Resources.Load<Sprite>(@"il0006");
                             break;
                     }
                 }
         }
 
         void InitOven() {
+            // Only cupcake levels bake.
+            if (CurServeType != ServeType.Cupcake) return;
             foreach (var p in queueOvenProducts) {
                 p.gameController = this;
-                p.Configure(new SolmerenCookOvenProductLevelModel(CurLevel.fnbLevel));
+                p.Init(CurLevel.fnbLevel.item as SolmerenCookOvenProductModel, queueOvenProducts.IndexOf(p));
             }
 
-            oven.isShowBatters = false;
+            // A bake puts the products on the tray.
+            oven.Init(this, ovenModel);
+            oven.OnBaked = () => queueOvenProducts.ForEach(p => p.Show());
+
         }
         
         void InitMilkshake() {
+            // Only the milkshake levels make drinks.
+            if (CurServeType != ServeType.Milkshake && CurServeType != ServeType.IceCreamMilkshake) return;
             foreach (Transform ch in ((RectTransform)milkshakeMaker.transform))
             {
                 Destroy(ch.gameObject);
             }
             
+            var drinkModels = CurLevel.itemLevels.Select(x => x.item).OfType<SolmerenCookDrinkModel>().ToList();
+            milkshakeMaker.Init(this, new SolmerenCookDrinkMakerModel { id = ACIceCreamConstants.MilkshakeMakerId }, drinkModels[0]);
+            milkshakeArea.Init(this, new SolmerenCookDrinkModel(), 0);
+            milkshakeArea.ShowMax();
             milkshakeMaker.drinks = new List<SolmerenCookDrink>();
             // From level index 5 onward, the mixing multiplier rises from 5 to 20.
             milkshakeMaker.mixingMultiplier = (DataProvider.CurLevelIdx >= 5)
@@ -1009,49 +1008,50 @@ namespace Solmeren.Cook {
             // Existing children are destroyed first, so repeated starts do not stack drink copies.
             foreach (var d in queueMilkshakeDrinks) {
                 var drinkInstance = Instantiate(d, milkshakeMaker.transform);
+                drinkInstance.Init(drinkModels[milkshakeMaker.drinks.Count % drinkModels.Count]);
                 drinkInstance.gameObject.name = $@"{drinkInstance.Model.name}(Instance)";
                 drinkInstance.enabled = true;
-                drinkInstance.image.sprite = d.image.sprite;
+                drinkInstance.srFill.sprite = d.srFill.sprite;
                 milkshakeMaker.drinks.Add(
                     drinkInstance
                 );
-                if(!DataProvider.UseIceCreamParlorMenu) drinkInstance.fbModel.value = 5;
             }
         }
         
         void InitCustomers() {
             customerPosDepth.Clear();
             for(var pos = SolmerenCookIceCreamGameModel.SolmerenCookIceCreamCustomerPos.First; pos <= SolmerenCookIceCreamGameModel.SolmerenCookIceCreamCustomerPos.Third; pos++)
-                customerPosDepth.Add(customers[pos].queuePosition, (int)pos);
+                customerPosDepth.Add(customers[pos].OccupiedSpotIndex, (int)pos);
         }
         
         /// <summary>
-        /// Ends the level. IsGameOver is always set true, and IsGameComplete is set to the inverse
-        /// of isWin: a win leaves it false, a loss sets it true. Listeners registered on these
-        /// observables in InitSceneController will observe the changes.
+        /// Ends the level once. IsGameOver is set true, and IsGameComplete is set to isWin.
+        /// Listeners registered on these observables in InitSceneController will observe the
+        /// changes.
         /// </summary>
         void SetGameOver(bool isWin) {
+            // Only a running level ends, so the listeners' own calls and a restart's resets pass.
+            if (!IsGameStarted.Value) return;
             IsGameStarted.Value = false;
             IsGameOver.Value = true;
-            IsGameComplete.Value = !isWin;
+            IsGameComplete.Value = isWin;
             
             if (!isWin) {
                 // On a loss with an ice cream still on screen, a copy of its head sprite is made,
                 // scaled up by 0.1 on x and y, and thrown towards a random audience bubble for 3
                 // to 5 seconds. The original is left in place.
-                if (iceCream.isShown) {
-                    var head = iceCream.Cone != null ? iceCream.Cone.head : iceCream.cone;
+                if (iceCream.HasCone) {
+                    var head = iceCream.srCone;
                     var iceCreamSprite = Instantiate(head);
                     iceCreamSprite.transform.position = head.transform.position;
-                    iceCreamSprite.transform.SetParentPos(audienceParent);
+                    iceCreamSprite.transform.SetParent(audienceParent, true);
                     iceCreamSprite.transform.localScale =
                         new Vector3(head.transform.localScale.x, head.transform.localScale.y) + Vector3.one*0.1f;
                     
-                    StartCoroutine(iceCreamSprite.transform.JumpToRandomTarget(
-                        SolmerenUtility.GetRandomAudienceBubbles(new [] { 'e' }), 
-                        UnityEngine.Random.Range(3.0f, 5.0f), null, null, true, true
-                    ));
-                    RetainOrderAnim(customer.orderAnim);
+                    var from = iceCreamSprite.transform.position;
+                    LeanTween.value(iceCreamSprite.gameObject, t => iceCreamSprite.transform.position = Vector3.Lerp(from, audienceParent.position, t),
+                        0f, 1f, UnityEngine.Random.Range(3.0f, 5.0f));
+                    if (customer?.orderAnim != null) RetainOrderAnim(customer.orderAnim);
                 }
             }
 
@@ -1064,44 +1064,18 @@ namespace Solmeren.Cook {
             // Reports the result with the coin total as it stands now, so coins added after this
             // call are not included in the reported value.
             DataProvider.HandleIceCreamLevelFinish(isWin, EarnedCoins.Value, isLastLvl);
+            ShowEnding(CreateEndingStatus());
             
         }
         
         void InitHud() {
-            StopCoroutine("StateMachine");
-            
-            HUD.Show();
-
-            if (iceCups.Length > 0) {
-                HUDIceCreamLevels?.ResetIconStates();
-                
-                var lvlProgress = HUDIceCreamLevels?.GetNextLvlUnCompleted(DataProvider.CurLevelIdx);
-                if (lvlProgress != null) lvlProgress.ValidateImage(true);
-                
-                HUDIceCreamLevels?.Show();
-
-                hudEarnedCoins.Show();
-                HUDIceCreams.Show();
-                
-                trash.Show();
-                
-                // The candy slots shown are the maximum uses clamped to the range 1 to 3. For
-                // example, 5 uses shows 3 and 0 uses shows 1.
-                candiesSlot.widthSlot = Mathf.Clamp(DataProvider.CandyConfig.maxUses, 1, 3);
-                candyJar.Show();
-                candiesSlot.DisplayAsCandies();
-            }
-            else {
-                HUDIceCreamLevels?.Hide();
-                
-                hudEarnedCoins.Hide();
-                HUDIceCreams.Hide();
-                
-                trash.Hide();
-                
-                candyJar.Hide();
-                candiesSlot.Hide();
-            }
+            hudServe.Init(CurLevel.serveCount);
+            hudServe.SetType(CurServeType);
+            hudEarnedCoins.Init(EarnedCoins.Value);
+            hudCantTrash.Validate(false);
+            hudCantAngry.Validate(false);
+            trash.Init(this);
+            InitCandyJar();
         }
         
         void InitTimer() {
@@ -1112,12 +1086,11 @@ namespace Solmeren.Cook {
                     StartGame();
                 });
             _delayStartGame.Interval           = 0.5f;
-            HUD.HUDStartGame.timerButtonTap.Do = _delayStartGame;
-            HUD.HUDStartGame.Show();
+            _delayStartGame.Start();
         }
         
         void InitCandyJar() {
-            candyJar.Model = DataProvider.CandyConfig;
+            candyJar.Init(this);
         }
         
         void PlayTapSfx() {
@@ -1127,11 +1100,11 @@ namespace Solmeren.Cook {
         void CheckTimeOut() {
             // Recomputed on every tracker tick. The comparison is strictly greater, so with a 60
             // second timeout, 60.0 elapsed is still in time and 60.01 is a timeout.
-            _isTimeOut = gameModel.GetIceCreamLvlTimeElapsed > gameModel.GetIceCreamLvlTimeoutInSecs;
+            _isTimeOut = _countdown.Elapsed > _countdown.Timeout;
             if (!_isTimeOut) return;
             
             InvokeCPCOnce((time, reason) => {
-                audioSource.PlayFromStart(SolmerenCookCommonSfx.FailedClip);
+                _sfx?.Play(SolmerenCookCommonSfx.FailedClip);
                 Violation = ViolationType.ByTime;
                 // The failure sound and the ByTime violation are recorded even when isGP is true,
                 // but the level is only ended while isGP is false.
@@ -1141,8 +1114,8 @@ namespace Solmeren.Cook {
 
         /// <summary>
         /// Latch for InvokeCPCOnce: null or false lets the next call through, and the first call
-        /// sets it to true. Nothing shown here resets it, so after a restart neither the
-        /// mission-complete nor the timeout path can run its callback again.
+        /// sets it to true. StartGame resets it, so after a restart both the mission-complete and
+        /// the timeout path can run their callback again.
         /// </summary>
         bool? CPCLock = null;
         /// <summary>

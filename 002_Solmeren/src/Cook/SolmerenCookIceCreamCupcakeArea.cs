@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -33,22 +34,23 @@ namespace Solmeren.Cook {
         public void SetReady()
         {
             _products.FindAll(x=>true).Do((p,a)=>{
-                p.LoadModel(_gc.Model.products.Find(x=>x.id == p.Model.id));
+                p.Init(Model, Model.autoSortOrder + a);
                 p.transform.SetSiblingIndex(Model.autoSortOrder + a);
             });
         }
 
         public void OnPointerClick(PointerEventData ed)
         {
-            // The callback counts melted ice cream whenever the provider invokes it.
-            _gc.provided.ProvideForSelected(Model, model => _gc.Model.meltedIcecream++);
+            SolmerenCookAnalytics.Instance.SendPopUp("Cupcake:" + Model.id);
+        }
 
-            // Checks first so that repeated taps do not add duplicate tutorial entries.
-            if(!_gc.Model.finishedTutorials.Exists(x=>x.id == "")) _gc.Model.finishedTutorials.Add(new TutorialModel(""));
-            _gc.SolmerenCookAnalyzer.ProvideIngredLog(Model.id);
-            _gc.SolmerenCookAnalyzer.IceCreamXYZLog("Cupcake");
-
-            _gc._StartCoroutine(_gc.CloseProvider());
+        /// <summary>
+        /// A copy of the product flies to the tray; onDone gets the product's own parent as
+        /// where it landed.
+        /// </summary>
+        public void Fly(SolmerenCookOvenProduct product, Action<Transform> onDone)
+        {
+            SolmerenCookFly.Fly(product.srTarget, parentProduct.position, 0.3f, () => onDone?.Invoke(product.transform.parent));
         }
 
         /// <summary>
@@ -61,7 +63,7 @@ namespace Solmeren.Cook {
             Model = model;
 
             var wrate = 6;
-            var menuTrans = gc.provided.transform;
+            var menuTrans = parentProduct;
             var menuTransSize = menuTrans.GetComponent<RectTransform>().rect.size;
             // Half the menu width minus a 60-unit margin. For a 480-wide menu: 180, so itemW = 60.
             float menuHOffset = menuTransSize.x /2-60;
@@ -86,7 +88,8 @@ namespace Solmeren.Cook {
 
                 p.transform.localPosition = new Vector3(px, py, 0);
                 p.transform.SetSiblingIndex(initSortOrder);
-                p.LoadModel(model);
+                p.Init(model, initSortOrder);
+                p.gameController = gc;
 
                 _products.Add(p);
             }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Solmeren.CharacterBuilding;
 using Evdenex.ListExt;
+using System;
 
 namespace Solmeren.Cook {
     /// <summary>
@@ -9,7 +10,20 @@ namespace Solmeren.Cook {
     public class SolmerenCookIceCreamCustomer
     :   SolmerenCookCustomer {
         ACIceOrderModel _order;
+        float _patience;
+        float _patienceMax = 100f;
+        float _patienceSpeed;
+        bool _hasLeft;
         public SolmerenCookIceCreamBubble bubble;
+        public SolmerenCookIceCreamContent orderAnim;
+
+        public Action OnComplete { get; set; }
+
+        public Action OnOrderMade { get; set; }
+
+        public Action<SolmerenCookIceCreamCustomer, IOrderModel, Vector2> OnServe { get; set; }
+
+        public Action OnLeave { get; set; }
 
         public ACIceOrderModel Order {
             get { return _order; }
@@ -21,7 +35,7 @@ namespace Solmeren.Cook {
         public override bool IsOrdering
         {
             get{
-                return !_order.AllOrdersServed();
+                return !_order.IsAllServed;
             }
         }
 
@@ -50,17 +64,16 @@ namespace Solmeren.Cook {
 
         public override bool IsAllOrdersServed()
         {
-            return _order.AllOrdersServed();
+            return _order.IsAllServed;
         }
 
         public bool IsWrongIceCreamOrder(ACIceCreamOrderModel curIceCream)
         {
-            return !_order.iceCreams.Exists(x=>x.id == curIceCream.id);
+            return _order.IsWrongIceCream(curIceCream);
         }
 
         /// <summary>
-        /// The serve must match an unserved item of the same id, and the order's rule must also
-        /// accept it.
+        /// The serve must match an unserved ice cream of the order, which is then marked served.
         /// </summary>
         public bool TryServe(ACIceCreamOrderModel iceCream)
         {
@@ -68,16 +81,12 @@ namespace Solmeren.Cook {
             {
                 return false;
             }
-            return _order.iceCreams.Exists(x=>x.id == iceCream.id && !x.isServed)
-                && _order.rule.AcceptMove(_order, iceCream);
+            return _order.TryServe(iceCream);
         }
 
-        /// <summary>
-        /// Food and beverage orders are never accepted by this customer type.
-        /// </summary>
         public bool TryServe(ACFoodBeverageOrderModel fb)
         {
-            return false;
+            return _order != null && _order.TryServe(fb);
         }
 
         public SolmerenCookIceCreamCustomer HideBubble()
@@ -101,9 +110,58 @@ namespace Solmeren.Cook {
         CharacterModel chModel, Evdenex.RangeData patienceSpeed)
         {
             base.Init(gc, chConfig, chModel, patienceSpeed);
-            // The character model must be assigned before BuildCharacter runs.
-            chConfig.model = chModel;
-            Mob = chConfig.BuildCharacter();
+            bubble.Init(gc);
+            bubble.Clear();
+            _hasLeft = false;
+            _patienceSpeed = UnityEngine.Random.Range(patienceSpeed.min, patienceSpeed.max);
+            FillMax();
+        }
+
+        /// <summary>
+        /// Shows the order in the bubble; the customer waits for it.
+        /// </summary>
+        public void ProcessOrder()
+        {
+            bubble.Clear();
+            bubble.SetOrderModel(_order);
+            OnOrderMade?.Invoke();
+        }
+
+        /// <summary>
+        /// The whole order is served: the customer thanks and is done with the counter.
+        /// </summary>
+        public void ProcessLeaving()
+        {
+            OnServed();
+            OnLeave?.Invoke();
+        }
+
+        /// <summary>
+        /// Walks out; on the way out the queue moves up and OnComplete runs.
+        /// </summary>
+        public void Leave()
+        {
+            // A customer leaves once; a second call while or after walking out does nothing.
+            if (_hasLeft) return;
+            _hasLeft = true;
+            bubble.Clear();
+            MoveOutRandom(1f, () => {
+                OnWait?.Invoke(this, _order != null && _order.IsAllServed);
+                OnComplete?.Invoke();
+            });
+        }
+
+        /// <summary>
+        /// Patience drains at the customer's speed while it is served; at zero it gets angry.
+        /// </summary>
+        protected override void Update()
+        {
+            base.Update();
+            if (!IsBeingServed || _patience <= 0f) return;
+            _patience -= _patienceSpeed * Time.deltaTime;
+            if (_patience > 0f) return;
+            SetAngry();
+            OnAngry?.Invoke();
         }
     }
 }

@@ -3,6 +3,15 @@ using UnityEngine;
 
 namespace Solmeren.Cook {
     /// <summary>
+    /// How many candies a level can use.
+    /// </summary>
+    [System.Serializable]
+    public class SolmerenCookCandyConfig
+    {
+        public int maxUses;
+    }
+
+    /// <summary>
     /// Inspector-authored data: the game model and its list of level definitions.
     /// </summary>
     [CreateAssetMenu(menuName = "SOLMEREN Games/Cooking/IceCream/Config", fileName = "IceCreamConfig")]
@@ -10,17 +19,28 @@ namespace Solmeren.Cook {
     {
         public ACIceCreamGameModel gameConfig;
         public List<ACIceCreamLevelModel> levels;
+        public SolmerenCookCandyConfig candyConfig;
+        [Tooltip("Coins for each item served, trashed, or paid by match quality")]
+        public int iceCreamCost;
+        public int iceCreamToppingCost;
+        public int ccCost;
+        public int iceCreamTrashCost;
+        public int victory90Cost;
+        public int victory50Cost;
+        public bool IsPerfectCapActivated;
+
+        public int totalLevelsInGame => levels.Count;
         /// <summary>
         /// Returns null when no upgrade entry matches the id.
         /// </summary>
         public ACKitchenwareUpgradeModel GetKitchenwareUpgradeModel(string id)
         {
-            return gameConfig.kitchenUpgrade.Find(x=>x.id == id);
+            return gameConfig.kitchenwareUpgrades.Find(x=>x.id == id);
         }
 
         public ACIngredUpgradeModel GetIngredUpgradeModel(string id)
         {
-            return gameConfig.ingredUpgrade.Find(x=>x.id == id);
+            return gameConfig.ingredUpgrades.Find(x=>x.id == id);
         }
     }
 }

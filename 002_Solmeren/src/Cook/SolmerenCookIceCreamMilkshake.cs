@@ -7,6 +7,10 @@ namespace Solmeren.Cook {
     /// </summary>
     public class SolmerenCookIceCreamMilkshake : SolmerenCookDrink
     {
+        public SpriteRenderer Ingred, detergent, sauceMask, pen;
+
+        public float PointerRadius { get; set; } = 0.5f;
+
         public override void Init(SolmerenCookDrinkModel model)
         {
             base.Init(model);
@@ -25,7 +29,7 @@ namespace Solmeren.Cook {
         {
             if(sr != null && !string.IsNullOrEmpty(path))
             {
-                sr.sprite = ABCell.Get<AC_Cook_IceCream>().ReadSprite(path);
+                sr.sprite = Resources.Load<Sprite>(path);
             }
             else if(sr != null)
             {

@@ -2,8 +2,10 @@ namespace Solmeren.Cook
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
+	using Evdenex.Generic;
 
 	/// <summary>
 	/// Lays out one milkshake per drink model at the matching slot in positions and routes taps on
@@ -17,6 +19,11 @@ namespace Solmeren.Cook
 
 		SolmerenCookIceCreamController _gc;
 		List<SolmerenCookIceCreamMilkshake> _milkshakes = new List<SolmerenCookIceCreamMilkshake> ();
+		List<string> _served = new List<string> ();
+
+		public WObservable<bool> IsMixing { get; } = new WObservable<bool> ();
+
+		public WObservable<SolmerenCookDrinkModel> SelectedMilkshake { get; } = new WObservable<SolmerenCookDrinkModel> ();
 
 		/// <summary>
 		/// Rebuilds from scratch. positions must hold at least as many slots as there are drink
@@ -27,9 +34,9 @@ namespace Solmeren.Cook
 			// Old milkshakes are destroyed first so repeated calls never stack duplicates.
 			_milkshakes.ForEach (m => Destroy (m.gameObject));
 			_milkshakes.Clear ();
-			var count = _gc._state.MilkshakeMax;
+			var count = positions.Count;
 			positions.ForEach (p => p.gameObject.SetActive (false));
-			var models = _gc.Model.DrinkModels.FindAll (m =>
+			var models = _gc.CurLevel.itemLevels.Select (x => x.item).OfType<SolmerenCookDrinkModel> ().ToList ().FindAll (m =>
 				null != m.chosenToppings && 0 < m.chosenToppings.Count);
 			// Every chosen topping is unlocked. Find returns null if a chosen name has no matching
 			// topping, which throws here.
@@ -41,10 +48,10 @@ namespace Solmeren.Cook
 			models.ForEach (m => {
 				var milkshake = Instantiate (prefabMilkshake);
 				milkshake.transform.SetParent (positions [i].parent, false);
-				milkshake.Init (_gc, m, count);
+				milkshake.Init (m);
 				milkshake.transform.position = positions [i].position;
 				// Sorting order follows slot index, so later milkshakes draw above earlier ones.
-				milkshake.SortingOrder = i;
+				milkshake.Model.SortingOrder = i;
 				positions [i].gameObject.SetActive (true);
 				_milkshakes.Add (milkshake);
 				++i;
@@ -57,13 +64,13 @@ namespace Solmeren.Cook
 		/// </summary>
 		public void OnPointerClick (PointerEventData ed)
 		{
-			var v2 = _gc.RenderCam.ScreenToWorldPoint (ed.pressPosition);
+			var v2 = _gc.RenderCamera.ScreenToWorldPoint (ed.pressPosition);
 			var m = _milkshakes.Find (a => Extensions.IntersectC2 (v2, a.PointerRadius, a.transform.position, 0.1f));
 			// Taps are ignored until a maker exists.
-			if (null == m || null == _gc.maker) {
+			if (null == m || null == _gc.milkshakeMaker) {
 				return;
 			}
-			m.OnClick ();
+			_gc.OnSelectMilkshake (m);
 		}
 
 		/// <summary>
@@ -78,12 +85,48 @@ namespace Solmeren.Cook
 			model.chosenToppings.ForEach (t => {
 				var milkshake = Instantiate (prefabMilkshake);
 				milkshake.transform.SetParent (positions [i].parent, false);
-				milkshake.Init (gc, model, count);
+				milkshake.Init (model);
 				milkshake.transform.position = positions [i].position;
-				milkshake.SortingOrder = i;
+				milkshake.Model.SortingOrder = i;
 				positions [i].gameObject.SetActive (true);
 				_milkshakes.Add (milkshake);
 				++i;
+			});
+		}
+
+		/// <summary>
+		/// Whether an item of this name has been served into the area since the last mix.
+		/// </summary>
+		public bool IsServed (string name) => _served.Contains (name);
+
+		public void AddMixing (ACIceCreamModel model)
+		{
+			IsMixing.Value = true;
+			_served.Add (model.name);
+			IsMixing.Value = false;
+		}
+
+		/// <summary>
+		/// Mixes what was served into a milkshake and empties the area.
+		/// </summary>
+		public void Moisturize ()
+		{
+			_served.Clear ();
+			SelectedMilkshake.Value = null;
+		}
+
+		/// <summary>
+		/// A copy of the drink flies into the area, which then holds it as the selected milkshake;
+		/// the drink is back at its slot when onDone runs.
+		/// </summary>
+		public void Fly (SolmerenCookDrink drink, Action<SolmerenCookDrink> onDone)
+		{
+			SolmerenCookFly.Fly (drink.srFill, transform.position, 0.3f, () => {
+				_served.Add (drink.Model.name);
+				SelectedMilkshake.Value = drink.Model;
+				drink.gameObject.SetActive (true);
+				drink.enabled = true;
+				onDone?.Invoke (drink);
 			});
 		}
 	}

@@ -2,10 +2,12 @@ namespace Solmeren.Cook
 {
 	using System;
 	using UnityEngine;
+	using UnityEngine.EventSystems;
+	using Evdenex.Core;
 	using Evdenex.Tween;
 
 	public class SolmerenCookIceCreamTrash
-		: MonoBehaviour
+		: MonoBehaviour, IPointerClickHandler
 	{
 		public string sfxTrashed;
 		public SpriteRenderer srBounds;
@@ -22,7 +24,6 @@ namespace Solmeren.Cook
 		/// </summary>
 		public virtual void OnTrash (Action onDone = null)
 		{
-			_gc.cursor.ShowArrow (false);
 			var targetScale = 1.25f;
 			transform.LocalScaleTween ((t) => {
 				var s = (targetScale - _initScale) * t + _initScale;
@@ -30,31 +31,31 @@ namespace Solmeren.Cook
 			}, () => {
 				Hide (() => {
 					Pulse (null);
-					_gc.FocusDrink (false);
 				});
 				onDone?.Invoke ();
 			}).Play (this, 0.1f);
 			// _sfx is only set in Update, so a trash before the first frame hits a null source.
-			_sfx.Play (sfxTrashed);
+			_sfx?.Play (sfxTrashed);
 		}
 
 		public virtual void Init (SolmerenCookIceCreamController gc)
 		{
 			_initX = transform.position.x;
+			_initScale = transform.localScale.x;
 			_gc = gc;
 			Show (() => Pulse (null));
 		}
 
-		void Show (Action onDone = null)
+		public void Show (Action onDone = null)
 		{
 			var targetScale = 1.15f;
 			transform.LocalScaleTween ((t) => {
 				var s = _initScale + t * (targetScale - _initScale);
 				transform.localScale = new Vector3 (s, s, 1.0f);
-			}, onDone).SetTimeType (TimeType.Default).Play (this, 0.2f);
+			}, onDone).Play (this, 0.2f);
 		}
 
-		void Hide (Action onDone)
+		public void Hide (Action onDone = null)
 		{
 			// The pulse must be stopped before hiding, and Pulse is called before Hide ever runs,
 			// else _pingPong is null.
@@ -62,14 +63,13 @@ namespace Solmeren.Cook
 			var targetScale = _initScale;
 			var targetPos = new Vector3 (_initX, 0.9f, 0.0f);
 			transform.LocalMoveTween (transform.localPosition,
-				targetPos, this, TimeType.Default).Play (this, (t1) => {
-			});
+				targetPos).Play (this, 0.35f);
 			transform.LocalScaleTween ((t) => {
 				// Interpolates from a scale of 1 to the initial scale, not from the current scale.
 				// With _initScale 0, t=0.5 gives 0.5.
 				var s = (targetScale - 1f) * t + 1f;
 				transform.localScale = new Vector3 (s, s, 1.0f);
-			}, onDone).SetTimeType (TimeType.Default).Play (this, 0.35f);
+			}, onDone).Play (this, 0.35f);
 		}
 
 		void Pulse (Action onDone)
@@ -80,13 +80,18 @@ namespace Solmeren.Cook
 			_pingPong = srBounds.transform.LocalScaleTween ((t) => {
 				var s = t * targetScale;
 				srBounds.transform.localScale = new Vector3 (s, s, 1.0f);
-			}, onDone).SetUpdateType (UpdateType.Update).Play (this, 0.5f);
+			}, onDone).Play (this, 0.5f);
+		}
+
+		public void OnPointerClick (PointerEventData ed)
+		{
+			_gc.OnTrashIceCream ();
 		}
 
 		void Update ()
 		{
 			if (null == _sfx) {
-				_sfx = _gc.Sfx.GetSource ("COOK-SFX-ICECREAM");
+				_sfx = ISceneAudioController.FindAudioController ()?.GetSource ("COOK-SFX-ICECREAM");
 			}
 		}
 	}

@@ -42,6 +42,7 @@ namespace Solmeren.Cook
 		public void Init (SolmerenCookIceCream iceCream)
 		{
 			GetComponent<BoxCollider2D> ().enabled = false;
+			_pulser = new SolmerenCookPulser (iceCream.gameObject, 1f);
 		}
 
 		void Update ()

@@ -1,5 +1,6 @@
 namespace Solmeren.Cook
 {
+	using System;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
 
@@ -8,6 +9,7 @@ namespace Solmeren.Cook
 	{
 		public string id;
 		public SpriteRenderer srLid, srFill;
+		public UnityEngine.UI.Text label;
 
 		SolmerenCookIceCreamController _gc;
 
@@ -40,7 +42,25 @@ namespace Solmeren.Cook
 			// Taps before Init are ignored.
 			if (_gc == null)
 				return;
-			_gc.OnDispenseTopping (Model);
+			_gc.OnSelectTopping (this);
+		}
+
+		public void SetCaption ()
+		{
+			if (label != null) label.text = Model?.name;
+		}
+
+		public void Select (Action onDone)
+		{
+			onDone?.Invoke ();
+		}
+
+		/// <summary>
+		/// The lid lifts over the ice cream; onDone runs when it is up.
+		/// </summary>
+		public void Detach (Action onDone)
+		{
+			SolmerenCookFly.Fly (srLid, srLid.transform.position + Vector3.up * 0.5f, 0.2f, onDone);
 		}
 
 		public SolmerenCookIceToppingBox Init (SolmerenCookIceCreamController gc)

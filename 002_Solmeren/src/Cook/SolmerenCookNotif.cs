@@ -30,7 +30,7 @@ namespace Solmeren.Cook
         public void Yes ()
         {
             if (_sfx != null)
-            { _sfx.PlaySfx(sfxYes); }
+            { _sfx.Play(sfxYes); }
 
             // Yes, No and Ok all fade out over 0.15 s with no delay, then run the stored callback
             // once the fade completes.
@@ -40,7 +40,7 @@ namespace Solmeren.Cook
         public void No ()
         {
             if (_sfx != null)
-            { _sfx.PlaySfx(sfxNo); }
+            { _sfx.Play(sfxNo); }
 
             Hide(0.15f, 0, _onNo);
         }
@@ -48,7 +48,7 @@ namespace Solmeren.Cook
         public void Ok ()
         {
             if (_sfx != null)
-            { _sfx.PlaySfx(sfxOk); }
+            { _sfx.Play(sfxOk); }
 
             Hide(0.15f, 0, _onOk);
         }
@@ -95,7 +95,7 @@ namespace Solmeren.Cook
             _onYes = onYes;
             _onNo = onNo;
             
-            SetContent(_locale.GetText(txtId));
+            SetContent(_locale.Get(txtId));
             
             SetYesNo(true);
 
@@ -136,7 +136,7 @@ namespace Solmeren.Cook
 
         public void AlertLocale (string localeId, float duration = 0.5f, float hideDelay = 1f)
         {
-            Alert(_locale.GetText(localeId), duration, hideDelay);
+            Alert(_locale.Get(localeId), duration, hideDelay);
         }
         
         public void Hide (float duration, float delay = 0, System.Action onDone = null)
@@ -144,13 +144,13 @@ namespace Solmeren.Cook
             // Fades from the current alpha, so a hide started mid-show continues from where it is.
             WTween.Alpha(cg, cg.alpha, 0, duration)
                 .SetDelay(delay)
-                .SetOnUpdate((t) =>
+                .OnUpdate((t) =>
                 {
                     // The box rises back by up to 500 units as t advances, measured from the y
                     // captured in the last Show.
                     box.anchoredPosition = new Vector2(0, _initY + 500 * (1 - t));
                 })
-                .SetOnComplete(() =>
+                .OnEnd(() =>
                 {
                     onDone?.Invoke();
                 })
@@ -160,6 +160,7 @@ namespace Solmeren.Cook
         public void InitSceneController (ISceneStarter sceneStarter)
         {
             _sfx = sceneStarter.GetSceneController<ISceneAudioController>();
+            _locale = sceneStarter.GetController<WLocaleSystem>();
         }
 
         private void Update ()
@@ -182,15 +183,15 @@ namespace Solmeren.Cook
             _initY = box.anchoredPosition.y;
             
             if (_sfx != null)
-            { _sfx.PlaySfx(sfxShow); }
+            { _sfx.Play(sfxShow); }
             
             WTween.Alpha(cg, cg.alpha, 1, duration)
                 .SetDelay(delay)
-                .SetOnUpdate((t) =>
+                .OnUpdate((t) =>
                 {
                     box.anchoredPosition = new Vector2(0, _initY + 500 * (1 - t));
                 })
-                .SetOnComplete(() =>
+                .OnEnd(() =>
                 {
                     onDone?.Invoke();
                 })

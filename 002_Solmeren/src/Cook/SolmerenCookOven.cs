@@ -3,6 +3,7 @@ namespace Solmeren.Cook
 	using System;
 	using UnityEngine;
 	using UnityEngine.EventSystems;
+	using Evdenex.Core;
 	using Evdenex.Generic;
 
 	public class SolmerenCookOven
@@ -36,7 +37,6 @@ namespace Solmeren.Cook
 		{
 			_ = gc;
 			Model = model;
-			GetComponent<CircleCollider2D> ().enabled = false;
 			// The value is set before subscribing. Whether the handler runs right away depends on
 			// WObservable.
 			IsOpen.Value = true;
@@ -45,9 +45,10 @@ namespace Solmeren.Cook
 				transform.localScale = new Vector3 (v ? 1f : 0f, 1, 1);
 				srClose.enabled = IsOpen.Value;
 				srOpen.enabled = !srClose.enabled;
-				// Closing marks the model baked, so the next tap can start another bake.
-				if (IsOpen.Value == false) {
+				// Opening again means the bake is over.
+				if (IsOpen.Value && !Model.baked) {
 					Model.baked = true;
+					OnBaked?.Invoke ();
 				}
 			});
 			RenderSprite (srBody, "Artworks/Cook/Bakery/Oven/body");
@@ -57,14 +58,14 @@ namespace Solmeren.Cook
 
 		void Bake ()
 		{
-			// A bake only starts while the model is marked baked. The state flips once the start
-			// sound callback fires.
+			// A bake only starts while the model is marked baked.
 			if (!Model.baked)
 				return;
-			_sfx.PlayS (sfxBakeStart, (src) => {
-				Model.baked = false;
-				IsOpen.Value = false;
-			});
+			Model.baked = false;
+			Model.currentCookTime = 0f;
+			IsOpen.Value = false;
+			_sfx?.Play (sfxBakeStart);
+			OnStart?.Invoke ();
 		}
 
 		void RenderSprite (SpriteRenderer sr, string path)
@@ -79,7 +80,16 @@ namespace Solmeren.Cook
 			if (null == _sfx) {
 				// The audio source is looked up lazily because the controller may not be ready at
 				// Init.
-				_sfx = FindObjectOfType<SolmerenCookGameController> ().Sfx.GetSource ("COOK-SFX");
+				_sfx = ISceneAudioController.FindAudioController ()?.GetSource ("COOK-SFX");
+			}
+			// The bake runs its cooking time, then the oven opens on the baked products.
+			if (Model == null || Model.baked)
+				return;
+			Model.currentCookTime += Time.deltaTime;
+			timer.Show (Mathf.Clamp01 (Model.currentCookTime / Mathf.Max (Model.cookTime, 0.001f)), 1f);
+			if (Model.currentCookTime >= Model.cookTime) {
+				IsOpen.Value = true;
+				_sfx?.Play (sfxBakeDone);
 			}
 		}
 	}

@@ -2,12 +2,14 @@ namespace Solmeren.Cook
 {
 	using System;
 	using UnityEngine;
+	using UnityEngine.EventSystems;
 
 	public class SolmerenCookOvenProduct
-		: MonoBehaviour
+		: MonoBehaviour, IPointerClickHandler
 	{
 		public SpriteRenderer srBounds, srTarget;
 		public string resourcePrefix;
+		public SolmerenCookIceCreamController gameController;
 		SolmerenCookPulser _pulser;
 
 		public bool IsShowing => gameObject.activeSelf;
@@ -16,10 +18,10 @@ namespace Solmeren.Cook
 		{
 			var model = Model;
 			// Food ids must contain a '-'. The part after the first one is kept, e.g. "x-cake"
-			// with prefix "oven" gives "oven_cake". This rewrites the model, so a second Show
-			// works on the new value.
-			model.food = resourcePrefix + "_" + model.food.Split ('-') [1];
-			var path = "Artworks/Cook/" + model.food;
+			// with prefix "oven" gives "oven_cake". The model keeps its food, so every Show
+			// of a shared model gives the same sprite.
+			var food = resourcePrefix + "_" + model.food.Split ('-') [1];
+			var path = "Artworks/Cook/" + food;
 			srTarget.sprite = Resources.Load<Sprite> (path);
 			Extensions.FitSprite (srTarget);
 		}
@@ -30,8 +32,25 @@ namespace Solmeren.Cook
 		public void Init (SolmerenCookOvenProductModel model, int sortOrder)
 		{
 			Model = model;
-			// The collider is disabled, so products do not take pointer hits.
-			GetComponent<CircleCollider2D> ().enabled = false;
+			// Products take pointer hits once baked (shown).
+			srTarget.sortingOrder = sortOrder;
+			Hide ();
+		}
+
+		public void OnPointerClick (PointerEventData ed)
+		{
+			if (srTarget.sprite == null || gameController == null)
+				return;
+			gameController.OnSelectCupcake (this);
+		}
+
+		/// <summary>
+		/// Runs onDone, then takes the product off the tray.
+		/// </summary>
+		public void Select (Action onDone)
+		{
+			onDone?.Invoke ();
+			Hide ();
 		}
 
 		void Update ()

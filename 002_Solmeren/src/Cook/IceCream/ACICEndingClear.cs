@@ -6,6 +6,8 @@ using UnityEngine.UI;
 using Evdenex.Ads;
 using Evdenex.Ads.Admob;
 using Evdenex.Chrono;
+using Evdenex.Core;
+using Evdenex.ListExt;
 
 namespace Solmeren.Cook.IceCream {
     public class ACICEndingClear : ATWEndingBase {
@@ -36,10 +38,10 @@ namespace Solmeren.Cook.IceCream {
 
         public void WatchAdToDoubleCoins() {
             Action onRewarded = () => {
-                _sys.Save.AddCoins(_earnedCoins);
+                _sys.ChangeCoins(_earnedCoins);
                 _earnedCoins *= 2;
-                hudRewardCoins.SetValue(_earnedCoins);
-                hudCurCoins.SetValue(_sys.Save.Coins);
+                hudRewardCoins.DoubleCurrent();
+                hudCurCoins.SetValue(_sys.Coins);
                 btnDoubleCoins.gameObject.SetActive(false);
             };
 
@@ -56,22 +58,24 @@ namespace Solmeren.Cook.IceCream {
         
         public override void Init(ISolmerenCookGameController gc, SolmerenCookEndingStatus stat) {
             base.Init(gc, stat);
-            _sys = ACICSystem.GetOrCreate();
-            _ads = ACICAdSystem.Me;
-            _sfx = ACICAudio.playOneShot.by(ACICAudioClip.GameClear);
-            _fx  = Instantiate(prefabFx, VectorExt.ZO, Quaternion.identity, transform);
+            _sys = WEngine.Ins.GetManager<ACICSystem>();
+            _ads = WEngine.Ins.GetManager<ACICAdSystem>();
+            _sfx = ISceneAudioController.FindAudioController();
+            _sfx?.Play("GameClear");
+            _fx  = Instantiate(prefabFx, Vector3.zero, Quaternion.identity, transform);
             _fx.Stop();
 
-            _earnedCoins = gc.score.Cur;
+            _earnedCoins = ((SolmerenCookEndingWinStatus)stat).EarnedCoins;
             hudServe.Init();
             hudCurCoins.Init();
             hudRewardCoins.Init();
             navBtns.ForEach(nb => nb.Init());
 
-            imgClear.SetActive();
+            imgClear.gameObject.SetActive(true);
 
-            var winStat = SolmerenCookEndingWinStatus.ins.With(_status);
-            hudCurCoins.SetValue(_sys.Save.Coins);
+            var winStat = (SolmerenCookEndingWinStatus)_status;
+            // The level's coins are already in the wallet; the counter starts before them.
+            hudCurCoins.SetValue(_sys.Coins - _earnedCoins);
             _delay = ObservableTimer.after(
                 duration: 0.7f,
                 onDone: () => AnimateHud(winStat));
@@ -89,12 +93,12 @@ namespace Solmeren.Cook.IceCream {
             imgClear.rectTransform.localPosition = new Vector2(0f, 250f);
             _fx.Play();
             
-            hudServe.SetValue(winStat.serveScore, winStat.serveScoreMax);
-            hudRewardCoins.SetValue(_earnedCoins);
-            LeanTween.value(gameObject, t => hudCurCoins.SetValue(_sys.Save.Coins + (int) (_earnedCoins * t)), 0f, 1f, 1f)
+            hudServe.SetValue(winStat.CurServeValue, winStat.MaxServeValue);
+            hudRewardCoins.Set(_earnedCoins);
+            hudRewardCoins.Animate();
+            LeanTween.value(gameObject, t => hudCurCoins.SetValue(_sys.Coins - _earnedCoins + (int) (_earnedCoins * t)), 0f, 1f, 1f)
                 .setOnComplete(() => {
-                    _sys.Save.AddCoins(_earnedCoins);
-                    hudCurCoins.SetValue(_sys.Save.Coins);
+                    hudCurCoins.SetValue(_sys.Coins);
                     ShowNavBtns();
                 });
         }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
+using Evdenex.Core;
+using Evdenex.ListExt;
 
 namespace Solmeren.Cook.IceCream {
     /// <summary>
@@ -25,14 +27,15 @@ namespace Solmeren.Cook.IceCream {
         
         public override void Init(ISolmerenCookGameController gc, SolmerenCookEndingStatus stat) {
             base.Init(gc, stat);
-            var loseStat = SolmerenCookEndingLoseStatus.ins.With(_status);
+            var loseStat = (SolmerenCookEndingLoseStatus)_status;
             
             // A violation with no matching entry leaves the icon sprite unchanged; Find takes the
             // first match when entries repeat.
-            var icon = violationIcons.Find(x =>x.violation == loseStat.violation);
+            var icon = violationIcons.Find(x =>x.violation == loseStat.Violation);
             if(icon != null)
                 imgIcReason.sprite = icon.icon;
             
+            txtReason.SetText(WServices.Get<WLocaleSystem>()?.Get(loseStat.Reason) ?? loseStat.Reason);
             navBtns.ForEach(nb => nb.Init());
             redPanda.Init();
             hudReason.Init(() => {

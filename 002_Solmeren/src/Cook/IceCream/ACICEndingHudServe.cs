@@ -21,7 +21,7 @@ namespace Solmeren.Cook.IceCream {
 
         public void SetValue(int cur, int max) {
             // Reaching or passing the maximum turns the text green.
-            var c = cur >= max ? GameData.Color.Green : GameData.Color.White;
+            var c = cur >= max ? Color.green : Color.white;
             txt.SetText($"{cur}/{max}");
             txt.color = c;
             // Kept for other members of this partial class; starts at 1.
@@ -31,12 +31,17 @@ namespace Solmeren.Cook.IceCream {
         public void Init() {
             // Placeholder until SetValue supplies the real score.
             txt.SetText("0/0");
-            txt.color = GameData.Color.White;
+            txt.color = Color.white;
             Animate();
+        }
+
+        void Animate() {
+            _pulser = new SolmerenPulser(transform);
+            _pulser.Pulse();
         }
         
         void Update() {
-            _pulser?.Update();
+            _pulser?.Update(Time.deltaTime);
         }
     }
 }

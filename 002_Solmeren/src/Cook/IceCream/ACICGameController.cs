@@ -1,8 +1,9 @@
 using System;
 using UnityEngine;
 using Evdenex.Core;
-using Evdenex.Forms;
 using Evdenex.Tasks;
+using Solmeren.CharacterBuilding;
+using UnityEngine.SceneManagement;
 
 namespace Solmeren.Cook.IceCream
 {
@@ -12,6 +13,8 @@ namespace Solmeren.Cook.IceCream
     /// </summary>
     public class ACICGameController : SolmerenCookIceCreamController
     {
+        public static readonly string concatSymbol = "_";
+
         public ACICScreenEnd screenEnd;
         public ACICScreenPause screenPause;
         public ATWIceCreamObjective screenObjective;
@@ -21,11 +24,16 @@ namespace Solmeren.Cook.IceCream
         WTaskQueue _sceneLoader;
         ACICSystem _sys;
 
+        /// <summary>
+        /// The first level plays as the tutorial until the tutorial is done.
+        /// </summary>
+        bool isTutorial => CurLevelIdx == 0 && !_sys.TutorModel.isDone;
+
         public override Solmeren.CharacterBuilding.CharacterModel GetCharacterModel()
         {
-            if (SolmerenCookUiCharacterCreator.Instance != null)
+            if (characterConfig != null)
             {
-                return SolmerenCookUiCharacterCreator.Instance.CurrentCharacter;
+                return characterConfig.GetRandomCharModel();
             }
 
             return null;
@@ -39,7 +47,7 @@ namespace Solmeren.Cook.IceCream
         public override void SetNextLevel()
         {
             int nextLevel = base.DataSystem.CurrentLevel + 1;
-            if (nextLevel > ACICLevelConfigs.Instance.Count)
+            if (nextLevel > DataSystem.OriginLevels.Count)
             {
                 nextLevel = 1;
                 base.DataSystem.CompletedRandom = false;
@@ -75,7 +83,7 @@ namespace Solmeren.Cook.IceCream
         {
             // Ignored while the tween is running, so a tap mid-animation cannot queue a second
             // scene change.
-            if ((_tw != null) && _tw.State == TweeningState.Running)
+            if ((_tw != null) && _tw.IsPlaying)
             {
                 return;
             }
@@ -86,7 +94,7 @@ namespace Solmeren.Cook.IceCream
 
         public override void BackOut()
         {
-            if ((_tw != null) && _tw.State == TweeningState.Running)
+            if ((_tw != null) && _tw.IsPlaying)
             {
                 return;
             }
@@ -100,10 +108,9 @@ namespace Solmeren.Cook.IceCream
 
         public override void InitSceneController(ISceneStarter sceneStarter)
         {
-            SolmerenCookIceCreamUiMultiItemPrep[] uiPrep2 = default;
-            // uiPrep2 is always the default value here, so SetData receives null.
-            GetComponent<ACICSpecialToppingTakerMulti>().SetData(uiPrep2);
-            RuntimeBottomNotification.Set(ButtonHome, screenPause.ToHome, 0.5f);
+            _sys = sceneStarter.GetController<ACICSystem>();
+            base.InitSceneController(sceneStarter);
+            ButtonHome.onClick.AddListener(screenPause.ToHome);
             CurrentLevel = DataSystem.CurrentLevel;
             _sceneLoader = new WTaskQueue();
             _PendingQueue = new WTaskQueue();
@@ -119,8 +126,9 @@ namespace Solmeren.Cook.IceCream
                 });
             });
             dpItemQueue = new WTaskQueue();
-            ACICSubGameController.CrateMultiLifeCapUsed = 0;
             RefreshMoreGamesBtn();
+            screenEnd.Init(this);
+            screenPause.Init(this);
             sceneStarter.OnStart();
         }
 
@@ -134,9 +142,10 @@ namespace Solmeren.Cook.IceCream
             {
                 return;
             }
-            if (tryShowAds)
+            // Interstitials are paced by the play time ACICSystem counts.
+            if (tryShowAds && _sys.ShouldShowAds && SceneStarter.GetController<ACICAdSystem>().ShowInterstitial())
             {
-                base.AdsManager.TryShowAds(1f);
+                _sys.PlayCounter = 0;
             }
             // Three queued steps: transition out, then load asynchronously and advance the queue
             // once loaded, then transition in, then a final transition chosen by direction.
@@ -144,7 +153,7 @@ namespace Solmeren.Cook.IceCream
             {
                 transitionOut.Transit(delegate
                 {
-                    SceneManager.LoadSceneAsyncOnWTask(id, _sceneLoader.Next);
+                    SceneManager.LoadSceneAsync(id).completed += _ => _sceneLoader.Next();
                 });
             });
             _sceneLoader.Push(transitionIn.Transit);
@@ -159,25 +168,38 @@ namespace Solmeren.Cook.IceCream
                     transitionOut.Transit();
                 }
             });
-            ACICDataSystem dataSystem = DataSystem;
+            ACICSystem dataSystem = DataSystem;
             // The level moves by the last direction before it is reset to 1, so a later change
-            // with no direction set advances by one.
-            dataSystem.CurrentLevel += lastTransitDir;
+            // with no direction set advances by one. Restart and back out stay on the level.
+            if (goNext) dataSystem.CurrentLevel += lastTransitDir;
             lastTransitDir = 1;
+        }
+
+        protected override void ShowEnding(SolmerenCookEndingStatus stat)
+        {
+            screenEnd.Show(stat);
+        }
+
+        /// <summary>
+        /// The intro is over: the level opens with its objective panel (or the tutorial).
+        /// </summary>
+        void StartCutscene()
+        {
+            StartLevel(isTutorial);
         }
 
         private void StartPlaying()
         {
             PlayMusicGame();
-            GetComponent<ACICTimer>().StartTick();
+            hudTimer.StartTick();
         }
 
         private void StartLevel(bool flag)
         {
             ACICSystem sys = _sys;
-            txtLevel.text = StringHelper.AleFormat(sys.CurrentLevel.ToString());
-            _sys.Stat = SolmerenCookIceCreamGameState.Playing;
-            RefreshNextLevelBtn();
+            // The countdown waits for the objective panel.
+            hudTimer.Init();
+            txtLevel.text = sys.CurrentLevel.ToString();
             RuntimeFacebook.OnLevelStart();
             RuntimeTenjin.OnLevelStart(_sys.CurrentLevel);
             gameTutorial.transform.parent.gameObject.SetActive(isTutorial);
@@ -185,21 +207,22 @@ namespace Solmeren.Cook.IceCream
             // replaces it.
             Action onIntroDone = delegate
             {
-                GetComponent<ACICTimer>().StartTick();
+                hudTimer.StartTick();
             };
             if (isTutorial)
             {
                 onIntroDone = delegate
                 {
-                    GetComponent<ACICTimer>().Init();
+                    hudTimer.Init();
                     // The tutorial gets its own 90 second timer; finishing it resets and restarts
                     // the normal timer and then picks the next scene.
-                    GetComponent<ACICTimer>().SetTTL(90);
-                    gameTutorial.Init(delegate
+                    hudTimer.SetTTL(90);
+                    gameTutorial.Init(this);
+                    gameTutorial.OnDone = delegate
                     {
                         FinishTutorial(true);
                         SetNextLevel();
-                    });
+                    };
                 };
             }
             Action onScreenObjectiveDone = delegate
@@ -210,7 +233,8 @@ namespace Solmeren.Cook.IceCream
             int level = _sys.CurrentLevel;
             // Levels are 1-based, so level 1 reads LevelModels[0]; a level of 0 or above Count
             // goes out of range.
-            ACIceCreamLevelModel ACIceCreamLevelModel = ACICLevelConfigs.Instance.LevelModels[level - 1];
+            ACIceCreamLevelModel ACIceCreamLevelModel = _sys.OriginLevels[level - 1];
+            screenObjective.gameObject.SetActive(true);
             screenObjective.Init(this, ACIceCreamLevelModel);
             screenObjective.OnDone = onScreenObjectiveDone;
         }
@@ -218,12 +242,11 @@ namespace Solmeren.Cook.IceCream
         private void FinishTutorial(bool flag)
         {
             gameTutorial.Kill();
-            GetComponent<ACICTimer>().Init();
-            GetComponent<ACICTimer>().StartTick();
+            hudTimer.Init();
+            hudTimer.StartTick();
             ACICSystem sys = _sys;
-            sys.ProgressText = StringHelper.AleFormat(_sys.CurrentLevel);
-            SetChallengeText();
-            RefreshNextLevelBtn();
+            sys.TutorModel.isDone = true;
+            sys.SaveTutor();
             RuntimeFacebook.OnLevelStart();
             RuntimeTenjin.OnLevelStart(_sys.CurrentLevel);
         }

@@ -20,10 +20,12 @@ namespace Solmeren.Cook.IceCream {
         private ObservableTimer _delay;
 
         public ACICGameTutorFinger Show () {
+            srFinger.enabled = true;
             return this;
         }
 
         public ACICGameTutorFinger Hide () {
+            srFinger.enabled = false;
             return this;
         }
 

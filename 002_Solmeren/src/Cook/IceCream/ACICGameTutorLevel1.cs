@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-
 using Evdenex.Generic;
 
 namespace Solmeren.Cook.IceCream {
@@ -9,65 +8,56 @@ namespace Solmeren.Cook.IceCream {
                 _hasTapIceCream = false,
                 _hasComplete = false;
 
+        private int _shownStep = -1;
+
+        /// <summary>
+        /// Points at the next step only when the step changes, so it can run every frame.
+        /// </summary>
         public override void Handle () {
-            var c = _tutorController.GameController.ICSystem;
+            var c = _tutorController.GameController;
+            if (_hasComplete) { return; }
 
-            // 2. flavors by tapping each ice box
-            TapChocoBox ();
+            // 1. a cone by tapping the cone stand
+            TapCone ();
 
-            // 3. drag ice into cone
+            // 2. flavors by tapping an ice box
             TapIceCream ();
 
-            // 4. done
-            _tutorController.TapWithText (_tutorController.GameController.ICSystem.IceCreamEditor.View.TapCompleteView.transform.position, TID.ID_ICTUT_ICECREAM_2ND_DONE);
-            if (c.Customers.IsLimitReached ()) {
-                _tutorController.TapWithText (c.IceCreamEditor.View.TapCompleteView.transform.position, TID.ID_ICTUT_ICECREAM_2ND_DONE_MORE);
+            // 3. done: the ice cream goes to the customer
+            if (_hasTapCone && _hasTapIceCream) {
+                Show (2, c.iceCream.transform.position, "Tap the ice cream to serve it");
             }
         }
 
-        private void TapChocoBox () {
-            if (_hasTapCone) { return; }
-            var box = _tutorController.GameController.ICSystem.IceCreamEditor.View.ChocoBar;
-            foreach (var item in box.Models) {
-                // Only tappable Sweet, Spicy or Salty models count here.
-                if ((item.Type != EIceCreamMainType.Sweet && item.Type != EIceCreamMainType.Spicy && item.Type != EIceCreamMainType.Salty) || !item.CanTap) { continue; }
-                _hasTapCone = true;
-            }
+        public override void Init (ACICGameTutorial tutorController) {
+            base.Init (tutorController);
+            GameController.OnCustomerServed += _ => {
+                if (_hasComplete) { return; }
+                _hasComplete = true;
+                _tutorController.HideAll ();
+                _tutorController.OnDone?.Invoke ();
+            };
+        }
 
-            // This overwrites the loop result, so only whether the editor holds an item in range 1
-            // to 11 decides the flag.
-            _hasTapCone = _tutorController.GameController.ICSystem.IceCreamEditor.Has (new Range (1, 11));
+        private void TapCone () {
+            _hasTapCone = _tutorController.GameController.iceCream.HasCone;
+            if (!_hasTapCone) {
+                Show (0, _tutorController.GameController.iceCone.transform.position, "Tap the cone");
+            }
         }
 
         private void TapIceCream () {
-            // Unlike the candy handler, there is no early return here, so this runs on every
-            // Handle call.
-            var c = _tutorController.GameController.ICSystem.IceCreamEditor;
-            var box = c.View.SweetBox;
-            foreach (var item in box.Models) {
-                if (item.State != SolmerenCookIceBoxModelState.Hided || !c.ContainAvailableExtraChoco (item.ColorInfo[0])) { continue; }
-
-                // The loop does not return, so every hidden box with available extra choco repeats
-                // the sounds and size increases below.
-                _hasTapIceCream = true;
-                _tutorController.HideAll ();
-                SolmerenCookGameController.Instance.AudioController.PlaySfxItem (ESolmerenSfx.Pop);
-                c.IncreaseSize ();
-
-                _tutorController.TapWithText (c.View.TapCompleteView.transform.position, TID.ID_ICTUT_ICECREAM_2ND_DONE);
-
-                foreach (var a in c.Result.Values) {
-                    var uv = a.Target;
-                    if (uv == null) { continue; }
-
-                    SolmerenCookGameController.Instance.AudioController.PlaySfxItem (ESolmerenSfx.Pop);
-                    uv.IncreaseSize ();
-                }
+            var c = _tutorController.GameController;
+            _hasTapIceCream = c.iceCream.HasCream;
+            if (_hasTapCone && !_hasTapIceCream) {
+                Show (1, c.iceBoxes[0].transform.position, "Tap a flavor");
             }
+        }
 
-            // The final flag depends only on whether the result holds the sweet id, not on the
-            // loop.
-            _hasTapIceCream = c.Result.TryGetValue (SolmerenCookUtility.SweetId, out var _);
+        private void Show (int step, Vector2 pos, string text) {
+            if (_shownStep == step) { return; }
+            _shownStep = step;
+            _tutorController.TapWithText (pos, text);
         }
     }
 }

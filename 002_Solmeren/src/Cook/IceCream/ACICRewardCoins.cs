@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Solmeren.Cook.IceCream
 {
     /// <summary>
-    /// Shows a coin counter and grants the reward through the reward crate.
+    /// Shows a coin counter counting up to a reward; the coins themselves are paid by ACICSystem.
     /// </summary>
     public class ACICRewardCoins : MonoBehaviour
     {
@@ -16,25 +16,13 @@ namespace Solmeren.Cook.IceCream
 
         public void DoubleCurrent(Action onDone = null)
         {
-            RuntimeRewardCrate.ShowCoins(_cur, delegate (int t)
-            {
-                // The amount granted is the crate's result plus the current counter, e.g. t = 10
-                // with _cur = 10 grants 20.
-                int num = t + _cur;
-                RuntimeRewardCrate.ShowCoins(t, delegate
-                {
-                    DataSaver.AddCoin(num, ResourceFlowInter.FT_Source_Gameplay_Currency, "SolmerenCook" + Application.productName.Replace(".", ""));
-                    Action onDone2 = onDone;
-                    if (onDone2 != null)
-                    {
-                        onDone2();
-                    }
-                });
-            });
+            // The counter goes on from the current value to twice it, e.g. 10 counts up to 20.
+            _max = _cur * 2;
+            Animate(onDone);
         }
 
         /// <summary>
-        /// The counter starts at zero while _max holds the amount Animate will hand out.
+        /// The counter starts at zero while _max holds the amount Animate counts up to.
         /// </summary>
         public void Set(int coins)
         {
@@ -46,10 +34,9 @@ namespace Solmeren.Cook.IceCream
 
         public void Animate(Action onDone = null)
         {
-            RuntimeRewardCrate.ShowCoins(_max, delegate (int t)
-            {
-                DataSaver.AddCoin(t, ResourceFlowInter.FT_Source_Gameplay_Currency, "SolmerenCook" + Application.productName.Replace(".", ""));
-                RuntimeRewardCrate.SaveCoin(t, delegate
+            int from = _cur;
+            LeanTween.value(gameObject, t => _cur = from + (int)((_max - from) * t), 0f, 1f, 0.5f)
+                .setOnComplete(delegate
                 {
                     Action onDone2 = onDone;
                     if (onDone2 != null)
@@ -57,7 +44,6 @@ namespace Solmeren.Cook.IceCream
                         onDone2();
                     }
                 });
-            });
         }
 
         public void Init()
@@ -70,7 +56,7 @@ namespace Solmeren.Cook.IceCream
         void SetCoinText(int c)
         {
             _cur = c;
-            txt.text = ": " + StringHelper.AleFormat(c) + "";
+            txt.text = ": " + c.ToString("N0") + "";
         }
 
         /// <summary>

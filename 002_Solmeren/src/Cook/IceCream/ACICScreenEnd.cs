@@ -1,6 +1,6 @@
 using System;
+using System.Collections;
 using UnityEngine;
-using Solmeren.Cook.Data;
 
 namespace Solmeren.Cook.IceCream
 {
@@ -8,21 +8,26 @@ namespace Solmeren.Cook.IceCream
     {
         public string pathResource;
         public CanvasGroup cg;
+        public ATWEndingBase endingClear;
+        public ATWEndingBase endingFail;
 
         ISolmerenCookGameController _gc;
         ATWEndingBase _ending;
+        SolmerenCookEndingStatus _stat;
 
         /// <summary>
-        /// Does nothing but log a warning when this screen is not active.
+        /// Does nothing but log a warning when this screen cannot be active (a parent is hidden).
         /// </summary>
         public void Show(SolmerenCookEndingStatus stat)
         {
+            gameObject.SetActive(true);
             if (!isActiveAndEnabled)
             {
                 Debug.LogWarning("'ScreenEnd' inactive or current scene is not 'End'");
                 return;
             }
-            _ending = _gc.GetEnding(stat);
+            _stat = stat;
+            _ending = GetEnding(stat);
             _ending.pathRes = pathResource;
             _ending.transform.SetParent(transform, false);
             Action onViewReady = delegate
@@ -57,19 +62,18 @@ namespace Solmeren.Cook.IceCream
                     SetAlpha(_ending.ShowTime);
                     break;
                 case ATWEndingBaseStatus.Show:
-                    // Show and Hide persist for several frames, and a new coroutine starts on each
-                    // of those frames.
-                    StartCoroutine(WaitForEndingTime(_ending.NextShowTime, OnEndingShown));
+                    SetAlpha(1f);
                     break;
                 case ATWEndingBaseStatus.Hiding:
                     SetAlpha(_ending.HideTime);
                     break;
                 case ATWEndingBaseStatus.Hide:
+                    // Hide persists for several frames, and a new coroutine starts on each of
+                    // those frames.
                     StartCoroutine(WaitForEndingTime(_ending.NextHideTime, delegate
                     {
-                        // After an ending hides, the next one is picked by the stored ice-cream
-                        // expression id rather than by the original status.
-                        _ending = _gc.GetEnding(UserDataProfile.Instance.IceCream.ExpressionId);
+                        // After an ending hides, the next one is picked again by the status.
+                        _ending = GetEnding(_stat);
                         _ending.pathRes = pathResource;
                         _ending.transform.SetParent(transform, false);
                     }));
@@ -80,6 +84,32 @@ namespace Solmeren.Cook.IceCream
         void SetAlpha(float t)
         {
             cg.alpha = t;
+        }
+
+        ATWEndingBase GetEnding(SolmerenCookEndingStatus stat)
+        {
+            return stat.IsWin ? endingClear : endingFail;
+        }
+
+        /// <summary>
+        /// Waits one frame so the ending is in place under this screen before it starts.
+        /// </summary>
+        IEnumerator WaitForViewReadyInline(Action onViewReady)
+        {
+            yield return null;
+            onViewReady();
+        }
+
+        void OnViewReady(SolmerenCookEndingStatus stat)
+        {
+            _ending.gameObject.SetActive(true);
+            _ending.Init(_gc, stat);
+        }
+
+        IEnumerator WaitForEndingTime(float time, Action onDone)
+        {
+            yield return new WaitForSeconds(time);
+            onDone();
         }
 
         /// <summary>
@@ -94,7 +124,7 @@ namespace Solmeren.Cook.IceCream
             }
             StartCoroutine(WaitForEndingTime(ending.NextHideTime, delegate
             {
-                _ending = _gc.GetEnding(UserDataProfile.Instance.IceCream.ExpressionId);
+                _ending = GetEnding(_stat);
                 _ending.pathRes = pathResource;
                 _ending.transform.SetParent(transform, false);
             }));

@@ -1,5 +1,5 @@
 using Evdenex.Chrono;
-using Evdenex.Forms;
+using Evdenex.Core;
 using UnityEngine;
 
 namespace Solmeren.Cook.IceCream
@@ -19,13 +19,13 @@ namespace Solmeren.Cook.IceCream
         public void MoreGames()
         {
             PlayTapSfx();
-            _gc.GoToScene(_gc.scenes.dots[1].GetComponent<ACIFSceneDot>().Id);
+            _gc.BackOut();
         }
 
         public void ToHome()
         {
             PlayTapSfx();
-            _gc.Quit();
+            _gc.BackOut();
         }
 
         /// <summary>
@@ -35,11 +35,11 @@ namespace Solmeren.Cook.IceCream
         {
             gameObject.SetActive(flag);
 
-            // The tween panel is fetched on first use and then kept.
-            _tw ??= GetComponent<SolmerenTweenPanel>();
+            // The tween panel is made on first use and then kept.
+            _tw ??= new SolmerenTweenPanel(cg, panel);
             _tw.Show(flag);
 
-            _gc.IsPopupStat = flag;
+            if (flag) _gc.Pause(); else _gc.Resume();
         }
 
         public void Init(ACICGameController gc)
@@ -48,19 +48,17 @@ namespace Solmeren.Cook.IceCream
 
             cg = GetComponent<CanvasGroup>();
 
-            var settings = _gc.SettingProvider;
-            // Both toggles ignore the flag they receive and flip the stored setting, then update
-            // the sprite from the new value.
-            btnSfx.Init((flag) =>
+            var settings = WEngine.Ins.GetManager<ACICSystem>();
+            // Both toggles store the flag they receive in the saved settings.
+            btnSfx.Init(settings.IsSfxOn.Value);
+            btnSfx.IsEnable.Subscribe((flag) =>
             {
-                settings.Sfx.IsEnabled = !settings.Sfx.IsEnabled;
-                btnSfx.SetSprite(settings.Sfx.IsEnabled);
-
+                settings.IsSfxOn.Value = flag;
             });
-            btnBgm.Init((flag) =>
+            btnBgm.Init(settings.IsBgmOn.Value);
+            btnBgm.IsEnable.Subscribe((flag) =>
             {
-                settings.Bgm.IsEnabled = !settings.Bgm.IsEnabled;
-                btnBgm.SetSprite(settings.Bgm.IsEnabled);
+                settings.IsBgmOn.Value = flag;
             });
         }
 
@@ -68,12 +66,13 @@ namespace Solmeren.Cook.IceCream
         {
             // The sound manager is taken lazily from the current controller the first time a tap
             // sound is needed.
-            _sfxManager = _sfxManager ?? ACIceCreamBaseGameController.CurrentController?.SfxManager;
-            _sfxManager.GetEffect(4, 0.75f)?.Play();
+            _sfxManager = _sfxManager ?? ISceneAudioController.FindAudioController();
+            _sfxManager.Play(ACICConstants.SfxTap);
         }
 
         void Update()
         {
+            _tw?.Update(Time.deltaTime);
         }
     }
 }

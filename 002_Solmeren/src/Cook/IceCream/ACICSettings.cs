@@ -3,11 +3,8 @@ using Evdenex.Core;
 using UnityEngine.UI;
 using Evdenex.Tasks;
 using System;
-using Evdenex.Extension;
-using Solmeren.Cook.CookFever;
 using Evdenex.Generic;
-using Evdenex.Observable;
-using Evdenex.Context;
+using Evdenex;
 
 namespace Solmeren.Cook.IceCream
 {
@@ -27,15 +24,16 @@ namespace Solmeren.Cook.IceCream
 
         WTaskQueue _sceneLoader;
 	    SolmerenCookNotif _notif;
+	    float _bgAlpha;
 
         public void ResetGame()
         {
 	        // Progress is reset before the menu reload is queued so the reloaded scene reads the
 	        // reset state.
-	        _sys.SetDayZero();
+	        _sys.ResetGame();
 
 	        _sceneLoader.EnqueueTask("Reset game", () => {
-				LCacheIceCream.Instance.gameManager.LoadScene(eAcit4SceneName.Menu);
+				SceneStarter.LoadScene(ACICConstants.SceneMenu);
 			});
         }
 
@@ -44,8 +42,8 @@ namespace Solmeren.Cook.IceCream
 			gameObject.SetActive(true);
 
 			// The control point equals the start, so the panel rises from one screen height below
-			// and eases into place while the background fades in to its current alpha.
-			Move(new Vector2(0f, -Screen.height), new Vector2(0f, -Screen.height), new Vector2(0f, 0f), 0, bg.color.a);
+			// and eases into place while the background fades in to its alpha from the scene.
+			Move(new Vector2(0f, -Screen.height), new Vector2(0f, -Screen.height), new Vector2(0f, 0f), 0, _bgAlpha);
 
 	        PlayTapSfx();
         }
@@ -68,20 +66,21 @@ namespace Solmeren.Cook.IceCream
 			gameObject.SetActive(false);
 
 	        _cam = renderCamera;
+	        _bgAlpha = bg.color.a;
             SceneStarter = sceneStarter;
 
-	        _sys = LCacheIceCream.Instance.gameManager._system;
-	        _sfxManager = LCacheIceCream.Instance.gameManager.sfxManager;
-	        _sceneLoader = LCacheIceCream.Instance.gameManager._sceneLoader;
+	        _sys = sceneStarter.GetController<ACICSystem>();
+	        _sfxManager = ISceneAudioController.FindAudioController();
+	        _sceneLoader = Singleton<WTaskQueue>.Inst;
 
-	        btnSfx.Init(_sys.IsSfxEnabled);
+	        btnSfx.Init(_sys.IsSfxOn.Value);
 	        btnSfx.IsEnable.Subscribe((flag) => {
-		        _sys.SetSfx(flag);
+		        _sys.IsSfxOn.Value = flag;
 			});
 
-	        btnBgm.Init(_sys.IsBgmEnabled);
+	        btnBgm.Init(_sys.IsBgmOn.Value);
 	        btnBgm.IsEnable.Subscribe((flag) => {
-		        _sys.SetBgm(flag);
+		        _sys.IsBgmOn.Value = flag;
 			});
 		}
 
@@ -92,7 +91,7 @@ namespace Solmeren.Cook.IceCream
 				// Snaps to the exact end values so the last eased frame cannot leave the panel
 				// short of its target.
 				panel.anchoredPosition = toPos;
-				bg.color = bg.color.WithAlpha(toAlpha);
+				bg.color = bg.color.SetAlpha(toAlpha);
 
 				if (onDone != null) onDone();
 			}
@@ -102,7 +101,7 @@ namespace Solmeren.Cook.IceCream
 				var pos = Vector2.Lerp(Vector2.Lerp(fromPos, controlPos, t), Vector2.Lerp(controlPos, toPos, t), t);
 
 				panel.anchoredPosition = pos;
-				bg.color = bg.color.WithAlpha(Mathf.Lerp(fromAlpha, toAlpha, t));
+				bg.color = bg.color.SetAlpha(Mathf.Lerp(fromAlpha, toAlpha, t));
 			}, 0f, 1f, .25f)
 			.setOnComplete(() => {
 				Done();
@@ -112,12 +111,12 @@ namespace Solmeren.Cook.IceCream
 
 	    void PlayTapSfx()
 	    {
-		    _sfxManager.PlayMenuSfx(SfxManagerMenuIceCream.Type.MenuTap);
+		    _sfxManager.Play(ACICConstants.SfxTap);
 	    }
 
 	    void Save()
 	    {
-		    CacheIceCream.Instance.PlayerData.ToFile();
+		    _sys.SaveSettings();
 	    }
 
 	    void Update()

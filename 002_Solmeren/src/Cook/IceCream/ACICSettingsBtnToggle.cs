@@ -1,9 +1,7 @@
 using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.UI;
-using Evdenex.Observable;
 using Evdenex.Generic;
-using Evdenex.Context;
 
 namespace Solmeren.Cook.IceCream
 {

@@ -19,6 +19,7 @@ namespace Solmeren.Cook.IceCream
         public class ProdData : StoreProductData
         {
             public int coins;
+            public int candies;
         }
 
 
@@ -31,6 +32,11 @@ namespace Solmeren.Cook.IceCream
 
         public ACICStoreAlert alert;
         public GameObject txtRestore;
+        public int coinsForWatchAd = 100;
+        public string txtPurchaseFailsStoreInit = "Store is not ready";
+        public string txtNoItemsToRestore = "Nothing to restore";
+        public string txtPurchaseFailed = "Purchase failed";
+        public string txtDuplicateTransaction = "Already purchased";
 
         /// <summary>
         /// True while any panel is still mid-animation; an empty panel list reads as not animating.
@@ -54,7 +60,8 @@ namespace Solmeren.Cook.IceCream
             }
 
             _loading.Show();
-            StartCoroutine(_store.RestorePurchases(
+            OnPurchaseRestoreSuccess = () => _loading.Hide();
+            OnPurchaseRestoreFailed = (
                 status =>
                 {
                     _loading.Hide();
@@ -64,18 +71,19 @@ namespace Solmeren.Cook.IceCream
                         alert.SetText(txtNoItemsToRestore).Show();
                     else
                         alert.SetText(txtPurchaseFailed).Show();
-                }));
+                });
+            base.RestorePurchase();
         }
 
         public void WatchAdForCoins()
         {
-            StartCoroutine(_ads.ShowRewardVideo("viewRewardAdHelpCoins", () =>
+            _ads.WatchAd(() =>
             {
                 // Coins are granted only from the reward callback, so a skipped or failed ad
                 // grants nothing.
-                _wallet.Add(new Wallet { Coins = coinsForWatchAd });
+                _sys.ChangeCoins(coinsForWatchAd);
                 hudCoins.Sync(true);
-            }));
+            });
         }
 
         public void PurchaseCandies()
@@ -85,12 +93,17 @@ namespace Solmeren.Cook.IceCream
 
         public void PurchaseCoins(string prod)
         {
+            if (!IsInitialized)
+            {
+                alert.SetText(txtPurchaseFailsStoreInit).Show();
+                return;
+            }
             // Blocks further taps until one of the two callbacks below re-enables the view, so a
             // second purchase cannot start mid-flight.
             viewGroup.interactable = false;
 
             _loading.Show();
-            StartCoroutine(_store.PurchaseProduct(prod,
+            OnPurchaseSuccess = (
                 purchased =>
                 {
                     _loading.Hide();
@@ -98,11 +111,15 @@ namespace Solmeren.Cook.IceCream
 
                     // A purchased id with no matching product entry grants no coins, but the HUD
                     // still resyncs.
-                    var pd = products.Find(x => x.prodId == purchased.definition.id);
+                    var pd = products.Find(x => x.id == purchased.definition.id);
                     if (pd != null)
-                        _wallet.Add(new Wallet { Coins = pd.coins });
+                        _sys.PurchaseCoins(pd.coins);
+                    if (pd != null)
+                        _sys.Candies += pd.candies;
                     hudCoins.Sync(true);
-                }, reason =>
+                    hudCandies.Sync(true);
+                });
+            OnPurchaseFailed = (reason =>
                 {
                     _loading.Hide();
                     viewGroup.interactable = true;
@@ -119,7 +136,8 @@ namespace Solmeren.Cook.IceCream
                             alert.SetText(txtPurchaseFailed).Show();
                             break;
                     }
-                }));
+                });
+            MakePurchase(prod);
         }
 
         public void Show(bool flag = true)
@@ -159,23 +177,23 @@ namespace Solmeren.Cook.IceCream
 
         public override void InitSystem()
         {
-            _sys = _mgrSelf.Get<ACICSystem>();
-            _ads = _mgrSelf.Get<ACICAdSystem>();
-            _sfx = _mgrSelf.Get<IGlobalAudioManager>();
+            _sys = WEngine.Ins.GetManager<ACICSystem>();
+            _ads = WEngine.Ins.GetManager<ACICAdSystem>();
+            _sfx = WEngine.Ins.GetManager<IGlobalAudioManager>();
         }
 
         public override void StartSystem(WEngine gameEngine)
         {
-            base.StartSystem(gameEngine);
             viewGroup.interactable = false;
 
-            _loading = _mgrSelf.Get<SolmerenLoading>();
-            _loading.Init(gameEngine);
+            _loading = gameEngine.GetManager<SolmerenLoading>();
 
-            alert.Init(_wEngine);
+            alert.Init(gameEngine);
 
             storeItems.ForEach(si => si.Init(this));
             panelAnims.ForEach(anim => anim.Init());
+            // The store may report itself initialised at once, so the base starts it last.
+            base.StartSystem(gameEngine);
         }
 
         public override void UpdateSystem(float dt)

@@ -1,5 +1,7 @@
+using System.Collections;
 using TMPro;
 using UnityEngine;
+using Evdenex.Chrono;
 using Evdenex.Core;
 
 namespace Solmeren.Cook.IceCream
@@ -18,41 +20,47 @@ namespace Solmeren.Cook.IceCream
 		/// Scheduled with zero delay instead of being called directly, so the fade starts on a
 		/// later tick.
 		/// </summary>
-		public void Show() =>
-			this.PostDelayed(FadeOut, 0f);
+		public void Show()
+		{
+			gameObject.SetActive(true);
+			txt.alpha = 1f;
+			ObservableTimer.Schedule(0f, FadeOut);
+		}
 
 		public void Init(WEngine engine) =>
 			_sfx = engine.GetManager<IGlobalAudioManager>();
 
 		private void FadeOut()
 		{
+			StopAllCoroutines();
+			StartCoroutine(Fade());
+		}
+
+		private IEnumerator Fade()
+		{
 			var fadeOut = 1f;
+			var from = transform.localPosition;
 			// Every 0.15 s after the first second, the alert steps up 7.2 units and loses 0.2 of
 			// fadeOut; after five steps it quits.
-			this.RepeatWhile(t =>
+			yield return new WaitForSeconds(1f);
+			while (true)
 			{
-				if (t < 1f)
-					return;
-                
 				fadeOut -= 0.2f;
 				transform.localPosition += new Vector3(0f, 7.2f, 0f);
-				if (fadeOut <= 0f)
+				txt.alpha = fadeOut;
+				if (fadeOut <= 0.001f)
 				{
+					transform.localPosition = from;
 					QuitSelfNow();
-					return;
+					yield break;
 				}
-				
-				this.RepeatWhile(_ =>
-				{
-					if (gameObject == null)
-						return;
-					
-					// Drifts back down while snapping the anchored y to whole units.
-					transform.localPosition -= new Vector3(0f, 1.2f, 0f);
-					transform.GetRT().anchoredPosition =
-						new Vector2(0, Mathf.Round(transform.GetRT().anchoredPosition.y));
-				}, () => QuitSelfNow());
-			}, 0.15f);
+				yield return new WaitForSeconds(0.15f);
+			}
+		}
+
+		private void QuitSelfNow()
+		{
+			gameObject.SetActive(false);
 		}
 
 		private void Update()

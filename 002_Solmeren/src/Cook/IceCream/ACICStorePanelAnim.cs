@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Evdenex.Core;
+using Evdenex.Tween;
 
 namespace Solmeren.Cook.IceCream
 {
@@ -8,6 +9,7 @@ namespace Solmeren.Cook.IceCream
 	public class ACICStorePanelAnim : MonoBehaviour
 	{
 		public float delay;
+		public float duration = 0.3f;
 
 		public bool IsAnimating { get; private set; }
 
@@ -41,19 +43,19 @@ namespace Solmeren.Cook.IceCream
 				_cg.alpha = 0f;
 
 			var fromAlpha = _cg.alpha;
-			this.RepeatWhile(t =>
+			WTween.Run(t =>
 			{
 				// Eases the 0-to-1 progress with a symmetric ease-in-out curve before lerping
 				// position and alpha.
-				t = t.Bezier3(0.5f, 0f, 0.5f, 1f);
+				t = WTween.Ease(Easing.InOutCubic, t);
 				transform.localPosition = Vector2.Lerp(fromPos, toPos, t);
 				_cg.alpha = Mathf.Lerp(fromAlpha, toAlpha, t);
-			}, () =>
+			}).Duration(duration).SetDelay(delay).OnEnd(() =>
 			{
 				IsAnimating = false;
 				if (onDone != null)
 					onDone();
-			}, delay);
+			}).Start(this);
 		}
 
 		private CanvasGroup _cg;

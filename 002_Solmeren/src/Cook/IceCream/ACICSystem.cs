@@ -2,10 +2,11 @@ namespace Solmeren.Cook.IceCream
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     using UnityEngine;
-
     using Evdenex;
+
     using Evdenex.Core;
     using Evdenex.Generic;
     using Evdenex.Serialization;
@@ -25,6 +26,8 @@ namespace Solmeren.Cook.IceCream
         private Action<int> _onCoinsChanged;
 
         private int _playCounter;
+
+        private float _playTime;
 
         /// <summary>
         /// Observable so listeners can react to music toggles as they happen.
@@ -67,7 +70,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (ACIceCreamProgressModel) null;
+                return _progressModel.progIceCream;
             }
         }
 
@@ -75,7 +78,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (ACIceCreamGameModel)null;
+                return iceCreamConfig.gameConfig;
             }
         }
 
@@ -83,19 +86,32 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return null;
+                return iceCreamConfig.levels;
             }
         }
 
+        /// <summary>
+        /// Built once from the origin levels and their progress; ResetGame drops it.
+        /// </summary>
         public List<ACIceCreamLevelBundleModel> BundleLevels
         {
             get
             {
-                return null;
+                if (_bundleLevels == null)
+                {
+                    _progressModel.UpdateLevels(OriginLevels);
+                    for (var i = 0; i < OriginLevels.Count; i++)
+                    {
+                        SetKitchenwareLevel(_progressModel.levels[i], i);
+                        SetIngredientLevel(_progressModel.levels[i], i);
+                    }
+                    BundleLevels = OriginLevels.Select((x, i) => new ACIceCreamLevelBundleModel { Idx = i, Origin = x, Progress = _progressModel.levels[i] }).ToList();
+                }
+                return _bundleLevels;
             }
             private set
             {
-
+                _bundleLevels = value;
             }
         }
 
@@ -103,7 +119,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (ACIceCreamLevelModel) null;
+                return OriginLevels[CurLevelIdx];
             }
         }
 
@@ -111,7 +127,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return null;
+                return BundleLevels[CurLevelIdx].Progress;
             }
         }
 
@@ -119,11 +135,11 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return null;
+                return _tutorModel;
             }
             private set
             {
-
+                _tutorModel = value;
             }
         }
 
@@ -131,7 +147,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return default(bool);
+                return CurLevelIdx == OriginLevels.Count - 1;
             }
         }
 
@@ -139,11 +155,11 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return default(int);
+                return _curLevelIdx;
             }
             set
             {
-
+                _curLevelIdx = value;
             }
         }
 
@@ -151,11 +167,11 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (Action<int>) null;
+                return _onCoinsChanged;
             }
             set
             {
-
+                _onCoinsChanged = value;
             }
         }
 
@@ -163,7 +179,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (string)null;
+                return "icecream_progress.json";
             }
         }
 
@@ -171,7 +187,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (string)null;
+                return "icecream_settings.json";
             }
         }
 
@@ -179,27 +195,33 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (string)null;
+                return "icecream_tutor.json";
             }
         }
 
+        /// <summary>
+        /// Seconds played since the last interstitial; the caller sets it back to 0 after one.
+        /// </summary>
         public int PlayCounter
         {
             get
             {
-                return default(int);
+                return _playCounter;
             }
             set
             {
-
+                _playCounter = value;
             }
         }
 
+        /// <summary>
+        /// ProgressModel.a is set once ads are disabled.
+        /// </summary>
         public bool ShouldShowAds
         {
             get
             {
-                return default(bool);
+                return !_progressModel.a && PlayCounter >= playTimeToShowAds;
             }
         }
 
@@ -207,12 +229,13 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                int result = default(int);
+                int result = _progressModel.c;
                 return result;
             }
             set
             {
-
+                _progressModel.c = value;
+                _onCoinsChanged?.Invoke(value);
             }
         }
 
@@ -220,11 +243,12 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return default(int);
+                return ProgressModel.candyCount;
             }
             set
             {
-
+                ProgressModel.candyCount = value;
+                SaveProgress();
             }
         }
 
@@ -232,11 +256,11 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (WObservable<bool>) null;
+                return _isBgmOn;
             }
             private set
             {
-
+                _isBgmOn = value;
             }
         }
 
@@ -244,11 +268,11 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return (WObservable<bool>) null;
+                return _isSfxOn;
             }
             private set
             {
-
+                _isSfxOn = value;
             }
         }
 
@@ -256,49 +280,92 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                return default(bool);
+                return _hasBeenToMainMenu;
             }
             set
             {
-
+                _hasBeenToMainMenu = value;
             }
         }
 
         //
         // Methods
         //
+        /// <summary>
+        /// Kitchenware unlocks with the first level, except the milkshake maker and the oven, which
+        /// unlock with the levels the game config names.
+        /// </summary>
         private void SetKitchenwareLevel(ACIceCreamProgressLevelModel progLvl, int i)
         {
-
+            if (!progLvl.unlocked) return;
+            foreach (var k in GameConfig.kitchenwareUpgrades)
+            {
+                int unlockAt = k.id == ACIceCreamConstants.MilkshakeMakerId ? GameConfig.lvlForMilkshake : k.id == ACIceCreamConstants.OvenId ? GameConfig.lvlForCupcake : 0;
+                if (ProgressModel.GetKitchenwareLevel(k.id) == 0 && i >= unlockAt)
+                    ProgressModel.GetKitchenwareProgress(k.id).level = 1;
+            }
         }
 
+        /// <summary>
+        /// The items of a level that have an ingredient upgrade table unlock with the level.
+        /// </summary>
         private void SetIngredientLevel(ACIceCreamProgressLevelModel progLvl, int i)
         {
-
+            if (!progLvl.unlocked) return;
+            foreach (var item in OriginLevels[i].itemLevels)
+            {
+                if (GameConfig.ingredUpgrades.Exists(x => x.id == item.id) && ProgressModel.GetIngredLevel(item.id) == 0)
+                    ProgressModel.GetIngredProgress(item.id).level = 1;
+            }
         }
 
         private void OnBgmChanged(bool flag)
         {
+            _settingsModel.bgmOn = flag;
+            SaveSettings();
+            OnToggleMusicChange?.Invoke(flag);
         }
 
         private void OnSfxChanged(bool flag)
         {
-
+            _settingsModel.sfxOn = flag;
+            SaveSettings();
+            OnToggleSfxChange?.Invoke(flag);
         }
 
         public bool SetNextLevel()
         {
-            return default(bool);
+            if (IsLastLevel) return false;
+            CurLevelIdx++;
+            return true;
         }
 
+        /// <summary>
+        /// Marks the current level done, unlocks the next one and adds the earned coins; returns
+        /// whether it was the first completion.
+        /// </summary>
         public bool SetCompleteCurLevel(int earnedCoins)
         {
-            return default(bool);
+            var progress = CurProgressLevel;
+            bool isFirst = !progress.completed;
+            progress.completed = true;
+            progress.bestCoins = Mathf.Max(progress.bestCoins, earnedCoins);
+            if (!IsLastLevel)
+            {
+                var next = BundleLevels[CurLevelIdx + 1].Progress;
+                next.unlocked = true;
+                SetKitchenwareLevel(next, CurLevelIdx + 1);
+                SetIngredientLevel(next, CurLevelIdx + 1);
+            }
+            ChangeCoins(earnedCoins);
+            return isFirst;
         }
 
         public ACICSystem DisableAds()
         {
-            return (ACICSystem) null;
+            _progressModel.a = true;
+            SaveProgress();
+            return this;
         }
 
         /// <summary>
@@ -306,12 +373,14 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public void ChangeCoins(int deltaCoins, bool notify = true)
         {
-
+            _progressModel.c += deltaCoins;
+            SaveProgress();
+            if (notify) _onCoinsChanged?.Invoke(Coins);
         }
 
         public void PurchaseCoins(int coins)
         {
-
+            ChangeCoins(coins);
         }
 
         /// <summary>
@@ -320,46 +389,73 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public bool ConsumeCoins(int cost, bool showStore = false)
         {
-            return default(bool);
+            if (Coins < cost)
+            {
+                if (showStore) _store.Show();
+                return false;
+            }
+            ChangeCoins(-cost);
+            return true;
         }
 
+        /// <summary>
+        /// The price paid is the config's for the item's next step, the cost the menu shows.
+        /// </summary>
         public bool UpgradeKitchenware(string id, int cost)
         {
-            return default(bool);
+            return _progressModel.UpgradeKitchenware(id, GameConfig) && Upgraded();
         }
 
         public bool UpgradeIngredient(string id, int cost)
         {
-            return default(bool);
+            return _progressModel.UpgradeIngredient(id, GameConfig) && Upgraded();
+        }
+
+        bool Upgraded()
+        {
+            SaveProgress();
+            _onCoinsChanged?.Invoke(Coins);
+            return true;
         }
 
         public int IncrementPlayCounter()
         {
-            return default(int);
+            return ++PlayCounter;
         }
 
         public void SaveProgress()
         {
-
+            _serializer.Save(_progressModel, ProgressPath);
         }
 
         public void SaveSettings()
         {
-
+            _serializer.Save(_settingsModel, SettingsPath);
         }
 
         public void SaveTutor()
         {
-
+            _serializer.Save(TutorModel, TutorPath);
         }
 
         public void SaveAllProgress()
         {
-
+            SaveProgress();
+            SaveSettings();
+            SaveTutor();
         }
 
+        /// <summary>
+        /// Back to the first state: starting coins, first level, tutorial again. Settings stay.
+        /// </summary>
         public void ResetGame()
         {
+            _progressModel = NewProgress();
+            BundleLevels = null;
+            CurLevelIdx = 0;
+            TutorModel = new ACICTutorModel();
+            SaveAllProgress();
+            _onCoinsChanged?.Invoke(Coins);
         }
 
         /// <summary>
@@ -368,17 +464,84 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public void InitSystem()
         {
-
+            _serializer = new WJsonSerializer();
+            _settingsModel = _serializer.Exists(SettingsPath) ? _serializer.Load<SettingsModel>(SettingsPath) : new SettingsModel { sfxOn = true, bgmOn = true };
+            _progressModel = _serializer.Exists(ProgressPath) ? _serializer.Load<ProgressModel>(ProgressPath) : NewProgress();
+            TutorModel = _serializer.Exists(TutorPath) ? _serializer.Load<ACICTutorModel>(TutorPath) : new ACICTutorModel();
+            IsBgmOn = new WObservable<bool>(OnBgmChanged, _settingsModel.bgmOn);
+            IsSfxOn = new WObservable<bool>(OnSfxChanged, _settingsModel.sfxOn);
         }
 
         public void StartSystem(WEngine gameEngine)
         {
-
+            _ads = gameEngine.GetManager<ACICAdSystem>();
+            _store = gameEngine.GetManager<ACICStore>();
+            _reviewSys = gameEngine.GetManager<SolmerenReviewSystem>();
         }
 
         public void UpdateSystem(float dt)
         {
+            for (_playTime += dt; _playTime >= 1f; _playTime -= 1f)
+                IncrementPlayCounter();
+        }
 
+        ProgressModel NewProgress()
+        {
+            return new ProgressModel { c = ACICConstants.InitCoins, levels = new List<ACIceCreamProgressLevelModel>(), progIceCream = new ACIceCreamProgressModel { kitchenware = new List<ACIceCreamItemProgressModel>(), ingredients = new List<ACIceCreamItemProgressModel>() } };
+        }
+
+        public event Action<bool> OnToggleMusicChange;
+
+        public event Action<bool> OnToggleSfxChange;
+
+        public SettingsModel SettingsData => _settingsModel;
+
+        public SolmerenCookIceCreamGameConfig CookConfig => iceCreamConfig;
+
+        public SolmerenCookCandyConfig CandyConfig => iceCreamConfig.candyConfig;
+
+        /// <summary>
+        /// The level number from 1; past the last level it wraps to the first.
+        /// </summary>
+        public int CurrentLevel
+        {
+            get => CurLevelIdx + 1;
+            set => CurLevelIdx = value > OriginLevels.Count ? 0 : value - 1;
+        }
+
+        /// <summary>
+        /// The number, from 1, of the last unlocked level.
+        /// </summary>
+        public int HighestLevel => BundleLevels.FindLastIndex(x => x.IsUnlocked) + 1;
+
+        /// <summary>
+        /// There is no random mode here; the flag is only kept for the level's controller.
+        /// </summary>
+        public bool CompletedRandom { get; set; }
+
+        /// <summary>
+        /// Nothing is kept of a trashed ice cream; the level's controller applies the rule.
+        /// </summary>
+        public void HandleIceCreamTrashEvent()
+        {
+        }
+
+        /// <summary>
+        /// A won level is completed with its coins; a lost one keeps nothing.
+        /// </summary>
+        public void HandleIceCreamLevelFinish(bool isWin, int earnedCoins, bool isLastLevel)
+        {
+            if (isWin) SetCompleteCurLevel(earnedCoins);
+        }
+
+        /// <summary>
+        /// Tells the listeners the saved settings.
+        /// </summary>
+        public SettingsModel GetDefault()
+        {
+            OnToggleMusicChange?.Invoke(IsBgmOn.Value);
+            OnToggleSfxChange?.Invoke(IsSfxOn.Value);
+            return _settingsModel;
         }
     }
 }

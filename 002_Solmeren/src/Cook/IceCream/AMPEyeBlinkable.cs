@@ -43,10 +43,10 @@ namespace Solmeren.Cook.IceCream {
         }
 
         private void Blink () {
-            float dur = Evdenex.Utils.Rand (durationOpen.ToVector2());
+            float dur = UnityEngine.Random.Range (durationOpen.min, durationOpen.max);
             ScheduleTimer (dur,()=>{
                 SetOpen (false);
-                Evdenex.Utils.OnWaitRealTime (Evdenex.Utils.Rand (durationClose.ToVector2()),()=>{
+                _timer = ObservableTimer.Schedule (UnityEngine.Random.Range (durationClose.min, durationClose.max),()=>{
                     SetOpen (true);
                     Blink ();
                 });

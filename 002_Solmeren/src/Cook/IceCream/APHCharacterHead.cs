@@ -15,6 +15,8 @@ namespace Solmeren.Cook.IceCream
 
         public override void UpdateColor()
         {
+            base.UpdateColor();
+            srParts.ForEach(UpdatePartColor);
         }
 
         /// <summary>
@@ -22,7 +24,7 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         private void UpdatePartColor(SpriteRenderer part)
         {
-
+            part.color = _model.color.Value;
         }
     }
 }

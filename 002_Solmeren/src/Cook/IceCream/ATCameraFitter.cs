@@ -19,9 +19,13 @@ namespace Solmeren.Cook.IceCream
 
         private Camera _camera;
 
+        /// <summary>
+        /// Sizes the orthographic view so refWidth world units fit across the screen, kept between
+        /// the two limits.
+        /// </summary>
         public void Fit()
         {
-
+            _camera.orthographicSize = Mathf.Clamp(refWidth / _camera.aspect / 2f, minOrthoSize, maxOrthoSize);
         }
 
         /// <summary>
@@ -29,7 +33,8 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         private void Awake()
         {
-
+            _camera = GetComponent<Camera>();
+            Fit();
         }
     }
 }

@@ -83,10 +83,7 @@ namespace Solmeren.Cook.IceCream {
       if (bgmAudioSource.clip != null) {
         bgmAudioSource.Play();
       } else {
-        var lp = FindObjectOfType<SolmerenCookLoadingController>();
-        if (lp != null) bgmAudioSource.clip = lp.bgm;
-        // Play still runs when no loading controller is found.
-        bgmAudioSource.Play();
+        Debug.Log($"Not found music : {defaultBgm}");
       }
     }
 

@@ -1,5 +1,7 @@
 using System;
 using Evdenex.Chrono;
+using Evdenex.Core;
+using Evdenex;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -47,16 +49,14 @@ namespace Solmeren.Cook.IceCream
             trashX = UnityEngine.Random.Range(0f, imgTrash.rectTransform.rect.width);
             imgTrash.rectTransform.anchoredPosition = new Vector2(trashX, imgTrash.rectTransform.anchoredPosition.y);
             _gc = gc;
-            txtLevel.text = StringHelper.AleFormat(_gc.sys.CurrentLevel);
-            ACICSystem sys = _gc.sys;
-            // The title reads "Objective" when IsChallenge is true and shows the challenge counter
-            // otherwise.
-            txtObjectiveTitle.text = sys.IsChallenge ? StringHelper.AleFormat("Objective") : StringHelper.AleFormat($"Challenge {ACICDataSystem.Instance.ChallengeCurrent}/{ACICDataSystem.Instance.ChallengeMax}");
-            txtObjectiveSubtitle.text = string.Empty;
-            _sfx = ACIceCreamBaseGameController.CurrentController.SfxManager;
-            imgServe.gameObject.SetActive(levelModel.ServingIfs());
-            imgTrash.gameObject.SetActive(levelModel.ThrowingIfs());
-            imgAngry.gameObject.SetActive(false);
+            ACICSystem sys = WEngine.Ins.GetManager<ACICSystem>();
+            txtLevel.text = (sys.CurLevelIdx + 1).ToString();
+            txtObjectiveTitle.text = levelModel.ObjectiveTitle;
+            txtObjectiveSubtitle.text = levelModel.ObjectiveSubTitle;
+            _sfx = ISceneAudioController.FindAudioController();
+            imgServe.sprite = ACICConstants.ItemSprite(levelModel.serveType.ToString());
+            imgTrash.gameObject.SetActive(levelModel.cantTrash);
+            imgAngry.gameObject.SetActive(levelModel.cantAngry);
             Action onDone = delegate
             {
                 Show(delegate
@@ -92,7 +92,7 @@ namespace Solmeren.Cook.IceCream
             bg.gameObject.SetActive(true);
             // Comes up from one hidden offset below, overshoots upward, and settles at the
             // starting position while the background fades in.
-            Move(pos.OffsetY(-HiddenOffset()), pos.OffsetY(OvershootOffset()), pos, 0f, 0.73f, onDone2);
+            Move(pos + new Vector2(0f, -HiddenOffset()), pos + new Vector2(0f, OvershootOffset()), pos, 0f, 0.73f, onDone2);
         }
 
         void Hide(Action onDone = null)
@@ -101,7 +101,7 @@ namespace Solmeren.Cook.IceCream
             var height = PanelRect.height;
             // Drops two panel heights below and fades the background to zero. OnDone runs before
             // the background is hidden.
-            Move(pos, pos.OffsetY(height * -2f), pos.OffsetY(height * -2f), 0.73f, 0f, delegate
+            Move(pos, pos + new Vector2(0f, height * -2f), pos + new Vector2(0f, height * -2f), 0.73f, 0f, delegate
             {
                 Action onDone2 = onDone;
                 if (onDone2 != null)
@@ -114,11 +114,13 @@ namespace Solmeren.Cook.IceCream
 
         void Move(Vector2 fromPos, Vector2 controlPos, Vector2 toPos, float fromAlpha, float toAlpha, Action onDone = null)
         {
-            bg.color = BgColor.OffsetA(toAlpha);
-            SolmerenMath.TimeBasedBezierMove(panel, fromPos, controlPos, toPos, t =>
+            bg.color = BgColor.SetAlpha(toAlpha);
+            // Quadratic Bezier through the control point, over 0.35 seconds.
+            LeanTween.value(gameObject, t =>
             {
-                bg.color = BgColor.OffsetA(Mathf.Lerp(fromAlpha, toAlpha, t));
-            }, delegate
+                panel.anchoredPosition = Vector2.Lerp(Vector2.Lerp(fromPos, controlPos, t), Vector2.Lerp(controlPos, toPos, t), t);
+                bg.color = BgColor.SetAlpha(Mathf.Lerp(fromAlpha, toAlpha, t));
+            }, 0f, 1f, 0.35f).setOnComplete(delegate
             {
                 onDone?.Invoke();
             });
@@ -138,5 +140,14 @@ namespace Solmeren.Cook.IceCream
         {
             _delay?.Update(Time.deltaTime);
         }
+
+        Color BgColor => bg.color;
+
+        /// <summary>
+        /// The panel starts two of its heights below and overshoots by a tenth of one.
+        /// </summary>
+        float HiddenOffset() => PanelRect.height * 2f;
+
+        float OvershootOffset() => PanelRect.height * 0.1f;
     }
 }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ValroRen.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -65,10 +64,12 @@ namespace Solmeren.Cook.IceCream
         public void SelectLevel(ATWMenuPopInfoLevelItem levelItem)
         {
             _sfx.Play("TAP");
-            CurSelectedLevel = levelItem.model;
+            CurSelectedLevel = levelItem.Model;
+            Sys.CurLevelIdx = CurSelectedLevel.Idx;
             // Pops the info panel from 0.3 scale back to full size as tap feedback before it
             // slides away.
-            popInfo.DOScaleIn(new Vector3(0.3f, 0.3f, 0.3f), new Vector3(1, 1, 1), 0.1f, 0.1f);
+            popInfo.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+            popInfo.transform.DOScale(1, 0.1f).SetDelay(0.1f);
             hudCoins.Hide();
             // This task hides the menu UI; it runs 0.1 seconds after being queued and is followed
             // by the scene change, so the hide tweens start before the load.
@@ -94,20 +95,13 @@ namespace Solmeren.Cook.IceCream
                     .SetEase(DG.Tweening.Ease.Linear);
                 item.transform.gameObject.SetActive(true);
             }, "Overlay");
-            // The tab-new analytics event is sent only when the preference reports this level
-            // type's tab as new.
-            if (ATWPreferences.Ins.MenuPopInfoTabNew(CurSelectedLevel.type))
-            {
-                SolmerenCookAnalytics.Instance.SendTabNew(CurSelectedLevel.type);
-            }
-
             // Level numbers sent to analytics are 1-based, so stored progress 0 is reported as
             // level 1.
-            SolmerenCookAnalytics.Instance.SendPlayLevel(PrefsController.IceCreamCurStarLevelProg + 1);
+            SolmerenCookAnalytics.Instance.SendPlayLevel(Sys.CurLevelIdx + 1);
         }
         public void ToGameScene()
         {
-            ToScene("ATWGame");
+            ToScene(ACICConstants.SceneGame);
         }
         /// <summary>
         /// The scene change waits one frame through a coroutine on the engine object, which
@@ -126,37 +120,30 @@ namespace Solmeren.Cook.IceCream
         {
             _sfx = ISceneAudioController.FindAudioController();
             SceneStarter = sceneStarter;
-            gameConfig = SolmerenCookIceCreamGameConfig.Ins;
-            Sys = gameConfig.GetController<ACICSystem>();
-            Sys.InitModel(SceneStarter);
-            // IfVariant runs its callback only for users in the "varON" group; in that case the
-            // Four ingredient set is removed from the shared config list, which changes it for
-            // everything else that reads it.
-            bool isVariantOn = false;
-            Evdenex.ABTesting.WABManager.Instance.IfVariant("varON", () =>
-            {
-                isVariantOn = true;
-            });
-            if (isVariantOn)
-            {
-                gameConfig.ingredSetMaker.models.Remove(gameConfig.ingredSetMaker.models.Find(k => k.type == ACIngredSetType.Four));
-            }
-            popInfo.Init(this, Sys.dataCtrl.model.levels);
-            _store = gameConfig.prefabs.store.GetInstance<ACICStore>(renderCamera.transform);
-            _store.Init(gameConfig);
+            Sys = sceneStarter.GetController<ACICSystem>();
+            gameConfig = Sys.iceCreamConfig;
+            popInfo.Init(this, Sys.BundleLevels);
+            _store = sceneStarter.GetController<ACICStore>();
             AnimateTitle();
             SetMenuBannerOverlay();
             _sceneLoader = GetComponent<WTaskQueue>();
             // Shows the stored coin count first, then lowers the counter by 4.
-            hudCoins.UpdateModel(Sys.dataCtrl.model.coins);
+            hudCoins.UpdateModel(Sys.Coins);
             hudCoins.DescreaseBy(4);
-            popSettings.Init(gameConfig, this);
+            Sys.OnCoinsChanged = hudCoins.UpdateModel;
+            popSettings.Init(SceneStarter, renderCamera);
             title.Init();
             btnPlay.Init();
             // The play button starts hidden and is revealed by AnimateTitle after the logo delay.
             btnPlay.Hide();
-            moreGames.Init(Sys.CurFaceConfig.appIconMoreGames);
-            Sys.CurFaceConfig.parallax.Setup();
+            moreGames.Init(SceneStarter);
+        }
+        /// <summary>
+        /// The coin HUD goes with the menu, so the system stops telling it.
+        /// </summary>
+        void OnDestroy()
+        {
+            if (Sys != null) Sys.OnCoinsChanged = null;
         }
         void ChangeScene(string sceneId)
         {

@@ -1,9 +1,7 @@
-using ValroRen.Extensions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Evdenex;
-using Evdenex.Assets;
 using Evdenex.Tasks;
 using Evdenex.TwoDee;
 using Evdenex.UI;
@@ -35,6 +33,9 @@ namespace Solmeren.Cook.IceCream
         }
         public void Set(string from, string to)
         {
+            txtTo.gameObject.SetActive(true);
+            imgArrowNext.gameObject.SetActive(true);
+            txtMax.gameObject.SetActive(false);
             txtFrom.text = from;
             txtTo.text = to;
         }
@@ -43,8 +44,7 @@ namespace Solmeren.Cook.IceCream
             imgFill.fillAmount = amount;
         }
         /// <summary>
-        /// Init leaves both the arrow and the max label hidden; nothing shown here turns the arrow
-        /// on again.
+        /// Init leaves both the arrow and the max label hidden until Set or Max shows them.
         /// </summary>
         public void Init()
         {

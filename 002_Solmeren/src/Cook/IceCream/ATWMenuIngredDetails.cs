@@ -1,10 +1,8 @@
 using DG.Tweening;
-using ValroRen.Extensions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Evdenex;
-using Evdenex.Assets;
 using Evdenex.Core;
 using Evdenex.Tasks;
 using Evdenex.TwoDee;
@@ -44,21 +42,20 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public void Upgrade()
         {
-            _controller.SfxPlayTap();
+            _controller.PlayTapSfx();
             ACIngredStepUpgradeModel boughtStep = NextStepModel;
             int cost = boughtStep.priceCoin;
-            int balance = PrefsController.IceCreamCoins;
+            int balance = _controller.MenuController.Sys.Coins;
             if (balance < cost)
             {
-                ACICSystem.Ins.layerPopInfo.ShowNotCoins();
+                _controller.MenuController.Sys.ConsumeCoins(cost, true);
                 return;
             }
-            PrefsController.IceCreamCoins -= cost;
-            // The stored step is upgradeStep + 1; the display is then rebuilt from the progress
+            // The list pays and raises the step; the display is then rebuilt from the progress
             // item with the same ingredient id in the refreshed data.
-            ACICSystem.Ins.PostUpgradeStep(_upgradeModel.ingredId, _upgradeModel.upgradeBracket, _upgradeModel.upgradeStep + 1);
-            UpdateModel(ACICSystem.Ins.dataCtrl.model.pgsItems.Find(pgsVal => pgsVal.ingredId == _upgradeModel.ingredId));
-            SolmerenCookAnalytics.Instance.SendUpgradeIngr(_upgradeModel.ingredId, boughtStep.allPriceCoin);
+            _controller.Upgrade(Id, cost);
+            UpdateModel(_controller.MenuController.Sys.ProgressModel.GetIngredProgress(Id));
+            SolmerenCookAnalytics.Instance.SendUpgradeIngr(_upgradeModel.id, boughtStep.allPriceCoin);
         }
         public void UpdateModel(ACIceCreamItemProgressModel model)
         {
@@ -71,29 +68,30 @@ namespace Solmeren.Cook.IceCream
         public void Set(ACIceCreamItemProgressModel model, ACIngredUpgradeModel upgradeModel)
         {
             _upgradeModel = upgradeModel;
-            Id = model.ingredId;
-            IACICMenuPopInfoIngred pgsItem = _controller.Sys.CurFaceConfig.electionData.GetIngred(upgradeModel.ingredId);
-            imgIcon.sprite = pgsItem.GetStepSprite(upgradeModel.upgradeStep);
-            NextStepModel = _controller.Sys.CurFaceConfig.electionData.GetIngredStep(model.ingredId, (ACIngredType)model.bracket, model.curStep + 1);
+            Id = model.id;
+            IACICMenuPopInfoIngred pgsItem = upgradeModel;
+            imgIcon.sprite = pgsItem.GetStepSprite(model.Level);
+            NextStepModel = _controller.MenuController.Sys.GameConfig.GetIngredStep(model);
             bool upgradeable = NextStepModel != null;
-            int cur =  model.curStep;
+            int cur =  model.Level;
+            int max = _controller.MenuController.Sys.GameConfig.MaxIngredSteps(Id);
             txtTitle.text = pgsItem.GetUpgradeName(upgradeModel);
             coinsGroup.SetActive(upgradeable);
             btnUpgrade.SetActive(upgradeable);
             txtMaxedOut.gameObject.SetActive(!upgradeable);
             if (!upgradeable)
             {
-                hudPrice.Max(Id);
+                hudPrice.Max(cur + "/" + max);
             }
             else
             {
-                // Labels count against bracket + 1, e.g. curStep 2 and bracket 4 show "2/5" →
-                // "3/5", while the fill uses bracket alone: 2 / 4 = 0.5.
-                hudPrice.Set(model.curStep + "/" + (model.bracket + 1), (model.curStep + 1) + "/" + (model.bracket + 1));
-                hudPrice.Fill((float)cur / (float)model.bracket);
+                // Labels count against the cap, e.g. level 2 of 5 shows "2/5" → "3/5", and the
+                // fill is 2 / 5 = 0.4.
+                hudPrice.Set(model.Level + "/" + max, (model.Level + 1) + "/" + max);
+                hudPrice.Fill((float)cur / (float)max);
             }
             dots.Set(model);
-            int balance = PrefsController.IceCreamCoins;
+            int balance = _controller.MenuController.Sys.Coins;
             if (NextStepModel != null)
             {
                 txtCoins.text = "" + NextStepModel.priceCoin;
@@ -119,6 +117,7 @@ namespace Solmeren.Cook.IceCream
         public void Init(ATWMenuPopInfoIngreds controller)
         {
             _controller = controller;
+            hudPrice.Init();
         }
     }
 }

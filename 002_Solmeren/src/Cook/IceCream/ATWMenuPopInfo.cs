@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ValroRen.Extensions;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
@@ -36,6 +35,7 @@ namespace Solmeren.Cook.IceCream
         }
         public List<ATWMenuPopInfoContentBase> contents;
         public List<ATWMenuPopInfoTabItem> tabItems;
+        public ATWMenuPopInfoTabItem tab => tabItems.Find(x => x.id == _selectedTabId);
         public string defaultSelectedTab;
         ISceneAudioController _sfx;
         string _selectedTabId;
@@ -43,7 +43,7 @@ namespace Solmeren.Cook.IceCream
         {
             SolmerenCookAnalytics.Instance.SendPopUp("LevelWin");
             // Selects the previously chosen tab again only if a content with that id still exists.
-            if (!_selectedTabId.IsNullOrEmpty() && contents.Find(x => x.id == _selectedTabId) is ATWMenuPopInfoContentBase cb)
+            if (!string.IsNullOrEmpty(_selectedTabId) && contents.Find(x => x.id == _selectedTabId) is ATWMenuPopInfoContentBase cb)
             {
                 SelectTabItem(_selectedTabId);
             }
@@ -77,9 +77,9 @@ namespace Solmeren.Cook.IceCream
         public void Init(ATWMenuController controller, List<ACIceCreamLevelBundleModel> levels)
         {
             MenuController = controller;
-            // Only levels for which isAnAvailableLevel is true are kept.
-            Levels = levels.FindAll(x => x.isAnAvailableLevel());
+            Levels = levels;
             _sfx = ISceneAudioController.FindAudioController();
+            tabItems.ForEach(x => x.Init(this));
             bool inits() => contents != null && contents.FindAll(x => x != null).Count == contents.Count;
             contents.ForEach(x => x.Init(this));
             // Waits a frame at a time until every content entry is non-null, then selects the
@@ -90,7 +90,7 @@ namespace Solmeren.Cook.IceCream
                 yield return null;
                 if (inits())
                 {
-                    SelectTabItem(_selectedTabId.IsNullOrEmpty() ? defaultSelectedTab : _selectedTabId);
+                    SelectTabItem(string.IsNullOrEmpty(_selectedTabId) ? defaultSelectedTab : _selectedTabId);
                 }
                 else
                 {
@@ -109,7 +109,7 @@ namespace Solmeren.Cook.IceCream
         }
         private void MarkTabItem(ATWMenuPopInfoTabItem ti)
         {
-            tabItems.ForEach(x => x.selectMark.SetActive(x == ti));
+            tabItems.ForEach(x => x.IsSelected = x == ti);
         }
     }
 }

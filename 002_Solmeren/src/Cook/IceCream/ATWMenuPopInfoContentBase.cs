@@ -37,7 +37,7 @@ namespace Solmeren.Cook.IceCream
             _controller = controller;
             _sfx = ISceneAudioController.FindAudioController();
         }
-        protected void PlayTapSfx()
+        public void PlayTapSfx()
         {
             _sfx.Play("TAP");
         }

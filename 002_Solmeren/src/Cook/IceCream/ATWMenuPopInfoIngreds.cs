@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AudioNotesData;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,25 +19,16 @@ namespace Solmeren.Cook.IceCream
         #region METHODS
 
         /// <summary>
-        /// Every item whose Id matches is levelled up and charged for, so the cost is spent once
-        /// per match; no affordability check is made here.
+        /// Every item whose Id matches is levelled up and charged for through the system, which
+        /// refuses when coins are short or the item is capped.
         /// </summary>
         public void Upgrade(string id, int cost)
         {
             foreach (var item in _items)
             {
                 if (item.Id != id) continue;
-                item.Model.Lvl++;
-                ACPlayerPlaceableData.ExpenseCurrency(ECurrency.SOFT, cost);
-
-                // XP is only added when the save holds an Xp value, but the notification below is
-                // raised either way.
-                if (ACSaveController.s_LevelFiles.LevelData.Xp != null)
-                    ACSaveController.s_LevelFiles.LevelData.Xp.Value +=
-                        Convert.ToInt32(ACGameplayController.IngredientUpgradeXPIncrement);
-
-                ACNotificationsController.LevelXpChange((uint)ACGameplayController.IngredientUpgradeXPIncrement);
-                GameAnalyticsInit.UpgradeUnlock("Upgrade", item.Id, item.Model.Lvl);
+                if (!MenuController.Sys.UpgradeIngredient(id, cost)) return;
+                GameAnalyticsInit.UpgradeUnlock("Upgrade", item.Id, item.Model.Level);
 
                 // Re-running Init refreshes the title, icon and progress dots for the new level
                 // and creates a fresh pulser.
@@ -62,18 +52,19 @@ namespace Solmeren.Cook.IceCream
         public override void Init(ATWMenuPopInfo controller)
         {
             base.Init(controller);
+            details.Init(this);
             // Children are destroyed back to front because destroying while counting forward would
             // skip indices as the hierarchy shifts.
             for (var i = parentItem.childCount - 1; i >= 0; i--)
                 Destroy(parentItem.GetChild(i).gameObject);
 
-            var models = ACPlayerPlaceableData.GetIceCreamIngredsProgress();
+            var models = MenuController.Sys.ProgressModel.ingredients;
             var spawnModels = new List<ACIceCreamItemProgressModel>();
 
             foreach (var m in models)
             {
                 // Level 0 means not yet unlocked, so those ingredients are not listed.
-                if (m.Lvl < 1) continue;
+                if (m.Level < 1) continue;
                 spawnModels.Add(m);
             }
 
@@ -97,7 +88,7 @@ namespace Solmeren.Cook.IceCream
         {
             foreach (var item1 in _items)
                 item1.IsSelected = item1 == it;
-            details.Set(it.Id);
+            details.Set(it.Model, MenuController.Sys.GameConfig.ingredUpgrades.Find(x => x.id == it.Id));
         }
 
         #endregion

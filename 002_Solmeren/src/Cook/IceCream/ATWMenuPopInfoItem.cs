@@ -24,7 +24,7 @@ namespace Solmeren.Cook.IceCream
 
         #region PROPERTIES
 
-        public string Id => _model.Id;
+        public string Id => _model.id;
 
         public ACIceCreamItemProgressModel Model
         {
@@ -47,9 +47,9 @@ namespace Solmeren.Cook.IceCream
         public void SetModel(ACIceCreamItemProgressModel model)
         {
             Model = model;
-            txtTitle.text = ACConfigManager.uilibrary.GetStringForIceCreamBurgerIngred(Id);
+            txtTitle.text = Model.Title;
 
-            imgIcon.sprite = ACIceCreamUtilities.GetPrefabSpriteFromID(model.Id);
+            imgIcon.sprite = ACICConstants.ItemSprite(model.id);
             imgIcon.SetNativeSize();
 
             var iconTransform = imgIcon.transform;
@@ -73,8 +73,8 @@ namespace Solmeren.Cook.IceCream
 
             progressDots.ForEach(dot => dot.gameObject.SetActive(false));
 
-            // Model.Lvl must not exceed progressDots.Count or the indexer throws.
-            for (var i = 0; i < Model.Lvl; i++)
+            // Model.Level must not exceed progressDots.Count or the indexer throws.
+            for (var i = 0; i < Model.Level; i++)
                 progressDots[i].gameObject.SetActive(true);
         }
 
@@ -99,7 +99,7 @@ namespace Solmeren.Cook.IceCream
         private void Update()
         {
             if (IsSelected)
-                _pulser.Update();
+                _pulser.Update(Time.deltaTime);
         }
         #endregion
     }

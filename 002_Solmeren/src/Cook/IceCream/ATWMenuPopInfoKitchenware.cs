@@ -26,18 +26,18 @@ namespace Solmeren.Cook.IceCream
 
         /// <summary>
         /// Returns after the first match, so the cost is spent at most once; false means the id is
-        /// not in the list and nothing was charged.
+        /// not in the list, or the system refused (coins short, item capped), and nothing was charged.
         /// </summary>
         public bool Upgrade(string id, int cost)
         {
             foreach (var item in _items)
             {
                 if (item.Id != id) continue;
-                item.Model.Lvl++;
-                ACPlayerPlaceableData.ExpenseCurrency(ECurrency.SOFT, cost);
-                GameAnalyticsInit.UpgradeUnlock("Upgrade", item.Id, item.Model.Lvl);
+                if (!MenuController.Sys.UpgradeKitchenware(id, cost)) return false;
+                GameAnalyticsInit.UpgradeUnlock("Upgrade", item.Id, item.Model.Level);
 
                 item.Init(this, item.Model, 100);
+                details.Init(id);
                 return true;
             }
 
@@ -63,7 +63,7 @@ namespace Solmeren.Cook.IceCream
             for (var i = parentItem.childCount - 1; i >= 0; i--)
                 Destroy(parentItem.GetChild(i).gameObject);
 
-            var models = ACPlayerPlaceableData.GetIceCreamKitchenwareProgress();
+            var models = MenuController.Sys.ProgressModel.kitchenware;
             // Copied so spawning does not depend on the returned collection; unlike ingredients,
             // no level filter is applied.
             var spawnModels = new List<ACIceCreamItemProgressModel>(models);

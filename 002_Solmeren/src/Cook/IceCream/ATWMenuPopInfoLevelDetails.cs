@@ -20,13 +20,12 @@ namespace Solmeren.Cook.IceCream
         public List<ServeIcon> serveIcons;
         public RectTransform btnPlay;
         private ATWMenuPopInfoLevels _controller;
-        private LerpVec2Model _btnPlayLerper;
 
         #region METHODS
 
         public void Play()
         {
-            _controller.ShowMiniLevel();
+            _controller.MenuController.SelectLevel(_controller.SelectedItem);
         }
         
         public void Clear()
@@ -37,13 +36,11 @@ namespace Solmeren.Cook.IceCream
 
         public void Set(ACIceCreamLevelBundleModel model)
         {
-            var levelModel = model.IceCreamLevel;
+            var levelModel = model.Origin;
             // Levels are stored from 0, so level 0 is shown as 1.
-            txtLevel.text = (levelModel.Level+1).ToString(); //base 0 
-            txtObjTitle.text = ACIceCreamUtilities.GetObjectiveLongString(levelModel.Objective);
-            var objSubTitle = ACIceCreamUtilities
-                .GetObjectiveParam(levelModel.Objective, levelModel.ObjectiveParam, levelModel.ObjectiveNum)
-                .Replace("X", "");
+            txtLevel.text = (model.Idx+1).ToString(); //base 0 
+            txtObjTitle.text = levelModel.ObjectiveTitle;
+            var objSubTitle = levelModel.ObjectiveSubTitle;
             // Long subtitles are split onto two lines at the first space at or after index 15.
             if (objSubTitle.Length > 15)
             {
@@ -73,9 +70,9 @@ namespace Solmeren.Cook.IceCream
             }
 
             txtObjSubTitle.text = objSubTitle;
-            imgTrashOn.gameObject.SetActive(model.IceCreamLevel.TrashCan);
-            imgAngryOn.gameObject.SetActive(model.IceCreamLevel.AngryCustomers);
-            imgIcServe.sprite = ACIceCreamUtilities.GetPrefabSpriteFromID(levelModel.Objective);
+            imgTrashOn.gameObject.SetActive(levelModel.cantTrash);
+            imgAngryOn.gameObject.SetActive(levelModel.cantAngry);
+            imgIcServe.sprite = ACICConstants.ItemSprite(levelModel.serveType.ToString());
             imgIcServe.SetNativeSize();
             var imgIcServeTransform = imgIcServe.transform;
             // Same size normalisation as the item icons, but capped at 70 instead of 75.
@@ -92,21 +89,10 @@ namespace Solmeren.Cook.IceCream
 
             var ingredIds = new List<string>();
 
-            foreach (var t in levelModel.StartIngreds)
+            foreach (var t in levelModel.itemLevels)
             {
                 if (t == null) continue;
-                // Special ingredients are left out of the required list.
-                if (ACConfigManager.config.GetIceCreamProps(t.prefab.IceCreamId).IngredType.Contains("SPECIAL"))
-                    continue;
-                ingredIds.Add(t.prefab.IceCreamId);
-            }
-
-            foreach (var t in levelModel.AddNewIngreds)
-            {
-                if (t == null) continue;
-                if (ACConfigManager.config.GetIceCreamProps(t.prefab.IceCreamId).IngredType.Contains("SPECIAL"))
-                    continue;
-                ingredIds.Add(t.prefab.IceCreamId);
+                ingredIds.Add(t.id);
             }
 
             Clear();
@@ -118,15 +104,15 @@ namespace Solmeren.Cook.IceCream
                 if (ingredIds.Count != 0)
                 {
                     var id = ingredIds[0];
-                    serveIcons[i].Set(ACIceCreamUtilities.GetPrefabSpriteFromID(id));
+                    serveIcons[i].Set(ACICConstants.ItemSprite(id));
                     ingredIds.RemoveAt(0);
                 }
                 else
                 {
                     // If no slot was filled, FindLastIndex returns -1 and the indexer throws, so
-                    // at least one non-special ingredient is expected.
-                    serveIcons[serveIcons.FindLastIndex(serveIcons.Count - 1, x => x.IsSet)].Set(ACIceCreamUtilities
-                        .GetPrefabSpriteFromID(levelModel.Objective));
+                    // at least one unlocked ingredient is expected.
+                    serveIcons[serveIcons.FindLastIndex(serveIcons.Count - 1, x => x.IsSet)].Set(ACICConstants
+                        .ItemSprite(levelModel.serveType.ToString()));
                     break;
                 }
             }
@@ -138,8 +124,6 @@ namespace Solmeren.Cook.IceCream
         public void Init(ATWMenuPopInfoLevels controller)
         {
             _controller = controller;
-            // Runs over 30 steps with easing; SetPosOnLerp is the per-step callback.
-            _btnPlayLerper = new LerpVec2Model(30, SetPosOnLerp, ease: true);
             AnimateShow();
         }
 
@@ -167,7 +151,9 @@ namespace Solmeren.Cook.IceCream
                 targetScale = new Vector3(1f, 1f, 1f);
             }
 
-            _btnPlayLerper.Init(LerpCB, EndLerpCb);
+            // Runs over 30 frames with easing; SetPosOnLerp is the per-step callback.
+            LeanTween.value(gameObject, t => { LerpCB(t); SetPosOnLerp(t); }, 0f, 1f, 1f)
+                .setEase(LeanTweenType.easeOutCubic).setOnComplete(EndLerpCb);
         }
 
         #endregion
@@ -176,7 +162,6 @@ namespace Solmeren.Cook.IceCream
 
         private void Update()
         {
-            _btnPlayLerper.Update();
         }
 
         #endregion

@@ -15,9 +15,9 @@ namespace Solmeren.Cook.IceCream
 
 
         /// <summary>
-        /// Unlock state is read live from player data on every access.
+        /// Unlock state is read live from the level's progress on every access.
         /// </summary>
-        public bool IsUnlocked => ACPlayerLevelData.IsLevelUnlocked(Model.IceCreamLevel.Level);
+        public bool IsUnlocked => Model.IsUnlocked;
 
         public bool IsSelected
         {
@@ -56,12 +56,14 @@ namespace Solmeren.Cook.IceCream
         public void Set(ACIceCreamLevelBundleModel levelModel)
         {
             Model = levelModel;
-            txtNum.text = Model.Id.ToString();
+            txtNum.text = Model.LevelNumber.ToString();
+            imgLock.gameObject.SetActive(!IsUnlocked);
         }
 
         public void Init(ATWMenuPopInfoLevels controller)
         {
             _controller = controller;
+            _pulser = new SolmerenPulser(transform);
         }
 
         #endregion
@@ -73,7 +75,7 @@ namespace Solmeren.Cook.IceCream
             if (IsUnlocked == false) return;
 
             if (IsSelected)
-                _pulser?.Update();
+                _pulser?.Update(Time.deltaTime);
         }
 
         #endregion

@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Evdenex.ListExt;
-using Evdenex.Context;
+using Evdenex;
 
 namespace Solmeren.Cook.IceCream
 {
@@ -20,27 +22,32 @@ namespace Solmeren.Cook.IceCream
             {
                 // Float division so a partial last page still counts, e.g. 25 levels at 10 per
                 // page gives 2.5, rounded up to 3 pages.
-                float maxPage = LCacheIceCream.Instance.levelManager.Levels.Count / (float) maxLevelPerPage;
+                float maxPage = _controller.Levels.Count / (float) maxLevelPerPage;
 
-                return maxPage.RoundUp();
+                return Mathf.CeilToInt(maxPage);
             }
         }
         int _curPage;
 
         /// <summary>
-        /// Counts levels that have a Progress, so it is the index one past the last unlocked level
-        /// when unlocked levels come first.
+        /// Counts unlocked levels from -1, so it is the index of the last unlocked level when
+        /// unlocked levels come first.
         /// </summary>
-        public int LastUnlockedLvlIdx => LCacheIceCream.Instance.levelManager.Levels.Reduce((p, c) => c.Progress != null ? p + 1 : p, 0);
+        public int LastUnlockedLvlIdx => _controller.Levels.Aggregate(-1, (p, c) => c.IsUnlocked ? p + 1 : p);
+
+        public ATWMenuPopInfoLevelItem SelectedItem => _levelItems.Find(x => x.IsSelected);
 
         public void OnTapItem(ATWMenuPopInfoLevelItem levelItem)
         {
-            LCacheIceCream.Instance.gameManager.LoadScene(eAcit4SceneName.Progress, levelItem.Lv.Progress);
+            _levelItems.ForEach(x => x.IsSelected = x == levelItem);
+            details.Set(levelItem.Model);
         }
 
         public override void Init(ATWMenuPopInfo controller)
         {
             base.Init(controller);
+            details.Init(this);
+            paging.OnChangePage = ChangePage;
 
             // Opens on the page holding that index, e.g. index 12 at 10 per page opens page 1.
             ChangePage(LastUnlockedLvlIdx / maxLevelPerPage);
@@ -53,23 +60,18 @@ namespace Solmeren.Cook.IceCream
             parentItem.Clear();
 
             int start = idx * maxLevelPerPage;
-            // Range takes an inclusive end index here, so a page holds exactly maxLevelPerPage
-            // levels; the last page may hold fewer.
-            _levelItems = LCacheIceCream.Instance.levelManager.Levels.Range(start, start + maxLevelPerPage - 1).Select((f, i) => {
+            // A page holds exactly maxLevelPerPage levels; the last page may hold fewer.
+            _levelItems = _controller.Levels.GetRange(start, Math.Min(maxLevelPerPage, _controller.Levels.Count - start)).Select((f, i) => {
                 var item = Instantiate(prefabItem, parentItem);
-                item.type = ATWMenuPopInfoLevelItem.eType.AC4;
-                // Item indices are global across pages, not relative to the current page.
-                item.Init(f, _curPage * maxLevelPerPage + i);
+                item.Init(this);
+                item.Set(f);
 
                 return item;
-            });
+            }).ToList();
 
             paging.Init(idx, MaxPage);
-
-            var levelEnterBtn = details.btnPlay;
-            levelEnterBtn.SetActionClick(() => {
-                ChangePageToLatest();
-            });
+            // The page's last unlocked level is selected, so the details always show a level.
+            if (_levelItems.FindLast(x => x.IsUnlocked) is ATWMenuPopInfoLevelItem latest) OnTapItem(latest);
         }
 
         void ChangePageToLatest()

@@ -1,9 +1,7 @@
-using Solmeren.Cook.CookFever;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Evdenex.Context;
-using Evdenex.Extension;
+using Evdenex;
 
 namespace Solmeren.Cook.IceCream
 {
@@ -23,7 +21,7 @@ namespace Solmeren.Cook.IceCream
 			    // rather than disabled.
 			    float o = IsSelected ? 1 : 0f;
 
-			    imgSelected.color = imgSelected.color.WithAlpha(o);
+			    imgSelected.color = imgSelected.color.SetAlpha(o);
 
 		    }
 	    }
@@ -35,7 +33,7 @@ namespace Solmeren.Cook.IceCream
 		    // Taps during a running pulse are ignored, which also blocks a second sound.
 		    if (_pulser.IsPlaying) return;
 
-		    LCacheIceCream.Instance.gameManager.sfxManager.PlayMenuSfx(SfxManagerMenuIceCream.Type.MenuTap);
+		    _controller.OnTapTabItem(this);
 
 		    IsSelected = true;
 		    _pulser.Pulse();
@@ -45,12 +43,12 @@ namespace Solmeren.Cook.IceCream
 	    {
 		    _controller = controller;
 		    IsSelected = false;
-		   // Reuses an existing pulser or adds one and initialises it on this transform.
-		   _pulser = this.EnsureComponent<SolmerenPulser>(c => { c.Init(transform); });
+		   _pulser = new SolmerenPulser(transform);
 	    }
 
 	    void Update()
 	    {
+		    _pulser?.Update(Time.deltaTime);
 		    // Selection follows the controller's current tab every frame, overriding any value set
 		    // by a tap.
 		    if (_controller != null)
@@ -63,7 +61,7 @@ namespace Solmeren.Cook.IceCream
 		    else
 		    {
 			    // Without a controller the highlight is forced hidden.
-			    imgSelected.color = imgSelected.color.WithAlpha(0);
+			    imgSelected.color = imgSelected.color.SetAlpha(0);
 		    }
 	    }
     }

@@ -10,7 +10,7 @@ namespace Solmeren.Cook.IceCream {
 
     public static readonly int CandyFee = 20;
 
-    public static readonly string SfxTap = "Game.Tap";
+    public static readonly string SfxTap = "TAP";
 
     public static readonly string SceneMenu = "SolmerenCook.IceCream.Menu";
 
@@ -19,6 +19,13 @@ namespace Solmeren.Cook.IceCream {
     public static readonly string MenuScreenMain = GetPopupScreenId(PopupScreen.Main);
 
     public static readonly string AnimIdle = "TH_Idle";
+
+    /// <summary>
+    /// Icon of an item, serve type or kitchenware, by id.
+    /// </summary>
+    public static UnityEngine.Sprite ItemSprite(string id) {
+      return UnityEngine.Resources.Load<UnityEngine.Sprite>(id);
+    }
 
     /// <summary>
     /// Returns a new list on each call, so callers can change it freely.
@@ -149,17 +156,29 @@ namespace Solmeren.Cook.IceCream {
 
     public List<ACIceCreamProgressLevelModel> levels;
 
+    /// <summary>
+    /// Pays the step's price from the coins c; false when the item is capped or c is short.
+    /// </summary>
     public bool UpgradeKitchenware(string id, ACIceCreamGameModel gameModel) {
-      // Always returns false, whatever the id and model.
-      return false;
+      return progIceCream.UpgradeKitchenware(id, gameModel.MaxKitchenwareSteps(id), gameModel.kitchenwareUpgrades, Spend);
     }
 
     public bool UpgradeIngredient(string id, ACIceCreamGameModel gameModel) {
-      return false;
+      return progIceCream.UpgradeIngredient(id, gameModel.MaxIngredSteps(id), gameModel.ingredUpgrades, Spend);
     }
 
+    bool Spend(int price) {
+      if (c < price) return false;
+      c -= price;
+      return true;
+    }
+
+    /// <summary>
+    /// One progress entry per origin level; the first level starts unlocked.
+    /// </summary>
     public void UpdateLevels(System.Collections.Generic.List<ACIceCreamLevelModel> origLevels) {
-      
+      while (levels.Count < origLevels.Count)
+        levels.Add(new ACIceCreamProgressLevelModel { unlocked = levels.Count == 0 });
     }
 
   }

@@ -7,6 +7,15 @@ namespace Solmeren.Cook.IceCream {
 
     public TMPro.TMP_Text txtCoins;
 
+    /// <summary>
+    /// Coins for each item served or trashed, and paid by match quality.
+    /// </summary>
+    public int iceCreamCost, iceCreamToppingCost, ccCost, iceCreamTrashCost, victory90Cost, victory50Cost;
+
+    public UnityEngine.UI.Image imgOrderMade;
+
+    public UnityEngine.UI.Image imgServed;
+
     private int _cur;
 
     private int _next;
@@ -28,6 +37,56 @@ namespace Solmeren.Cook.IceCream {
         _cur = _next;
         SetText(_cur);
       });
+    }
+
+    /// <summary>
+    /// Shows the value at once, with no roll.
+    /// </summary>
+    public void SetValue(int coins) {
+      _cur = coins;
+      _next = coins;
+      SetText(coins);
+    }
+
+    /// <summary>
+    /// Shows the coins now and rolls to each new value.
+    /// </summary>
+    public void AttachAssignments(Evdenex.Generic.WObservable<int> earnedCoins) {
+      Init(earnedCoins.Value);
+      earnedCoins.AddListenerOnce(Change);
+    }
+
+    /// <summary>
+    /// Marks that the waiting customer's order is made.
+    /// </summary>
+    public void Validate(bool flag) {
+      if (imgOrderMade == null) return;
+      imgOrderMade.gameObject.SetActive(flag);
+    }
+
+    /// <summary>
+    /// Marks that the order was served.
+    /// </summary>
+    public void ValidateServe(bool flag) {
+      if (imgServed == null) return;
+      imgServed.gameObject.SetActive(flag);
+    }
+
+    /// <summary>
+    /// Stops the roll and shows the last value at once.
+    /// </summary>
+    public void CancelTimer() {
+      _pulser = new SolmerenPulser();
+      _cur = _next;
+      SetText(_cur);
+    }
+
+    public void Show() {
+      gameObject.SetActive(true);
+    }
+
+    public void Hide() {
+      gameObject.SetActive(false);
     }
 
     public void Init(int defaultCoins = 0) {

@@ -71,7 +71,18 @@ namespace Evdenex.Monetization
         [Token(Token = "0x40001FF")]
         UnsupportedPlatform,
         [Token(Token = "0x4000200")]
-        NotAvailable
+        NotAvailable,
+        NoItems
+    }
+
+    /// <summary>
+    /// The billing service under a store manager.
+    /// </summary>
+    public interface IStoreAdapter
+    {
+        bool HasInit { get; }
+        void MakePurchase(string productId);
+        void RestorePurchase();
     }
 
     /// <summary>

@@ -86,6 +86,14 @@ namespace Evdenex.Tween
         [Token(Token = "0x40000F0")]
         [FieldOffset(Offset = "0x1C")]
         public int repeat;
+
+        public Timing() { }
+
+        public Timing(float dur, float dly = 0f)
+        {
+            this.dur = dur;
+            this.dly = dly;
+        }
     }
 
     /// <summary>
@@ -98,7 +106,7 @@ namespace Evdenex.Tween
         [Address(RVA = "0xC064A8", Offset = "0xC064A8", VA = "0xC064A8", Slot = "4")]
         public override float Lerp()
         {
-            return default(float);
+            return UnityEngine.Mathf.LerpUnclamped(_from, Value, _t);
         }
     }
 
@@ -112,7 +120,7 @@ namespace Evdenex.Tween
         [Address(RVA = "0xC06654", Offset = "0xC06654", VA = "0xC06654", Slot = "4")]
         public override int Lerp()
         {
-            return default(int);
+            return UnityEngine.Mathf.RoundToInt(UnityEngine.Mathf.LerpUnclamped(_from, Value, _t));
         }
     }
 }

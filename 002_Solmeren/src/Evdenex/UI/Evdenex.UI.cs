@@ -37,10 +37,13 @@ namespace Evdenex.UI
     [Token(Token = "0x200004E")]
     public struct SwipeEventData
     {
+        private readonly int _axis;
+        private readonly int _direction;
+
         [Token(Token = "0x1700002C")]
-        public int Axis { [Token(Token = "0x6000231")] [Address(RVA = "0xBFF934", Offset = "0xBFF934", VA = "0xBFF934")] get { return default(int); } }
+        public int Axis { [Token(Token = "0x6000231")] [Address(RVA = "0xBFF934", Offset = "0xBFF934", VA = "0xBFF934")] get { return _axis; } }
         [Token(Token = "0x1700002D")]
-        public int Direction { [Token(Token = "0x6000232")] [Address(RVA = "0xBFF94C", Offset = "0xBFF94C", VA = "0xBFF94C")] get { return default(int); } }
+        public int Direction { [Token(Token = "0x6000232")] [Address(RVA = "0xBFF94C", Offset = "0xBFF94C", VA = "0xBFF94C")] get { return _direction; } }
 
         /// <summary>
         /// Built from the swipe movement (delta) and the position where it happened.
@@ -49,6 +52,8 @@ namespace Evdenex.UI
         [Address(RVA = "0xBFF9E8", Offset = "0xBFF9E8", VA = "0xBFF9E8")]
         public SwipeEventData(Vector2 delta, Vector2 pos)
         {
+            _axis = Mathf.Abs(delta.x) >= Mathf.Abs(delta.y) ? (int)SwipeAxis.Horizontal : (int)SwipeAxis.Vertical;
+            _direction = (int)Mathf.Sign(_axis == (int)SwipeAxis.Horizontal ? delta.x : delta.y);
         }
     }
 }

@@ -1,0 +1,7 @@
+namespace Solmeren.CharacterBuilding
+{
+    public interface IChBuilderObject
+    {
+        void InitObject(AChBuilderController controller);
+    }
+}

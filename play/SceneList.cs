@@ -1,0 +1,14 @@
+// The build's scenes, in build order (the intro is index 0, the menu index 1).
+using Solmeren.Cook.IceCream;
+
+namespace Play
+{
+    public static partial class Scenes
+    {
+        static void Register()
+        {
+            Add("intro", "Intro", Intro);
+            Add("menu", ACICConstants.SceneMenu, Menu);
+        }
+    }
+}
