@@ -9,6 +9,8 @@ namespace Play
         {
             Add("intro", "Intro", Intro);
             Add("menu", ACICConstants.SceneMenu, Menu);
+            Add("select", SceneSelect, Select);
+            Add("builder", SceneBuilder, Builder);
         }
     }
 }

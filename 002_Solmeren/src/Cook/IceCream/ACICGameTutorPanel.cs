@@ -28,7 +28,7 @@ namespace Solmeren.Cook.IceCream
 
         public void Hide()
         {
-            _delay.Reset();
+            _delay.Stop();
             txt.gameObject.SetActive(false);
         }
 

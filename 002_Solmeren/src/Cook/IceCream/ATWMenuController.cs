@@ -175,6 +175,7 @@ namespace Solmeren.Cook.IceCream
             }));
             WEngine.Ins.StartCoroutine(WTasks.Ins.NewSeq().
                 LinkAfter(task).
+                LinkAfter(new WWaitForTask(new WaitForSeconds(0.3f))).
                 LinkAfter((new WDelegateTask()).Set(new Action<WDelegateTask>(_ => EnablePlayButton()))).
                 AsCoroutine()
             );

@@ -1,0 +1,92 @@
+using Evdenex.Core;
+using Solmeren.Cook.IceCream;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Tests
+{
+    public class MenuTests : SceneTest
+    {
+        ACICSystem Sys => WEngine.Ins.GetManager<ACICSystem>();
+
+        [Fact]
+        public void PlayButtonBecomesTappableAfterTheTitleAndOpensThePicker()
+        {
+            Open("menu");
+            Assert.Contains("no active object 'BtnPlay'", Type("tap BtnPlay"));
+            Type("wait 1");
+            Assert.Contains("Menu/Coins/Text: text \"" + ACICConstants.InitCoins + "\"", Shown());
+            Assert.Contains("[analytics] PlayClick", Type("tap BtnPlay"));
+        }
+
+        [Fact]
+        public void TabsSwitchTheContentAndMarkTheTab()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnPlay", "wait 0.5", "tap TabIngreds", "wait 0.5");
+            var shown = Shown();
+            Assert.Contains("TabIngreds/Selected: sprite Selected\n", shown.Replace("\r", ""));
+            Assert.Contains("TabLevels/Selected: sprite Selected alpha 0", shown);
+            Assert.Contains("Ingreds/Items/IngredItem1/Title: text \"c0025 Lv.1\"", shown);
+        }
+
+        [Fact]
+        public void LockedLevelIgnoresTapsAndUnlockedShowsDetails()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnPlay", "wait 0.5", "tap Level2", "wait 0.5");
+            Assert.DoesNotContain("Details/Level: text \"2\"", Shown());
+            Type("tap Level1", "wait 0.5");
+            var shown = Shown();
+            Assert.Contains("Details/Level: text \"1\"", shown);
+            Assert.Contains("Details/Serve: sprite IceCream", shown);
+        }
+
+        [Fact]
+        public void UpgradingAnIngredientPaysAndRaisesItsStep()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnPlay", "wait 0.5", "tap TabIngreds", "wait 0.5", "tap BtnUpgrade", "wait 0.5");
+            Assert.Equal(ACICConstants.InitCoins - 100, Sys.Coins);
+            Assert.Contains("Lv.2", Shown());
+        }
+
+        [Fact]
+        public void DeclinedPurchaseShowsTheAlertAndAddsNothing()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnStore", "wait 1");
+            Assert.Contains("[billing] declined", Type("tap BtnCoins1000", "wait 1"));
+            Assert.Contains("StoreAlert/Text: text \"Purchase failed\"", Shown());
+            Assert.Equal(ACICConstants.InitCoins, Sys.Coins);
+        }
+
+        [Fact]
+        public void PaidPurchaseAddsThePacksCoins()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnStore", "wait 1");
+            StandInBilling.PayNextPurchase = true;
+            Type("tap BtnCoins1000", "wait 1");
+            Assert.Equal(ACICConstants.InitCoins + 1000, Sys.Coins);
+        }
+
+        [Fact]
+        public void WatchingAnAdPaysItsCoinsOnce()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnStore", "wait 1", "tap BtnWatchAd", "wait 1");
+            Assert.True(Sys.Coins > ACICConstants.InitCoins);
+        }
+
+        [Fact]
+        public void SoundAndMusicSwitchesChangeTheSettingsAndAreSaved()
+        {
+            Open("menu");
+            Type("wait 2", "tap BtnSettings", "wait 0.5", "tap BtnSfx", "tap BtnBgm", "wait 1");
+            Assert.False(Sys.IsSfxOn.Value);
+            Assert.False(Sys.IsBgmOn.Value);
+            Assert.Contains("Bgm: plays bgmMenu volume 0", Shown());
+        }
+    }
+}
