@@ -68,10 +68,10 @@ namespace Play
                 var parts = new System.Collections.Generic.List<string>();
                 foreach (var t in go.GetComponents<TMP_Text>()) parts.Add($"text \"{t.text.Replace("\n", "\\n")}\"");
                 foreach (var t in go.GetComponents<Text>()) parts.Add($"text \"{t.text.Replace("\n", "\\n")}\"");
-                foreach (var r in go.GetComponents<SpriteRenderer>()) if (r.sprite != null) parts.Add($"sprite {r.sprite.name}" + Alpha(r.color.a));
+                foreach (var r in go.GetComponents<SpriteRenderer>()) if (r.sprite != null && r.enabled) parts.Add($"sprite {r.sprite.name}" + Tint(r.color));
                 foreach (var i in go.GetComponents<Image>())
                 {
-                    if (i.sprite != null) parts.Add($"sprite {i.sprite.name}" + Alpha(i.color.a));
+                    if (i.sprite != null) parts.Add($"sprite {i.sprite.name}" + Tint(i.color));
                     if (i.fillAmount < 1f) parts.Add($"fill {i.fillAmount:0.##}");
                 }
                 foreach (var g in go.GetComponents<CanvasGroup>()) if (g.alpha < 1f) parts.Add($"alpha {g.alpha:0.##}");
@@ -84,6 +84,7 @@ namespace Play
         /// A disabled Canvas draws nothing under it.
         static bool Drawn(Transform t) => t == null || t.GetComponent<Canvas>()?.enabled != false && Drawn(t.parent);
 
-        static string Alpha(float a) => a < 1f ? $" alpha {a:0.##}" : "";
+        /// The colour when it is not plain white, and the alpha when below 1.
+        static string Tint(Color c) => (c.r < 1f || c.g < 1f || c.b < 1f ? $" color {c.r:0.##},{c.g:0.##},{c.b:0.##}" : "") + (c.a < 1f ? $" alpha {c.a:0.##}" : "");
     }
 }

@@ -28,21 +28,23 @@ namespace Play
             // The colour picker: one swatch per colour range (locked ones show the lock), and the shade slider.
             var colors = Ui("Colors", canvas, false);
             var swatch = Host.Prefab(Ui("Swatch"));
+            var swatchImg = Add<Image>(swatch);
+            swatchImg.sprite = Resources.Load<UnityEngine.Sprite>("Sprites/Swatch");
             var lk = Img("lock", swatch, null, false);
             Img("fg", lk.gameObject);
             var bar = Img("Slider", colors);
-            bar.rectTransform.sizeDelta = new Vector2(2f, 0.2f);
+            bar.rectTransform.sizeDelta = new Vector2(40f, 4f);
             var picker = Add<AChBuilderUIColorPicker>(colors, ("parentItem", Ui("Swatches", colors).transform),
-                ("prefabItem", Add<AChBuilderUIColorPickerItem>(swatch, ("imgTarget", Add<Image>(swatch)), ("imgCheck", Img("Check", swatch, null, false)))),
+                ("prefabItem", Add<AChBuilderUIColorPickerItem>(swatch, ("imgTarget", swatchImg), ("imgCheck", Img("Check", swatch, null, false)))),
                 ("slider", Add<AChBuilderUIColorSlider>(bar.gameObject, ("navigator", Img("Navigator", bar.gameObject)))));
 
-            // The part picker: a page of tiles.
-            var tiles = Ui("Tiles", canvas);
+            // The part picker: a page of tiles, shown by the part buttons.
+            var tiles = Ui("Tiles", canvas, false);
             var items = new List<AChBuilderUIPartPickerItem>();
             for (var i = 1; i <= 4; i++)
             {
-                var tile = Img("Tile" + i, tiles);
-                items.Add(Add<AChBuilderUIPartPickerItem>(tile.gameObject, ("imgBase", tile), ("imgContent", Img("Content", tile.gameObject))));
+                var tile = Img("Tile" + i, tiles, "Sprites/Tile");
+                items.Add(Add<AChBuilderUIPartPickerItem>(tile.gameObject, ("imgBase", tile), ("imgContent", Add<Image>(Ui("Content", tile.gameObject)))));
             }
 
             var ctl = Add<AChBuilderController>(Go("BuilderController", root.transform), ("renderCamera", cam), ("config", config),

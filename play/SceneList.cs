@@ -9,8 +9,10 @@ namespace Play
         {
             Add("intro", "Intro", Intro);
             Add("menu", ACICConstants.SceneMenu, Menu);
+            Add("game", ACICConstants.SceneGame, Game);
             Add("select", SceneSelect, Select);
             Add("builder", SceneBuilder, Builder);
+            Add("components", "Components", Components);
         }
     }
 }

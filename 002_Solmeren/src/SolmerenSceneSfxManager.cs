@@ -18,6 +18,7 @@ namespace Solmeren
 
         float _initVolume;
         float _targetVolume;
+        float _inspectorVolume;
 
         public float Volume
         {
@@ -98,11 +99,25 @@ namespace Solmeren
         public void InitSceneController(ISceneStarter sceneStarter)
         {
             _settingsProvider = sceneStarter.SettingsProvider;
-            // Scales the inspector volume by the player's SFX setting once; this product becomes
-            // the baseline that ResetVolume and Update restore.
+            _inspectorVolume = audioSource.volume;
+            _settingsProvider.OnToggleSfxChange += OnSfxToggled;
+            // Scales the inspector volume by the player's SFX setting (again on every switch); this
+            // product becomes the baseline that ResetVolume and Update restore.
             audioSource.volume *= _settingsProvider.SettingsData.MySFXVolume;
             _initVolume = audioSource.volume;
             _targetVolume = _initVolume;
+        }
+
+        void OnSfxToggled(bool flag)
+        {
+            audioSource.volume = _initVolume = _targetVolume = _inspectorVolume * _settingsProvider.SettingsData.MySFXVolume;
+            _loops.ForEach(s => s.volume = _initVolume);
+        }
+
+        void OnDestroy()
+        {
+            if (_settingsProvider != null)
+                _settingsProvider.OnToggleSfxChange -= OnSfxToggled;
         }
 
         void Update()

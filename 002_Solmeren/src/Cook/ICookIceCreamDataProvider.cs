@@ -13,6 +13,8 @@ namespace Solmeren.Cook
 
         int Candies { get; set; }
 
+        SolmerenCookCandyConfig CandyConfig { get; }
+
         void HandleIceCreamTrashEvent();
 
         void HandleIceCreamLevelFinish(bool isWin, int earnedCoins, bool isLastLevel);

@@ -74,18 +74,20 @@ namespace Solmeren.Cook
             // the pool's item list.
             if (prefabTopping != null)
             {
-                _cacheCream.ActiveItems.ForEach(x => Destroy(x.gameObject));
+                _cacheCream.ActiveItems.ForEach(x => x.Destroy());
                 _cacheCream.ActiveItems.Clear();
             }
 
-            if (prefabFxReady != null && _fxReady != null) Destroy(_fxReady.gameObject);
-            if (prefabTopping != null && _topping != null) Destroy(_topping.gameObject);
+            if (prefabFxReady != null && _fxReady != null) _fxReady.Destroy();
+            if (prefabTopping != null && _topping != null) _topping.Destroy();
 
             ConeModel = null;
             ToppingModel = null;
 
+            var d = default(Evdenex.UI.Dif);
+            d.useSlowDown = true;
             // The shake leaves a rotation behind, so the completion callback zeroes it.
-            Shake();
+            Evdenex.UI.Dif.Shake(gameObject, 1f, 5f, d).ActionComplete(() => transform.localEulerAngles = Vector3.zero);
         }
 
         /// <summary>
@@ -100,14 +102,14 @@ namespace Solmeren.Cook
             // The count is read after Get, so it already includes this scoop. With a half-height
             // of 0.5 and three scoops, the new one sits at 0.5 * 2 * 3 = 3.
             ic.transform.localPosition = new Vector3(0f, prefabIce.sr.sprite.bounds.extents.y * 2f * _cacheCream.ActiveItems.Count, 0f);
-            ic.sr.gameObject.SetActive(true);
+            Evdenex.UI.Dif.Comeout(ic.gameObject, 0f, new Vector3(0f, ic.sr.sprite.bounds.extents.y * 5f, 0f));
 
             // The ready effect fires only on the exact add that reaches the limit, so later adds
             // do not spawn it again.
             if (prefabFxReady != null && _cacheCream.ActiveItems.Count == _maxCreamStack)
             {
-                _fxReady = Instantiate(prefabFxReady, transform);
-                _fxReady.Play();
+                _fxReady = prefabFxReady.Clone();
+                _fxReady.Replay(true);
             }
 
             // The collider grows with the stack so taps on any scoop reach OnPointerClick.
@@ -121,7 +123,7 @@ namespace Solmeren.Cook
 
             if (prefabTopping != null)
             {
-                _topping = Instantiate(prefabTopping, transform);
+                _topping = prefabTopping.Clone();
                 _topping.SetModel(model, transform.position);
                 // Sits above the scoop stack plus its own half-height, so the topping rests on top
                 // instead of being centred on the last scoop.
@@ -139,7 +141,9 @@ namespace Solmeren.Cook
             // count.
             GetComponent<BoxCollider2D>().size = new Vector2(prefabIce.sr.bounds.size.x, prefabIce.sr.bounds.size.y);
 
-            Shake();
+            var d = default(Evdenex.UI.Dif);
+            d.useSlowDown = true;
+            Evdenex.UI.Dif.Shake(gameObject, 1f, 5f, d).ActionComplete(() => transform.localEulerAngles = Vector3.zero);
         }
 
 
@@ -172,21 +176,12 @@ namespace Solmeren.Cook
             
             // Drops the station so the cone sprite's base lines up with the bottom of this
             // transform's sprite height.
-            transform.localPosition = new Vector3(x, -((srCone.sprite.bounds.size.y * .5f) - (srCone.bounds.size.y * .5f)), 0f);
+            transform.localPosition = new Vector3(x, -((srCone.sprite.bounds.size.y * .5f) - (transform.GetSpriteHeight() * .5f)), 0f);
 
             // Two taps within 0.6 s count as a double tap.
             _doubleTapCheck = new SolmerenDoubleTapChecker(0.6f);
         }
 
-
-        /// <summary>
-        /// Rocks the station for a second; the rotation is zeroed at the end.
-        /// </summary>
-        void Shake()
-        {
-            LeanTween.value(gameObject, t => transform.localEulerAngles = new Vector3(0f, 0f, Mathf.Sin(t * 40f) * 5f * (1f - t)), 0f, 1f, 1f)
-                .setOnComplete(() => transform.localEulerAngles = Vector3.zero);
-        }
 
         void Update()
         {

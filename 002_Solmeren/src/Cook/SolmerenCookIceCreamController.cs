@@ -153,7 +153,7 @@ namespace Solmeren.Cook {
         public int CurServeValue {
             get {
                 var ret = 0;
-                var coins = DataProvider.CookConfig;
+                var coins = hudEarnedCoins;
                 if (CurServeType == ServeType.IceCream || CurServeType == ServeType.IceCreamMilkshake) {
                     foreach (var i in gameModel.curIceCreamOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
@@ -308,10 +308,13 @@ namespace Solmeren.Cook {
                 // can't-trash objective is flagged, except in Milkshake mode.
                 ++iceCreamTrashedCount;
                 
-                EarnedCoins.Value += DataProvider.CookConfig.iceCreamTrashCost;
+                EarnedCoins.Value += hudEarnedCoins.iceCreamTrashCost;
                 
                 if (!IsGameOver.Value && !IsGameComplete.Value)
                 {
+                    hudEarnedCoins.Validate(false);
+                    hudEarnedCoins.ValidateServe(false);
+                    
                     switch (stateController.IceCurrentState)
                     {
                         case IceCreamState.Served:
@@ -319,6 +322,7 @@ namespace Solmeren.Cook {
                             
                         case IceCreamState.Ordering:
                         case IceCreamState.Producing:
+                            hudEarnedCoins.CancelTimer();
                             break;
                     }
                 }
@@ -335,6 +339,7 @@ namespace Solmeren.Cook {
                 switch (CurServeType) {
                     case ServeType.IceCream:
                         if (iceCream.HasTopping) return;
+                        if (iceCream.HasCreamFull) return;
                         if (box.isActiveAndEnabled)
                             box.Select(() => {
                                 box.Fly(iceCream);
@@ -504,11 +509,17 @@ namespace Solmeren.Cook {
             });
             IsPaused.AddListenerOnce              (assignPaused);
             EarnedCoins.AddListenerOnce           (OnCoinEarned);
+            hudEarnedCoins.AttachAssignments(EarnedCoins);
+            candyJar.AttachAssignments(EarnedCoins);
 
             // Everything inside this handler is wired onto every spawned customer, which then
             // gets its first order.
             OnCustomerSpawned = customer => {
+                hudEarnedCoins.Validate(false);
+                hudEarnedCoins.ValidateServe(false);
+                
                 customer.OnComplete = () => {
+                    hudEarnedCoins.CancelTimer();
                     // When the level is failed, it ends as a loss after 1.3 seconds, so no
                     // further customer is spawned.
                     if (gameModel.IsLevelFailed()) {
@@ -530,6 +541,7 @@ namespace Solmeren.Cook {
                 
                 };
                 customer.OnOrderMade = () => {
+                    hudEarnedCoins.Validate(true);
                 };
                 customer.OnServe = HandleOrder;
                 // Once the whole order is served the level checks its goal and the customer leaves;
@@ -572,6 +584,13 @@ namespace Solmeren.Cook {
             
             PlayTapSfx();
 
+            hudServe.Init(CurLevel.serveCount);
+            hudServe.SetType(CurServeType);
+            hudCantTrash.Validate(false);
+            hudCantAngry.Validate(false);
+            trash.Init(this);
+            candyJar.Init(this);
+            InitCandyJar();
             InitHud();
             IsGameStarted.Value = true;
 
@@ -586,6 +605,9 @@ namespace Solmeren.Cook {
                 : SolmerenCookCommonSfx.Jet;
             
             _sfx?.Play(playClip, isLoop: true, fadeInFor: 1.5f);
+            
+            var lvlProgress = HUD.HUDIceCreamLevels?.GetNextLvlUnCompleted(DataProvider.CurLevelIdx);
+            if (lvlProgress != null) lvlProgress.ValidateImage(false);
             
             stateController.ResetState();
 
@@ -666,12 +688,16 @@ namespace Solmeren.Cook {
                     // Coins are credited only when the served order is the same object as the next
                     // incomplete ice cream order.
                     if (iceCreamOrder != null && orderModel == iceCreamOrder)
-                        EarnedCoins.Value   += DataProvider.CookConfig.iceCreamCost;
+                        EarnedCoins.Value   += hudEarnedCoins.iceCreamCost;
                     break;
                 }
                     
                 case ServeType.Milkshake:
-                    EarnedCoins.Value   += DataProvider.CookConfig.ccCost;
+                    EarnedCoins.Value   += hudEarnedCoins.ccCost;
+                    break;
+                    
+                case ServeType.Cupcake:
+                    EarnedCoins.Value   += hudEarnedCoins.ccCost;
                     break;
                     
                 case ServeType.IceCreamMilkshake: {
@@ -679,8 +705,8 @@ namespace Solmeren.Cook {
                     // item: an ice cream model pays iceCreamCost and a food or beverage model pays
                     // ccCost. Any other item type pays nothing.
                     switch (orderModel.GetItem()) {
-                        case ACIceCreamModel _: EarnedCoins.Value += DataProvider.CookConfig.iceCreamCost;     			break;
-                        case ACFoodBeverageModel _: EarnedCoins.Value += DataProvider.CookConfig.ccCost; 				break;
+                        case ACIceCreamModel _: EarnedCoins.Value += hudEarnedCoins.iceCreamCost;     			break;
+                        case ACFoodBeverageModel _: EarnedCoins.Value += hudEarnedCoins.ccCost; 				break;
                     }
                     break;
                 }
@@ -691,6 +717,8 @@ namespace Solmeren.Cook {
         
         void CheckOrder(SolmerenCookIceCreamCustomer customer, IOrderModel served = null) {
             void sub() {
+                hudEarnedCoins.CancelTimer();
+                OnCustomerServed?.Invoke(customer);
                 DestroyControlIceCream();
                 customer.ProcessLeaving();
             }
@@ -794,9 +822,9 @@ namespace Solmeren.Cook {
         /// </summary>
         int IceCreamCost(ACIceCreamOrderModel orderModel) {
             switch (orderModel.endToppingCheckResult) {
-                case WordMatchResult.Perfect: return DataProvider.CookConfig.iceCreamCost;
-                case WordMatchResult.Minor: return DataProvider.CookConfig.victory90Cost;
-                case WordMatchResult.Major: return DataProvider.CookConfig.victory50Cost;
+                case WordMatchResult.Perfect: return hudEarnedCoins.iceCreamCost;
+                case WordMatchResult.Minor: return hudEarnedCoins.victory90Cost;
+                case WordMatchResult.Major: return hudEarnedCoins.victory50Cost;
             }
             
             return 0;
@@ -804,9 +832,9 @@ namespace Solmeren.Cook {
         
         int FnBCost(ACFoodBeverageOrderModel orderModel) {
             switch (orderModel.endToppingCheckResult) {
-                case WordMatchResult.Perfect: return DataProvider.CookConfig.ccCost;
-                case WordMatchResult.Minor: return DataProvider.CookConfig.victory90Cost;
-                case WordMatchResult.Major: return DataProvider.CookConfig.victory50Cost;
+                case WordMatchResult.Perfect: return hudEarnedCoins.ccCost;
+                case WordMatchResult.Minor: return hudEarnedCoins.victory90Cost;
+                case WordMatchResult.Major: return hudEarnedCoins.victory50Cost;
             }
 
             return 0;
@@ -1086,11 +1114,12 @@ namespace Solmeren.Cook {
                     StartGame();
                 });
             _delayStartGame.Interval           = 0.5f;
-            _delayStartGame.Start();
+            HUD.HUDStartGame.timerButtonTap.Do = _delayStartGame;
+            HUD.HUDStartGame.Show();
         }
         
         void InitCandyJar() {
-            candyJar.Init(this);
+            candyJar.Model = DataProvider.CandyConfig;
         }
         
         void PlayTapSfx() {

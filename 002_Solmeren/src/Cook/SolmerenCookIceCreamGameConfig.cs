@@ -20,13 +20,6 @@ namespace Solmeren.Cook {
         public ACIceCreamGameModel gameConfig;
         public List<ACIceCreamLevelModel> levels;
         public SolmerenCookCandyConfig candyConfig;
-        [Tooltip("Coins for each item served, trashed, or paid by match quality")]
-        public int iceCreamCost;
-        public int iceCreamToppingCost;
-        public int ccCost;
-        public int iceCreamTrashCost;
-        public int victory90Cost;
-        public int victory50Cost;
         public bool IsPerfectCapActivated;
 
         public int totalLevelsInGame => levels.Count;
