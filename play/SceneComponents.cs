@@ -60,7 +60,7 @@ namespace Play
             Btn("BtnAlertWarning", ui, () => alert.SetLocaleTitle("alert_warning").SetLocaleDesc("alert_warning_desc").Warning());
 
             var logGo = Go("Logger", systems.transform);
-            var logger = Add<SolmerenLogger>(logGo, ("isEnabled", true), ("prefabTxt", Txt("LoggerText", logGo, "")));
+            Add<SolmerenLogger>(logGo, ("isEnabled", true), ("prefabTxt", Txt("LoggerText", logGo, "")));
             init += _ => logGo.SetActive(false);
             Btn("BtnLogger", ui, () => logGo.SetActive(!logGo.activeSelf));
 
@@ -125,7 +125,7 @@ namespace Play
 
             // Hold to fire: BtnHold presses the pointer on Press and keeps it held (a tap on Press releases it).
             var pt = Img("Press", ui).gameObject;
-            var press = Add<SolmerenHudPressToTapUI>(pt, ("durationPress", 1f), ("sfxPress", "sfxPress"), ("target", Img("PressFill", pt)));
+            var press = Add<SolmerenHudPressToTapUI>(pt, ("durationPress", 1f), ("scaleStart", 1f), ("scaleEnd", 1.2f), ("sfxPress", "sfxPress"), ("target", Img("PressFill", pt)));
             Btn("BtnHold", ui, () => Host.PointerDown(pt));
             init += s => { press.InitPress(s); press.OnTap = () => Debug.Log("press: fired"); };
             tick += press.UpdatePress;
@@ -198,7 +198,10 @@ namespace Play
                 Debug.Log($"character: arrived at {character.PlayAnim("Idle").transform.localPosition.x:0.##}")));
 
             var face = Img("TalkingFace", ui);
-            var talking = new SolmerenTalkingController { OnChangeSprite = s => face.sprite = s, OnDone = () => Debug.Log("talking: done") };
+            var talking = new SolmerenTalkingController(new Dictionary<string, List<TalkingData>> { ["greet"] = new List<TalkingData> { Talk("hello"), Talk("wave") } })
+            {
+                OnChangeSprite = s => face.sprite = s, OnDone = () => Debug.Log("talking: done"),
+            };
             tick += talking.Update;
             Btn("BtnTalk", ui, () => talking.PlayRandomByTag("greet"));
 
@@ -220,6 +223,8 @@ namespace Play
         {
             texts = new List<string>(texts).ConvertAll(t => new SolmerenDialogueTextModel { text = t }),
         };
+
+        static TalkingData Talk(string id) => new TalkingData { id = id, sprite = Art("Talk_" + id), action = () => Debug.Log("talking: " + id) };
 
         static UnityEngine.Sprite Art(string name) => Resources.Load<UnityEngine.Sprite>("Sprites/" + name);
 

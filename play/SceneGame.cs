@@ -75,9 +75,9 @@ namespace Play
             var orderAnims = Go("OrderAnims");
             var audience = At(Go("Audience"), 0f, 4f);
 
-            var hud = Hud(ui, out var hudServe, out var hudTimer, out var coins, out var cantTrash, out var cantAngry, out var txtLevel);
+            var hud = Hud(ui, gc);
             var pause = Pause(ui, out var btnHome);
-            Btn("BtnPause", hud.gameObject, () => pause.Show(true));
+            Btn("BtnPause", hud, () => pause.Show(true));
             var blocker = Ui("Blocker", ui);
 
             Set(gc, ("renderCamera", cam), ("characterConfig", Resources.Load<AChBuilderConfig>("CharBuildingConfig")),
@@ -87,7 +87,6 @@ namespace Play
                 ("oven", oven.GetComponent<SolmerenCookOven>()), ("cupcakeArea", cupcakeArea.GetComponent<SolmerenCookIceCreamCupcakeArea>()),
                 ("prefabCustomer", Customer()), ("parentCustomer", customers.transform),
                 ("prefabOrderAnim", Content(Host.Prefab(Go("OrderAnim")))), ("parentOrderAnim", orderAnims.transform),
-                ("hudServe", hudServe), ("hudTimer", hudTimer), ("hudEarnedCoins", coins), ("hudCantTrash", cantTrash), ("hudCantAngry", cantAngry),
                 ("trash", trash.GetComponent<SolmerenCookIceCreamTrash>()), ("candyJar", jar.GetComponent<ACICGameCandyJar>()),
                 ("fxServed", "FxServed"), ("sfxServed", "SERVED"), ("sfxViolated", "VIOLATED"), ("delayStartGame", 1f),
                 ("queueOvenProducts", products), ("queueMilkshakeDrinks", new List<SolmerenCookDrink> { Drink<SolmerenCookDrink>("MakerDrink", false), Drink<SolmerenCookDrink>("MakerDrink", false) }),
@@ -95,9 +94,8 @@ namespace Play
                 ("ovenModel", new SolmerenCookOvenModel { cookTime = 3f }),
                 ("screenIntro", Add<SolmerenCookScreenIntro>(Ui("Intro", ui, false), ("duration", 1f))), ("cg", Add<CanvasGroup>(blocker)),
                 ("transitionIn", Transition(ui, "TransitionIn", 0f)), ("transitionOut", Transition(ui, "TransitionOut", 1f)),
-                ("ButtonHome", btnHome), ("HUD", hud.Hud), ("HUDIceCreams", hud.HUDIceCreams), ("candiesSlot", hud.Candies), ("iceCups", hud.Cups),
-                ("screenEnd", ScreenEnd(ui)), ("screenPause", pause), ("screenObjective", Objective(ui)), ("gameTutorial", Tutorial(ui)),
-                ("txtLevel", txtLevel));
+                ("ButtonHome", btnHome),
+                ("screenEnd", ScreenEnd(ui)), ("screenPause", pause), ("screenObjective", Objective(ui)), ("gameTutorial", Tutorial(ui)));
         }
 
         static GameObject At(GameObject go, float x, float y)
@@ -167,31 +165,13 @@ namespace Play
                 ("srBounds", new List<SpriteRenderer>(ch.GetComponentsInChildren<SpriteRenderer>())), ("bubble", bubble.GetComponent<SolmerenCookIceCreamBubble>()));
         }
 
-        /// The level HUD parts the controller reads.
-        sealed class HudParts
-        {
-            public SolmerenCookHud Hud;
-            public SolmerenCookHudPanel HUDIceCreams;
-            public SolmerenCookHudCandies Candies;
-            public GameObject[] Cups;
-            public GameObject gameObject => Hud.gameObject;
-        }
-
-        static HudParts Hud(GameObject ui, out ACICGameHudServe serve, out SolmerenCookHudTimer timer, out ACICGameHudEarnedCoins coins,
-            out SolmerenCookHudIconObjective cantTrash, out SolmerenCookHudIconObjective cantAngry, out TMPro.TMP_Text txtLevel)
+        /// The level's HUD: timer, level, serves, earned coins (with the payouts), the rules' icons, level icons, cups, candy slots.
+        static GameObject Hud(GameObject ui, ACICGameController gc)
         {
             var go = Ui("Hud", ui);
             var t = Ui("Timer", go);
-            timer = Add<SolmerenCookHudTimer>(t, ("txtTimer", Txt("Text", t, "")));
-            txtLevel = Txt("Level", go, "");
             var s = Ui("Serve", go);
-            serve = Add<ACICGameHudServe>(s, ("imgFill", Img("Fill", s)), ("imgIcon", Img("Icon", s)), ("imgCheck", Img("Check", s, null, false)), ("sprIcons", Icons()));
             var c = Ui("EarnedCoins", go);
-            coins = Add<ACICGameHudEarnedCoins>(c, ("txtCoins", Txt("Text", c, "")), ("iceCreamCost", 10), ("iceCreamToppingCost", 5), ("ccCost", 15),
-                ("iceCreamTrashCost", -5), ("victory90Cost", 30), ("victory50Cost", 15),
-                ("imgOrderMade", Img("OrderMade", c, null, false)), ("imgServed", Img("Served", c, null, false)));
-            cantTrash = Rule(go, "CantTrash");
-            cantAngry = Rule(go, "CantAngry");
             var levels = Ui("LevelIcons", go);
             var icons = new List<SolmerenCookHudLevelIcon>();
             for (var i = 1; i <= 7; i++)
@@ -202,15 +182,19 @@ namespace Play
             var start = Ui("StartGame", go, false);
             var cups = Ui("Cups", go);
             var candies = Ui("CandySlots", go);
-            return new HudParts
-            {
-                Hud = Add<SolmerenCookHud>(go, ("HUDIceCreamLevels", Add<SolmerenCookHudLevels>(levels, ("icons", icons))),
-                    ("HUDStartGame", Add<SolmerenCookHudStartGame>(start, ("timerButtonTap", Add<SolmerenCookHudTimerButton>(Img("BtnStart", start).gameObject))))),
-                HUDIceCreams = Add<SolmerenCookHudPanel>(cups),
-                Cups = new[] { Img("Cup1", cups).gameObject, Img("Cup2", cups).gameObject, Img("Cup3", cups).gameObject },
-                Candies = Add<SolmerenCookHudCandies>(candies, ("widthSlot", 3),
-                    ("slots", new List<GameObject> { Img("Slot1", candies).gameObject, Img("Slot2", candies).gameObject, Img("Slot3", candies).gameObject })),
-            };
+            Set(gc, ("hudTimer", Add<SolmerenCookHudTimer>(t, ("txtTimer", Txt("Text", t, "")))), ("txtLevel", Txt("Level", go, "")),
+                ("hudServe", Add<ACICGameHudServe>(s, ("imgFill", Img("Fill", s)), ("imgIcon", Img("Icon", s)), ("imgCheck", Img("Check", s, null, false)), ("sprIcons", Icons()))),
+                ("hudEarnedCoins", Add<ACICGameHudEarnedCoins>(c, ("txtCoins", Txt("Text", c, "")), ("iceCreamCost", 10), ("iceCreamToppingCost", 5), ("ccCost", 15),
+                    ("iceCreamTrashCost", -5), ("victory90Cost", 30), ("victory50Cost", 15),
+                    ("imgOrderMade", Img("OrderMade", c, null, false)), ("imgServed", Img("Served", c, null, false)))),
+                ("hudCantTrash", Rule(go, "CantTrash")), ("hudCantAngry", Rule(go, "CantAngry")),
+                ("HUD", Add<SolmerenCookHud>(go, ("HUDIceCreamLevels", Add<SolmerenCookHudLevels>(levels, ("icons", icons))),
+                    ("HUDStartGame", Add<SolmerenCookHudStartGame>(start, ("timerButtonTap", Add<SolmerenCookHudTimerButton>(Img("BtnStart", start).gameObject)))))),
+                ("HUDIceCreams", Add<SolmerenCookHudPanel>(cups)),
+                ("iceCups", new[] { Img("Cup1", cups).gameObject, Img("Cup2", cups).gameObject, Img("Cup3", cups).gameObject }),
+                ("candiesSlot", Add<SolmerenCookHudCandies>(candies, ("widthSlot", 3),
+                    ("slots", new List<GameObject> { Img("Slot1", candies).gameObject, Img("Slot2", candies).gameObject, Img("Slot3", candies).gameObject }))));
+            return go;
         }
 
         static SolmerenCookHudIconObjective Rule(GameObject parent, string name)

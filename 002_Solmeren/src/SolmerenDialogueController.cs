@@ -37,6 +37,8 @@ namespace Solmeren
 
         public int CurTextIdx { get; private set; }
 
+        public SolmerenDialogueController() => CurText = new WObservable<string>();
+
         /// <summary>
         /// False until SetModel has run; true only when the index sits on the final chunk.
         /// </summary>

@@ -23,6 +23,7 @@ namespace Solmeren
         public System.Action<float> Progress { set; get; }
 
         ObservableTimer _timer;
+        AudioSource _pressSound;
 
         //-----------------------
         // Interface Implementation
@@ -37,7 +38,7 @@ namespace Solmeren
 
             if (!string.IsNullOrEmpty(sfxPress))
             {
-                _sfx.Play(sfxPress, isLoop: true);
+                _sfx.PlayS(sfxPress, s => { s.loop = true; _pressSound = s; });
             }
 
             // Tweens from 0 to 1 over durationPress seconds.
@@ -63,6 +64,8 @@ namespace Solmeren
             // afterwards.
             _timer?.Destroy();
             _timer = null;
+            _pressSound?.Stop();
+            transform.localScale = Vector3.one * scaleStart;
             OnReset?.Invoke();
         }
 
@@ -79,11 +82,14 @@ namespace Solmeren
 
         void OnProgressUpdate(float t)
         {
+            // The button grows from scaleStart to scaleEnd over the hold.
+            transform.localScale = Vector3.one * Mathf.Lerp(scaleStart, scaleEnd, t);
             Progress?.Invoke(t);
         }
 
         void OnProgressComplete()
         {
+            _pressSound?.Stop();
             OnTap?.Invoke();
         }
     }

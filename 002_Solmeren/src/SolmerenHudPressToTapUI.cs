@@ -24,6 +24,7 @@ namespace Solmeren
         void ResetScale()
         {
             target.transform.localScale = Vector3.one;
+            target.fillAmount = 0f;
         }
     }
 }

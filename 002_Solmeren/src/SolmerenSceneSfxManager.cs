@@ -61,27 +61,48 @@ namespace Solmeren
         }
 
         /// <summary>
-        /// A looping clip gets its own source, faded in from silence over fadeInFor.
+        /// A looping clip gets a source of its own, faded in from silence over fadeInFor.
         /// </summary>
         public bool Play(string name, bool isLoop, float fadeInFor = 0f)
         {
             if (!isLoop) return Play(name);
-            var clip = GetAudioClip(name);
-            if (clip == null) return false;
-            var src = gameObject.AddComponent<AudioSource>();
-            src.clip = clip;
-            src.loop = true;
-            src.volume = fadeInFor > 0f ? 0f : _initVolume;
-            src.Play();
-            _loops.Add(src);
+            var src = PlayOnOwnSource(name, true);
+            if (src == null) return false;
             if (fadeInFor > 0f)
+            {
+                src.volume = 0f;
                 Lerpers._(v => src.volume = v, 0f, _initVolume, fadeInFor).AddSpeedTick(0f, null);
+            }
             return true;
         }
 
+        /// <summary>
+        /// Plays the clip on a source of its own, handed to onPlay (to stop it, or make it loop).
+        /// </summary>
         public void PlayS(string name, Action<AudioSource> onPlay)
         {
-            if (Play(name)) onPlay?.Invoke(audioSource);
+            var src = PlayOnOwnSource(name, false);
+            if (src != null) onPlay?.Invoke(src);
+        }
+
+        /// <summary>
+        /// Reuses an idle source of this object, or adds one.
+        /// </summary>
+        AudioSource PlayOnOwnSource(string name, bool isLoop)
+        {
+            var clip = GetAudioClip(name);
+            if (clip == null) return null;
+            var src = _loops.Find(s => !s.isPlaying);
+            if (src == null)
+            {
+                src = gameObject.AddComponent<AudioSource>();
+                _loops.Add(src);
+            }
+            src.clip = clip;
+            src.loop = isLoop;
+            src.volume = _initVolume;
+            src.Play();
+            return src;
         }
 
         public void PauseAll()

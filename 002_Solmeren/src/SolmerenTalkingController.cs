@@ -20,6 +20,17 @@ namespace Solmeren
 
         ISceneAudioController _sfx;
 
+        /// <summary>
+        /// The lines by tag; each line can also be played alone by its id.
+        /// </summary>
+        public SolmerenTalkingController(Dictionary<string, List<TalkingData>> tags)
+        {
+            _tags = tags;
+            _data = new Dictionary<string, TalkingData>();
+            foreach (var line in tags.Values.SelectMany(l => l))
+                _data[line.id] = line;
+        }
+
         public Action<UnityEngine.Sprite> OnChangeSprite { get; set; }
         public Action OnDone { get; set; }
 
