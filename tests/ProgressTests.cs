@@ -1,6 +1,8 @@
 using Evdenex.Core;
 using Solmeren.Cook.IceCream;
+using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests
@@ -10,7 +12,7 @@ namespace Tests
     {
         ACICSystem Sys => WEngine.Ins.GetManager<ACICSystem>();
 
-        const int Init = 10000;
+        static readonly int Init = ACICConstants.InitCoins;
 
         [Fact]
         public void UpgradesWithCoinsShortMoveNothingAndTheIngredientOneOpensTheStore()
@@ -86,10 +88,10 @@ namespace Tests
             Type("wait 2", "tap BtnSettings", "wait 0.5", "tap BtnSfx", "tap BtnCloseSettings", "wait 0.5");
             Sys.HandleIceCreamLevelFinish(true, 50, false);
             Assert.True(Sys.UpgradeIngredient("c0025", 100));
-            var path = UnityEngine.Application.persistentDataPath;
+            var path = Application.persistentDataPath;
 
-            UnityEngine.Host.Reset();
-            UnityEngine.Application.persistentDataPath = path;
+            Host.Reset();
+            Application.persistentDataPath = path;
             Open("menu");
             Assert.Equal(Init - 50, Sys.Coins);
             Assert.Equal(2, Sys.ProgressModel.GetIngredLevel("c0025"));
@@ -184,7 +186,7 @@ namespace Tests
             Assert.Contains("Paging/Page: text \"1/2\"", Shown());
 
             for (var i = 0; i < 6; i++) { Sys.SetCompleteCurLevel(0); Sys.SetNextLevel(); }
-            UnityEngine.SceneManagement.SceneManager.LoadScene(ACICConstants.SceneMenu);
+            SceneManager.LoadScene(ACICConstants.SceneMenu);
             Type("wait 1", "tap BtnPlay", "wait 0.5");
             shown = Shown();
             Assert.Contains("Paging/Page: text \"2/2\"", shown);
