@@ -14,8 +14,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class InterstitialAd
@@ -73,7 +71,7 @@ namespace GoogleMobileAds.Api
         {
             _shown = true;
             Debug.Log("[ads] rewarded " + _adUnitId + " shown, watched to the end");
-            userRewardEarnedCallback?.Invoke(new Reward { Type = "reward", Amount = 1 });
+            userRewardEarnedCallback?.Invoke(new Reward());
         }
     }
 }

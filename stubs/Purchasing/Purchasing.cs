@@ -13,14 +13,10 @@ namespace UnityEngine.Purchasing
 
     public enum ProductType
     {
-        Consumable,
-        NonConsumable
+        Consumable
     }
 
-    public enum InitializationFailureReason
-    {
-        PurchasingUnavailable
-    }
+    public enum InitializationFailureReason { }
 
     public enum PurchaseFailureReason
     {
@@ -31,19 +27,16 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public class ProductDefinition
     {
         public string id { get; }
-        public ProductType type { get; }
 
-        public ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
     }
 
@@ -59,15 +52,13 @@ namespace UnityEngine.Purchasing
 
     public class Product
     {
-        private static readonly string[] _prices = { "$0.99", "$2.99" };
-
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata(_prices[(int) definition.type]);
+            metadata = new ProductMetadata("$0.99");
         }
     }
 
@@ -98,10 +89,7 @@ namespace UnityEngine.Purchasing
 
     public interface IStoreListener
     {
-        void OnInitializeFailed(InitializationFailureReason error);
-        void OnInitializeFailed(InitializationFailureReason error, string message);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs purchaseEvent);
-        void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
     }
 
@@ -142,14 +130,14 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        public static ConfigurationBuilder Instance(IPurchasingModule first)
         {
             return new ConfigurationBuilder();
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -185,10 +173,7 @@ namespace UnityEngine.Purchasing
                     return;
                 }
                 Debug.Log("[billing] declined " + product.definition.id);
-                if (_listener is IDetailedStoreListener detailed)
-                    detailed.OnPurchaseFailed(product, new PurchaseFailureDescription(product.definition.id, PurchaseFailureReason.PaymentDeclined, "declined by the billing stand-in"));
-                else
-                    _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                ((IDetailedStoreListener) _listener).OnPurchaseFailed(product, new PurchaseFailureDescription(product.definition.id, PurchaseFailureReason.PaymentDeclined, null));
             }
 
             public T GetExtension<T>() where T : IStoreExtension
@@ -214,15 +199,11 @@ namespace UnityEngine.Purchasing.Extension
 
     public class PurchaseFailureDescription
     {
-        public string productId { get; }
         public PurchaseFailureReason reason { get; }
-        public string message { get; }
 
         public PurchaseFailureDescription(string productId, PurchaseFailureReason reason, string message)
         {
-            this.productId = productId;
             this.reason = reason;
-            this.message = message;
         }
     }
 }

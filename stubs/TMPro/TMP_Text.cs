@@ -1,5 +1,4 @@
 // Stand-in for TextMeshPro's TMP_Text and TextMeshProUGUI (the text and colour they hold).
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace TMPro

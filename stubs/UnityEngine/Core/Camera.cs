@@ -80,7 +80,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
     }
 
     public static class Physics2D
@@ -91,7 +90,7 @@ namespace UnityEngine
             foreach (var go in Host.Objects)
                 if (go.activeInHierarchy)
                     foreach (var c in go._components)
-                        if (c is Collider2D col && col.enabled && col.Hit(origin)) return new RaycastHit2D { collider = col, point = origin };
+                        if (c is Collider2D col && col.enabled && col.Hit(origin)) return new RaycastHit2D { collider = col };
             return default;
         }
     }

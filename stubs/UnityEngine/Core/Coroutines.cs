@@ -1,14 +1,12 @@
-// Stand-in for UnityEngine coroutine types (YieldInstruction, WaitForSeconds, CustomYieldInstruction, Coroutine, AsyncOperation).
+// Stand-in for UnityEngine coroutine types (WaitForSeconds, CustomYieldInstruction, Coroutine, AsyncOperation).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
     /// Counts simulated (scaled) time from the frame it is yielded.
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float _seconds;
         public WaitForSeconds(float seconds) { _seconds = seconds; }
@@ -20,10 +18,10 @@ namespace UnityEngine
         public abstract bool keepWaiting { get; }
         public object Current => null;
         public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
+        public void Reset() { }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour _owner;
         internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
@@ -39,25 +37,10 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
-        Action<AsyncOperation> _completed;
+        public event Action<AsyncOperation> completed;
 
-        public bool isDone { get; private set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-
-        /// A handler added after completion runs at once, as in Unity.
-        public event Action<AsyncOperation> completed
-        {
-            add { if (isDone) value(this); else _completed += value; }
-            remove => _completed -= value;
-        }
-
-        internal void Complete()
-        {
-            isDone = true;
-            _completed?.Invoke(this);
-        }
+        internal void Complete() => completed?.Invoke(this);
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal bool _keep;    // DontDestroyOnLoad
         internal bool _asset;   // a prefab: no messages, not in the scene
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -22,7 +20,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)_components[0];
-        public GameObject gameObject => this;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && (transform._parent == null || transform._parent.gameObject.activeInHierarchy);
         internal bool IsAsset => _asset || transform._parent != null && transform._parent.gameObject.IsAsset;
@@ -35,21 +32,8 @@ namespace UnityEngine
             Host.ActiveChanged(this, was);
         }
 
-        /// The first active object with that name ("a/b" is a path from a root).
-        public static GameObject Find(string name)
-        {
-            int slash = name.IndexOf('/');
-            foreach (var go in Host.Objects)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (slash < 0 ? go.name == name : go.transform._parent == null && go.name == name.Substring(0, slash))
-                {
-                    var found = slash < 0 ? go : go.transform.Find(name.Substring(slash + 1))?.gameObject;
-                    if (found != null && found.activeInHierarchy) return found;
-                }
-            }
-            return null;
-        }
+        /// The first active object with that name.
+        public static GameObject Find(string name) => Host.Objects.Find(go => go.activeInHierarchy && go.name == name);
 
         internal void Attach(Component c)
         {
@@ -70,8 +54,7 @@ namespace UnityEngine
                 return rt;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+                if (!req.m_Type0.IsAbstract && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             Host.Added(c);
@@ -97,12 +80,6 @@ namespace UnityEngine
             var list = new List<T>();
             foreach (var c in _components) if (c is T t) list.Add(t);
             return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, List<FieldInfo>> _serialized = new Dictionary<Type, List<FieldInfo>>();
 
         /// Copies the object (a GameObject or Component: its whole tree; references inside the tree point at the copies).
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion rotation)
+        internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>();
@@ -36,7 +36,7 @@ namespace UnityEngine
                 t._parent = parent;
                 parent._children.Add(t);
             }
-            if (parent == null || position.HasValue || worldPositionStays)
+            if (parent == null || position.HasValue)
             {
                 t.position = pos;
                 t.rotation = rot;

@@ -14,8 +14,6 @@ namespace UnityEngine
         public static Action<string> OnLoadScene;
         /// Build index -> scene name.
         public static readonly List<string> BuildScenes = new List<string>();
-        /// Runs every frame after the Updates, with Time.deltaTime (tween libraries hook here).
-        public static event Action<float> Tick;
         /// Raised by Reset so other stand-ins can drop their state.
         public static event Action Cleared;
         /// Exceptions thrown by messages, coroutines and pointer handlers (logged, then the frame goes on, as in Unity).
@@ -32,7 +30,6 @@ namespace UnityEngine
         const int Awake = 0, OnEnable = 1, Start = 2, Update = 3, LateUpdate = 4, OnDisable = 5, OnDestroy = 6;
         static int _building;
         static string _pendingScene;
-        static bool _pendingSingle;
         static AsyncOperation _pendingOp;
 
         public static string SceneName { get; private set; } = "";
@@ -42,16 +39,13 @@ namespace UnityEngine
 
         public static void Step(float dt)
         {
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.timeAsDouble += Time.deltaTime;
-            Time.unscaledTimeAsDouble += dt;
             Time.frameCount++;
             RunStarts();
             foreach (var mb in _behaviours.ToArray()) if (mb._enableSent && mb._started && !mb._destroyed) Send(mb, Update);
             foreach (var c in _updaters.ToArray())
                 if (!c._destroyed && (c is not Behaviour b || b._enabled) && !c._go.IsAsset && c._go.activeInHierarchy) Send(c, Update);
-            try { Tick?.Invoke(Time.deltaTime); } catch (Exception e) { Fail(e); }
             foreach (var c in _routines.ToArray())
                 if (!c._done && c._frame != Time.frameCount && Ready(c)) Advance(c);
             foreach (var mb in _behaviours.ToArray()) if (mb._enableSent && mb._started && !mb._destroyed) Send(mb, LateUpdate);
@@ -71,7 +65,7 @@ namespace UnityEngine
             Errors.Clear(); BuildScenes.Clear();
             OnLoadScene = null;
             _building = 0; _pendingScene = null; _pendingOp = null; _pointer = null; SceneName = "";
-            Time.deltaTime = Time.unscaledDeltaTime = 0f; Time.timeAsDouble = Time.unscaledTimeAsDouble = 0; Time.frameCount = 0; Time.timeScale = 1f;
+            Time.deltaTime = 0f; Time.timeAsDouble = 0; Time.frameCount = 0; Time.timeScale = 1f;
             Resources.Clear();
             PlayerPrefs.Clear();
             Cleared?.Invoke();
@@ -86,11 +80,8 @@ namespace UnityEngine
 
         sealed class BuildScope : IDisposable
         {
-            bool _done;
             public void Dispose()
             {
-                if (_done) return;
-                _done = true;
                 if (--_building > 0) return;
                 foreach (var go in _objects.ToArray())
                     if (!go._destroyed && go.transform._parent == null) Activate(go);
@@ -108,19 +99,17 @@ namespace UnityEngine
         }
 
         /// Loads a scene now: destroys the scene's objects except DontDestroyOnLoad ones, then builds it through OnLoadScene.
-        public static void LoadScene(string name, bool single = true)
+        public static void LoadScene(string name)
         {
-            if (single)
-                foreach (var go in _objects.ToArray())
-                    if (!go._destroyed && !go.IsAsset && go.transform._parent == null && !go._keep) DestroyNow(go);
-            if (single) SceneName = name;
+            foreach (var go in _objects.ToArray())
+                if (!go._destroyed && !go.IsAsset && go.transform._parent == null && !go._keep) DestroyNow(go);
+            SceneName = name;
             using (Build()) OnLoadScene?.Invoke(name);
         }
 
-        internal static AsyncOperation RequestScene(string name, bool single)
+        internal static AsyncOperation RequestScene(string name)
         {
             _pendingScene = name;
-            _pendingSingle = single;
             return _pendingOp = new AsyncOperation();
         }
 
@@ -138,7 +127,7 @@ namespace UnityEngine
                 var op = _pendingOp;
                 _pendingScene = null;
                 _pendingOp = null;
-                LoadScene(name, _pendingSingle);
+                LoadScene(name);
                 op?.Complete();
             }
             _objects.RemoveAll(g => g._destroyed);
@@ -260,11 +249,10 @@ namespace UnityEngine
 
         // ---- destroy
 
-        internal static void Destroy(Object obj, bool immediate)
+        internal static void Destroy(Object obj)
         {
             if (obj is null || obj._destroyed) return;
-            if (immediate) DestroyNow(obj);
-            else if (!_destroyQueue.Contains(obj)) _destroyQueue.Add(obj);
+            if (!_destroyQueue.Contains(obj)) _destroyQueue.Add(obj);
         }
 
         static void DestroyNow(Object obj)
@@ -333,13 +321,7 @@ namespace UnityEngine
             mb._routines.Clear();
         }
 
-        static bool Ready(Coroutine c) => c._wait switch
-        {
-            WaitForSeconds => Time.timeAsDouble >= c._resumeAt - 1e-5,
-            Coroutine other => other._done,
-            AsyncOperation op => op.isDone,
-            _ => true,
-        };
+        static bool Ready(Coroutine c) => c._wait is not WaitForSeconds || Time.timeAsDouble >= c._resumeAt - 1e-5;
 
         static void Advance(Coroutine c)
         {

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public virtual string name { get => _name; set => _name = value; }
 
-        public int GetInstanceID() => _id;
-
         public static bool operator ==(Object a, Object b)
         {
             bool an = a is null || a._destroyed, bn = b is null || b._destroyed;
@@ -22,21 +20,15 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !(o == null);
         public override bool Equals(object other) => other is Object o ? this == o : other is null && this == null;
         public override int GetHashCode() => _id;
-        public override string ToString() => $"{name} ({GetType().FullName})";
 
-        public static Object Instantiate(Object original) => Host.Clone(original, null, false, null, default);
-        public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, false, null, default);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Host.Clone(original, parent, false, null, default);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Host.Clone(original, parent, worldPositionStays, null, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Host.Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Host.Clone(original, parent, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, null, default);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Host.Clone(original, parent, null, default);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Host.Clone(original, parent, position, rotation);
 
         /// Takes effect at the end of the frame, as in Unity.
-        public static void Destroy(Object obj) => Host.Destroy(obj, false);
-        public static void DestroyImmediate(Object obj) => Host.Destroy(obj, true);
+        public static void Destroy(Object obj) => Host.Destroy(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -45,7 +37,6 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object { var all = FindAll<T>(); return all.Count > 0 ? all[0] : null; }
-        public static T FindAnyObjectByType<T>() where T : Object => FindObjectOfType<T>();
         public static T[] FindObjectsOfType<T>() where T : Object => FindAll<T>().ToArray();
 
         static List<T> FindAll<T>() where T : Object
@@ -64,7 +55,5 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
         public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
-
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 }

@@ -79,7 +79,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public override string ToString() => text;
     }
 
     /// Unity's rules: fields only (public or [SerializeField]); references to UnityEngine.Object are left out.
@@ -114,7 +113,6 @@ namespace UnityEngine
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? Pretty : Options);
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, Options);
-        public static object FromJson(string json, Type type) => JsonSerializer.Deserialize(json, type, Options);
 
         /// Sets the fields named in the JSON; the others keep their values.
         public static void FromJsonOverwrite(string json, object objectToOverwrite)

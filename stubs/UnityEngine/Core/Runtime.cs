@@ -10,12 +10,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static double timeAsDouble { get; internal set; }
-        internal static double unscaledTimeAsDouble;
-        public static float time => (float)timeAsDouble;
-        public static float unscaledTime => (float)unscaledTimeAsDouble;
-        public static float realtimeSinceStartup => (float)unscaledTimeAsDouble;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
@@ -57,7 +52,7 @@ namespace UnityEngine
         internal static void Logged(string message, LogType type) => logMessageReceived?.Invoke(message, "", type);
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     /// Kept in memory, read from and saved to <persistentDataPath>/PlayerPrefs.json.
     public static class PlayerPrefs

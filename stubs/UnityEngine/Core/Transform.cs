@@ -19,9 +19,8 @@ namespace UnityEngine
         public Transform GetChild(int index) => _children[index];
 
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
-        public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { set => _localRotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -34,8 +33,6 @@ namespace UnityEngine
             get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
             set => _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
-
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         /// Scale product up the tree (rotation is not folded in).
         public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
@@ -89,8 +86,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
@@ -128,10 +123,8 @@ namespace UnityEngine
         internal RectTransform() { }
 
         internal Vector2 _sizeDelta = new Vector2(100f, 100f);
-        internal Vector2 _pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta { get => _sizeDelta; set => _sizeDelta = value; }
-        public Vector2 pivot { get => _pivot; set => _pivot = value; }
 
         public Vector2 anchoredPosition
         {
@@ -139,7 +132,7 @@ namespace UnityEngine
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
 
-        public Rect rect => new Rect(-_pivot.x * _sizeDelta.x, -_pivot.y * _sizeDelta.y, _sizeDelta.x, _sizeDelta.y);
+        public Rect rect => new Rect(-_sizeDelta.x / 2f, -_sizeDelta.y / 2f, _sizeDelta.x, _sizeDelta.y);
 
         /// Bottom-left, top-left, top-right, bottom-right.
         public void GetWorldCorners(Vector3[] fourCornersArray)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.PlayMode (how Animation.Play stops other clips).
 namespace UnityEngine
 {
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+    public enum PlayMode { StopSameLayer = 0 }
 }

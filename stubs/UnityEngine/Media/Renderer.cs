@@ -14,18 +14,14 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
 
-        /// <summary>World bounds: the sprite's local bounds scaled and moved by the transform (rotation ignored).</summary>
+        /// <summary>World bounds: the sprite's size scaled by the transform, around its position (centre pivot, rotation ignored).</summary>
         public override Bounds bounds
         {
             get
             {
                 if (sprite == null) return base.bounds;
-                var local = sprite.bounds;
                 var s = transform.lossyScale;
-                var scale = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-                var c = local.center;
-                var center = transform.position + Vector3.Scale(c, s);
-                return new Bounds(center, Vector3.Scale(local.size, scale));
+                return new Bounds(transform.position, Vector3.Scale(sprite.bounds.size, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))));
             }
         }
     }

@@ -1,11 +1,9 @@
-// Stand-in for UnityEngine.Random (seedable pseudo-random numbers).
+// Stand-in for UnityEngine.Random (pseudo-random numbers).
 namespace UnityEngine
 {
     public static class Random
     {
         static System.Random _rng = new System.Random();
-
-        public static void InitState(int seed) => _rng = new System.Random(seed);
 
         /// <summary>Float in [min, max] (inclusive, like Unity).</summary>
         public static float Range(float min, float max) => min + (float)_rng.NextDouble() * (max - min);
