@@ -39,7 +39,7 @@ namespace Solmeren
         public string locTextId;
 
         /// <summary>
-        /// Value will be used as ID of SoundFXshotSO.
+        /// Value will be used as the clip name the scene audio plays.
         /// </summary>
         public string sfxYes;
         public string sfxNo;

@@ -37,7 +37,7 @@ namespace Solmeren.CharacterBuilding
         void OnTapItem(AChBuilderUIColorPickerItem item)
         {
             SelectedItem = item;
-            // Saves the tapped item's value under the current part id so the slider can restore it
+            // Saves the tapped item's value under its colour id so the slider can restore it
             // when the picker is shown again.
             _cacheColorValues[item.Id] = item.Value;
 

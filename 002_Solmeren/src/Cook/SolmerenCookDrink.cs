@@ -6,7 +6,7 @@ namespace Solmeren.Cook
     using System;
 
     /// <summary>
-    /// A drink that pops in with a scale sequence and fills through a pulse driven by its model.
+    /// A drink that pops in with a scale sequence and fills through a pulse tween.
     /// </summary>
     public class SolmerenCookDrink : MonoBehaviour
     {
@@ -30,14 +30,14 @@ namespace Solmeren.Cook
                 if (f == 1)
                     LeanTween.value(gameObject, _ => { }, 0f, 1f, 0.5f).setOnComplete(() => { DoneFill(); });
             };
-            // Init must run before this, since Model is dereferenced without a null check.
+            // Init must run before this, since DoneFill sets Model without a null check.
             LeanTween.value(gameObject, pulse, 0f, 1f, 0.5f);
         }
 
         public void DoneFill()
         {
             Model.Fill = true;
-            // The pulser is null if DoneFill runs before StartFill.
+            // The fill runs on a tween of its own, so no pulser is set here.
             _pulser?.Destroy();
         }
         

@@ -99,7 +99,7 @@ namespace Solmeren.Cook
             _cacheCream.Retain(x => ic = x);
             ic.SetModel(model, -1, 0f);
             ic.sr.sprite = model.Image;
-            // The count is read after Get, so it already includes this scoop. With a half-height
+            // The count is read after Retain, so it already includes this scoop. With a half-height
             // of 0.5 and three scoops, the new one sits at 0.5 * 2 * 3 = 3.
             ic.transform.localPosition = new Vector3(0f, prefabIce.sr.sprite.bounds.extents.y * 2f * _cacheCream.ActiveItems.Count, 0f);
             Evdenex.UI.Dif.Comeout(ic.gameObject, 0f, new Vector3(0f, ic.sr.sprite.bounds.extents.y * 5f, 0f));

@@ -458,8 +458,8 @@ namespace Solmeren.Cook {
                                     {
                                         // After landing, the children of the cupcake's parent are
                                         // shown only if the target is that same parent. The order
-                                        // is confirmed only when the cupcake is the next
-                                        // incomplete item.
+                                        // is confirmed while a food order is still incomplete;
+                                        // otherwise it splats.
                                         var toSameParent = cupcake.transform.parent == flyToPosition;
                                         foreach (Transform ch in ((RectTransform)cupcake.transform.parent.transform))
                                         {
@@ -675,7 +675,7 @@ namespace Solmeren.Cook {
         }
 
         void HandleOrder(SolmerenCookIceCreamCustomer customer, IOrderModel orderModel, Vector2 fromPos) {
-            // Only the customer currently being served, the spawner's Servant, can be credited,
+            // Only the customer currently being served, the spawner's first, can be credited,
             // and a null order is ignored.
             if (customer != _customerSpawner.CurCustomers.FirstOrDefault() || orderModel == null)
                 return;
@@ -794,8 +794,8 @@ namespace Solmeren.Cook {
             }
             
             // While any station is in its Served state, and whenever trashing is allowed, the
-            // completion check is deferred. CanTrash is true whenever there is a current customer
-            // id.
+            // completion check is deferred. CanTrash is true unless the level forbids trashing
+            // (cantTrash).
             if ((stateController.IceCurrentState == IceCreamState.Served) || 
                 (stateController.MiCurrentState == MilkshakeState.Served) ||
                 (stateController.CcCurrentState == CupcakeState.Served)) return;
@@ -1065,8 +1065,8 @@ namespace Solmeren.Cook {
             IsGameComplete.Value = isWin;
             
             if (!isWin) {
-                // On a loss with an ice cream still on screen, a copy of its head sprite is made,
-                // scaled up by 0.1 on x and y, and thrown towards a random audience bubble for 3
+                // On a loss with a cone still on the station, a copy of its cone sprite is made,
+                // scaled up by 0.1 on x and y, and thrown towards audienceParent for 3
                 // to 5 seconds. The original is left in place.
                 if (iceCream.HasCone) {
                     var head = iceCream.srCone;

@@ -7,8 +7,8 @@ using Evdenex.ListExt;
 namespace Solmeren.Cook {
 
     /// <summary>
-    /// Lays out one tappable tray slot per product instance. Tapping provides this area's product
-    /// to the selected target.
+    /// Lays out one tappable tray slot per product instance. Tapping the area only reports its
+    /// product to analytics; the products take their own taps.
     /// </summary>
     public class SolmerenCookIceCreamCupcakeArea
     :   MonoBehaviour
@@ -28,7 +28,7 @@ namespace Solmeren.Cook {
 
 
         /// <summary>
-        /// Reloads each product from the controller's current model and restores the sibling order
+        /// Reloads each product with this area's model and restores the sibling order
         /// set in Init, autoSortOrder + index.
         /// </summary>
         public void SetReady()

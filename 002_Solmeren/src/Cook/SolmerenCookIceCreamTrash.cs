@@ -34,7 +34,7 @@ namespace Solmeren.Cook
 				});
 				onDone?.Invoke ();
 			}).Play (this, 0.1f);
-			// _sfx is only set in Update, so a trash before the first frame hits a null source.
+			// _sfx is only set in Update, so a trash before the first frame plays no sound.
 			_sfx?.Play (sfxTrashed);
 		}
 

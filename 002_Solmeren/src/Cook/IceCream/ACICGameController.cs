@@ -231,7 +231,7 @@ namespace Solmeren.Cook.IceCream
                 screenObjective.gameObject.SetActive(false);
             };
             int level = _sys.CurrentLevel;
-            // Levels are 1-based, so level 1 reads LevelModels[0]; a level of 0 or above Count
+            // Levels are 1-based, so level 1 reads OriginLevels[0]; a level of 0 or above Count
             // goes out of range.
             ACIceCreamLevelModel ACIceCreamLevelModel = _sys.OriginLevels[level - 1];
             screenObjective.gameObject.SetActive(true);

@@ -32,7 +32,7 @@ namespace Solmeren.Cook.IceCream {
         public Action OnDone { get; set; }
 
         /// <summary>
-        /// The text appears after SolmerenCookUtility.TappableDelay; the finger is moved to the spot
+        /// The text appears after tappableDelay; the finger is moved to the spot
         /// before its tap animation starts.
         /// </summary>
         public void TapWithText (Vector2 tapPos, string textId) {

@@ -29,7 +29,7 @@ namespace Solmeren.Cook.IceCream
         }
 
         /// <summary>
-        /// Toggles visibility and tells the controller whether a popup is open.
+        /// Toggles visibility and pauses the controller while it shows.
         /// </summary>
         public void Show(bool flag)
         {
@@ -64,7 +64,7 @@ namespace Solmeren.Cook.IceCream
 
         void PlayTapSfx()
         {
-            // The sound manager is taken lazily from the current controller the first time a tap
+            // The sound manager is taken lazily from the scene the first time a tap
             // sound is needed.
             _sfxManager = _sfxManager ?? ISceneAudioController.FindAudioController();
             _sfxManager.Play(ACICConstants.SfxTap);

@@ -57,8 +57,11 @@ namespace Solmeren.Cook.IceCream
             imgServe.sprite = ACICConstants.ItemSprite(levelModel.serveType.ToString());
             imgTrash.gameObject.SetActive(levelModel.cantTrash);
             imgAngry.gameObject.SetActive(levelModel.cantAngry);
+            var started = false;
             Action onDone = delegate
             {
+                if (started) return;
+                started = true;
                 Show(delegate
                 {
                     Hide(OnDone);
@@ -66,7 +69,7 @@ namespace Solmeren.Cook.IceCream
             };
             bg.raycastTarget = true;
             // The tap listener destroys itself on the first tap so a second tap cannot start the
-            // slide again; the delay timer still runs and may call onDone a second time.
+            // slide again; the delay timer still runs, but onDone starts the slide only once.
             bg.GetComponent<ButtonTapListener>().OnTap = delegate
             {
                 try

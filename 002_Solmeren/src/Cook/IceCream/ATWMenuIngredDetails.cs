@@ -62,7 +62,7 @@ namespace Solmeren.Cook.IceCream
             Set(model, _upgradeModel);
         }
         /// <summary>
-        /// NextStepModel is null when there is no step after curStep, which is the maxed-out state:
+        /// NextStepModel is null when there is no step after the level, which is the maxed-out state:
         /// the price and upgrade button are hidden and the bar is set to full.
         /// </summary>
         public void Set(ACIceCreamItemProgressModel model, ACIngredUpgradeModel upgradeModel)

@@ -151,7 +151,7 @@ namespace Solmeren.Cook.IceCream
                 targetScale = new Vector3(1f, 1f, 1f);
             }
 
-            // Runs over 30 frames with easing; SetPosOnLerp is the per-step callback.
+            // Runs over one second with easing; SetPosOnLerp is the per-step callback.
             LeanTween.value(gameObject, t => { LerpCB(t); SetPosOnLerp(t); }, 0f, 1f, 1f)
                 .setEase(LeanTweenType.easeOutCubic).setOnComplete(EndLerpCb);
         }
