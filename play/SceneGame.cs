@@ -113,18 +113,20 @@ namespace Play
         /// A station's caption (the item it holds).
         static Text Label(GameObject parent) => Add<Text>(Ui("Label", parent));
 
-        /// The ice cream being built: its cup, the scoops stacked on it, a topping on top.
+        /// The ice cream being built: its cup, the scoops stacked on it; its topping and ready effect are templates it clones beside them (the topping unseen, alpha 0).
         static SolmerenCookIceCream IceCream(GameObject kitchen)
         {
             var go = At(Go("IceCream", kitchen.transform), -2f, -1f);
             Add<BoxCollider2D>(go);
             var scoop = Host.Prefab(Go("Scoop"));
-            var topping = Host.Prefab(Go("ToppingOnTop"));
+            var topping = Go("ToppingOnTop", go.transform);
             Add<BoxCollider2D>(topping);
+            var srTopping = Sprite(topping, "Sprite", "Sprites/Topping");
+            srTopping.color = new Color(1f, 1f, 1f, 0f);
             return Add<SolmerenCookIceCream>(go, ("srCone", Sprite(go, "Cup")),
                 ("prefabIce", Add<SolmerenCookIce>(scoop, ("sr", Sprite(scoop, "Sprite", "Sprites/Scoop")))), ("parentIce", Go("Scoops", go.transform).transform),
-                ("prefabTopping", Add<SolmerenCookIceTopping>(topping, ("srTarget", Sprite(topping, "Sprite", "Sprites/Topping")))),
-                ("prefabFxReady", Add<ParticleSystem>(Host.Prefab(Go("FxReady")))));
+                ("prefabTopping", Add<SolmerenCookIceTopping>(topping, ("srTarget", srTopping))),
+                ("prefabFxReady", Add<ParticleSystem>(Go("FxReady", go.transform))));
         }
 
         /// A drink prefab with its sprite layers (a milkshake of the area has its four extra layers).

@@ -1,0 +1,238 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Evdenex.Core;
+using Play;
+using Solmeren.Cook.IceCream;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// The level scene: start, tutorial, customers, ice creams, drinks, cupcakes, trash, candy, win, loss, pause, end buttons.
+    public class GameTests : SceneTest
+    {
+        ACICSystem Sys => WEngine.Ins.GetManager<ACICSystem>();
+        ACICGameController Gc => Commands.Find("GameController").GetComponent<ACICGameController>();
+
+        /// Opens the level of that index (0-based), the ones before it completed, and waits past the intro and objective.
+        void Level(int idx, float wait = 3f)
+        {
+            Open("menu");
+            for (var i = 0; i < idx; i++) { Sys.SetCompleteCurLevel(0); Sys.SetNextLevel(); }
+            SceneManager.LoadScene(ACICConstants.SceneGame);
+            Type("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// Taps the cone, then the station showing each cream and the topping of the first customer's next ice cream.
+        void Make()
+        {
+            var order = Gc.customer.Order.IceCreams.First(x => !x.IsServed);
+            Type("tap Cone", "wait 0.3");
+            foreach (var id in order.CreamIds.Append(order.ToppingId).Where(id => !string.IsNullOrEmpty(id)))
+            {
+                var station = Regex.Match(Shown(), @"Kitchen/(\w+)/Label: text """ + id + @"""").Groups[1].Value;
+                Type("tap " + station, "wait 0.5");
+            }
+        }
+
+        [Fact]
+        public void LevelStartsWithTheObjectiveThenTheTimerRuns()
+        {
+            Level(1, 1.2f);
+            var shown = Shown();
+            Assert.Contains("Objective/ObjectivePanel/Title: text \"Serve 5 ice creams\"", shown);
+            Assert.Contains("Hud/Timer/Text: text \"1:30\"", shown);
+            Type("wait 4");
+            shown = Shown();
+            Assert.DoesNotContain("Canvas/Objective", shown);
+            Assert.Contains("Hud/Timer/Text: text \"1:2", shown);
+        }
+
+        [Fact]
+        public void FirstLevelTutorialHintsTheStepsAndIsSavedAsDone()
+        {
+            Level(0, 6f);
+            Assert.Contains("TutorPanel/Hint: text \"Tap the cone\"", Shown());
+            Type("tap Cone", "wait 1");
+            Assert.Contains("TutorPanel/Hint: text \"Tap a flavor\"", Shown());
+            Make();
+            Assert.Contains("TutorPanel/Hint: text \"Tap the ice cream to serve it\"", Shown());
+            // One serve ends the tutorial; level 2 is still locked, so it leaves for the menu.
+            Assert.Contains("[scene] SolmerenCook.IceCream.Menu", Type("tap IceCream", "wait 3"));
+            var path = Application.persistentDataPath;
+            Host.Reset();
+            Application.persistentDataPath = path;
+            Open("menu");
+            Assert.True(Sys.TutorModel.isDone);
+        }
+
+        [Fact]
+        public void TheTutorialIsNotShownOnceDone()
+        {
+            Open("menu");
+            Sys.TutorModel.isDone = true;
+            SceneManager.LoadScene(ACICConstants.SceneGame);
+            Type("wait 6");
+            Assert.DoesNotContain("Canvas/TutorialRoot", Shown());
+        }
+
+        [Fact]
+        public void CustomersArriveUpToTheLevelsMaximumAndOrder()
+        {
+            Level(1, 8f);
+            var shown = Shown();
+            Assert.Contains("Customers/Customer2/Bubble/IceCreamRow1/Order/Item1: sprite cone0001", shown);
+            Assert.DoesNotContain("Customers/Customer3", shown);
+            var order = Gc.customer.Order.IceCreams[0];
+            Assert.Contains("Customers/Customer1/Bubble/IceCreamRow1/Order/Item1: sprite " + order.ConeId, shown);
+            Assert.Contains("Customers/Customer1/Bubble/IceCreamRow1/Order/Item2: sprite " + order.CreamIds[0], shown);
+        }
+
+        [Fact]
+        public void AMatchingIceCreamIsPaidAndTheCustomerLeaves()
+        {
+            Level(1, 4f);
+            var served = Gc.customer;
+            Make();
+            Type("tap IceCream", "wait 3");
+            Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
+            Assert.NotSame(served, Gc.customer);
+            var shown = Shown();
+            Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.2", shown);
+            Assert.Contains("Hud/EarnedCoins/Text: text \"" + Gc.hudEarnedCoins.iceCreamCost + "\"", shown);
+        }
+
+        [Fact]
+        public void AWrongIceCreamIsNotServedAndADoubleTapClearsIt()
+        {
+            Level(1, 4f);
+            var creams = Gc.customer.Order.IceCreams[0].CreamIds;
+            var wrong = Regex.Matches(Shown(), @"Kitchen/(IceBox\d)/Label: text ""(\w+)""").First(m => !creams.Contains(m.Groups[2].Value)).Groups[1].Value;
+            Type("tap Cone", "wait 0.3", "tap " + wrong, "wait 0.5", "tap IceCream", "wait 1");
+            Assert.Equal(0, Gc.EarnedCoins.Value);
+            Assert.True(Gc.iceCream.HasCream);
+            Assert.True(Gc.iceCream.HasCone);
+            Type("tap IceCream", "wait 0.1", "tap IceCream", "wait 0.5");
+            Assert.False(Gc.iceCream.HasCone);
+        }
+
+        [Fact]
+        public void AMilkshakeFromTheAreaServesTheDrinkOrder()
+        {
+            Level(2, 4f);
+            Assert.Contains("Customers/Customer1/Bubble/DrinkRow1/Content: sprite MilkshakeId", Shown());
+            Type("tap Drink1", "wait 3");
+            Assert.Equal(Gc.hudEarnedCoins.ccCost, Gc.EarnedCoins.Value);
+            Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.25", Shown());
+        }
+
+        [Fact]
+        public void TheOvenBakesCupcakesAndABakedOneServes()
+        {
+            Level(4, 4f);
+            Type("tap Cupcake1", "wait 1");
+            Assert.Equal(0, Gc.EarnedCoins.Value);
+            Assert.Contains("[audio] play BAKE", Type("tap Oven", "wait 2.5"));
+            Assert.Contains("[audio] play DING", Type("wait 1"));
+            Assert.Contains("Tray/Cupcake1/Sprite: sprite oven_0001", Shown());
+            Type("tap Cupcake1", "wait 3");
+            Assert.Equal(Gc.hudEarnedCoins.ccCost, Gc.EarnedCoins.Value);
+            Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.25", Shown());
+        }
+
+        [Fact]
+        public void TrashDiscardsTheIceCreamWithItsCostAndTheFifthFlagsTheRule()
+        {
+            Level(1, 4f);
+            for (var i = 0; i < 5; i++)
+            {
+                Type("tap Cone", "wait 0.3", "tap IceBox1", "wait 0.5", "tap Trash", "wait 0.5");
+                Assert.False(Gc.iceCream.HasCone);
+                if (i == 3) Assert.DoesNotContain("Hud/CantTrash/Cross", Shown());
+            }
+            Assert.Equal(5 * Gc.hudEarnedCoins.iceCreamTrashCost, Gc.EarnedCoins.Value);
+            Assert.Contains("Hud/CantTrash/Cross", Shown());
+        }
+
+        [Fact]
+        public void ACantTrashLevelRefusesTheTrash()
+        {
+            Level(2, 4f);
+            Type("tap Trash", "wait 0.5");
+            Assert.Equal(0, Gc.EarnedCoins.Value);
+        }
+
+        [Fact]
+        public void TheCandyJarUsesACandy()
+        {
+            Open("menu");
+            Sys.Candies = 2;
+            SceneManager.LoadScene(ACICConstants.SceneGame);
+            Type("wait 6");
+            Assert.Contains("CandyJar/JarLabel/Count: text \"2\"", Shown());
+            Type("tap CandyJar", "wait 0.5");
+            Assert.Equal(1, Sys.Candies);
+            Assert.Contains("CandyJar/JarLabel/Count: text \"1\"", Shown());
+        }
+
+        [Fact]
+        public void TimeRunningOutLosesWithTheFailScreen()
+        {
+            Level(1, 4f);
+            Type("wait 88");
+            Assert.DoesNotContain("ScreenEnd/Fail", Shown());
+            Type("wait 4");
+            var shown = Shown();
+            Assert.Contains("ScreenEnd/Fail/Reason/ReasonIcon: sprite Melted", shown);
+            Assert.Contains("ScreenEnd/Fail/Reason/Text: text \"The ice cream melted!\"", shown);
+            Assert.Equal("MSG_ICE_CREAM_MELTED", Gc.FailedReason);
+            Assert.False(Sys.BundleLevels[1].Progress.completed);
+        }
+
+        [Fact]
+        public void ServingTheCountWinsWithTheClearScreenAndCompletesTheLevel()
+        {
+            Level(1, 4f);
+            for (var i = 0; i < 5; i++)
+            {
+                Make();
+                Type("tap IceCream", "wait 4");
+            }
+            Assert.Contains("ScreenEnd/Clear/ClearServe/Text: text \"5/5\"", Shown());
+            Assert.Equal(5 * Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
+            Assert.Equal(ACICConstants.InitCoins + Gc.EarnedCoins.Value, Sys.Coins);
+            Assert.True(Sys.BundleLevels[1].Progress.completed);
+            Assert.True(Sys.BundleLevels[2].IsUnlocked);
+            Assert.Contains("[scene] SolmerenCook.IceCream.Game", Type("wait 2", "tap Clear/BtnNext", "wait 2"));
+            Assert.Equal(2, Sys.CurLevelIdx);
+        }
+
+        [Fact]
+        public void RestartAfterALossReplaysTheSameLevel()
+        {
+            Level(1, 96f);
+            Assert.Contains("[scene] SolmerenCook.IceCream.Game", Type("tap Fail/BtnRestart", "wait 2"));
+            Assert.Equal(1, Sys.CurLevelIdx);
+            Assert.Contains("Hud/Level: text \"2\"", Shown());
+            Type("wait 96");
+            Assert.Contains("[scene] SolmerenCook.IceCream.Menu", Type("tap Fail/BtnHome", "wait 2"));
+        }
+
+        [Fact]
+        public void PauseStopsTheCountdownAndResumeRestartsIt()
+        {
+            Level(1, 5f);
+            Type("tap BtnPause", "wait 0.5");
+            var timer = Regex.Match(Shown(), @"Hud/Timer/Text: text ""[^""]*""").Value;
+            Type("wait 3");
+            Assert.Contains(timer, Shown());
+            Assert.True(Gc.IsPaused.Value);
+            Type("tap BtnResume", "wait 3");
+            Assert.DoesNotContain(timer, Shown());
+            Type("tap BtnPause", "wait 0.5", "tap BtnSfx", "wait 0.2");
+            Assert.False(Sys.IsSfxOn.Value);
+            Assert.Contains("[scene] SolmerenCook.IceCream.Menu", Type("tap BtnHome", "wait 2"));
+        }
+    }
+}
