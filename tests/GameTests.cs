@@ -128,6 +128,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AMixedLevelTakesBothTheIceCreamAndTheDrink()
+        {
+            Level(3, 4f);
+            Make();
+            Type("tap IceCream", "wait 3");
+            Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
+            Type("tap Drink1", "wait 3");
+            Assert.Equal(Gc.hudEarnedCoins.iceCreamCost + Gc.hudEarnedCoins.ccCost, Gc.EarnedCoins.Value);
+        }
+
+        [Fact]
         public void TheOvenBakesCupcakesAndABakedOneServes()
         {
             Level(4, 4f);
