@@ -108,7 +108,7 @@ namespace Tests
         {
             Level(1, 4f);
             var creams = Gc.customer.Order.IceCreams[0].CreamIds;
-            var wrong = Regex.Matches(Shown(), @"Kitchen/(IceBox\d)/Label: text ""(\w+)""").First(m => !creams.Contains(m.Groups[2].Value)).Groups[1].Value;
+            var wrong = Regex.Matches(Shown(), @"Kitchen/(IceBox\d)/Label: text ""(\w+)""").First(m => m.Groups[2].Value != creams[0]).Groups[1].Value;
             Type("tap Cone", "wait 0.3", "tap " + wrong, "wait 0.5", "tap IceCream", "wait 1");
             Assert.Equal(0, Gc.EarnedCoins.Value);
             Assert.True(Gc.iceCream.HasCream);
