@@ -220,6 +220,25 @@ namespace Tests
         }
 
         [Fact]
+        public void TheClearScreensAdDoublesTheEarnedCoinsOnce()
+        {
+            Open("menu");
+            Sys.TutorModel.isDone = true;
+            SceneManager.LoadScene(ACICConstants.SceneGame);
+            Type("wait 6");
+            for (var i = 0; i < 3; i++)
+            {
+                Make();
+                Type("tap IceCream", "wait 4");
+            }
+            var coins = Sys.Coins;
+            Assert.Contains("watched to the end", Type("wait 2", "tap BtnDoubleCoins", "wait 1"));
+            Assert.Equal(coins + Gc.EarnedCoins.Value, Sys.Coins);
+            Type("tap BtnDoubleCoins", "wait 1");
+            Assert.Equal(coins + Gc.EarnedCoins.Value, Sys.Coins);
+        }
+
+        [Fact]
         public void RestartAfterALossReplaysTheSameLevel()
         {
             Level(1, 96f);
