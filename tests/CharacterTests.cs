@@ -57,6 +57,14 @@ namespace Tests
         }
 
         [Fact]
+        public void AnotherPartHidesTheLastPartsTiles()
+        {
+            Open("builder");
+            Type("tap hair", "tap hair", "tap body", "tap Tile2");
+            Assert.Contains("Character/Body: sprite body_1_hero_angry_1", Shown());
+        }
+
+        [Fact]
         public void ALockedSwatchSendsTheChildBack()
         {
             Open("builder");

@@ -17,9 +17,13 @@ namespace Solmeren.CharacterBuilding
             _controller = controller;
         }
 
+        /// <summary>
+        /// Hiding hides the tiles and keeps the picker up; showing puts the picker up.
+        /// </summary>
         public void Show(bool flag)
         {
-            gameObject.SetActive(flag);
+            if (flag) gameObject.SetActive(true);
+            else foreach (var item in items) item.Hide();
         }
 
         public void ShowItemsAt(int page, bool flag, List<string> paths)
