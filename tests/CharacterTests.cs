@@ -1,3 +1,4 @@
+using System.Linq;
 using Solmeren.Cook.IceCream;
 using UnityEngine;
 using Xunit;
@@ -63,6 +64,18 @@ namespace Tests
             Type("tap hair", "tap hair", "tap body", "tap Tile2");
             Assert.Contains("Character/Body: sprite body_1_hero_angry_1", Shown());
         }
+
+        [Fact]
+        public void TheColourShownIsTheColourThatComesBack()
+        {
+            Open("builder");
+            var shown = CharacterLines(Type("tap hair", "tap Swatch4", "drag Slider 10 0", "show"));
+            Type("tap body");
+            Open("builder");
+            Assert.Equal(shown, CharacterLines(Type("tap body", "show")));
+        }
+
+        static string CharacterLines(string shown) => string.Join("\n", shown.Split('\n').Where(l => l.Contains("/Character/")));
 
         [Fact]
         public void ALockedSwatchSendsTheChildBack()

@@ -48,7 +48,7 @@ namespace Solmeren.CharacterBuilding
                 var oldItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
                 oldItem.IsSelected = (item == oldItem);
             }
-            OnChange?.Invoke(item.Range.GetColor(item.Value));
+            OnChange?.Invoke(AchColors.ColorModel.GetColor(item.Id));
         }
         
         AChBuilderController _controller;
@@ -120,7 +120,7 @@ namespace Solmeren.CharacterBuilding
             slider.OnChangeValue = (v) =>
             {
                 SelectedItem.SetColorValue(v);
-                OnChange?.Invoke(SelectedItem.Range.GetColor(v));
+                OnChange?.Invoke(AchColors.ColorModel.GetColor(SelectedItem.Id));
             };
         }
 

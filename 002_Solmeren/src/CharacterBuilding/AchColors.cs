@@ -5,6 +5,7 @@ namespace Solmeren.CharacterBuilding
 {
     /// <summary>
     /// The builder's colour registry: colour ids in a fixed order, so a saved index names a colour.
+    /// Each colour is the first shade of the config's range of that id, the one a part starts with.
     /// </summary>
     public static class AchColors
     {
@@ -15,14 +16,16 @@ namespace Solmeren.CharacterBuilding
             public static readonly List<KeyValuePair<string, Color>> Values = new List<KeyValuePair<string, Color>>()
             {
                 new KeyValuePair<string, Color>("white", new Color(1f, 1f, 1f, 1f)),
-                new KeyValuePair<string, Color>("skin", new Color(1f, 0.8f, 0.65f, 1f)),
-                new KeyValuePair<string, Color>("brown", new Color(0.45f, 0.3f, 0.15f, 1f)),
-                new KeyValuePair<string, Color>("red", new Color(0.9f, 0.2f, 0.2f, 1f)),
-                new KeyValuePair<string, Color>("blue", new Color(0.2f, 0.4f, 0.9f, 1f)),
-                new KeyValuePair<string, Color>("green", new Color(0.3f, 0.8f, 0.3f, 1f)),
+                new KeyValuePair<string, Color>("skin", new Color(1f, 0.87f, 0.75f, 1f)),
+                new KeyValuePair<string, Color>("brown", new Color(0.6f, 0.42f, 0.25f, 1f)),
+                new KeyValuePair<string, Color>("red", new Color(1f, 0.5f, 0.5f, 1f)),
+                new KeyValuePair<string, Color>("blue", new Color(0.6f, 0.75f, 1f, 1f)),
+                new KeyValuePair<string, Color>("green", new Color(0.6f, 1f, 0.6f, 1f)),
             };
 
             public static int IndexOf(string id) => Values.FindIndex(x => x.Key == id);
+
+            public static Color GetColor(string id) => Values[IndexOf(id)].Value;
         }
     }
 }
