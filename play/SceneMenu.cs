@@ -1,6 +1,7 @@
 // The menu scene (build index 1): title, Play, coins, the level picker with its tabs, store and settings buttons, the settings pop-up, the more-games icon.
 using System.Collections.Generic;
 using Evdenex.Tasks;
+using Evdenex.UI;
 using Solmeren;
 using Solmeren.Cook;
 using Solmeren.Cook.IceCream;
@@ -69,7 +70,10 @@ namespace Play
             var levels = Ui("Levels", go);
             var item = Prefab("Level");
             var details = Ui("Details", levels);
-            var btnPlay = Btn("BtnPlayLevel", details, null);
+            // Its tappable comes before its Button: the page hook runs before Play.
+            var btnPlay = Img("BtnPlayLevel", details).gameObject;
+            Add<WTappableUI>(btnPlay);
+            Add<Button>(btnPlay);
             Img("Glow", btnPlay);
             var icons = Ui("Icons", details);
             var lvDetails = Add<ATWMenuPopInfoLevelDetails>(details, ("txtLevel", Txt("Level", details, "")),

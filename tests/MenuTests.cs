@@ -43,6 +43,16 @@ namespace Tests
         }
 
         [Fact]
+        public void PlayFromAPageWithNoOpenLevelStartsTheLevelTheDetailsShow()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnPlay", "wait 0.5", "tap BtnNext", "wait 0.5");
+            Assert.Contains("Details/Level: text \"1\"", Shown());
+            Assert.Contains("[scene] SolmerenCook.IceCream.Game", Type("tap BtnPlayLevel", "wait 1"));
+            Assert.Equal(0, Sys.CurLevelIdx);
+        }
+
+        [Fact]
         public void UpgradingAnIngredientPaysAndRaisesItsStep()
         {
             Open("menu");

@@ -70,6 +70,11 @@ namespace Solmeren.Cook.IceCream
             }).ToList();
 
             paging.Init(idx, MaxPage);
+
+            var levelEnterBtn = details.btnPlay;
+            levelEnterBtn.SetActionClick(() => {
+                ChangePageToLatest();
+            });
             // The page's last unlocked level is selected, so the details always show a level.
             if (_levelItems.FindLast(x => x.IsUnlocked) is ATWMenuPopInfoLevelItem latest) OnTapItem(latest);
         }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Evdenex.UI;
 
 namespace Evdenex
 {
@@ -60,6 +61,14 @@ namespace Evdenex
         {
             btn.onClick.RemoveAllListeners();
             btn.onClick.AddListener(() => onTap());
+        }
+
+        /// <summary>
+        /// Sets the click action of the object's tappable, replacing the one before.
+        /// </summary>
+        public static void SetActionClick(this Component c, Action onClick)
+        {
+            c.GetComponent<WTappableUI>().OnClickAction = _ => onClick();
         }
 
         public static bool IsEmpty(this string s)
