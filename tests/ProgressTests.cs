@@ -15,15 +15,16 @@ namespace Tests
         static readonly int Init = ACICConstants.InitCoins;
 
         [Fact]
-        public void UpgradesWithCoinsShortMoveNothingAndTheIngredientOneOpensTheStore()
+        public void UpgradesWithCoinsShortMoveNothingAndOpenTheStore()
         {
             Open("menu");
             Type("wait 1", "tap BtnPlay", "wait 0.5", "tap TabKitchenware", "wait 0.5");
             Sys.Coins = 149;
-            Type("tap BtnUpgradeKitchenware", "wait 0.5");
+            Type("tap BtnUpgradeKitchenware", "wait 1");
             Assert.Equal(149, Sys.Coins);
             Assert.Equal(1, Sys.ProgressModel.GetKitchenwareLevel("ConeId"));
-            Assert.False(Sys.ConsumeCoins(150));
+            Assert.Contains("StorePanel/BtnCoins1000", Shown());
+            Type("tap BtnCloseStore", "wait 1");
             Assert.DoesNotContain("StorePanel", Shown());
 
             Type("tap TabIngreds", "wait 0.5");

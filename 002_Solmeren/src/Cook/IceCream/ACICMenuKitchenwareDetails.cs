@@ -28,10 +28,12 @@ namespace Solmeren.Cook.IceCream
             txtTitle.SetText(upgrade.GetUpgradeName(upgrade));
             imgIcon.sprite = upgrade.GetStepSprite(model.Level);
             dots.Set(model);
+            bool maxed = model.HasMaxed(sys.GameConfig.MaxKitchenwareSteps(id));
             // Locked kitchenware (level 0) is unlocked by levels, not bought.
-            bool upgradeable = model.Level > 0 && !model.HasMaxed(sys.GameConfig.MaxKitchenwareSteps(id));
+            bool upgradeable = model.Level > 0 && !maxed;
             btnUpgrade.SetActive(upgradeable);
-            txtMaxedOut.gameObject.SetActive(!upgradeable);
+            txtCoins.gameObject.SetActive(upgradeable);
+            txtMaxedOut.gameObject.SetActive(maxed);
             if (upgradeable)
             {
                 _cost = sys.GameConfig.GetKitchenwareStep(id, model.Level).cost;
@@ -39,9 +41,14 @@ namespace Solmeren.Cook.IceCream
             }
         }
 
+        /// <summary>
+        /// With too few coins the system answers (the store) and nothing is bought.
+        /// </summary>
         public void Upgrade()
         {
-            content.Upgrade(_id, _cost);
+            content.PlayTapSfx();
+            if (content.MenuController.Sys.Coins < _cost) content.MenuController.Sys.ConsumeCoins(_cost, true);
+            else content.Upgrade(_id, _cost);
         }
     }
 }
