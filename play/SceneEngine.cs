@@ -41,7 +41,7 @@ namespace Play
             var obj = Host.Prefab(Ui("LoadingOverlay"));
             Add<SolmerenLoadingObject>(obj, ("imgActor", Img("Actor", obj)), ("txtLoading", Txt("Text", obj, "")),
                 ("duration", 0.1f), ("resourcePath", "Loading"), ("animId", "loading"));
-            Add<SolmerenLoading>(loading, ("prefabLoadingObj", obj.GetComponent<SolmerenLoadingObject>()));
+            Add<SolmerenLoading>(loading, ("prefabLoadingObj", obj.GetComponent<SolmerenLoadingObject>()), ("bgm", Resources.Load<AudioClip>("Audio/Bgm/bgmLoading")));
 
             Store(root.transform);
         }

@@ -7,6 +7,7 @@ namespace Solmeren {
 	public class SolmerenLoading : MonoBehaviour, ISystem {
 		bool _isCreated;
 		public SolmerenLoadingObject prefabLoadingObj;
+		public AudioClip bgm;
 		SolmerenLoadingObject _obj;
 		ObservableTimer _timer;
 		public bool IsShowing { get; private set; }

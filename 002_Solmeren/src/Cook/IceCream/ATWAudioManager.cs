@@ -1,6 +1,7 @@
 using UnityEngine;
 using Evdenex.Core;
 using Evdenex.Tween;
+using SolmerenCookLoadingController = Solmeren.SolmerenLoading;
 
 namespace Solmeren.Cook.IceCream {
 
@@ -83,7 +84,10 @@ namespace Solmeren.Cook.IceCream {
       if (bgmAudioSource.clip != null) {
         bgmAudioSource.Play();
       } else {
-        Debug.Log($"Not found music : {defaultBgm}");
+        var lp = FindObjectOfType<SolmerenCookLoadingController>();
+        if (lp != null) bgmAudioSource.clip = lp.bgm;
+        // Play still runs when no loading controller is found.
+        bgmAudioSource.Play();
       }
     }
 
