@@ -70,10 +70,9 @@ namespace Play
             var levels = Ui("Levels", go);
             var item = Prefab("Level");
             var details = Ui("Details", levels);
-            // Its tappable comes before its Button: the page hook runs before Play.
-            var btnPlay = Img("BtnPlayLevel", details).gameObject;
+            // Its Button (Play) comes before its tappable (the page hook).
+            var btnPlay = Btn("BtnPlayLevel", details, null);
             Add<WTappableUI>(btnPlay);
-            Add<Button>(btnPlay);
             Img("Glow", btnPlay);
             var icons = Ui("Icons", details);
             var lvDetails = Add<ATWMenuPopInfoLevelDetails>(details, ("txtLevel", Txt("Level", details, "")),

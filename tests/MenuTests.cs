@@ -46,7 +46,8 @@ namespace Tests
         public void PlayFromAPageWithNoOpenLevelStartsTheLevelTheDetailsShow()
         {
             Open("menu");
-            Type("wait 1", "tap BtnPlay", "wait 0.5", "tap BtnNext", "wait 0.5");
+            Sys.SetCompleteCurLevel(0);
+            Type("wait 1", "tap BtnPlay", "wait 0.5", "tap Level1", "tap BtnNext", "wait 0.5");
             Assert.Contains("Details/Level: text \"1\"", Shown());
             Assert.Contains("[scene] SolmerenCook.IceCream.Game", Type("tap BtnPlayLevel", "wait 1"));
             Assert.Equal(0, Sys.CurLevelIdx);

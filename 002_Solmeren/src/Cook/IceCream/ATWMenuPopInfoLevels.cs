@@ -35,10 +35,14 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public int LastUnlockedLvlIdx => _controller.Levels.Aggregate(-1, (p, c) => c.IsUnlocked ? p + 1 : p);
 
-        public ATWMenuPopInfoLevelItem SelectedItem => _levelItems.Find(x => x.IsSelected);
+        /// <summary>
+        /// The level the details show, kept when the page changes to one with no unlocked level.
+        /// </summary>
+        public ATWMenuPopInfoLevelItem SelectedItem { get; private set; }
 
         public void OnTapItem(ATWMenuPopInfoLevelItem levelItem)
         {
+            SelectedItem = levelItem;
             _levelItems.ForEach(x => x.IsSelected = x == levelItem);
             details.Set(levelItem.Model);
         }
