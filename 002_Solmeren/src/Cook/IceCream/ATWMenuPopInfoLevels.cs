@@ -35,10 +35,14 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public int LastUnlockedLvlIdx => _controller.Levels.Aggregate(-1, (p, c) => c.IsUnlocked ? p + 1 : p);
 
-        public ATWMenuPopInfoLevelItem SelectedItem => _levelItems.Find(x => x.IsSelected);
+        /// <summary>
+        /// The level the details show, kept when the page changes to one with no unlocked level.
+        /// </summary>
+        public ATWMenuPopInfoLevelItem SelectedItem { get; private set; }
 
         public void OnTapItem(ATWMenuPopInfoLevelItem levelItem)
         {
+            SelectedItem = levelItem;
             _levelItems.ForEach(x => x.IsSelected = x == levelItem);
             details.Set(levelItem.Model);
         }
@@ -70,6 +74,11 @@ namespace Solmeren.Cook.IceCream
             }).ToList();
 
             paging.Init(idx, MaxPage);
+
+            var levelEnterBtn = details.btnPlay;
+            levelEnterBtn.SetActionClick(() => {
+                ChangePageToLatest();
+            });
             // The page's last unlocked level is selected, so the details always show a level.
             if (_levelItems.FindLast(x => x.IsUnlocked) is ATWMenuPopInfoLevelItem latest) OnTapItem(latest);
         }
