@@ -206,9 +206,10 @@ namespace Play
             Btn("BtnTalk", ui, () => talking.PlayRandomByTag("greet"));
 
             var line = Txt("DialogueText", ui, "");
-            var dialogue = new SolmerenDialogueController
+            var dialogue = new SolmerenDialogueController(new SolmerenDialogueController.Options { TypeDuration = 0.05f })
             {
                 OnNext = i => Debug.Log($"dialogue: chunk {i}"), OnWriterDone = i => Debug.Log($"dialogue: chunk {i} typed"),
+                OnSkip = i => Debug.Log($"dialogue: chunk {i} skipped"), OnComplete = i => Debug.Log("dialogue: complete"),
             };
             dialogue.SetModel(new List<SolmerenDialogueChunkModel> { Chunk("dialogue_1"), Chunk("dialogue_2", "dialogue_2b"), Chunk("dialogue_3") });
             init += _ => { dialogue.CurText.OnValueChange = t => line.text = t; dialogue.Start(); };

@@ -93,6 +93,7 @@ namespace Tests
         [Fact]
         public void CarouselTapsTheCentreCardAndALongDragMovesOneCardAndWrapsAround()
         {
+            Type("wait 1");
             var first = Type("tap Carousel");
             Assert.Contains("tapped", first);
             Assert.Equal(first, Type("drag Carousel -50 0", "wait 0.5", "tap Carousel"));
@@ -266,16 +267,18 @@ namespace Tests
         }
 
         [Fact]
-        public void DialogueTapFirstFinishesTheTypingThenGoesOnAndStopsAtTheLast()
+        public void DialogueShowsTheFirstChunkTypedInItsDurationThenTapsSkipGoOnAndComplete()
         {
+            Assert.Contains("DialogueText: text \"dialogue_1\"", Shown());
+            Assert.DoesNotContain("chunk 0 typed", Type("wait 0.4"));
+            Assert.Contains("dialogue: chunk 0 typed", Type("wait 0.2"));
             Assert.Contains("dialogue: chunk 1", Type("tap BtnDialogue"));
             var skip = Type("tap BtnDialogue");
-            Assert.Contains("dialogue: chunk 1 typed", skip);
+            Assert.Contains("dialogue: chunk 1 skipped", skip);
             Assert.DoesNotContain("chunk 2", skip);
-            Assert.Contains("dialogue: chunk 2", Type("tap BtnDialogue"));
-            Type("wait 3");
+            Assert.Contains("dialogue: chunk 2", Type("tap BtnDialogue", "wait 3"));
             Assert.Contains("DialogueText: text \"dialogue_3\"", Shown());
-            Assert.DoesNotContain("dialogue: chunk", Type("tap BtnDialogue", "wait 3", "tap BtnDialogue"));
+            Assert.Contains("dialogue: complete", Type("tap BtnDialogue"));
         }
 
         [Fact]

@@ -37,7 +37,11 @@ namespace Solmeren
 
         public int CurTextIdx { get; private set; }
 
-        public SolmerenDialogueController() => CurText = new WObservable<string>();
+        public SolmerenDialogueController(Options options)
+        {
+            CurText = new WObservable<string>();
+            _options = options;
+        }
 
         /// <summary>
         /// False until SetModel has run; true only when the index sits on the final chunk.
@@ -57,6 +61,7 @@ namespace Solmeren
 
             var chunks = _curTexts.Map(x => x.Text);
             _writer = new SolmerenTypewriter(chunks);
+            _writer.OnSkip = () => OnSkip?.Invoke(CurTextIdx);
 
             return this;
         }
@@ -68,12 +73,12 @@ namespace Solmeren
         public bool SkipOrNext() => _writer.Skip() ? Next() : false;
 
         /// <summary>
-        /// Returns false and leaves the index unchanged on the last chunk; otherwise advances,
+        /// On the last chunk fires OnComplete and returns false; otherwise advances,
         /// fires OnNext, then starts typing the new chunk.
         /// </summary>
         public bool Next()
         {
-            if (IsLastChunk) return false;
+            if (IsLastChunk) { OnComplete?.Invoke(CurTextIdx); return false; }
 
             CurTextIdx++;
             OnNext?.Invoke(CurTextIdx);
@@ -92,9 +97,13 @@ namespace Solmeren
         }
 
         /// <summary>
-        /// Reports the current index only; no text is written here.
+        /// Reports the current index and starts typing its chunk.
         /// </summary>
-        public void Start() => OnNext?.Invoke(CurTextIdx);
+        public void Start()
+        {
+            OnNext?.Invoke(CurTextIdx);
+            WriteText(_curTexts[CurTextIdx].Text);
+        }
 
         public void Update(float dt)
         {
@@ -105,7 +114,7 @@ namespace Solmeren
 
         void WriteText(string t)
         {
-            _writer.Start(t, 16.0f, NotifyWriterDone);
+            _writer.Start(t, _options.TypeDuration, NotifyWriterDone);
             // Assigned after the writer starts, so observers see the full chunk text right away.
             CurText.Value = t;
         }

@@ -5,12 +5,12 @@ using UnityEngine;
 namespace Solmeren
 {
     /// <summary>
-    /// Types one text out at a number of characters per second.
+    /// Types one text out, one character per given duration.
     /// </summary>
     public class SolmerenTypewriter
     {
         string _text;
-        float _speed;
+        float _charDuration;
         float _typed;
         Action _onDone;
 
@@ -22,28 +22,34 @@ namespace Solmeren
         public List<string> Texts { get; private set; }
 
         /// <summary>
+        /// Called when Skip cuts the typing short.
+        /// </summary>
+        public Action OnSkip { get; set; }
+
+        /// <summary>
         /// The part of the text typed so far.
         /// </summary>
         public string Text => _text?.Substring(0, Mathf.Min((int)_typed, _text.Length));
 
         public bool IsDone => _text == null || _typed >= _text.Length;
 
-        public void Start(string text, float speed, Action onDone)
+        public void Start(string text, float charDuration, Action onDone)
         {
             _text = text;
-            _speed = speed;
+            _charDuration = charDuration;
             _typed = 0;
             _onDone = onDone;
         }
 
         /// <summary>
-        /// True when the text was already typed out; otherwise completes it, reports done and
-        /// returns false.
+        /// True when the text was already typed out; otherwise completes it, reports the skip and
+        /// done, and returns false.
         /// </summary>
         public bool Skip()
         {
             if (IsDone) return true;
             _typed = _text.Length;
+            OnSkip?.Invoke();
             _onDone?.Invoke();
             return false;
         }
@@ -54,7 +60,7 @@ namespace Solmeren
         public bool Update(float dt)
         {
             if (IsDone) return false;
-            _typed += _speed * dt;
+            _typed += dt / _charDuration;
             return IsDone;
         }
     }
