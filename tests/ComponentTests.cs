@@ -57,8 +57,8 @@ namespace Tests
         {
             Type("tap BtnAlertWarning", "wait 1");
             var shown = Shown();
-            Assert.Contains("AlertPanel/Title: text \"alert_warning\"", shown);
-            Assert.Contains("AlertPanel/Desc: text \"alert_warning_desc\"", shown);
+            Assert.Contains("AlertPanel/Title: text \"Careful!\"", shown);
+            Assert.Contains("AlertPanel/Desc: text \"Please check this first.\"", shown);
             Assert.Contains("AlertPanel/Icon: sprite IconWarning", shown);
             Type("tap BtnAlertOk", "wait 1");
             Assert.DoesNotContain("AlertPanel", Shown());
@@ -170,17 +170,11 @@ namespace Tests
         [Fact]
         public void LocaleTextFollowsTheLanguageChosen()
         {
-            var root = Resources.Root;
-            var dir = Path.Combine(Application.persistentDataPath, "Resources");
-            Directory.CreateDirectory(Path.Combine(dir, "Locale"));
-            File.WriteAllText(Path.Combine(dir, "Locale", "tr.json"), "{\"texts\":[{\"id\":\"buy_all\",\"text\":\"Hepsini al\"}]}");
-            try
-            {
-                Resources.Root = dir;
-                Type("tap BtnSettings", "wait 1", "tap LangTR");
-                Assert.Contains("BuyAllLabel: text \"Hepsini al\"", Shown());
-            }
-            finally { Resources.Root = root; }
+            Assert.Contains("BuyAllLabel: text \"Buy all\"", Shown());
+            Type("tap BtnSettings", "wait 1", "tap LangTR", "tap BtnCloseSettings", "wait 1", "tap BtnConfirm", "wait 0.5");
+            var shown = Shown();
+            Assert.Contains("BuyAllLabel: text \"Hepsini al\"", shown);
+            Assert.Contains("ConfirmText: text \"Çıkmak istiyor musun?\"", shown);
         }
 
         [Fact]
