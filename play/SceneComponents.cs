@@ -2,6 +2,10 @@
 // started and ticked by the example's controller as a scene's controller would, and driven by the buttons named after it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Evdenex;
+using Evdenex.Tween;
+using Evdenex.UI;
 using Evdenex.Core;
 using Solmeren;
 using UnityEngine;
@@ -95,12 +99,35 @@ namespace Play
             tick += carousel.UpdateCarousel;
 
             var sg = Ui("ScrollGroup", ui);
+            var items = new List<SolmerenHudScrollItemBase>();
             for (var i = 1; i <= 4; i++)
-                Add<BoxCollider2D>(Add<SolmerenHudScrollItemBase>(Img("Scroll" + i, sg).gameObject, ("id", "scroll" + i)).gameObject);
+            {
+                items.Add(Add<SolmerenHudScrollItemBase>(Img("Scroll" + i, sg).gameObject, ("id", "scroll" + i)));
+                Add<BoxCollider2D>(items[i - 1].gameObject);
+            }
             var group = Add<SolmerenHudScrollGroup>(sg, ("maxColumnCount", 2), ("spacing", 1f));
             var snap = Add<SolmerenHudScrollSnap>(sg);
             snap.CurSelectedEquipmentId = "scroll2";
-            Add<ComponentsExample>(sg).down = e => group.OnPointerDown(cam.ScreenToWorldPoint(e.position));
+            // The group takes the press, drag and release as world points; the release reads the swipe and snaps that way,
+            // and once snapped the group wraps its rows, and the grid cells the items stand on are said.
+            const float durationSnap = 0.3f;
+            var sgEx = Add<ComponentsExample>(sg);
+            Func<PointerEventData, Vector2> world = e => cam.ScreenToWorldPoint(e.position);
+            sgEx.down = e => group.OnPointerDown(world(e));
+            sgEx.beginDrag = e => group.OnBeginDrag(world(e));
+            sgEx.drag = e => group.OnDragging(world(e));
+            sgEx.endDrag = e =>
+            {
+                var swipe = new SwipeEventData(e.position - e.pressPosition, e.position);
+                group.OnUnfocus(true);
+                group.SnapTo(world(e), durationSnap, swipe.Direction);
+                WTween.Run(_ => { }).Duration(durationSnap).OnEnd(() =>
+                {
+                    group.Refresh();
+                    Debug.Log($"scroll group: swiped {(SwipeAxis)swipe.Axis} {swipe.Direction}, items at " +
+                        string.Join(" ", items.Select(it => Vec2Int.Create(it.transform.localPosition))));
+                }).Start();
+            };
             group.OnItemFocused = it => Debug.Log($"scroll group: {it.id} focused");
             init += _ => group.InitGroup(snap, 0);
 
@@ -236,18 +263,24 @@ namespace Play
     }
 
     /// The example's controller: started by the scene starter, it starts the components and ticks those a controller ticks;
-    /// on the scroll group it hands the press to the group as a world point.
-    public class ComponentsExample : MonoBehaviour, ISceneController, IPointerDownHandler
+    /// on the scroll group it hands the press, the drag and the release to the group.
+    public class ComponentsExample : MonoBehaviour, ISceneController, IPointerDownHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public Action<ISceneStarter> init;
         public Action<float> tick;
-        public Action<PointerEventData> down;
+        public Action<PointerEventData> down, beginDrag, drag, endDrag;
 
         public void InitSceneController(ISceneStarter sceneStarter) => init?.Invoke(sceneStarter);
 
         void Update() => tick?.Invoke(Time.deltaTime);
 
         public void OnPointerDown(PointerEventData ed) => down?.Invoke(ed);
+
+        public void OnBeginDrag(PointerEventData ed) => beginDrag?.Invoke(ed);
+
+        public void OnDrag(PointerEventData ed) => drag?.Invoke(ed);
+
+        public void OnEndDrag(PointerEventData ed) => endDrag?.Invoke(ed);
     }
 
     /// The game has no card for the carousel (its item base is abstract): a card that says it was tapped.

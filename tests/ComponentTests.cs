@@ -108,6 +108,13 @@ namespace Tests
             Assert.Contains("scroll group: scroll3 focused", Type("tap Scroll3"));
 
         [Fact]
+        public void ScrollGroupDragSnapsItsRowAndTheNextDragScrollsItPastTheBottomAndWrapsItOnTop()
+        {
+            Assert.Contains("swiped Vertical 1, items at (8, -1) (-8, -1) (-25, -1) (-42, -1)", Type("drag ScrollGroup 0 200", "wait 1"));
+            Assert.Contains("items at (8, 0) (-8, 0) (-25, 0) (-42, 0)", Type("drag ScrollGroup 0 200", "wait 1"));
+        }
+
+        [Fact]
         public void ProgressFillsItsBadgeAndReportsItCompleteWhenFull()
         {
             Assert.DoesNotContain("complete", Type("tap BtnProgress", "wait 1"));
