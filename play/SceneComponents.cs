@@ -178,6 +178,13 @@ namespace Play
             init += _ => score.Init(0);
             Btn("BtnScore", ui, () => score.Add(20));
 
+            // A gauge eased full over a second, or back to empty when full (a float interpolation, ticked by its owner).
+            var gauge = Img("Gauge", ui);
+            gauge.fillAmount = 0f;
+            var ease = new InterpolationFloat().SetEasing(Easing.OutQuad).OnUpdate(v => gauge.fillAmount = v);
+            tick += ease.Update;
+            Btn("BtnGauge", ui, () => { ease.SetValue(gauge.fillAmount, gauge.fillAmount < 1f ? 1f : 0f, 1f); ease.Play(); });
+
             // Plain classes, as their callers hold them: pulser, scheduler, material toggler, double tap, cache.
             var pulser = new SolmerenPulser(Img("Pulsed", ui).transform, 1f, 1.3f, SolmerenPulser.EPulserMode.MULTIPLICATION);
             tick += pulser.Update;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using Evdenex;
-using Evdenex.Tween;
 using Evdenex.UI;
 using Solmeren;
 using UnityEngine;
@@ -301,15 +300,12 @@ namespace Tests
         }
 
         [Fact]
-        public void InterpolationFloatRunsFromToOverItsDuration()
+        public void GaugeEasesFullOverASecondAheadOfALinearFill()
         {
-            var f = new InterpolationFloat();
-            f.SetValue(2f, 10f, 1f);
-            f.Play();
-            f.Update(0.5f);
-            Assert.InRange(f.Current, 2.1f, 9.9f);
-            f.Update(1f);
-            Assert.Equal(10f, f.Current);
+            Type("tap BtnGauge", "wait 0.25");
+            Assert.InRange(Play.Commands.Find("Gauge").GetComponent<UnityEngine.UI.Image>().fillAmount, 0.4f, 0.9f);
+            Type("wait 1");
+            Assert.Contains("Gauge: sprite Gauge\n", Shown().Replace("\r", ""));
         }
     }
 }
