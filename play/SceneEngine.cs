@@ -1,7 +1,6 @@
 // The engine object every scene file holds (WEngine and the systems the scenes look up, the store's view); it is kept across loads, so only the first scene builds it.
 using System.Collections.Generic;
 using Evdenex.Core;
-using Evdenex.Tasks;
 using Solmeren;
 using Solmeren.Cook;
 using Solmeren.Cook.IceCream;
@@ -33,7 +32,7 @@ namespace Play
                 ("sfxAudioSource", Add<AudioSource>(Go("Sfx", sys.transform))));
             Add<WLocaleSystem>(sys);
             Add<SolmerenReviewSystem>(sys);
-            Add<WTaskQueue>(sys);
+            Add<SolmerenSceneLoader>(sys, ("canvasGroup", Add<CanvasGroup>(Ui("LoadCover", root.transform))));
 
             // The loading overlay: a prefab copied on the first show, its frames blank textures.
             for (var i = 0; i < 2; i++) Resources.Register("Loading/loading" + i, Resources.Load<Texture2D>("Sprites/loading" + i));

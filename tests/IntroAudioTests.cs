@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Evdenex.Core;
-using Evdenex.Tasks;
 using Solmeren;
 using UnityEngine;
 using Xunit;
@@ -14,22 +13,18 @@ namespace Tests
         bool Overlay => Shown().Contains("LoadingOverlay");
 
         [Fact]
-        public void SceneLoaderRunsTheTasksHandedToLoadAndFadesItsCoverOut()
+        public void SceneLoadFromTheMenuShowsTheEnginesLoadCoverAndFadesItOut()
         {
-            var root = new GameObject("Engine");
-            root.AddComponent<WEngine>();
-            var loader = Play.Scenes.Add<SolmerenSceneLoader>(Play.Scenes.Go("Loader", root.transform),
-                ("canvasGroup", Play.Scenes.Ui("Cover").AddComponent<CanvasGroup>()));
-            Type("wait 0.1");
-            var ran = new List<string>();
-            loader.Load(new[] { new WTaskQueue.Task { name = "a", action = () => ran.Add("a") }, new WTaskQueue.Task { name = "b", action = () => ran.Add("b") } });
-            Assert.Equal(new[] { "a", "b" }, ran);
+            Open("menu");
+            Type("wait 1.5", "tap BtnPlay", "wait 0.5", "tap Level1", "wait 0.5");
+            Assert.DoesNotContain("LoadCover", Shown());
+            Assert.Contains("[scene] SolmerenCook.IceCream.Game", Type("tap BtnPlayLevel", "wait 0.3"));
+            var cover = Play.Commands.Find("Engine/LoadCover").GetComponent<CanvasGroup>();
+            var alpha = cover.alpha;
             Type("wait 0.3");
-            var alpha = loader.canvasGroup.alpha;
-            Type("wait 0.3");
-            Assert.InRange(loader.canvasGroup.alpha, 0.1f, alpha - 0.1f);
+            Assert.InRange(cover.alpha, 0.1f, alpha - 0.1f);
             Type("wait 1");
-            Assert.DoesNotContain("Cover", Shown());
+            Assert.DoesNotContain("LoadCover", Shown());
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Evdenex.Core;
+using Evdenex.Tasks;
 
 namespace Solmeren
 {
@@ -55,7 +56,12 @@ namespace Solmeren
             sceneTag = _nextSceneTag;
         }
 
-        void Start()
+        /// <summary>
+        /// The scene's start is handed to the engine's scene loader, which covers the screen and fades its cover out.
+        /// </summary>
+        void Start() => GetController<SolmerenSceneLoader>().Load(new[] { new WTaskQueue.Task { name = curSceneId, action = InitControllers } });
+
+        void InitControllers()
         {
             _isInitializing = true;
             foreach (var controller in FindObjectsOfType<MonoBehaviour>().OfType<ISceneController>().ToList())

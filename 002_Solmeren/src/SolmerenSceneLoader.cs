@@ -36,8 +36,9 @@ namespace Solmeren
         public override void Load(IEnumerable<WTaskQueue.Task> tasks)
         {
             _debts = tasks;
-            // Load re-runs InitSystem, so every call starts another alpha lerp that hides the
-            // cover when it ends.
+            // Load shows the cover and re-runs InitSystem, so every call starts another alpha lerp
+            // that hides the cover when it ends.
+            canvasGroup.gameObject.SetActive(true);
             InitSystem();
             base.Load(_debts);
         }
