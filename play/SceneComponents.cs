@@ -4,9 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Evdenex;
+using Evdenex.Core;
 using Evdenex.Tween;
 using Evdenex.UI;
-using Evdenex.Core;
 using Solmeren;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -108,8 +108,8 @@ namespace Play
             var group = Add<SolmerenHudScrollGroup>(sg, ("maxColumnCount", 2), ("spacing", 1f));
             var snap = Add<SolmerenHudScrollSnap>(sg);
             snap.CurSelectedEquipmentId = "scroll2";
-            // The group takes the press, drag and release as world points; the release reads the swipe and snaps that way,
-            // and once snapped the group wraps its rows, and the grid cells the items stand on are said.
+            // The group takes the press, the drag and the release as world points, as a scene holding it would: the release reads
+            // the swipe and snaps that way; once snapped, the group wraps its rows and the grid cells of its items are printed.
             const float durationSnap = 0.3f;
             var sgEx = Add<ComponentsExample>(sg);
             Func<PointerEventData, Vector2> world = e => cam.ScreenToWorldPoint(e.position);
