@@ -2,7 +2,11 @@
 // started and ticked by the example's controller as a scene's controller would, and driven by the buttons named after it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Evdenex;
 using Evdenex.Core;
+using Evdenex.Tween;
+using Evdenex.UI;
 using Solmeren;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -95,12 +99,35 @@ namespace Play
             tick += carousel.UpdateCarousel;
 
             var sg = Ui("ScrollGroup", ui);
+            var items = new List<SolmerenHudScrollItemBase>();
             for (var i = 1; i <= 4; i++)
-                Add<BoxCollider2D>(Add<SolmerenHudScrollItemBase>(Img("Scroll" + i, sg).gameObject, ("id", "scroll" + i)).gameObject);
+            {
+                items.Add(Add<SolmerenHudScrollItemBase>(Img("Scroll" + i, sg).gameObject, ("id", "scroll" + i)));
+                Add<BoxCollider2D>(items[i - 1].gameObject);
+            }
             var group = Add<SolmerenHudScrollGroup>(sg, ("maxColumnCount", 2), ("spacing", 1f));
             var snap = Add<SolmerenHudScrollSnap>(sg);
             snap.CurSelectedEquipmentId = "scroll2";
-            Add<ComponentsExample>(sg).down = e => group.OnPointerDown(cam.ScreenToWorldPoint(e.position));
+            // The group takes the press, the drag and the release as world points, as a scene holding it would: the release reads
+            // the swipe and snaps that way; once snapped, the group wraps its rows and the grid cells of its items are printed.
+            const float durationSnap = 0.3f;
+            var sgEx = Add<ComponentsExample>(sg);
+            Func<PointerEventData, Vector2> world = e => cam.ScreenToWorldPoint(e.position);
+            sgEx.down = e => group.OnPointerDown(world(e));
+            sgEx.beginDrag = e => group.OnBeginDrag(world(e));
+            sgEx.drag = e => group.OnDragging(world(e));
+            sgEx.endDrag = e =>
+            {
+                var swipe = new SwipeEventData(e.position - e.pressPosition, e.position);
+                group.OnUnfocus(true);
+                group.SnapTo(world(e), durationSnap, swipe.Direction);
+                WTween.Run(_ => { }).Duration(durationSnap).OnEnd(() =>
+                {
+                    group.Refresh();
+                    Debug.Log($"scroll group: swiped {(SwipeAxis)swipe.Axis} {swipe.Direction}, items at " +
+                        string.Join(" ", items.Select(it => Vec2Int.Create(it.transform.localPosition))));
+                }).Start();
+            };
             group.OnItemFocused = it => Debug.Log($"scroll group: {it.id} focused");
             init += _ => group.InitGroup(snap, 0);
 
@@ -150,6 +177,13 @@ namespace Play
             var score = Add<SolmerenResponsiveText>(Txt("Score", ui, "").gameObject, ("duration", 0.05f));
             init += _ => score.Init(0);
             Btn("BtnScore", ui, () => score.Add(20));
+
+            // A gauge eased full over a second, or back to empty when full (a float interpolation, ticked by its owner).
+            var gauge = Img("Gauge", ui);
+            gauge.fillAmount = 0f;
+            var ease = new InterpolationFloat().SetEasing(Easing.OutQuad).OnUpdate(v => gauge.fillAmount = v);
+            tick += ease.Update;
+            Btn("BtnGauge", ui, () => { ease.SetValue(gauge.fillAmount, gauge.fillAmount < 1f ? 1f : 0f, 1f); ease.Play(); });
 
             // Plain classes, as their callers hold them: pulser, scheduler, material toggler, double tap, cache.
             var pulser = new SolmerenPulser(Img("Pulsed", ui).transform, 1f, 1.3f, SolmerenPulser.EPulserMode.MULTIPLICATION);
@@ -206,9 +240,10 @@ namespace Play
             Btn("BtnTalk", ui, () => talking.PlayRandomByTag("greet"));
 
             var line = Txt("DialogueText", ui, "");
-            var dialogue = new SolmerenDialogueController
+            var dialogue = new SolmerenDialogueController(new SolmerenDialogueController.Options { TypeDuration = 0.05f })
             {
                 OnNext = i => Debug.Log($"dialogue: chunk {i}"), OnWriterDone = i => Debug.Log($"dialogue: chunk {i} typed"),
+                OnSkip = i => Debug.Log($"dialogue: chunk {i} skipped"), OnComplete = i => Debug.Log("dialogue: complete"),
             };
             dialogue.SetModel(new List<SolmerenDialogueChunkModel> { Chunk("dialogue_1"), Chunk("dialogue_2", "dialogue_2b"), Chunk("dialogue_3") });
             init += _ => { dialogue.CurText.OnValueChange = t => line.text = t; dialogue.Start(); };
@@ -235,18 +270,24 @@ namespace Play
     }
 
     /// The example's controller: started by the scene starter, it starts the components and ticks those a controller ticks;
-    /// on the scroll group it hands the press to the group as a world point.
-    public class ComponentsExample : MonoBehaviour, ISceneController, IPointerDownHandler
+    /// on the scroll group it hands the press, the drag and the release to the group.
+    public class ComponentsExample : MonoBehaviour, ISceneController, IPointerDownHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public Action<ISceneStarter> init;
         public Action<float> tick;
-        public Action<PointerEventData> down;
+        public Action<PointerEventData> down, beginDrag, drag, endDrag;
 
         public void InitSceneController(ISceneStarter sceneStarter) => init?.Invoke(sceneStarter);
 
         void Update() => tick?.Invoke(Time.deltaTime);
 
         public void OnPointerDown(PointerEventData ed) => down?.Invoke(ed);
+
+        public void OnBeginDrag(PointerEventData ed) => beginDrag?.Invoke(ed);
+
+        public void OnDrag(PointerEventData ed) => drag?.Invoke(ed);
+
+        public void OnEndDrag(PointerEventData ed) => endDrag?.Invoke(ed);
     }
 
     /// The game has no card for the carousel (its item base is abstract): a card that says it was tapped.

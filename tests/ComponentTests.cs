@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using Evdenex;
-using Evdenex.Tween;
 using Evdenex.UI;
 using Solmeren;
 using UnityEngine;
@@ -57,8 +56,8 @@ namespace Tests
         {
             Type("tap BtnAlertWarning", "wait 1");
             var shown = Shown();
-            Assert.Contains("AlertPanel/Title: text \"alert_warning\"", shown);
-            Assert.Contains("AlertPanel/Desc: text \"alert_warning_desc\"", shown);
+            Assert.Contains("AlertPanel/Title: text \"Careful!\"", shown);
+            Assert.Contains("AlertPanel/Desc: text \"Please check this first.\"", shown);
             Assert.Contains("AlertPanel/Icon: sprite IconWarning", shown);
             Type("tap BtnAlertOk", "wait 1");
             Assert.DoesNotContain("AlertPanel", Shown());
@@ -93,6 +92,7 @@ namespace Tests
         [Fact]
         public void CarouselTapsTheCentreCardAndALongDragMovesOneCardAndWrapsAround()
         {
+            Type("wait 1");
             var first = Type("tap Carousel");
             Assert.Contains("tapped", first);
             Assert.Equal(first, Type("drag Carousel -50 0", "wait 0.5", "tap Carousel"));
@@ -105,6 +105,13 @@ namespace Tests
         [Fact]
         public void ScrollGroupFocusesTheItemPressed() =>
             Assert.Contains("scroll group: scroll3 focused", Type("tap Scroll3"));
+
+        [Fact]
+        public void ScrollGroupDragSnapsItsRowAndTheNextDragScrollsItPastTheBottomAndWrapsItOnTop()
+        {
+            Assert.Contains("swiped Vertical 1, items at (8, -1) (-8, -1) (-25, -1) (-42, -1)", Type("drag ScrollGroup 0 200", "wait 1"));
+            Assert.Contains("items at (8, 0) (-8, 0) (-25, 0) (-42, 0)", Type("drag ScrollGroup 0 200", "wait 1"));
+        }
 
         [Fact]
         public void ProgressFillsItsBadgeAndReportsItCompleteWhenFull()
@@ -169,17 +176,11 @@ namespace Tests
         [Fact]
         public void LocaleTextFollowsTheLanguageChosen()
         {
-            var root = Resources.Root;
-            var dir = Path.Combine(Application.persistentDataPath, "Resources");
-            Directory.CreateDirectory(Path.Combine(dir, "Locale"));
-            File.WriteAllText(Path.Combine(dir, "Locale", "tr.json"), "{\"texts\":[{\"id\":\"buy_all\",\"text\":\"Hepsini al\"}]}");
-            try
-            {
-                Resources.Root = dir;
-                Type("tap BtnSettings", "wait 1", "tap LangTR");
-                Assert.Contains("BuyAllLabel: text \"Hepsini al\"", Shown());
-            }
-            finally { Resources.Root = root; }
+            Assert.Contains("BuyAllLabel: text \"Buy all\"", Shown());
+            Type("tap BtnSettings", "wait 1", "tap LangTR", "tap BtnCloseSettings", "wait 1", "tap BtnConfirm", "wait 0.5");
+            var shown = Shown();
+            Assert.Contains("BuyAllLabel: text \"Hepsini al\"", shown);
+            Assert.Contains("ConfirmText: text \"Çıkmak istiyor musun?\"", shown);
         }
 
         [Fact]
@@ -266,16 +267,18 @@ namespace Tests
         }
 
         [Fact]
-        public void DialogueTapFirstFinishesTheTypingThenGoesOnAndStopsAtTheLast()
+        public void DialogueShowsTheFirstChunkTypedInItsDurationThenTapsSkipGoOnAndComplete()
         {
+            Assert.Contains("DialogueText: text \"dialogue_1\"", Shown());
+            Assert.DoesNotContain("chunk 0 typed", Type("wait 0.4"));
+            Assert.Contains("dialogue: chunk 0 typed", Type("wait 0.2"));
             Assert.Contains("dialogue: chunk 1", Type("tap BtnDialogue"));
             var skip = Type("tap BtnDialogue");
-            Assert.Contains("dialogue: chunk 1 typed", skip);
+            Assert.Contains("dialogue: chunk 1 skipped", skip);
             Assert.DoesNotContain("chunk 2", skip);
-            Assert.Contains("dialogue: chunk 2", Type("tap BtnDialogue"));
-            Type("wait 3");
+            Assert.Contains("dialogue: chunk 2", Type("tap BtnDialogue", "wait 3"));
             Assert.Contains("DialogueText: text \"dialogue_3\"", Shown());
-            Assert.DoesNotContain("dialogue: chunk", Type("tap BtnDialogue", "wait 3", "tap BtnDialogue"));
+            Assert.Contains("dialogue: complete", Type("tap BtnDialogue"));
         }
 
         [Fact]
@@ -297,15 +300,12 @@ namespace Tests
         }
 
         [Fact]
-        public void InterpolationFloatRunsFromToOverItsDuration()
+        public void GaugeEasesFullOverASecondAheadOfALinearFill()
         {
-            var f = new InterpolationFloat();
-            f.SetValue(2f, 10f, 1f);
-            f.Play();
-            f.Update(0.5f);
-            Assert.InRange(f.Current, 2.1f, 9.9f);
-            f.Update(1f);
-            Assert.Equal(10f, f.Current);
+            Type("tap BtnGauge", "wait 0.25");
+            Assert.InRange(Play.Commands.Find("Gauge").GetComponent<UnityEngine.UI.Image>().fillAmount, 0.4f, 0.9f);
+            Type("wait 1");
+            Assert.Contains("Gauge: sprite Gauge\n", Shown().Replace("\r", ""));
         }
     }
 }
