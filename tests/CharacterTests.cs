@@ -40,7 +40,7 @@ namespace Tests
         public void TappingThePlaceholderPlaysItsSound()
         {
             Open("select");
-            Assert.Contains("[audio] play TAP", Type("tap BtnAdd"));
+            Assert.Contains("[audio] play Game.Tap", Type("tap BtnAdd"));
         }
 
         [Fact]

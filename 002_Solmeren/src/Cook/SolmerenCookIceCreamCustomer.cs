@@ -84,9 +84,12 @@ namespace Solmeren.Cook {
             return _order.TryServe(iceCream);
         }
 
+        /// <summary>
+        /// Food and beverage orders are never accepted by this customer type.
+        /// </summary>
         public bool TryServe(ACFoodBeverageOrderModel fb)
         {
-            return _order != null && _order.TryServe(fb);
+            return false;
         }
 
         public SolmerenCookIceCreamCustomer HideBubble()

@@ -10,7 +10,7 @@ namespace Solmeren.Cook.IceCream {
 
     public static readonly int CandyFee = 20;
 
-    public static readonly string SfxTap = "TAP";
+    public static readonly string SfxTap = "Game.Tap";
 
     public static readonly string SceneMenu = "SolmerenCook.IceCream.Menu";
 
