@@ -40,7 +40,7 @@ namespace Solmeren.Cook
 
         public void ResetIconStates()
         {
-            icons.ForEach(x => x.ValidateImage(false));
+            icons.ForEach(x => x.imgMark?.gameObject.SetActive(false));
         }
 
         /// <summary>
@@ -56,9 +56,14 @@ namespace Solmeren.Cook
     {
         public Image imgMark;
 
+        /// <summary>
+        /// Marks the icon: lit while flag is set, dimmed once it is cleared.
+        /// </summary>
         public void ValidateImage(bool flag)
         {
-            if (imgMark != null) imgMark.gameObject.SetActive(flag);
+            if (imgMark == null) return;
+            imgMark.gameObject.SetActive(true);
+            imgMark.color = new Color(1f, 1f, 1f, flag ? 1f : 0.5f);
         }
     }
 

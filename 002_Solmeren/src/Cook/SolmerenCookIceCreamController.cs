@@ -1097,13 +1097,40 @@ namespace Solmeren.Cook {
         }
         
         void InitHud() {
-            hudServe.Init(CurLevel.serveCount);
-            hudServe.SetType(CurServeType);
-            hudEarnedCoins.Init(EarnedCoins.Value);
-            hudCantTrash.Validate(false);
-            hudCantAngry.Validate(false);
-            trash.Init(this);
-            InitCandyJar();
+            StopCoroutine("StateMachine");
+            
+            HUD.Show();
+
+            if (iceCups.Length > 0) {
+                HUDIceCreamLevels?.ResetIconStates();
+                
+                var lvlProgress = HUDIceCreamLevels?.GetNextLvlUnCompleted(DataProvider.CurLevelIdx);
+                if (lvlProgress != null) lvlProgress.ValidateImage(true);
+                
+                HUDIceCreamLevels?.Show();
+
+                hudEarnedCoins.Show();
+                HUDIceCreams.Show();
+                
+                trash.Show();
+                
+                // The candy slots shown are the maximum uses clamped to the range 1 to 3. For
+                // example, 5 uses shows 3 and 0 uses shows 1.
+                candiesSlot.widthSlot = Mathf.Clamp(DataProvider.CandyConfig.maxUses, 1, 3);
+                candyJar.Show();
+                candiesSlot.DisplayAsCandies();
+            }
+            else {
+                HUDIceCreamLevels?.Hide();
+                
+                hudEarnedCoins.Hide();
+                HUDIceCreams.Hide();
+                
+                trash.Hide();
+                
+                candyJar.Hide();
+                candiesSlot.Hide();
+            }
         }
         
         void InitTimer() {

@@ -45,5 +45,11 @@ namespace UnityEngine
         {
             foreach (var c in _routines) c._done = true;
         }
+
+        /// Stops the coroutines running the iterator method of that name.
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var c in _routines) if (System.Linq.Enumerable.LastOrDefault(c._stack)?.GetType().Name.StartsWith("<" + methodName + ">") == true) c._done = true;
+        }
     }
 }
