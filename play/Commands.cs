@@ -57,17 +57,25 @@ namespace Play
             var parent = go.transform.parent;
             var siblings = parent == null ? Host.Objects.Where(g => g.transform.parent == null)
                 : Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject);
-            return go.name.Substring(0, go.name.Length - "(Clone)".Length) + (siblings.TakeWhile(g => g != go).Count(g => g.name == go.name) + 1);
+            return go.name.Substring(0, go.name.Length - "(Clone)".Length) + (siblings.Where(g => g.name == go.name).OrderBy(DrawOrder).ToList().IndexOf(go) + 1);
         }
+
+        /// Sprites are drawn by sorting order, then from the bottom up (a stack's lowest first); one with nothing to draw comes after them. Other objects keep their sibling order.
+        static (bool, int, float) DrawOrder(GameObject go) =>
+            go.GetComponent<SpriteRenderer>() is SpriteRenderer r ? (r.sprite == null || !r.enabled, r.sortingOrder, go.transform.position.y) : (false, 0, 0f);
 
         /// Prints the active objects with what they show.
         public static void Show(TextWriter output)
         {
-            foreach (var go in Host.Objects.Where(g => g.activeInHierarchy && Drawn(g.transform)))
+            var shown = Host.Objects.Where(g => g.activeInHierarchy && Drawn(g.transform)).ToList();
+            // Copies of one prefab under one parent are listed in the order they are drawn, in the places they hold.
+            foreach (var copies in shown.Where(g => g.name.EndsWith("(Clone)")).GroupBy(g => (g.transform.parent, g.name)).ToList())
+                foreach (var (go, i) in copies.OrderBy(DrawOrder).Zip(copies.Select(g => shown.IndexOf(g)).ToList())) shown[i] = go;
+            foreach (var go in shown)
             {
                 var parts = new System.Collections.Generic.List<string>();
-                foreach (var t in go.GetComponents<TMP_Text>()) parts.Add($"text \"{t.text.Replace("\n", "\\n")}\"");
-                foreach (var t in go.GetComponents<Text>()) parts.Add($"text \"{t.text.Replace("\n", "\\n")}\"");
+                foreach (var t in go.GetComponents<TMP_Text>()) parts.Add($"text \"{t.text?.Replace("\n", "\\n")}\"");
+                foreach (var t in go.GetComponents<Text>()) parts.Add($"text \"{t.text?.Replace("\n", "\\n")}\"");
                 foreach (var r in go.GetComponents<SpriteRenderer>()) if (r.sprite != null && r.enabled) parts.Add($"sprite {r.sprite.name}" + Tint(r.color));
                 foreach (var i in go.GetComponents<Image>())
                 {

@@ -90,14 +90,16 @@ namespace Tests
         }
 
         [Fact]
-        public void AMatchingIceCreamIsPaidAndTheCustomerLeaves()
+        public void AMatchingIceCreamIsPaidAndTheCustomerOrdersAgain()
         {
             Level(1, 4f);
             var served = Gc.customer;
+            var order = served.Order;
             Make();
             Type("tap IceCream", "wait 3");
             Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
-            Assert.NotSame(served, Gc.customer);
+            Assert.Same(served, Gc.customer);
+            Assert.NotSame(order, served.Order);
             var shown = Shown();
             Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.2", shown);
             Assert.Contains("Hud/EarnedCoins/Text: text \"" + Gc.hudEarnedCoins.iceCreamCost + "\"", shown);
@@ -199,6 +201,13 @@ namespace Tests
             Assert.Contains("ScreenEnd/Fail/Reason/Text: text \"The ice cream melted!\"", shown);
             Assert.Equal("MSG_ICE_CREAM_MELTED", Gc.FailedReason);
             Assert.False(Sys.BundleLevels[1].Progress.completed);
+        }
+
+        [Fact]
+        public void TheLastCustomerLeavingAngryLosesWithItsReason()
+        {
+            Level(0, 600f);
+            Assert.Contains("ScreenEnd/Fail/Reason/Text: text \"The customers left!\"", Shown());
         }
 
         [Fact]

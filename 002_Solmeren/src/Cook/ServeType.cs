@@ -8,7 +8,7 @@ namespace Solmeren.Cook
     /// </summary>
     public enum ServeType { IceCream, Milkshake, IceCreamMilkshake, Cupcake }
 
-    public enum ViolationType { None, ByTime }
+    public enum ViolationType { None, ByTime, ByCustomers }
 
     public enum IceCreamState { Ordering, Producing, Served }
 

@@ -201,6 +201,7 @@ namespace Solmeren.Cook {
             get {
                 switch (Violation) {
                     case ViolationType.ByTime: return (CurServeType == ServeType.Cupcake) ? "MSG_FOOD_BURNED" : "MSG_ICE_CREAM_MELTED";
+                    case ViolationType.ByCustomers: return "MSG_CUSTOMERS_LEFT";
                     default: return null;
                 }
             }
@@ -535,6 +536,8 @@ namespace Solmeren.Cook {
                         _customerSpawner.SpawnCustomer(gameModel.GetWeightedSpawnPosExcept(new[] {customer.OccupiedSpotIndex}));
                     else if (CurActiveCustomers.Count == 0)
                         StartCoroutine(new WWait(1.3f, () => {
+                            // The last customer gone before the goal is met loses the level.
+                            if (!gameModel.IsMissionCompleted()) Violation = ViolationType.ByCustomers;
                             SetGameOver(gameModel.IsMissionCompleted());
                             customer.Leave();
                         }));
@@ -544,18 +547,28 @@ namespace Solmeren.Cook {
                     hudEarnedCoins.Validate(true);
                 };
                 customer.OnServe = HandleOrder;
-                // Once the whole order is served the level checks its goal and the customer leaves;
-                // an angry customer leaves too and breaks the can't-angry rule.
+                // When the customer leaves, a new order is tried for the same customer.
+                // GenerateOrder returns null once the mission is complete, and only then does the
+                // customer really leave. CheckGameComplete runs on both paths.
                 customer.OnLeave = () => {
+                    var newOrder = GenerateOrder();
+                    if (newOrder != null) {
+                        CheckGameComplete();
+                        customer.activeOrderModel = newOrder;
+                        customer.ProcessOrder();
+                        return;
+                    }
+                    
                     CheckGameComplete();
                     customer.Leave();
                 };
+                // An angry customer leaves and breaks the can't-angry rule.
                 customer.OnAngry = () => {
                     hudCantAngry.Validate(true);
                     customer.Leave();
                 };
 
-                GenerateOrder();
+                GenerateOrder(customer);
             };
             
             // Handlers are added with += and never removed here, so each call to
@@ -663,14 +676,14 @@ namespace Solmeren.Cook {
         
         /// <summary>
         /// Returns null once the mission is completed. Otherwise the new order is assigned to the
-        /// most recently added active customer, not to the caller.
+        /// given customer, by default the one at the counter.
         /// </summary>
-        protected virtual ACIceOrderModel GenerateOrder() {
+        protected virtual ACIceOrderModel GenerateOrder(SolmerenCookIceCreamCustomer orderer = null) {
             if (gameModel.IsMissionCompleted()) return null;
             
             var order = gameModel.CreateOrder();
-            CurActiveCustomers.Last().SetOrder(order);
-            CurActiveCustomers.Last().ProcessOrder();
+            (orderer ?? customer).activeOrderModel = order;
+            (orderer ?? customer).ProcessOrder();
             return order;
         }
 

@@ -29,6 +29,11 @@ namespace Solmeren.Cook {
             get { return _order; }
             private set { _order = value; }
         }
+
+        public ACIceOrderModel activeOrderModel {
+            get { return _order; }
+            set { SetOrder(value); }
+        }
         /// <summary>
         /// Throws if no order is set, since _order is null after ClearOrder.
         /// </summary>
