@@ -259,15 +259,17 @@ namespace Tests
         }
 
         [Fact]
-        public void PauseStopsTheCountdownAndResumeRestartsIt()
+        public void PauseHoldsTheCountdownPatienceAndOvenAndResumeRunsThemOn()
         {
-            Level(1, 5f);
-            Type("tap BtnPause", "wait 0.5");
+            Level(4, 5f);
+            Type("tap Oven", "wait 1", "tap BtnPause", "wait 0.5");
             var timer = Regex.Match(Shown(), @"Hud/Timer/Text: text ""[^""]*""").Value;
-            Type("wait 3");
+            var patience = Gc.customer.CurPatienceAmount;
+            Assert.DoesNotContain("[audio] play DING", Type("wait 140"));
             Assert.Contains(timer, Shown());
+            Assert.Equal(patience, Gc.customer.CurPatienceAmount);
             Assert.True(Gc.IsPaused.Value);
-            Type("tap BtnResume", "wait 3");
+            Assert.Contains("[audio] play DING", Type("tap BtnResume", "wait 3"));
             Assert.DoesNotContain(timer, Shown());
             Type("tap BtnPause", "wait 0.5", "tap BtnSfx", "wait 0.2");
             Assert.False(Sys.IsSfxOn.Value);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Evdenex.Core;
+using Evdenex.Generic;
 
 namespace Solmeren.Cook
 {
@@ -19,6 +20,8 @@ namespace Solmeren.Cook
         float GetServeSpot(SpotCategory category, int idx);
 
         ACIceCreamLevelModel GetLevelModel();
+
+        WObservable<bool> IsPaused { get; }
 
         void SetNextLevel();
 

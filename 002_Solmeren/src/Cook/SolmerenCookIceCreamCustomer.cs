@@ -14,6 +14,7 @@ namespace Solmeren.Cook {
         float _patienceMax = 100f;
         float _patienceSpeed;
         bool _hasLeft;
+        ISolmerenCookGameController _gc;
         public SolmerenCookIceCreamBubble bubble;
         public SolmerenCookIceCreamContent orderAnim;
 
@@ -118,6 +119,7 @@ namespace Solmeren.Cook {
         CharacterModel chModel, Evdenex.RangeData patienceSpeed)
         {
             base.Init(gc, chConfig, chModel, patienceSpeed);
+            _gc = gc;
             bubble.Init(gc);
             bubble.Clear();
             _hasLeft = false;
@@ -160,12 +162,13 @@ namespace Solmeren.Cook {
         }
 
         /// <summary>
-        /// Patience drains at the customer's speed while it is served; at zero it gets angry.
+        /// Patience drains at the customer's speed while it is served and the level is not paused;
+        /// at zero it gets angry.
         /// </summary>
         protected override void Update()
         {
             base.Update();
-            if (!IsBeingServed || _patience <= 0f) return;
+            if (!IsBeingServed || _patience <= 0f || _gc.IsPaused.Value) return;
             _patience -= _patienceSpeed * Time.deltaTime;
             if (_patience > 0f) return;
             SetAngry();

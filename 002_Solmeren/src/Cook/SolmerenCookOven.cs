@@ -14,6 +14,7 @@ namespace Solmeren.Cook
 		public string sfxBakeStart, sfxBakeDone;
 		SolmerenCookPulser _pulser;
 		ISceneAudioController _sfx;
+		ISolmerenCookGameController _gc;
 
 		public SolmerenCookOvenModel Model { get; private set; }
 		public WObservable<bool> IsOpen { get; private set; } = new WObservable<bool> ();
@@ -35,7 +36,7 @@ namespace Solmeren.Cook
 
 		public virtual void Init (ISolmerenCookGameController gc, SolmerenCookOvenModel model)
 		{
-			_ = gc;
+			_gc = gc;
 			Model = model;
 			// The value is set before subscribing. Whether the handler runs right away depends on
 			// WObservable.
@@ -82,8 +83,9 @@ namespace Solmeren.Cook
 				// Init.
 				_sfx = ISceneAudioController.FindAudioController ()?.GetSource ("COOK-SFX");
 			}
-			// The bake runs its cooking time, then the oven opens on the baked products.
-			if (Model == null || Model.baked)
+			// The bake runs its cooking time, held while the level is paused, then the oven opens on
+			// the baked products.
+			if (Model == null || Model.baked || _gc.IsPaused.Value)
 				return;
 			Model.currentCookTime += Time.deltaTime;
 			timer.Show (Mathf.Clamp01 (Model.currentCookTime / Mathf.Max (Model.cookTime, 0.001f)), 1f);
