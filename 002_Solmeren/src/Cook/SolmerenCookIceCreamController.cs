@@ -1022,8 +1022,9 @@ namespace Solmeren.Cook {
                 p.Init(CurLevel.fnbLevel.item as SolmerenCookOvenProductModel, queueOvenProducts.IndexOf(p));
             }
 
-            // A bake puts the products on the tray.
+            // A bake puts the products on the tray; the area hands them out.
             oven.Init(this, ovenModel);
+            cupcakeArea.Init(this, CurLevel.fnbLevel.item as SolmerenCookOvenProductModel, 0);
             oven.OnBaked = () => queueOvenProducts.ForEach(p => p.Show());
 
         }

@@ -7,8 +7,8 @@ using Evdenex.ListExt;
 namespace Solmeren.Cook {
 
     /// <summary>
-    /// Lays out one tappable tray slot per product instance. Tapping the area only reports its
-    /// product to analytics; the products take their own taps.
+    /// Lays out one tappable tray slot per product instance. Tapping provides this area's product
+    /// to the selected target.
     /// </summary>
     public class SolmerenCookIceCreamCupcakeArea
     :   MonoBehaviour
@@ -41,6 +41,9 @@ namespace Solmeren.Cook {
 
         public void OnPointerClick(PointerEventData ed)
         {
+            // A baked product on the tray goes to the customer being served.
+            var baked = _gc.queueOvenProducts.Find(p => p.srTarget.sprite != null);
+            if (baked != null) _gc.OnSelectCupcake(baked);
             SolmerenCookAnalytics.Instance.SendPopUp("Cupcake:" + Model.id);
         }
 
