@@ -120,10 +120,16 @@ namespace Tests
         }
 
         [Fact]
-        public void AMilkshakeFromTheAreaServesTheDrinkOrder()
+        public void AMilkshakeFromTheAreaServesOnlyItsDrinkOrder()
         {
             Level(2, 4f);
-            Assert.Contains("Customers/Customer1/Bubble/DrinkRow1/Content: sprite MilkshakeId", Shown());
+            Assert.Contains("Customers/Customer1/Bubble/DrinkRow1/Content: sprite d0001", Shown());
+            var drinks = Gc.customer.Order.FoodBeverages;
+            var order = drinks[0];
+            drinks[0] = Solmeren.Cook.ACFoodBeverageOrderModel.CreateMilkshake(2);
+            Type("tap Drink1", "wait 3");
+            Assert.Equal(0, Gc.EarnedCoins.Value);
+            drinks[0] = order;
             Type("tap Drink1", "wait 3");
             Assert.Equal(Gc.hudEarnedCoins.ccCost, Gc.EarnedCoins.Value);
             Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.25", Shown());

@@ -12,6 +12,11 @@ namespace Solmeren.Cook {
 
         public int Level { get; set; }
 
+        /// <summary>
+        /// The level's item ordered; without one the order stands for its Id.
+        /// </summary>
+        public ACFoodBeverageModel Item { get; set; }
+
         public WordMatchResult endToppingCheckResult { get; set; }
 
         public static ACFoodBeverageOrderModel CreateMilkshake(int lvl) {
@@ -22,7 +27,7 @@ namespace Solmeren.Cook {
             return new ACFoodBeverageOrderModel { Id = ACIceCreamConstants.CupcakeId, Level = lvl };
         }
 
-        public ACIceCreamItemModel GetItem() => new ACFoodBeverageModel { name = Id };
+        public ACIceCreamItemModel GetItem() => Item ?? new ACFoodBeverageModel { name = Id };
 
         public void AttachTo(SolmerenCookIceCreamCustomer customer) => customer.Order.FoodBeverages.Add(this);
 

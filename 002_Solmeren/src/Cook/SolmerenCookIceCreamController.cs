@@ -441,7 +441,7 @@ namespace Solmeren.Cook {
             if (milkshakeArea.SelectedMilkshake.Value is ACFoodBeverageModel orderTp) {
                 
                 IOrderModel orderModel = gameModel.GetFoodOrderNotComplete();
-                if (orderModel != null) {
+                if (orderModel?.GetItem() == orderTp) {
                     HandleOrder(customer, orderModel, fly.transform.position);
                 }
             }

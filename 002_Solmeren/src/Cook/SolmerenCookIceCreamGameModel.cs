@@ -81,7 +81,7 @@ namespace Solmeren.Cook
         /// <summary>
         /// One order for the level's serve type: an ice cream with one to maxCream of the creams
         /// on the ice boxes and, in ice cream levels, the level's cone and maybe one of the
-        /// toppings on the boxes; and/or a milkshake or a cupcake.
+        /// toppings on the boxes; and/or one of the level's drinks or a cupcake.
         /// </summary>
         public ACIceOrderModel CreateOrder()
         {
@@ -100,7 +100,11 @@ namespace Solmeren.Cook
                 });
             }
             if (type == ServeType.Milkshake || type == ServeType.IceCreamMilkshake)
-                order.FoodBeverages.Add(ACFoodBeverageOrderModel.CreateMilkshake(GetIceCreamLvlIdx));
+            {
+                var drinks = curIceCreamLevel.itemLevels.Select(x => x.item).OfType<SolmerenCookDrinkModel>().ToList();
+                var drink = drinks[Random.Range(0, drinks.Count)];
+                order.FoodBeverages.Add(new ACFoodBeverageOrderModel { Id = drink.name, Level = GetIceCreamLvlIdx, Item = drink });
+            }
             if (type == ServeType.Cupcake)
                 order.FoodBeverages.Add(ACFoodBeverageOrderModel.CreateCupcake(GetIceCreamLvlIdx));
             return order;
