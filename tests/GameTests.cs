@@ -24,10 +24,10 @@ namespace Tests
             Type("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        /// Taps the cone, then the station showing each cream and the topping of the first customer's next ice cream.
-        void Make()
+        /// Taps the cone, then the station showing each cream and the topping of the ice cream (by default the first customer's next one).
+        void Make(Solmeren.Cook.ACIceCreamOrderModel order = null)
         {
-            var order = Gc.customer.Order.IceCreams.First(x => !x.IsServed);
+            order ??= Gc.customer.Order.IceCreams.First(x => !x.IsServed);
             Type("tap Cone", "wait 0.3");
             foreach (var id in order.CreamIds.Append(order.ToppingId).Where(id => !string.IsNullOrEmpty(id)))
             {
@@ -136,10 +136,14 @@ namespace Tests
         }
 
         [Fact]
-        public void AMixedLevelTakesBothTheIceCreamAndTheDrink()
+        public void AMixedLevelTakesTheIceCreamOnceAndTheDrink()
         {
-            Level(3, 4f);
+            Level(5, 4f);
+            var order = Gc.customer.Order.IceCreams[0];
             Make();
+            Type("tap IceCream", "wait 3");
+            Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
+            Make(order);
             Type("tap IceCream", "wait 3");
             Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
             Type("tap Drink1", "wait 3");

@@ -735,12 +735,14 @@ namespace Solmeren.Cook {
                 DestroyControlIceCream();
                 customer.ProcessLeaving();
             }
+            // Confirms the item just served.
+            void ConfirmOrder() => this.ConfirmOrder(served);
 
             switch (CurServeType) {
                 case ServeType.IceCream: {
                     var iceCreamOrder = gameModel.GetIceCreamOrderNotComplete();
                         
-                    if (iceCreamOrder != null) ConfirmOrder(iceCreamOrder);
+                    if (iceCreamOrder != null) ConfirmOrder();
                     
                     if (gameModel.IsIceCreamOrderingComplete())
                         sub();
@@ -748,10 +750,11 @@ namespace Solmeren.Cook {
                 }
 
                 case ServeType.IceCreamMilkshake: {
-                    // The item just served is the one confirmed: its ice cream or its milkshake.
+                    // The check below looks at the item just served: its ice cream or its milkshake.
                     var foodOrder = served ?? gameModel.GetFoodOrderNotComplete();
-                    // From level index 5 onward, an existing pending food order is replaced with a
-                    // random one: a drink or an ice cream, each with odds of 5 in 10.
+                    // From level index 5 onward, the check looks at a random order instead: a drink
+                    // or an ice cream, each with odds of 5 in 10. It is neither confirmed nor added
+                    // to the customer's order.
                     if (foodOrder == default || DataProvider.CurLevelIdx >= 5) {
                         var orderType = UnityEngine.Random.Range(0, 10) < 5;
                         if(Equals(orderType,true)){
@@ -759,7 +762,6 @@ namespace Solmeren.Cook {
                         }
                         else {
                             foodOrder = new ACIceCreamOrderModel { ConeId = CurLevel.coneLevel.id, CreamIds = GetRandomCreams() };
-                            foodOrder.AttachTo(customer);
                         }
                     }
                     
@@ -770,7 +772,7 @@ namespace Solmeren.Cook {
                         return;
                     }
                         
-                    if (foodOrder != null) ConfirmOrder(foodOrder);
+                    if (foodOrder != null) ConfirmOrder();
                     
                     if (gameModel.IsIceCreamMilkshakeOrderingComplete())
                         sub();
@@ -784,7 +786,7 @@ namespace Solmeren.Cook {
                         foodOrder.AttachTo(customer);
                     }
                         
-                    ConfirmOrder(foodOrder);
+                    ConfirmOrder();
 
                     if (gameModel.IsMilkshakeOrderingComplete())
                         sub();
@@ -798,7 +800,7 @@ namespace Solmeren.Cook {
                         cupcakeOrder.AttachTo(customer);
                     }
                         
-                    ConfirmOrder(cupcakeOrder);
+                    ConfirmOrder();
 
                     if (gameModel.IsCupcakeOrderingComplete())
                         sub();
