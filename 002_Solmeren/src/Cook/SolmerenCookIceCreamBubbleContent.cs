@@ -65,6 +65,7 @@ namespace Solmeren.Cook
             // Rows that were never set are left untouched.
             if (_model == null) return;
 
+            SetServed(_model.IsServed);
             iceCream.Set(_model);
         }
 
@@ -94,6 +95,7 @@ namespace Solmeren.Cook
         public override void Refresh()
         {
             // Refresh reads _model without a null check, so Set must be called before it.
+            SetServed(_model.IsServed);
             if (string.IsNullOrEmpty(_model.Id)) return;
 
             if (_cacheSprite == null)
