@@ -243,7 +243,7 @@ namespace Play
             var go = Go("Tutorial", root.transform);
             var panel = Ui("TutorPanel", go);
             var finger = Go("Finger", go.transform);
-            Add<CAnimations>(finger, ("duration", 0.1f), ("animations", new List<AnimData> { new AnimData { id = "tap", from = 0, to = 1 } }));
+            Add<CAnimations>(finger, ("duration", 0.1f), ("animations", new List<AnimData> { new AnimData { id = "tap", from = 0, to = 1, loop = true } }));
             return Add<ACICGameTutorial>(go, ("tappableDelay", 0.5f),
                 ("panel", Add<ACICGameTutorPanel>(panel, ("txt", Txt("Hint", panel, "")))),
                 ("finger", Add<ACICGameTutorFinger>(finger, ("srFinger", Add<SpriteRenderer>(finger)),

@@ -53,9 +53,12 @@ namespace Tests
         public void FirstLevelTutorialHintsTheStepsAndIsSavedAsDone()
         {
             Level(0, 6f);
-            Assert.Contains("TutorPanel/Hint: text \"Tap the cone\"", Shown());
+            Assert.Contains("TutorPanel/Hint: text \"Make what the customer asks for: tap the cone, then the flavor\"", Shown());
             Type("tap Cone", "wait 1");
-            Assert.Contains("TutorPanel/Hint: text \"Tap a flavor\"", Shown());
+            // The finger stays up, on the box holding the ordered flavor.
+            Assert.Contains("Tutorial/Finger: sprite Finger", Shown());
+            var cream = Gc.customer.Order.IceCreams[0].CreamIds[0];
+            Assert.Equal(Gc.iceBoxes.Find(b => b.Model.name == cream).transform.position, Commands.Find("Finger").transform.position);
             Make();
             Assert.Contains("TutorPanel/Hint: text \"Tap the ice cream to serve it\"", Shown());
             // One serve ends the tutorial; level 2 is still locked, so it leaves for the menu.

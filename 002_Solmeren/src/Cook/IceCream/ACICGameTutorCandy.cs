@@ -19,7 +19,7 @@ namespace Solmeren.Cook.IceCream {
 
             foreach (var item in GameController.CurActiveCustomers) {
                 _isDone = true;
-                _tutorController.TapWithText (GameController.candyJar.transform.position, "Tap the jar: a candy calms every customer");
+                _tutorController.TapWithText (GameController.candyJar.transform.position, TID.ID_ICTUT_CANDY_TOPCUSTOMER);
                 return;
             }
         }

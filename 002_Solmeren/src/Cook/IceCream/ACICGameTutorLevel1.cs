@@ -25,7 +25,7 @@ namespace Solmeren.Cook.IceCream {
 
             // 3. done: the ice cream goes to the customer
             if (_hasTapCone && _hasTapIceCream) {
-                Show (2, c.iceCream.transform.position, "Tap the ice cream to serve it");
+                Show (2, c.iceCream.transform.position, TID.ID_ICTUT_ICECREAM_2ND_DONE);
             }
         }
 
@@ -42,22 +42,24 @@ namespace Solmeren.Cook.IceCream {
         private void TapCone () {
             _hasTapCone = _tutorController.GameController.iceCream.HasCone;
             if (!_hasTapCone) {
-                Show (0, _tutorController.GameController.iceCone.transform.position, "Tap the cone");
+                Show (0, _tutorController.GameController.iceCone.transform.position, TID.ID_ICTUT_CUSTOMER_REQUEST);
             }
         }
 
         private void TapIceCream () {
             var c = _tutorController.GameController;
             _hasTapIceCream = c.iceCream.HasCream;
-            if (_hasTapCone && !_hasTapIceCream) {
-                Show (1, c.iceBoxes[0].transform.position, "Tap a flavor");
+            if (_hasTapCone && !_hasTapIceCream && _shownStep != 1) {
+                // The box holding the first flavor of the customer's ice cream.
+                var cream = c.customer.Order.IceCreams.Find (x => !x.IsServed).CreamIds[0];
+                Show (1, c.iceBoxes.Find (b => b.Model?.name == cream).transform.position, TID.ID_ICTUT_CUSTOMER_REQUEST);
             }
         }
 
-        private void Show (int step, Vector2 pos, string text) {
+        private void Show (int step, Vector2 pos, string textId) {
             if (_shownStep == step) { return; }
             _shownStep = step;
-            _tutorController.TapWithText (pos, text);
+            _tutorController.TapWithText (pos, textId);
         }
     }
 }

@@ -1,12 +1,13 @@
 using TMPro;
 using UnityEngine;
 using Evdenex.Chrono;
+using Evdenex.Core;
 
 namespace Solmeren.Cook.IceCream
 {
     /// <summary>
-    /// Hint text of the tutorial; a text asked with a delay appears once the delay has passed, so the
-    /// panel stays active and only its text is hidden.
+    /// Hint text of the tutorial, looked up by its locale id; a text asked with a delay appears once
+    /// the delay has passed, so the panel stays active and only its text is hidden.
     /// </summary>
     public class ACICGameTutorPanel : MonoBehaviour
     {
@@ -19,9 +20,9 @@ namespace Solmeren.Cook.IceCream
             Hide();
         }
 
-        public void ShowText(string text, float delay)
+        public void ShowText(string textId, float delay)
         {
-            txt.SetText(text);
+            txt.SetText(WServices.Get<WLocaleSystem>()?.Get(textId) ?? textId);
             _delay.Duration = delay;
             _delay.Start(() => txt.gameObject.SetActive(true));
         }
