@@ -24,10 +24,10 @@ namespace Tests
             Type("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        /// Taps the cone, then the station showing each cream and the topping of the first customer's next ice cream.
-        void Make()
+        /// Taps the cone, then the station showing each cream and the topping of the ice cream (by default the first customer's next one).
+        void Make(Solmeren.Cook.ACIceCreamOrderModel order = null)
         {
-            var order = Gc.customer.Order.IceCreams.First(x => !x.IsServed);
+            order ??= Gc.customer.Order.IceCreams.First(x => !x.IsServed);
             Type("tap Cone", "wait 0.3");
             foreach (var id in order.CreamIds.Append(order.ToppingId).Where(id => !string.IsNullOrEmpty(id)))
             {
@@ -53,9 +53,12 @@ namespace Tests
         public void FirstLevelTutorialHintsTheStepsAndIsSavedAsDone()
         {
             Level(0, 6f);
-            Assert.Contains("TutorPanel/Hint: text \"Tap the cone\"", Shown());
+            Assert.Contains("TutorPanel/Hint: text \"Make what the customer asks for: tap the cone, then the flavor\"", Shown());
             Type("tap Cone", "wait 1");
-            Assert.Contains("TutorPanel/Hint: text \"Tap a flavor\"", Shown());
+            // The finger stays up, on the box holding the ordered flavor.
+            Assert.Contains("Tutorial/Finger: sprite Finger", Shown());
+            var cream = Gc.customer.Order.IceCreams[0].CreamIds[0];
+            Assert.Equal(Gc.iceBoxes.Find(b => b.Model.name == cream).transform.position, Commands.Find("Finger").transform.position);
             Make();
             Assert.Contains("TutorPanel/Hint: text \"Tap the ice cream to serve it\"", Shown());
             // One serve ends the tutorial; level 2 is still locked, so it leaves for the menu.
@@ -90,14 +93,16 @@ namespace Tests
         }
 
         [Fact]
-        public void AMatchingIceCreamIsPaidAndTheCustomerLeaves()
+        public void AMatchingIceCreamIsPaidAndTheCustomerOrdersAgain()
         {
             Level(1, 4f);
             var served = Gc.customer;
+            var order = served.Order;
             Make();
             Type("tap IceCream", "wait 3");
             Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
-            Assert.NotSame(served, Gc.customer);
+            Assert.Same(served, Gc.customer);
+            Assert.NotSame(order, served.Order);
             var shown = Shown();
             Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.2", shown);
             Assert.Contains("Hud/EarnedCoins/Text: text \"" + Gc.hudEarnedCoins.iceCreamCost + "\"", shown);
@@ -118,20 +123,30 @@ namespace Tests
         }
 
         [Fact]
-        public void AMilkshakeFromTheAreaServesTheDrinkOrder()
+        public void AMilkshakeFromTheAreaServesOnlyItsDrinkOrder()
         {
             Level(2, 4f);
-            Assert.Contains("Customers/Customer1/Bubble/DrinkRow1/Content: sprite MilkshakeId", Shown());
+            Assert.Contains("Customers/Customer1/Bubble/DrinkRow1/Content: sprite d0001", Shown());
+            var drinks = Gc.customer.Order.FoodBeverages;
+            var order = drinks[0];
+            drinks[0] = Solmeren.Cook.ACFoodBeverageOrderModel.CreateMilkshake(2);
+            Type("tap Drink1", "wait 3");
+            Assert.Equal(0, Gc.EarnedCoins.Value);
+            drinks[0] = order;
             Type("tap Drink1", "wait 3");
             Assert.Equal(Gc.hudEarnedCoins.ccCost, Gc.EarnedCoins.Value);
             Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.25", Shown());
         }
 
         [Fact]
-        public void AMixedLevelTakesBothTheIceCreamAndTheDrink()
+        public void AMixedLevelTakesTheIceCreamOnceAndTheDrink()
         {
-            Level(3, 4f);
+            Level(5, 4f);
+            var order = Gc.customer.Order.IceCreams[0];
             Make();
+            Type("tap IceCream", "wait 3");
+            Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
+            Make(order);
             Type("tap IceCream", "wait 3");
             Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
             Type("tap Drink1", "wait 3");
@@ -202,6 +217,13 @@ namespace Tests
         }
 
         [Fact]
+        public void TheLastCustomerLeavingAngryLosesWithItsReason()
+        {
+            Level(0, 600f);
+            Assert.Contains("ScreenEnd/Fail/Reason/Text: text \"The customers left!\"", Shown());
+        }
+
+        [Fact]
         public void ServingTheCountWinsWithTheClearScreenAndCompletesTheLevel()
         {
             Level(1, 4f);
@@ -250,15 +272,17 @@ namespace Tests
         }
 
         [Fact]
-        public void PauseStopsTheCountdownAndResumeRestartsIt()
+        public void PauseHoldsTheCountdownPatienceAndOvenAndResumeRunsThemOn()
         {
-            Level(1, 5f);
-            Type("tap BtnPause", "wait 0.5");
+            Level(4, 5f);
+            Type("tap Oven", "wait 1", "tap BtnPause", "wait 0.5");
             var timer = Regex.Match(Shown(), @"Hud/Timer/Text: text ""[^""]*""").Value;
-            Type("wait 3");
+            var patience = Gc.customer.CurPatienceAmount;
+            Assert.DoesNotContain("[audio] play DING", Type("wait 140"));
             Assert.Contains(timer, Shown());
+            Assert.Equal(patience, Gc.customer.CurPatienceAmount);
             Assert.True(Gc.IsPaused.Value);
-            Type("tap BtnResume", "wait 3");
+            Assert.Contains("[audio] play DING", Type("tap BtnResume", "wait 3"));
             Assert.DoesNotContain(timer, Shown());
             Type("tap BtnPause", "wait 0.5", "tap BtnSfx", "wait 0.2");
             Assert.False(Sys.IsSfxOn.Value);

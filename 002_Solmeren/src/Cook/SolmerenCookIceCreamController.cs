@@ -201,6 +201,7 @@ namespace Solmeren.Cook {
             get {
                 switch (Violation) {
                     case ViolationType.ByTime: return (CurServeType == ServeType.Cupcake) ? "MSG_FOOD_BURNED" : "MSG_ICE_CREAM_MELTED";
+                    case ViolationType.ByCustomers: return "MSG_CUSTOMERS_LEFT";
                     default: return null;
                 }
             }
@@ -440,7 +441,7 @@ namespace Solmeren.Cook {
             if (milkshakeArea.SelectedMilkshake.Value is ACFoodBeverageModel orderTp) {
                 
                 IOrderModel orderModel = gameModel.GetFoodOrderNotComplete();
-                if (orderModel != null) {
+                if (orderModel?.GetItem() == orderTp) {
                     HandleOrder(customer, orderModel, fly.transform.position);
                 }
             }
@@ -535,6 +536,8 @@ namespace Solmeren.Cook {
                         _customerSpawner.SpawnCustomer(gameModel.GetWeightedSpawnPosExcept(new[] {customer.OccupiedSpotIndex}));
                     else if (CurActiveCustomers.Count == 0)
                         StartCoroutine(new WWait(1.3f, () => {
+                            // The last customer gone before the goal is met loses the level.
+                            if (!gameModel.IsMissionCompleted()) Violation = ViolationType.ByCustomers;
                             SetGameOver(gameModel.IsMissionCompleted());
                             customer.Leave();
                         }));
@@ -544,18 +547,28 @@ namespace Solmeren.Cook {
                     hudEarnedCoins.Validate(true);
                 };
                 customer.OnServe = HandleOrder;
-                // Once the whole order is served the level checks its goal and the customer leaves;
-                // an angry customer leaves too and breaks the can't-angry rule.
+                // When the customer leaves, a new order is tried for the same customer.
+                // GenerateOrder returns null once the mission is complete, and only then does the
+                // customer really leave. CheckGameComplete runs on both paths.
                 customer.OnLeave = () => {
+                    var newOrder = GenerateOrder();
+                    if (newOrder != null) {
+                        CheckGameComplete();
+                        customer.activeOrderModel = newOrder;
+                        customer.ProcessOrder();
+                        return;
+                    }
+                    
                     CheckGameComplete();
                     customer.Leave();
                 };
+                // An angry customer leaves and breaks the can't-angry rule.
                 customer.OnAngry = () => {
                     hudCantAngry.Validate(true);
                     customer.Leave();
                 };
 
-                GenerateOrder();
+                GenerateOrder(customer);
             };
             
             // Handlers are added with += and never removed here, so each call to
@@ -663,14 +676,14 @@ namespace Solmeren.Cook {
         
         /// <summary>
         /// Returns null once the mission is completed. Otherwise the new order is assigned to the
-        /// most recently added active customer, not to the caller.
+        /// given customer, by default the one at the counter.
         /// </summary>
-        protected virtual ACIceOrderModel GenerateOrder() {
+        protected virtual ACIceOrderModel GenerateOrder(SolmerenCookIceCreamCustomer orderer = null) {
             if (gameModel.IsMissionCompleted()) return null;
             
             var order = gameModel.CreateOrder();
-            CurActiveCustomers.Last().SetOrder(order);
-            CurActiveCustomers.Last().ProcessOrder();
+            (orderer ?? customer).activeOrderModel = order;
+            (orderer ?? customer).ProcessOrder();
             return order;
         }
 
@@ -722,12 +735,14 @@ namespace Solmeren.Cook {
                 DestroyControlIceCream();
                 customer.ProcessLeaving();
             }
+            // Confirms the item just served.
+            void ConfirmOrder() => this.ConfirmOrder(served);
 
             switch (CurServeType) {
                 case ServeType.IceCream: {
                     var iceCreamOrder = gameModel.GetIceCreamOrderNotComplete();
                         
-                    if (iceCreamOrder != null) ConfirmOrder(iceCreamOrder);
+                    if (iceCreamOrder != null) ConfirmOrder();
                     
                     if (gameModel.IsIceCreamOrderingComplete())
                         sub();
@@ -735,10 +750,11 @@ namespace Solmeren.Cook {
                 }
 
                 case ServeType.IceCreamMilkshake: {
-                    // The item just served is the one confirmed: its ice cream or its milkshake.
+                    // The check below looks at the item just served: its ice cream or its milkshake.
                     var foodOrder = served ?? gameModel.GetFoodOrderNotComplete();
-                    // From level index 5 onward, an existing pending food order is replaced with a
-                    // random one: a drink or an ice cream, each with odds of 5 in 10.
+                    // From level index 5 onward, the check looks at a random order instead: a drink
+                    // or an ice cream, each with odds of 5 in 10. It is neither confirmed nor added
+                    // to the customer's order.
                     if (foodOrder == default || DataProvider.CurLevelIdx >= 5) {
                         var orderType = UnityEngine.Random.Range(0, 10) < 5;
                         if(Equals(orderType,true)){
@@ -746,7 +762,6 @@ namespace Solmeren.Cook {
                         }
                         else {
                             foodOrder = new ACIceCreamOrderModel { ConeId = CurLevel.coneLevel.id, CreamIds = GetRandomCreams() };
-                            foodOrder.AttachTo(customer);
                         }
                     }
                     
@@ -757,7 +772,7 @@ namespace Solmeren.Cook {
                         return;
                     }
                         
-                    if (foodOrder != null) ConfirmOrder(foodOrder);
+                    if (foodOrder != null) ConfirmOrder();
                     
                     if (gameModel.IsIceCreamMilkshakeOrderingComplete())
                         sub();
@@ -771,7 +786,7 @@ namespace Solmeren.Cook {
                         foodOrder.AttachTo(customer);
                     }
                         
-                    ConfirmOrder(foodOrder);
+                    ConfirmOrder();
 
                     if (gameModel.IsMilkshakeOrderingComplete())
                         sub();
@@ -785,7 +800,7 @@ namespace Solmeren.Cook {
                         cupcakeOrder.AttachTo(customer);
                     }
                         
-                    ConfirmOrder(cupcakeOrder);
+                    ConfirmOrder();
 
                     if (gameModel.IsCupcakeOrderingComplete())
                         sub();
@@ -1009,8 +1024,9 @@ namespace Solmeren.Cook {
                 p.Init(CurLevel.fnbLevel.item as SolmerenCookOvenProductModel, queueOvenProducts.IndexOf(p));
             }
 
-            // A bake puts the products on the tray.
+            // A bake puts the products on the tray; the area hands them out.
             oven.Init(this, ovenModel);
+            cupcakeArea.Init(this, CurLevel.fnbLevel.item as SolmerenCookOvenProductModel, 0);
             oven.OnBaked = () => queueOvenProducts.ForEach(p => p.Show());
 
         }
@@ -1097,13 +1113,40 @@ namespace Solmeren.Cook {
         }
         
         void InitHud() {
-            hudServe.Init(CurLevel.serveCount);
-            hudServe.SetType(CurServeType);
-            hudEarnedCoins.Init(EarnedCoins.Value);
-            hudCantTrash.Validate(false);
-            hudCantAngry.Validate(false);
-            trash.Init(this);
-            InitCandyJar();
+            StopCoroutine("StateMachine");
+            
+            HUD.Show();
+
+            if (iceCups.Length > 0) {
+                HUDIceCreamLevels?.ResetIconStates();
+                
+                var lvlProgress = HUDIceCreamLevels?.GetNextLvlUnCompleted(DataProvider.CurLevelIdx);
+                if (lvlProgress != null) lvlProgress.ValidateImage(true);
+                
+                HUDIceCreamLevels?.Show();
+
+                hudEarnedCoins.Show();
+                HUDIceCreams.Show();
+                
+                trash.Show();
+                
+                // The candy slots shown are the maximum uses clamped to the range 1 to 3. For
+                // example, 5 uses shows 3 and 0 uses shows 1.
+                candiesSlot.widthSlot = Mathf.Clamp(DataProvider.CandyConfig.maxUses, 1, 3);
+                candyJar.Show();
+                candiesSlot.DisplayAsCandies();
+            }
+            else {
+                HUDIceCreamLevels?.Hide();
+                
+                hudEarnedCoins.Hide();
+                HUDIceCreams.Hide();
+                
+                trash.Hide();
+                
+                candyJar.Hide();
+                candiesSlot.Hide();
+            }
         }
         
         void InitTimer() {
