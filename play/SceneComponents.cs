@@ -89,6 +89,7 @@ namespace Play
 
             // Carousel of cards, scroll group, progress badges.
             var car = Ui("Carousel", ui);
+            car.transform.position = new Vector3(Screen.width * 0.5f, 0f, 0f); // the centre its cards are laid out around
             for (var i = 1; i <= 4; i++)
             {
                 var card = Img("Card" + i, car).gameObject;

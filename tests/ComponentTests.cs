@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Evdenex;
 using Evdenex.UI;
 using Solmeren;
@@ -98,6 +99,8 @@ namespace Tests
             Assert.Equal(first, Type("drag Carousel -50 0", "wait 0.5", "tap Carousel"));
             var moved = Type("drag Carousel -300 0", "wait 0.5", "tap Carousel");
             Assert.NotEqual(first, moved);
+            // Each of the three cards the window shows, side ones too, taps itself.
+            Assert.Equal(3, Enumerable.Range(1, 4).Count(i => Type($"tap Card{i}").Contains($"card{i} tapped")));
             Type("drag Carousel -300 0", "wait 0.5", "drag Carousel -300 0", "wait 0.5", "drag Carousel -300 0", "wait 0.5");
             Assert.Equal(first, Type("tap Carousel"));
         }

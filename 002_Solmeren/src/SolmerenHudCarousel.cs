@@ -63,8 +63,8 @@ namespace Solmeren
 		{
 			if (!_isDragged)
 			{
-				// A press without a drag taps the active item nearest the pointer.
-				var near = _curActiveIdxs.Select(i => _items[i]).OrderBy(x => Mathf.Abs(x.transform.position.x - ed.position.x)).FirstOrDefault();
+				// A press without a drag taps the active item nearest the pointer on the screen.
+				var near = _curActiveIdxs.Select(i => _items[i]).OrderBy(x => Mathf.Abs(_camera.WorldToScreenPoint(x.transform.position).x - ed.position.x)).FirstOrDefault();
 				if (near != null) TapItem(near);
 				return;
 			}
