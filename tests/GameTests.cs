@@ -154,6 +154,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AMixedLevelCountsEachItemUpToItsGoal()
+        {
+            Level(3, 4f);
+            for (var i = 0; i < 3; i++)
+            {
+                Make();
+                Type("tap IceCream", "wait 3", "tap Drink1", "wait 4");
+            }
+            Assert.Contains("ScreenEnd/Clear/ClearServe/Text: text \"6/6\"", Shown());
+        }
+
+        [Fact]
         public void TheOvenBakesCupcakesAndABakedOneServes()
         {
             Level(4, 4f);
@@ -171,6 +183,9 @@ namespace Tests
         public void TrashDiscardsTheIceCreamWithItsCostAndTheFifthFlagsTheRule()
         {
             Level(1, 4f);
+            // With nothing made the trash does nothing: no sound, no cost, no trash counted.
+            Assert.DoesNotContain("TRASH", Type("tap Trash", "wait 0.5"));
+            Assert.Equal(0, Gc.EarnedCoins.Value);
             for (var i = 0; i < 5; i++)
             {
                 Type("tap Cone", "wait 0.3", "tap IceBox1", "wait 0.5", "tap Trash", "wait 0.5");
@@ -184,9 +199,10 @@ namespace Tests
         [Fact]
         public void ACantTrashLevelRefusesTheTrash()
         {
-            Level(2, 4f);
-            Type("tap Trash", "wait 0.5");
+            Level(5, 4f);
+            Type("tap IceBox1", "wait 0.5", "tap Trash", "wait 0.5");
             Assert.Equal(0, Gc.EarnedCoins.Value);
+            Assert.True(Gc.iceCream.HasCream);
         }
 
         [Fact]
@@ -233,6 +249,10 @@ namespace Tests
                 Type("tap IceCream", "wait 4");
             }
             Assert.Contains("ScreenEnd/Clear/ClearServe/Text: text \"5/5\"", Shown());
+            // Once won, no customer comes in and the one left waiting does not get angry.
+            Type("wait 140");
+            Assert.DoesNotContain("Hud/CantAngry/Cross", Shown());
+            Assert.Single(Gc.CurActiveCustomers);
             Assert.Equal(5 * Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
             Assert.Equal(ACICConstants.InitCoins + Gc.EarnedCoins.Value, Sys.Coins);
             Assert.True(Sys.BundleLevels[1].Progress.completed);

@@ -160,7 +160,7 @@ namespace Tests
             Assert.DoesNotContain("Details/CantAngry", shown);
             Type("tap Level4", "wait 0.5");
             shown = Shown();
-            Assert.Contains("Details/Title: text \"Serve 5 ice creams\"", shown);
+            Assert.Contains("Details/Title: text \"Serve 6 ice creams\"", shown);
             Assert.Contains("Details/SubTitle: text \"Don't let a customer\\n get angry.\"", shown);
             Assert.Contains("Details/CantAngry", shown);
             Assert.False(Sys.OriginLevels[0].HasTimeLimit);

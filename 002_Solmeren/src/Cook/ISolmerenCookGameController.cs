@@ -23,6 +23,8 @@ namespace Solmeren.Cook
 
         WObservable<bool> IsPaused { get; }
 
+        WObservable<bool> IsGameStarted { get; }
+
         void SetNextLevel();
 
         void Restart();

@@ -532,7 +532,7 @@ namespace Solmeren.Cook {
                         return;
                     }
                     
-                    if (_customerSpawner != null && CurLevel.orderSpawn > 0)
+                    if (_customerSpawner != null && CurLevel.orderSpawn > 0 && IsGameStarted.Value)
                         _customerSpawner.SpawnCustomer(gameModel.GetWeightedSpawnPosExcept(new[] {customer.OccupiedSpotIndex}));
                     else if (CurActiveCustomers.Count == 0)
                         StartCoroutine(new WWait(1.3f, () => {

@@ -162,13 +162,13 @@ namespace Solmeren.Cook {
         }
 
         /// <summary>
-        /// Patience drains at the customer's speed while it is served and the level is not paused;
+        /// Patience drains at the customer's speed while it is served and the level runs unpaused;
         /// at zero it gets angry.
         /// </summary>
         protected override void Update()
         {
             base.Update();
-            if (!IsBeingServed || _patience <= 0f || _gc.IsPaused.Value) return;
+            if (!IsBeingServed || _patience <= 0f || _gc.IsPaused.Value || !_gc.IsGameStarted.Value) return;
             _patience -= _patienceSpeed * Time.deltaTime;
             if (_patience > 0f) return;
             SetAngry();

@@ -85,7 +85,9 @@ namespace Solmeren.Cook
 
 		public void OnPointerClick (PointerEventData ed)
 		{
-			_gc.OnTrashIceCream ();
+			// With nothing started on the station there is nothing to throw away.
+			if (_gc.iceCream.HasCone || _gc.iceCream.HasCream || _gc.iceCream.HasTopping)
+				_gc.OnTrashIceCream ();
 		}
 
 		void Update ()
