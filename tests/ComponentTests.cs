@@ -222,6 +222,17 @@ namespace Tests
         }
 
         [Fact]
+        public void FitToCameraFitsASpriteAlreadyScaled()
+        {
+            var go = new GameObject("Backdrop2");
+            go.transform.localScale = new Vector3(3f, 3f, 1f);
+            go.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Backdrop");
+            go.AddComponent<SolmerenSRFitToCamera>().renderCamera = Camera.main;
+            Type("wait 0.1");
+            Assert.Equal(10.8f, go.transform.localScale.x, 3);
+        }
+
+        [Fact]
         public void MaterialTogglerSwitchesBetweenItsTwo()
         {
             var said = Type("tap BtnMaterial", "tap BtnMaterial");
@@ -245,6 +256,18 @@ namespace Tests
             Type("tap BtnCacheRetain");
             Assert.Single(Host.Objects, g => g.name == "Coin(Clone)");
             Assert.Contains("Coins/Coin1", Shown());
+        }
+
+        [Fact]
+        public void CacheReserveAddsAnIdleItemAndLeavesTheOneInUse()
+        {
+            var cache = new SolmerenCacheGO<Transform>(new GameObject("Token").transform, At("Coins"));
+            cache.Retain();
+            var inUse = cache.ActiveItems[0];
+            cache.Reserve();
+            cache.Retain();
+            Assert.Equal(2, cache.ActiveItems.Distinct().Count());
+            Assert.Contains(inUse, cache.ActiveItems);
         }
 
         [Fact]

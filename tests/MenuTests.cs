@@ -20,6 +20,29 @@ namespace Tests
         }
 
         [Fact]
+        public void MoreGamesTurnsToTheNextGameWithItsDescriptionShown()
+        {
+            Open("menu");
+            Type("wait 8");
+            Assert.Contains("Menu/MoreGames/Desc: text \"GAME2\"\n", Shown().Replace("\r", ""));
+        }
+
+        [Fact]
+        public void MoreGamesHiddenAgainCallsBackAgain()
+        {
+            Open("menu");
+            Type("wait 1");
+            var more = Play.Commands.Find("MoreGames").GetComponent<Solmeren.SolmerenIconMoreGames>();
+            var hidden = 0;
+            more.Show(false, () => hidden++);
+            Type("wait 3");
+            more.Show(true);
+            more.Show(false, () => hidden++);
+            Type("wait 3");
+            Assert.Equal(2, hidden);
+        }
+
+        [Fact]
         public void TabsSwitchTheContentAndMarkTheTab()
         {
             Open("menu");

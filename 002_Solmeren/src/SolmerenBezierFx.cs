@@ -65,7 +65,7 @@ namespace Solmeren
                 ).Duration(_options.Duration).OnEnd(
                 () =>
                 {
-                    prefabFx.transform.localPosition = Vector3.zero;
+                    _fx.transform.localPosition = Vector3.zero;
                     _fx.Stop();
                     onDone?.Invoke();
                 }

@@ -33,12 +33,18 @@ namespace Solmeren
         /// <param name="eachItem">while reserve/create</param>
         public void Reserve(int count = 1, Action<TComponent> eachItem = null)
         {
-            0.Until(count, _ => Release(eachItem));
+            0.Until(count, _ =>
+            {
+                var item = _parent.NewGO(_prefab);
+                OnCreate?.Invoke(item);
+                eachItem?.Invoke(item);
+                _poolItems.Enqueue(item);
+            });
         }
 
         /// <summary>
         /// Moves the oldest active item (index 0) into the pool; with no active items a new one is
-        /// created instead, so Reserve can prefill the pool.
+        /// created instead.
         /// </summary>
         public void Release(Action<TComponent> theItem = null)
         {

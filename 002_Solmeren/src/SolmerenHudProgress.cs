@@ -136,13 +136,13 @@ namespace Solmeren
                 var btn = Instantiate(prefabTemplate, prefabTemplate.transform.parent);
 
                 btn.InitProgress(m);
-                // The effect plays on every change of IsComplete, including a change from complete
+                // The effect plays only when IsComplete turns true, not on a change from complete
                 // back to incomplete.
                 btn.IsComplete.OnValueChange = a => {
                     IsDone.Value = AllDone;
                     if (a) OnItemComplete?.Invoke(btn.Model);
 
-                    btn.particleDone.PlayVFX();
+                    if (a) btn.particleDone.PlayVFX();
                 };
 
                 btn.gameObject.SetActive(true);

@@ -75,6 +75,7 @@ namespace Solmeren {
 			};
 			_bezier.onFinish = () => {
 				_rt.gameObject.SetActive(false);
+				_bezier = null;
 				onDone?.Invoke();
 			};
 			_bezier.Start();
@@ -140,6 +141,7 @@ namespace Solmeren {
 			}))
 			.Play(progress => { cg.alpha = progress; }, delegate {
 				cg.alpha = 1;
+				gg.alpha = 1;
 				txtDesc.alpha = 1;
 			});
 		}

@@ -42,6 +42,10 @@ namespace Solmeren {
 		public void UpdateSystem(float dt) {
 		}
 
+		void OnDestroy() {
+			_systemUsedMemoryRec.Dispose();
+		}
+
 		void LateUpdate() {
 			if (!isEnabled)
 				return;

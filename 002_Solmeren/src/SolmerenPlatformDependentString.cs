@@ -19,7 +19,7 @@ namespace Solmeren {
         }
 
         /// <summary>
-        /// Every platform except iOS gets the google text, so the web field is never returned.
+        /// iOS gets the ios text, a web build the web text, every other platform the google text.
         /// </summary>
         public string Get() {
             string v;
@@ -33,7 +33,7 @@ namespace Solmeren {
                     v = google;
                 }
             } else {
-                v = google;
+                v = _platformChecker.IsWeb ? web : google;
             }
 
             return v;

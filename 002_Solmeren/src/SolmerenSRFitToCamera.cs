@@ -18,7 +18,7 @@ namespace Solmeren
             var cameraWorldWidth = renderCamera.pixelWidth / 100f;
             // Uniform scale fits sprite width to that, e.g. 10.8 / 5.4 = 2; height follows the
             // aspect.
-            var spriteScale = cameraWorldWidth / _renderer.bounds.size.x;
+            var spriteScale = cameraWorldWidth / _renderer.sprite.bounds.size.x;
             Debug.Log($"spriteScale = {spriteScale}");
             _renderer.gameObject.transform.localScale = new Vector3(spriteScale, spriteScale, 1);
         }

@@ -18,5 +18,8 @@ namespace Unity.Profiling
 
         /// <summary>Bytes: the process working set for "System ..." counters, the managed heap otherwise.</summary>
         public long LastValue => _statName != null && _statName.StartsWith("System") ? Environment.WorkingSet : GC.GetTotalMemory(false);
+
+        /// <summary>Releases the recorder; the stand-in holds nothing native.</summary>
+        public void Dispose() { }
     }
 }
