@@ -91,6 +91,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ConfirmShownAgainWithoutInitHidesItselfInTimeAgain()
+        {
+            Type("tap BtnConfirm", "wait 0.5");
+            var pop = Play.Commands.Find("PopConfirm").GetComponent<SolmerenUIPopConfirm>();
+            Type("wait 3");
+            Assert.DoesNotContain("PopConfirm", Shown());
+            pop.Show(true);
+            Type("wait 2");
+            Assert.Contains("PopConfirm", Shown());
+            Type("wait 2");
+            Assert.DoesNotContain("PopConfirm", Shown());
+        }
+
+        [Fact]
         public void CarouselTapsTheCentreCardAndALongDragMovesOneCardAndWrapsAround()
         {
             Type("wait 1");
@@ -106,6 +120,20 @@ namespace Tests
         }
 
         [Fact]
+        public void CarouselItemEasesToANegativeTargetWhileASnapRuns()
+        {
+            Type("wait 1");
+            var card = Enumerable.Range(1, 4).Select(i => Play.Commands.Find("Card" + i)).First(g => g != null).GetComponent<SolmerenHudCarouselItemBase>();
+            Type("drag Carousel -50 0");
+            Assert.True(card.IsSnapping);
+            card.SnapTo(-100f, 0.3f);
+            Type("wait 0.1");
+            Assert.True(card.transform.position.x > -100f);
+            Type("wait 0.5");
+            Assert.Equal(-100f, card.transform.position.x, 1);
+        }
+
+        [Fact]
         public void ScrollGroupFocusesTheItemPressed() =>
             Assert.Contains("scroll group: scroll3 focused", Type("tap Scroll3"));
 
@@ -115,6 +143,10 @@ namespace Tests
             Assert.Contains("swiped Vertical 1, items at (8, -1) (-8, -1) (-25, -1) (-42, -1)", Type("drag ScrollGroup 0 200", "wait 1"));
             Assert.Contains("items at (8, 0) (-8, 0) (-25, 0) (-42, 0)", Type("drag ScrollGroup 0 200", "wait 1"));
         }
+
+        [Fact]
+        public void ScrollGroupDragDownEasesItsRowToTheRowBelowThenWrapsItOnTop() =>
+            Assert.Contains("swiped Vertical -1, items at (8, 1) (-8, 1) (-25, 1) (-42, 1)", Type("drag ScrollGroup 0 -200", "wait 1"));
 
         [Fact]
         public void ProgressFillsItsBadgeAndReportsItCompleteWhenFull()
@@ -146,6 +178,13 @@ namespace Tests
             var said = Type("tap BtnBuyAll");
             Assert.Contains("buy all: tapped", said);
             Assert.Contains("[audio] play UiConfirm", said);
+        }
+
+        [Fact]
+        public void BuyAllPressedOnThePanelOutsideItsButtonDoesNotCallBack()
+        {
+            At("BtnBuyAll").localPosition = new Vector3(300f, 0f, 0f);
+            Assert.DoesNotContain("buy all: tapped", Type("tap BuyAll"));
         }
 
         [Fact]

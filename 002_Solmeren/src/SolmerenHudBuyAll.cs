@@ -77,8 +77,13 @@ namespace Solmeren
 
         public void OnPointerUp(PointerEventData ed)
         {
-            // Pointer up fires the callback even when the press started outside btn, because no
-            // hit test is done here.
+            // Pointer up fires the callback only when the press started inside btn, by the same hit
+            // test as the press.
+            if (!RectTransformUtility.RectangleContainsScreenPoint(btn, ed.pressPosition, _camera))
+            {
+                return;
+            }
+
             _onTap?.Invoke();
         }
 #endregion

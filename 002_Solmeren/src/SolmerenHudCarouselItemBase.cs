@@ -81,9 +81,9 @@ namespace Solmeren
 
 		public virtual void SnapTo(float x, float duration)
 		{
-			// A negative target moves the item at once and leaves any running snap going, so a
+			// A negative duration moves the item at once and leaves any running snap going, so a
 			// later update can move it back.
-			if (x < 0)
+			if (duration < 0)
 			{
 				Vector3 p = transform.position;
 				p.x = x;

@@ -44,8 +44,8 @@ namespace Solmeren {
 					item.RectTransform.GetOrAddComponent<Rigidbody2D>().velocity = new Vector2(0, item.RectTransform.localPosition.y - 5);
 					// Only items inside the band between -spacing and the sticky target are eased
 					// toward the target.
-					if (item.RectTransform.localPosition.y <= -spacing + stickyOffset.y &&
-						item.RectTransform.localPosition.y > -spacing) {
+					if (item.RectTransform.localPosition.y <= Mathf.Max(-spacing, -spacing + stickyOffset.y) &&
+						item.RectTransform.localPosition.y > Mathf.Min(-spacing, -spacing + stickyOffset.y)) {
 						var p0 = new Vector2(0, item.RectTransform.localPosition.y);
 						item.RectTransform.localPosition = Vector2.Lerp(p0, new Vector2(0, -spacing + stickyOffset.y), t);
 					}

@@ -50,11 +50,15 @@ namespace Solmeren
         private Vector2 _posInit;
         private ISceneAudioController _sfx;
         private WLocaleSystem _locale;
+        // the time left of the current showing
+        private float _timeLeft;
 
         public void Show(bool flag, Action onDone = null)
         {
             // Activated first so the slide tween can run even when hiding an already hidden popup.
             gameObject.SetActive(true);
+            // Each showing counts down the full durationShow again.
+            if (flag) _timeLeft = durationShow;
             _sfx = ISceneAudioController.FindAudioController();
             _locale = WServices.Get<WLocaleSystem>();
             // The resting position is captured only on the first Show, so it is the layout
@@ -143,8 +147,8 @@ namespace Solmeren
         /// <param name="sceneStarter"></param>
         public void Init(ISceneStarter sceneStarter)
         {
-            // durationShow counts down in UpdatePopUp and is only refilled here, so call Init
-            // again before each showing to restore the full time.
+            // durationShow is the time of each showing; Show starts its countdown, which UpdatePopUp
+            // runs.
             durationShow = sceneStarter.GetCurrentLevelSettings().durationPopUpConfirm;
             if (sceneStarter.GetCurrentLevelSettings().isCustomPopUpConfirm)
             {
@@ -163,10 +167,10 @@ namespace Solmeren
             {
                 // The countdown only advances while the popup is active, so hidden time is not
                 // counted.
-                durationShow -= dt;
+                _timeLeft -= dt;
 
                 // Show(false) is called once, on the frame the time runs out.
-                if (durationShow <= 0f && durationShow + dt > 0f)
+                if (_timeLeft <= 0f && _timeLeft + dt > 0f)
                 {
                     Show(false);
                 }
