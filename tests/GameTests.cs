@@ -106,6 +106,10 @@ namespace Tests
             var shown = Shown();
             Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.2", shown);
             Assert.Contains("Hud/EarnedCoins/Text: text \"" + Gc.hudEarnedCoins.iceCreamCost + "\"", shown);
+            // A caller's follow-up after serving runs.
+            var followedUp = false;
+            served.OnServed(() => followedUp = true);
+            Assert.True(followedUp);
         }
 
         [Fact]
@@ -120,6 +124,10 @@ namespace Tests
             Assert.True(Gc.iceCream.HasCone);
             Type("tap IceCream", "wait 0.1", "tap IceCream", "wait 0.5");
             Assert.False(Gc.iceCream.HasCone);
+            // With no topping prefab assigned the double tap clears the scoops as well.
+            Gc.iceCream.prefabTopping = null;
+            Type("tap Cone", "wait 0.3", "tap " + wrong, "wait 0.5", "tap IceCream", "wait 0.1", "tap IceCream", "wait 0.5");
+            Assert.False(Gc.iceCream.HasCream);
         }
 
         [Fact]
@@ -172,8 +180,11 @@ namespace Tests
             Type("tap Cupcake1", "wait 1");
             Assert.Equal(0, Gc.EarnedCoins.Value);
             Assert.Contains("[audio] play BAKE", Type("tap Oven", "wait 2.5"));
+            // Baking, the oven shows closed; baked, it shows open.
+            Assert.Contains("Kitchen/Oven/Close: sprite close", Shown());
             Assert.Contains("[audio] play DING", Type("wait 1"));
             Assert.Contains("Tray/Cupcake1/Sprite: sprite oven_0001", Shown());
+            Assert.Contains("Kitchen/Oven/Open: sprite open", Shown());
             Type("tap Cupcake1", "wait 3");
             Assert.Equal(Gc.hudEarnedCoins.ccCost, Gc.EarnedCoins.Value);
             Assert.Contains("Hud/Serve/Fill: sprite Fill, fill 0.25", Shown());

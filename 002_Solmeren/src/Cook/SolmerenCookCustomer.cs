@@ -18,6 +18,7 @@ namespace Solmeren.Cook
 		{
 			this.TalkByTag("Satisfied");
 			this.SetGrateful();
+			onDone?.Invoke();
 		}
 
 		public abstract bool IsOrdering { get; }

@@ -156,9 +156,9 @@ namespace Solmeren.Cook
 
             Action<int> spawn = i =>
             {
-                // Reuses pooled customers while index i is below the pool size, and instantiates
+                // Reuses pooled customers while the pool holds any, and instantiates
                 // new ones otherwise.
-                var customer = i < _pool.Count ? _pool.Dequeue() : UnityEngine.Object.Instantiate(_initOptions.PrefabCustomer, _initOptions.ParentCustomer);
+                var customer = _pool.Count > 0 ? _pool.Dequeue() : UnityEngine.Object.Instantiate(_initOptions.PrefabCustomer, _initOptions.ParentCustomer);
 
                 // Index 5 - i*2.5 floors to 5, 2, 0, -3 for i = 0..3. Each key must already exist
                 // in _mapPositions with a free x, or the lookup or RemoveAt throws.

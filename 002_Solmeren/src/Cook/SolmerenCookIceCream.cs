@@ -70,9 +70,9 @@ namespace Solmeren.Cook
         {
             srCone.sprite = null;
 
-            // Scoops are destroyed only when a topping prefab is assigned; otherwise they stay in
+            // Scoops are destroyed and taken out of
             // the pool's item list.
-            if (prefabTopping != null)
+            if (prefabIce != null)
             {
                 _cacheCream.ActiveItems.ForEach(x => x.Destroy());
                 _cacheCream.ActiveItems.Clear();

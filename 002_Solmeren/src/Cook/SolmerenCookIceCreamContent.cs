@@ -32,6 +32,9 @@ namespace Solmeren.Cook
             }
 
             // The path points are children of this object, so they move with it.
+            // The last move's points go first, so a move leaves only its own four behind.
+            foreach (var p in new[] { _mover.StartPointTransform, _mover.EndPointTransform, _mover.P1PointTransform, _mover.P2PointTransform })
+                if (p != null && p.parent == transform) Destroy(p.gameObject);
             _mover.StartPointTransform = new GameObject("s").transform;
             _mover.StartPointTransform.SetParent(transform);
             _mover.StartPointTransform.transform.position = from;

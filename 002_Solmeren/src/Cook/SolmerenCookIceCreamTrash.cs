@@ -40,7 +40,7 @@ namespace Solmeren.Cook
 
 		public virtual void Init (SolmerenCookIceCreamController gc)
 		{
-			_initX = transform.position.x;
+			_initX = transform.localPosition.x;
 			_initScale = transform.localScale.x;
 			_gc = gc;
 			Show (() => Pulse (null));

@@ -25,9 +25,9 @@ namespace Solmeren.Cook
 		public void OnPointerClick (PointerEventData ed)
 		{
 			var model = Model;
-			// Derives the timer fill from the sine of the progress ratio. The divisor is floored
+			// Derives the timer fill from the progress ratio. The divisor is floored
 			// at 0.001 so a zero cookTime cannot divide by zero.
-			var level = Mathf.Abs (Mathf.Sin (model.currentCookTime /
+			var level = Mathf.Abs ((model.currentCookTime /
 				Mathf.Max (model.cookTime, 0.001f)));
 			level = Mathf.Clamp01 (level);
 			timer.Show (level, 1f);
@@ -44,7 +44,7 @@ namespace Solmeren.Cook
 			IsOpen.Subscribe (v => {
 				// A closed oven collapses to zero width on x.
 				transform.localScale = new Vector3 (v ? 1f : 0f, 1, 1);
-				srClose.enabled = IsOpen.Value;
+				srClose.enabled = !IsOpen.Value;
 				srOpen.enabled = !srClose.enabled;
 				// Opening again means the bake is over.
 				if (IsOpen.Value && !Model.baked) {
