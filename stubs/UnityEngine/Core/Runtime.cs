@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             get
             {
-                var p = _persistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), productName);
+                var p = _persistentDataPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), productName);
                 Directory.CreateDirectory(p);
                 return p;
             }
