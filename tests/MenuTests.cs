@@ -1,5 +1,6 @@
 using Evdenex.Core;
 using Solmeren.Cook.IceCream;
+using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -28,6 +29,8 @@ namespace Tests
             Assert.Contains("TabIngreds/Selected: sprite Selected\n", shown.Replace("\r", ""));
             Assert.Contains("TabLevels/Selected: sprite Selected alpha 0", shown);
             Assert.Contains("Ingreds/Items/IngredItem1/Title: text \"c0025 Lv.1\"", shown);
+            // A 100-pixel icon is scaled down to fit the row's 75.
+            Assert.Equal(0.75f, Object.FindObjectOfType<ATWMenuPopInfoItem>().imgIcon.transform.localScale.x, 3);
         }
 
         [Fact]
@@ -40,6 +43,8 @@ namespace Tests
             var shown = Shown();
             Assert.Contains("Details/Level: text \"1\"", shown);
             Assert.Contains("Details/Serve: sprite IceCream", shown);
+            // A 100-pixel serve icon is scaled down to fit its 70.
+            Assert.Equal(0.7f, Object.FindObjectOfType<ATWMenuPopInfoLevelDetails>().imgIcServe.transform.localScale.x, 3);
         }
 
         [Fact]
@@ -60,6 +65,19 @@ namespace Tests
             Type("wait 1", "tap BtnPlay", "wait 0.5", "tap TabIngreds", "wait 0.5", "tap BtnUpgrade", "wait 0.5");
             Assert.Equal(ACICConstants.InitCoins - 100, Sys.Coins);
             Assert.Contains("Lv.2", Shown());
+        }
+
+        [Fact]
+        public void ListsBuiltAgainUpgradeTheShownItemOnce()
+        {
+            Open("menu");
+            Type("wait 1", "tap BtnPlay", "wait 0.5");
+            var pop = Object.FindObjectOfType<ATWMenuPopInfo>();
+            pop.contents.ForEach(x => x.Init(pop));
+            Type("wait 0.5", "tap TabIngreds", "wait 0.5", "tap BtnUpgrade", "wait 0.5");
+            Assert.Equal(ACICConstants.InitCoins - 100, Sys.Coins);
+            Type("tap TabKitchenware", "wait 0.5", "tap BtnUpgradeKitchenware", "wait 0.5");
+            Assert.Contains("Kitchenware/Items/KitchenwareItem1/Title: text \"ConeId Lv.2\"", Shown());
         }
 
         [Fact]
@@ -98,6 +116,16 @@ namespace Tests
             Assert.False(Sys.IsSfxOn.Value);
             Assert.False(Sys.IsBgmOn.Value);
             Assert.Contains("Bgm: plays bgmMenu volume 0", Shown());
+        }
+
+        [Fact]
+        public void ClosingTheSettingsSlidesThePanelAwayBeforeHidingIt()
+        {
+            Open("menu");
+            Type("wait 2", "tap BtnSettings", "wait 0.5", "tap BtnCloseSettings", "wait 0.05");
+            Assert.Contains("Menu/Settings/Panel", Shown());
+            Type("wait 0.5");
+            Assert.DoesNotContain("Menu/Settings/Panel", Shown());
         }
     }
 }

@@ -105,7 +105,7 @@ namespace Solmeren.Cook.IceCream
 			}, 0f, 1f, .25f)
 			.setOnComplete(() => {
 				Done();
-			}).setOnCompleteOnStart(true)
+			}).setOnCompleteOnStart(false)
 			.setEase(LeanTweenType.easeOutExpo);
 		}
 

@@ -32,7 +32,8 @@ namespace Solmeren.Cook.IceCream {
       set {
         _sfxVolume = value;
         // This changes the source volume right away, with no fade.
-        sfxAudioSource.volume = value;
+        // With effects toggled off the source stays silent until the toggle is back on.
+        sfxAudioSource.volume = _settings?.SettingsData.sfxOn == false ? 0f : value;
       }
     }
 

@@ -57,6 +57,7 @@ namespace Solmeren.Cook.IceCream
             // skip indices as the hierarchy shifts.
             for (var i = parentItem.childCount - 1; i >= 0; i--)
                 Destroy(parentItem.GetChild(i).gameObject);
+            _items.Clear();
 
             var models = MenuController.Sys.ProgressModel.ingredients;
             var spawnModels = new List<ACIceCreamItemProgressModel>();

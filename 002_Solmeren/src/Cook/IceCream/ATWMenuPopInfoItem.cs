@@ -58,9 +58,9 @@ namespace Solmeren.Cook.IceCream
             var iconSizeDelta = imgIcon.sprite.bounds.size * 100;
 
             _maxIconSize = (iconSizeDelta.x > iconSizeDelta.y) ? iconSizeDelta.x : iconSizeDelta.y;
-            // Sizes of 100 or more are divided by 100, so a 7500 extent becomes 75 and then
+            // Sizes of 7500 or more are divided by 100, so a 7500 extent becomes 75 and then
             // triggers the 75 cap.
-            if (_maxIconSize >= 100f)
+            if (_maxIconSize >= 7500f)
             {
                 _maxIconSize = _maxIconSize / 100f;
             }

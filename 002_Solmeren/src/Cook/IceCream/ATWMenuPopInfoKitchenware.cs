@@ -62,6 +62,7 @@ namespace Solmeren.Cook.IceCream
             base.Init(controller);
             for (var i = parentItem.childCount - 1; i >= 0; i--)
                 Destroy(parentItem.GetChild(i).gameObject);
+            _items.Clear();
 
             var models = MenuController.Sys.ProgressModel.kitchenware;
             // Copied so spawning does not depend on the returned collection; unlike ingredients,

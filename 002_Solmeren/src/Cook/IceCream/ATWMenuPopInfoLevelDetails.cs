@@ -78,7 +78,7 @@ namespace Solmeren.Cook.IceCream
             // Same size normalisation as the item icons, but capped at 70 instead of 75.
             var iconSizeDelta2 = imgIcServe.sprite.bounds.size * 100;
             var num = (iconSizeDelta2.x > iconSizeDelta2.y) ? iconSizeDelta2.x : iconSizeDelta2.y;
-            if (num >= 100f)
+            if (num >= 7000f)
             {
                 num /= 100f;
             }
@@ -140,7 +140,7 @@ namespace Solmeren.Cook.IceCream
             // Scales the play button from its current size up to 1.2.
             void LerpCB(float t)
             {
-                btnPlayTransform.localScale = Vector2.Lerp(startScale, targetScale, t);
+                btnPlayTransform.localScale = Vector3.Lerp(startScale, targetScale, t);
             }
 
             void EndLerpCb()
