@@ -87,6 +87,16 @@ namespace Play
             });
             tick += pop.UpdatePopUp;
 
+            // Notice box: a yes/no question that slides in and fades; its buttons answer it.
+            var nb = Ui("Notif", ui);
+            var nbox = Ui("NotifBox", nb);
+            var notif = Add<Solmeren.Cook.SolmerenCookNotif>(nb, ("cg", Add<CanvasGroup>(nb)), ("box", (RectTransform)nbox.transform),
+                ("txt", Txt("NotifText", nbox, "")), ("sfxShow", "sfxShow"), ("sfxYes", "sfxYes"), ("sfxNo", "sfxNo"), ("sfxOk", "sfxOk"));
+            Set(notif, ("btnYes", Btn("NotifYes", nbox, notif.Yes, false).GetComponent<Button>()),
+                ("btnNo", Btn("NotifNo", nbox, notif.No, false).GetComponent<Button>()), ("btnOk", Btn("NotifOk", nbox, notif.Ok, false).GetComponent<Button>()));
+            notif.cg.alpha = 0f;
+            Btn("BtnNotif", ui, () => notif.ShowYesNo("Start again?", () => Debug.Log("notif: yes"), () => Debug.Log("notif: no")));
+
             // Carousel of cards, scroll group, progress badges.
             var car = Ui("Carousel", ui);
             car.transform.position = new Vector3(Screen.width * 0.5f, 0f, 0f); // the centre its cards are laid out around

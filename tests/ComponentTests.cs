@@ -91,6 +91,15 @@ namespace Tests
         }
 
         [Fact]
+        public void NotifYesRunsItsActionOnceAndItsButtonsGoWithTheBox()
+        {
+            var said = Type("tap BtnNotif", "wait 0.5", "tap NotifYes", "wait 0.5");
+            Assert.Contains("notif: yes", said);
+            Assert.Contains("[audio] play sfxYes", said);
+            Assert.Contains("no active object 'NotifYes'", Type("tap NotifYes", "wait 0.5"));
+        }
+
+        [Fact]
         public void CarouselTapsTheCentreCardAndALongDragMovesOneCardAndWrapsAround()
         {
             Type("wait 1");

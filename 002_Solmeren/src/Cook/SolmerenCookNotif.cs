@@ -148,10 +148,13 @@ namespace Solmeren.Cook
                 {
                     // The box rises back by up to 500 units as t advances, measured from the y
                     // captured in the last Show.
-                    box.anchoredPosition = new Vector2(0, _initY + 500 * (1 - t));
+                    box.anchoredPosition = new Vector2(0, _initY + 500 * t);
                 })
                 .OnEnd(() =>
                 {
+                    // Hidden, the box goes back to the base y for the next Show.
+                    box.anchoredPosition = new Vector2(0, _initY);
+                    HideAllButtons();
                     onDone?.Invoke();
                 })
                 .Start(this);
