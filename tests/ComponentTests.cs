@@ -260,6 +260,7 @@ namespace Tests
         public void CharacterWaitsItsDelayThenWalksThereAndIdles()
         {
             var animator = Play.Commands.Find("Character").GetComponent<Animator>();
+            Assert.NotNull(Play.Commands.Find("Character").GetComponent<SolmerenCharacter>().IsMoving);
             Type("tap BtnWalk", "wait 0.4");
             Assert.Equal(0f, At("Character").localPosition.x);
             Assert.True(animator.parameters["Walk"]);

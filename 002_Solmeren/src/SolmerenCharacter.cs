@@ -189,6 +189,7 @@ namespace Solmeren {
         /// </summary>
         public void InitCharacter() {
             _isMoving = new WObservable<bool>(null, false);
+            IsMoving = _isMoving;
 
             if (animator == null) {
                 animator = gameObject.GetComponent<Animator>();
