@@ -78,8 +78,12 @@ namespace Solmeren.CharacterBuilding
             _imgBar = GetComponent<Image>();
             // The bar gets its own copy of the material so that setting its colour does not change
             // other images that share the original material.
-            _imgMat = Instantiate(_imgBar.material);
+            if (_imgMat == null) _imgMat = Instantiate(_imgBar.material);
             _imgBar.material = _imgMat;
+        }
+        void OnDestroy()
+        {
+            Destroy(_imgMat);
         }
         void OnPointerChange(Vector2 screenPos) 
         {

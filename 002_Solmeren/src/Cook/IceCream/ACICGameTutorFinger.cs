@@ -50,6 +50,8 @@ namespace Solmeren.Cook.IceCream {
             _animData.callbackStepUpdate = (vi) => {
                 if (vi == 1) {
                     srFinger.sprite = sprTap[_animController.AnimationDataIndex];
+                    // PulseContinue is subscribed once, though DoubleTap may have subscribed it already.
+                    if (_delay != null) _delay.OnPassTimerDone -= PulseContinue;
                     if (_delay != null)
                         _delay.OnPassTimerDone += PulseContinue;
                 }
