@@ -105,6 +105,15 @@ namespace Tests
         }
 
         [Fact]
+        public void NotifYesRunsItsActionOnceAndItsButtonsGoWithTheBox()
+        {
+            var said = Type("tap BtnNotif", "wait 0.5", "tap NotifYes", "wait 0.5");
+            Assert.Contains("notif: yes", said);
+            Assert.Contains("[audio] play sfxYes", said);
+            Assert.Contains("no active object 'NotifYes'", Type("tap NotifYes", "wait 0.5"));
+        }
+
+        [Fact]
         public void CarouselTapsTheCentreCardAndALongDragMovesOneCardAndWrapsAround()
         {
             Type("wait 1");
@@ -313,6 +322,7 @@ namespace Tests
         public void CharacterWaitsItsDelayThenWalksThereAndIdles()
         {
             var animator = Play.Commands.Find("Character").GetComponent<Animator>();
+            Assert.NotNull(Play.Commands.Find("Character").GetComponent<SolmerenCharacter>().IsMoving);
             Type("tap BtnWalk", "wait 0.4");
             Assert.Equal(0f, At("Character").localPosition.x);
             Assert.True(animator.parameters["Walk"]);
