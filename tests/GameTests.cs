@@ -98,8 +98,13 @@ namespace Tests
             Level(1, 4f);
             var served = Gc.customer;
             var order = served.Order;
+            var made = 0;
+            var onMade = served.OnOrderMade;
+            served.OnOrderMade = () => { made++; onMade(); };
             Make();
             Type("tap IceCream", "wait 3");
+            // The new order is made once, for the customer served.
+            Assert.Equal(1, made);
             Assert.Equal(Gc.hudEarnedCoins.iceCreamCost, Gc.EarnedCoins.Value);
             Assert.Same(served, Gc.customer);
             Assert.NotSame(order, served.Order);
@@ -142,6 +147,9 @@ namespace Tests
         public void AMixedLevelTakesTheIceCreamOnceAndTheDrink()
         {
             Level(5, 4f);
+            // Each item of the order counts once, at its own rate.
+            var costs = Gc.hudEarnedCoins;
+            Assert.Equal(Gc.customer.Order.IceCreams.Count * costs.iceCreamCost + Gc.customer.Order.FoodBeverages.Count * costs.ccCost, Gc.CurServeValue);
             var order = Gc.customer.Order.IceCreams[0];
             Make();
             Type("tap IceCream", "wait 3");

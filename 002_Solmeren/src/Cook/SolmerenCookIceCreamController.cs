@@ -146,8 +146,8 @@ namespace Solmeren.Cook {
 
         /// <summary>
         /// Computes what the pending order is worth. A positive HUD cost overrides each item's own
-        /// value. In IceCreamMilkshake mode the food and beverage items are counted twice: once at
-        /// the topping rate and once at the ccCost rate. Find must match every item by name,
+        /// value. In IceCreamMilkshake mode each food and beverage item is counted once, at the
+        /// ccCost rate. Find must match every item by name,
         /// otherwise the next line throws.
         /// </summary>
         public int CurServeValue {
@@ -164,6 +164,7 @@ namespace Solmeren.Cook {
                         ret += (coins.iceCreamCost > 0) ? coins.iceCreamCost : ic.value;
                     }
 
+                    if (CurServeType == ServeType.IceCream)
                     foreach (var i in gameModel.curFbOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
                         Find(x => x.item.name == i.GetItem().name);
@@ -548,10 +549,10 @@ namespace Solmeren.Cook {
                 };
                 customer.OnServe = HandleOrder;
                 // When the customer leaves, a new order is tried for the same customer.
-                // GenerateOrder returns null once the mission is complete, and only then does the
+                // No order is made once the mission is complete, and only then does the
                 // customer really leave. CheckGameComplete runs on both paths.
                 customer.OnLeave = () => {
-                    var newOrder = GenerateOrder();
+                    var newOrder = gameModel.IsMissionCompleted() ? null : gameModel.CreateOrder();
                     if (newOrder != null) {
                         CheckGameComplete();
                         customer.activeOrderModel = newOrder;

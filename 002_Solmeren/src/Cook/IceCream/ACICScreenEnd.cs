@@ -68,8 +68,8 @@ namespace Solmeren.Cook.IceCream
                     SetAlpha(_ending.HideTime);
                     break;
                 case ATWEndingBaseStatus.Hide:
-                    // Hide persists for several frames, and a new coroutine starts on each of
-                    // those frames.
+                    // Hide persists for several frames: one coroutine starts, and polling waits
+                    // for the ending it picks.
                     StartCoroutine(WaitForEndingTime(_ending.NextHideTime, delegate
                     {
                         // After an ending hides, the next one is picked again by the status.
@@ -77,6 +77,7 @@ namespace Solmeren.Cook.IceCream
                         _ending.pathRes = pathResource;
                         _ending.transform.SetParent(transform, false);
                     }));
+                    _ending = null;
                     break;
             }
         }
