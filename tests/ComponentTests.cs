@@ -339,6 +339,15 @@ namespace Tests
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(said, "talking: wave"));
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(said, "talking: done"));
             Assert.Contains("TalkingFace: sprite Talk_", Shown());
+
+            // A line of another tag still plays alone after a tag's sequence.
+            var talking = new SolmerenTalkingController(new Dictionary<string, List<TalkingData>>
+            {
+                ["greet"] = new List<TalkingData> { new TalkingData { id = "hello" } },
+                ["bye"] = new List<TalkingData> { new TalkingData { id = "wave" } },
+            });
+            talking.PlayRandomByTag("greet");
+            Assert.True(talking.Play("wave"));
         }
 
         [Fact]

@@ -15,6 +15,7 @@ namespace Solmeren
         Dictionary<string, List<TalkingData>> _tags;
 
         int _curIdx;
+        List<TalkingData> _sequence;
         TalkingData _curPlaying;
         PeriodicTimer _timer;
 
@@ -70,9 +71,8 @@ namespace Solmeren
             if (data == null) return Play(tag);
 
             data.Shuffle();
-            // The shared id map is replaced by the shuffled tag lines, so later Play calls see
-            // only these ids.
-            _data.Clear();
+            // The shuffled tag lines are played in turn; the id map keeps every line for Play.
+            _sequence = data;
             for (var i = 0; i < data.Count; i++)
                 _data[data[i].id] = data[i];
 
@@ -118,9 +118,8 @@ namespace Solmeren
 
         void WaitPlay()
         {
-            // ElementAt relies on dictionary enumeration order to follow insertion; past the end,
-            // null ends the sequence.
-            TryPlayNext(_curIdx < _data.Count ? _data.Values.ElementAt(_curIdx) : null, _curIdx);
+            // Past the end, null ends the sequence.
+            TryPlayNext(_curIdx < _sequence.Count ? _sequence[_curIdx] : null, _curIdx);
         }
         #endregion
     }
