@@ -57,35 +57,35 @@ namespace Solmeren.Cook
 				float? x = null;
 				float? y = null;
 				float? z = null;
-				float num = float.MaxValue;
-				float num2 = float.MinValue;
-				float num3 = float.MaxValue;
-				float num4 = float.MinValue;
+				float minX = float.MaxValue;
+				float maxX = float.MinValue;
+				float minY = float.MaxValue;
+				float maxY = float.MinValue;
 				foreach (SpriteRenderer spriteRenderer in this.srBounds)
 				{
-					if (!(spriteRenderer == null))
+					if (spriteRenderer != null)
 					{
 						Vector3 center = spriteRenderer.bounds.center;
 						Vector3 min = spriteRenderer.bounds.min;
 						Vector3 max = spriteRenderer.bounds.max;
-						if (min.x < num)
+						if (min.x < minX)
 						{
-							x = new float?(center.x);
-							num = min.x;
+							x = center.x;
+							minX = min.x;
 						}
-						if (min.y < num3)
+						if (min.y < minY)
 						{
-							y = new float?(center.y);
-							num3 = min.y;
+							y = center.y;
+							minY = min.y;
 						}
-						if (max.y > num4)
+						if (max.y > maxY)
 						{
-							z = new float?(center.z);
-							num4 = max.y;
+							z = center.z;
+							maxY = max.y;
 						}
-						if (max.x > num2)
+						if (max.x > maxX)
 						{
-							num2 = max.x;
+							maxX = max.x;
 						}
 					}
 				}
@@ -244,38 +244,36 @@ namespace Solmeren.Cook
 
 		public void MoveOutRandom(float duration, [Optional] Action onDone)
 		{
-			float num;
+			float toX;
 			// Leaves on the side opposite the spawn edge, measured against the screen midpoint.
 			if (this.SpawnPos <= (this._cam.rect.min.x + this._cam.rect.max.x) * 0.5f)
 			{
-				num = this._cam.rect.max.x;
+				toX = this._cam.rect.max.x;
 			}
 			else
 			{
-				num = this._cam.rect.min.x;
+				toX = this._cam.rect.min.x;
 			}
-			float toX = num;
 			this.MoveOut(toX, duration, onDone);
 		}
 
 		public void MoveOutContinue(float duration, [Optional] Action onDone)
 		{
-			float num;
+			float toX;
 			// Keeps walking the way it was last heading; with no recorded motion it returns to the
 			// spawn side.
 			if (this._lastDeltaMoveX < 0f)
 			{
-				num = this._cam.rect.min.x;
+				toX = this._cam.rect.min.x;
 			}
 			else if (this._lastDeltaMoveX > 0f)
 			{
-				num = this._cam.rect.max.x;
+				toX = this._cam.rect.max.x;
 			}
 			else
 			{
-				num = this.SpawnPos;
+				toX = this.SpawnPos;
 			}
-			float toX = num;
 			this.MoveOut(toX, duration, onDone);
 		}
 

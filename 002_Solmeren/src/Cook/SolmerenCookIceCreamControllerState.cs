@@ -44,7 +44,7 @@ namespace Solmeren.Cook {
         protected int lastTransitDir = 1;
         protected int CurrentLevel;
         protected WTween _tw;
-        protected WTaskQueue _PendingQueue;
+        protected WTaskQueue _pendingQueue;
         protected WTaskQueue dpItemQueue;
 
         SolmerenCookHudLevels HUDIceCreamLevels => HUD.HUDIceCreamLevels;

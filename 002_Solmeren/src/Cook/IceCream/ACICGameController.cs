@@ -113,16 +113,16 @@ namespace Solmeren.Cook.IceCream
             ButtonHome.onClick.AddListener(screenPause.ToHome);
             CurrentLevel = DataSystem.CurrentLevel;
             _sceneLoader = new WTaskQueue();
-            _PendingQueue = new WTaskQueue();
+            _pendingQueue = new WTaskQueue();
             // The intro is queued and only advances the pending queue once its show callback has
             // hidden it and started the cutscene.
-            _PendingQueue.Push(delegate {
+            _pendingQueue.Push(delegate {
                 screenIntro.Show(delegate
                 {
                     cg.blocksRaycasts = false;
                     screenIntro.SetActive(false);
                     StartCutscene();
-                    _PendingQueue.Next();
+                    _pendingQueue.Next();
                 });
             });
             dpItemQueue = new WTaskQueue();

@@ -19,7 +19,7 @@ namespace Solmeren.Cook.IceCream
             SetText(_shown = coins);
         }
 
-        public void DescreaseBy(int coins)
+        public void DecreaseBy(int coins)
         {
             SetText(_shown -= coins);
         }

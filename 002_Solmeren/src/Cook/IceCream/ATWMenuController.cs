@@ -129,7 +129,7 @@ namespace Solmeren.Cook.IceCream
             _sceneLoader = GetComponent<WTaskQueue>();
             // Shows the stored coin count first, then lowers the counter by 4.
             hudCoins.UpdateModel(Sys.Coins);
-            hudCoins.DescreaseBy(4);
+            hudCoins.DecreaseBy(4);
             Sys.OnCoinsChanged = hudCoins.UpdateModel;
             popSettings.Init(SceneStarter, renderCamera);
             title.Init();

@@ -76,15 +76,15 @@ namespace Solmeren.Cook.IceCream
             imgIcServe.SetNativeSize();
             var imgIcServeTransform = imgIcServe.transform;
             // Same size normalisation as the item icons, but capped at 70 instead of 75.
-            var iconSizeDelta2 = imgIcServe.sprite.bounds.size * 100;
-            var num = (iconSizeDelta2.x > iconSizeDelta2.y) ? iconSizeDelta2.x : iconSizeDelta2.y;
-            if (num >= 7000f)
+            var serveIconSize = imgIcServe.sprite.bounds.size * 100;
+            var iconSize = (serveIconSize.x > serveIconSize.y) ? serveIconSize.x : serveIconSize.y;
+            if (iconSize >= 7000f)
             {
-                num /= 100f;
+                iconSize /= 100f;
             }
-            if (num >= 70f)
+            if (iconSize >= 70f)
             {
-                imgIcServeTransform.localScale = new Vector3(70f / num, 70f / num, 70f / num);
+                imgIcServeTransform.localScale = new Vector3(70f / iconSize, 70f / iconSize, 70f / iconSize);
             }
 
             var ingredIds = new List<string>();
