@@ -38,11 +38,7 @@ namespace Solmeren.Cook.IceCream
             LeanTween.value(gameObject, t => _cur = from + (int)((_max - from) * t), 0f, 1f, 0.5f)
                 .setOnComplete(delegate
                 {
-                    Action onDone2 = onDone;
-                    if (onDone2 != null)
-                    {
-                        onDone2();
-                    }
+                    onDone?.Invoke();
                 });
         }
 

@@ -106,11 +106,7 @@ namespace Solmeren.Cook.IceCream
             // the background is hidden.
             Move(pos, pos + new Vector2(0f, height * -2f), pos + new Vector2(0f, height * -2f), 0.73f, 0f, delegate
             {
-                Action onDone2 = onDone;
-                if (onDone2 != null)
-                {
-                    onDone2();
-                }
+                onDone?.Invoke();
                 bg.gameObject.SetActive(false);
             });
         }
