@@ -88,14 +88,14 @@ namespace Solmeren.Cook.IceCream
         void Show(Action onDone)
         {
             var pos = panel.anchoredPosition;
-            Action onDone2 = delegate
+            Action onShown = delegate
             {
                 Delay(0.35f, onDone);
             };
             bg.gameObject.SetActive(true);
             // Comes up from one hidden offset below, overshoots upward, and settles at the
             // starting position while the background fades in.
-            Move(pos + new Vector2(0f, -HiddenOffset()), pos + new Vector2(0f, OvershootOffset()), pos, 0f, 0.73f, onDone2);
+            Move(pos + new Vector2(0f, -HiddenOffset()), pos + new Vector2(0f, OvershootOffset()), pos, 0f, 0.73f, onShown);
         }
 
         void Hide(Action onDone = null)
