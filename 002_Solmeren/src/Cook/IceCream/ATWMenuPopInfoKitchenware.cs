@@ -86,8 +86,8 @@ namespace Solmeren.Cook.IceCream
 
         private void Select(ATWMenuPopInfoItem it)
         {
-            foreach (var item1 in _items)
-                item1.IsSelected = item1 == it;
+            foreach (var item in _items)
+                item.IsSelected = item == it;
             details.Init(it.Id);
         }
 
