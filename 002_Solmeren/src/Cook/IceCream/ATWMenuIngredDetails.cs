@@ -69,13 +69,13 @@ namespace Solmeren.Cook.IceCream
         {
             _upgradeModel = upgradeModel;
             Id = model.id;
-            IACICMenuPopInfoIngred pgsItem = upgradeModel;
-            imgIcon.sprite = pgsItem.GetStepSprite(model.Level);
+            IACICMenuPopInfoIngred ingredInfo = upgradeModel;
+            imgIcon.sprite = ingredInfo.GetStepSprite(model.Level);
             NextStepModel = _controller.MenuController.Sys.GameConfig.GetIngredStep(model);
             bool upgradeable = NextStepModel != null;
             int cur =  model.Level;
             int max = _controller.MenuController.Sys.GameConfig.MaxIngredSteps(Id);
-            txtTitle.text = pgsItem.GetUpgradeName(upgradeModel);
+            txtTitle.text = ingredInfo.GetUpgradeName(upgradeModel);
             coinsGroup.SetActive(upgradeable);
             btnUpgrade.SetActive(upgradeable);
             txtMaxedOut.gameObject.SetActive(!upgradeable);
