@@ -80,7 +80,7 @@ namespace Solmeren.Cook.IceCream
             Levels = levels;
             _sfx = ISceneAudioController.FindAudioController();
             tabItems.ForEach(x => x.Init(this));
-            bool inits() => contents != null && contents.FindAll(x => x != null).Count == contents.Count;
+            bool contentsReady() => contents != null && contents.FindAll(x => x != null).Count == contents.Count;
             contents.ForEach(x => x.Init(this));
             // Waits a frame at a time until every content entry is non-null, then selects the
             // saved tab or else the default. If an entry never becomes non-null, this keeps
@@ -88,7 +88,7 @@ namespace Solmeren.Cook.IceCream
             IEnumerator en()
             {
                 yield return null;
-                if (inits())
+                if (contentsReady())
                 {
                     SelectTabItem(string.IsNullOrEmpty(_selectedTabId) ? defaultSelectedTab : _selectedTabId);
                 }
