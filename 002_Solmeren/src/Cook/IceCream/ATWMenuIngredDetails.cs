@@ -88,7 +88,7 @@ namespace Solmeren.Cook.IceCream
                 // Labels count against the cap, e.g. level 2 of 5 shows "2/5" → "3/5", and the
                 // fill is 2 / 5 = 0.4.
                 hudPrice.Set(model.Level + "/" + max, (model.Level + 1) + "/" + max);
-                hudPrice.Fill((float)cur / (float)max);
+                hudPrice.Fill((float)cur / max);
             }
             dots.Set(model);
             int balance = _controller.MenuController.Sys.Coins;
