@@ -83,7 +83,7 @@ namespace Solmeren.Cook.IceCream
         {
             // Ignored while the tween is running, so a tap mid-animation cannot queue a second
             // scene change.
-            if ((_tw != null) && _tw.IsPlaying)
+            if (_tw != null && _tw.IsPlaying)
             {
                 return;
             }
@@ -94,7 +94,7 @@ namespace Solmeren.Cook.IceCream
 
         public override void BackOut()
         {
-            if ((_tw != null) && _tw.IsPlaying)
+            if (_tw != null && _tw.IsPlaying)
             {
                 return;
             }
