@@ -168,10 +168,9 @@ namespace Solmeren.Cook.IceCream
                     transitionOut.Transit();
                 }
             });
-            ACICSystem dataSystem = DataSystem;
             // The level moves by the last direction before it is reset to 1, so a later change
             // with no direction set advances by one. Restart and back out stay on the level.
-            if (goNext) dataSystem.CurrentLevel += lastTransitDir;
+            if (goNext) DataSystem.CurrentLevel += lastTransitDir;
             lastTransitDir = 1;
         }
 
@@ -196,10 +195,9 @@ namespace Solmeren.Cook.IceCream
 
         private void StartLevel(bool flag)
         {
-            ACICSystem sys = _sys;
             // The countdown waits for the objective panel.
             hudTimer.Init();
-            txtLevel.text = sys.CurrentLevel.ToString();
+            txtLevel.text = _sys.CurrentLevel.ToString();
             RuntimeFacebook.OnLevelStart();
             RuntimeTenjin.OnLevelStart(_sys.CurrentLevel);
             gameTutorial.transform.parent.gameObject.SetActive(isTutorial);
@@ -244,9 +242,8 @@ namespace Solmeren.Cook.IceCream
             gameTutorial.Kill();
             hudTimer.Init();
             hudTimer.StartTick();
-            ACICSystem sys = _sys;
-            sys.TutorModel.isDone = true;
-            sys.SaveTutor();
+            _sys.TutorModel.isDone = true;
+            _sys.SaveTutor();
             RuntimeFacebook.OnLevelStart();
             RuntimeTenjin.OnLevelStart(_sys.CurrentLevel);
         }
