@@ -231,9 +231,9 @@ namespace Solmeren.Cook.IceCream
             int level = _sys.CurrentLevel;
             // Levels are 1-based, so level 1 reads OriginLevels[0]; a level of 0 or above Count
             // goes out of range.
-            ACIceCreamLevelModel ACIceCreamLevelModel = _sys.OriginLevels[level - 1];
+            ACIceCreamLevelModel levelModel = _sys.OriginLevels[level - 1];
             screenObjective.gameObject.SetActive(true);
-            screenObjective.Init(this, ACIceCreamLevelModel);
+            screenObjective.Init(this, levelModel);
             screenObjective.OnDone = onScreenObjectiveDone;
         }
 
