@@ -229,8 +229,7 @@ namespace Solmeren.Cook.IceCream
         {
             get
             {
-                int result = _progressModel.c;
-                return result;
+                return _progressModel.c;
             }
             set
             {
