@@ -45,8 +45,7 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public void Init(ACICGameController gc, ACIceCreamLevelModel levelModel)
         {
-            var trashX = 0f;
-            trashX = UnityEngine.Random.Range(0f, imgTrash.rectTransform.rect.width);
+            var trashX = UnityEngine.Random.Range(0f, imgTrash.rectTransform.rect.width);
             imgTrash.rectTransform.anchoredPosition = new Vector2(trashX, imgTrash.rectTransform.anchoredPosition.y);
             _gc = gc;
             ACICSystem sys = WEngine.Ins.GetManager<ACICSystem>();
