@@ -124,11 +124,11 @@ namespace Solmeren.Cook.IceCream {
     public void SetType(ServeType t) {
       if (sprIcons == null) return;
 
-      var x = sprIcons.Find(x => x.t == t);
-      if (x == null) return;
+      var icon = sprIcons.Find(x => x.t == t);
+      if (icon == null) return;
 
       if (imgIcon != null) {
-        imgIcon.sprite = x.spr;
+        imgIcon.sprite = icon.spr;
       }
     }
 
