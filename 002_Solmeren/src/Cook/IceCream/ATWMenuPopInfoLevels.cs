@@ -33,7 +33,7 @@ namespace Solmeren.Cook.IceCream
         /// Counts unlocked levels from -1, so it is the index of the last unlocked level when
         /// unlocked levels come first.
         /// </summary>
-        public int LastUnlockedLvlIdx => _controller.Levels.Aggregate(-1, (p, c) => c.IsUnlocked ? p + 1 : p);
+        public int LastUnlockedLvlIdx => _controller.Levels.Aggregate(-1, (count, level) => level.IsUnlocked ? count + 1 : count);
 
         /// <summary>
         /// The level the details show, kept when the page changes to one with no unlocked level.
@@ -65,10 +65,10 @@ namespace Solmeren.Cook.IceCream
 
             int start = idx * maxLevelPerPage;
             // A page holds exactly maxLevelPerPage levels; the last page may hold fewer.
-            _levelItems = _controller.Levels.GetRange(start, Math.Min(maxLevelPerPage, _controller.Levels.Count - start)).Select((f, i) => {
+            _levelItems = _controller.Levels.GetRange(start, Math.Min(maxLevelPerPage, _controller.Levels.Count - start)).Select((level, i) => {
                 var item = Instantiate(prefabItem, parentItem);
                 item.Init(this);
-                item.Set(f);
+                item.Set(level);
 
                 return item;
             }).ToList();
