@@ -43,7 +43,7 @@ namespace Solmeren.Cook.IceCream
         {
             SolmerenCookAnalytics.Instance.SendPopUp("LevelWin");
             // Selects the previously chosen tab again only if a content with that id still exists.
-            if (!string.IsNullOrEmpty(_selectedTabId) && contents.Find(x => x.id == _selectedTabId) is ATWMenuPopInfoContentBase cb)
+            if (!string.IsNullOrEmpty(_selectedTabId) && contents.Find(x => x.id == _selectedTabId) is ATWMenuPopInfoContentBase)
             {
                 SelectTabItem(_selectedTabId);
             }
