@@ -14,7 +14,7 @@ namespace Solmeren.Cook.IceCream {
         /// Points at the next step only when the step changes, so it can run every frame.
         /// </summary>
         public override void Handle () {
-            var c = _tutorController.GameController;
+            var gc = _tutorController.GameController;
             if (_hasComplete) { return; }
 
             // 1. a cone by tapping the cone stand
@@ -25,7 +25,7 @@ namespace Solmeren.Cook.IceCream {
 
             // 3. done: the ice cream goes to the customer
             if (_hasTapCone && _hasTapIceCream) {
-                Show (2, c.iceCream.transform.position, TID.ID_ICTUT_ICECREAM_2ND_DONE);
+                Show (2, gc.iceCream.transform.position, TID.ID_ICTUT_ICECREAM_2ND_DONE);
             }
         }
 
@@ -47,12 +47,12 @@ namespace Solmeren.Cook.IceCream {
         }
 
         private void TapIceCream () {
-            var c = _tutorController.GameController;
-            _hasTapIceCream = c.iceCream.HasCream;
+            var gc = _tutorController.GameController;
+            _hasTapIceCream = gc.iceCream.HasCream;
             if (_hasTapCone && !_hasTapIceCream && _shownStep != 1) {
                 // The box holding the first flavor of the customer's ice cream.
-                var cream = c.customer.Order.IceCreams.Find (x => !x.IsServed).CreamIds[0];
-                Show (1, c.iceBoxes.Find (b => b.Model?.name == cream).transform.position, TID.ID_ICTUT_CUSTOMER_REQUEST);
+                var cream = gc.customer.Order.IceCreams.Find (x => !x.IsServed).CreamIds[0];
+                Show (1, gc.iceBoxes.Find (b => b.Model?.name == cream).transform.position, TID.ID_ICTUT_CUSTOMER_REQUEST);
             }
         }
 
