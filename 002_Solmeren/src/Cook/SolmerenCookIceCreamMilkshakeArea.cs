@@ -42,7 +42,7 @@ namespace Solmeren.Cook
 			// topping, which throws here.
 			models.ForEach (m => {
 				m.chosenToppings.ForEach (t => {
-					m.toppings.Find (t2 => t2.name == t).isLocked = false; });
+					m.toppings.Find (topping => topping.name == t).isLocked = false; });
 			});
 			int i = 0;
 			models.ForEach (m => {
@@ -64,8 +64,8 @@ namespace Solmeren.Cook
 		/// </summary>
 		public void OnPointerClick (PointerEventData ed)
 		{
-			var v2 = _gc.RenderCamera.ScreenToWorldPoint (ed.pressPosition);
-			var m = _milkshakes.Find (a => Extensions.IntersectC2 (v2, a.PointerRadius, a.transform.position, 0.1f));
+			var pressPos = _gc.RenderCamera.ScreenToWorldPoint (ed.pressPosition);
+			var m = _milkshakes.Find (a => Extensions.IntersectC2 (pressPos, a.PointerRadius, a.transform.position, 0.1f));
 			// Taps are ignored until a maker exists.
 			if (null == m || null == _gc.milkshakeMaker) {
 				return;

@@ -50,9 +50,9 @@ namespace Solmeren.Cook
 			if (null == _pulser)
 				return;
 			// A pulser value of 1 leaves the scale at 1, and a value of 0 gives about 1.67.
-			var oo = (1f - _pulser.Value) / 1.5f;
-			var s2 = oo + 1f;
-			transform.localScale = new Vector3 (s2, s2, 1);
+			var extra = (1f - _pulser.Value) / 1.5f;
+			var scale = extra + 1f;
+			transform.localScale = new Vector3 (scale, scale, 1);
 		}
 	}
 }
