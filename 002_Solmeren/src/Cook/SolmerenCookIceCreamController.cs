@@ -168,16 +168,16 @@ namespace Solmeren.Cook {
                     foreach (var i in gameModel.curFbOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
                         Find(x => x.item.name == i.GetItem().name);
-                        var tp = levelModel.item as ACFoodBeverageModel;
-                        ret += (coins.iceCreamToppingCost > 0) ? coins.iceCreamToppingCost : tp.value;
+                        var fb = levelModel.item as ACFoodBeverageModel;
+                        ret += (coins.iceCreamToppingCost > 0) ? coins.iceCreamToppingCost : fb.value;
                     }
                 }
                 if (CurServeType == ServeType.Milkshake || CurServeType == ServeType.IceCreamMilkshake) {
                     foreach (var i in gameModel.curFbOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
                         Find(x => x.item.name == i.GetItem().name);
-                        var tp = levelModel.item as ACFoodBeverageModel;
-                        ret += (coins.ccCost > 0) ? coins.ccCost : tp.value;
+                        var fb = levelModel.item as ACFoodBeverageModel;
+                        ret += (coins.ccCost > 0) ? coins.ccCost : fb.value;
                     }
                 }
 
@@ -185,8 +185,8 @@ namespace Solmeren.Cook {
                     foreach (var i in gameModel.curFbOrder) {
                         var levelModel = gameModel.curIceCreamLevel.itemLevels.
                         Find(x => x.item.name == i.GetItem().name);
-                        var cu = levelModel.item as SolmerenCookOvenProductModel;
-                        ret += cu.value;
+                        var cupcake = levelModel.item as SolmerenCookOvenProductModel;
+                        ret += cupcake.value;
                     }
                 }
 
@@ -438,12 +438,12 @@ namespace Solmeren.Cook {
             return false;
         }
         
-        void OnMilkshakeServeComplete(SolmerenCookDrink fly) {
+        void OnMilkshakeServeComplete(SolmerenCookDrink drink) {
             if (milkshakeArea.SelectedMilkshake.Value is ACFoodBeverageModel orderTp) {
                 
                 IOrderModel orderModel = gameModel.GetFoodOrderNotComplete();
                 if (orderModel?.GetItem() == orderTp) {
-                    HandleOrder(customer, orderModel, fly.transform.position);
+                    HandleOrder(customer, orderModel, drink.transform.position);
                 }
             }
         }
@@ -730,7 +730,7 @@ namespace Solmeren.Cook {
         }
         
         void CheckOrder(SolmerenCookIceCreamCustomer customer, IOrderModel served = null) {
-            void sub() {
+            void FinishServing() {
                 hudEarnedCoins.CancelTimer();
                 OnCustomerServed?.Invoke(customer);
                 DestroyControlIceCream();
@@ -746,7 +746,7 @@ namespace Solmeren.Cook {
                     if (iceCreamOrder != null) ConfirmOrder();
                     
                     if (gameModel.IsIceCreamOrderingComplete())
-                        sub();
+                        FinishServing();
                     break;
                 }
 
@@ -757,8 +757,8 @@ namespace Solmeren.Cook {
                     // or an ice cream, each with odds of 5 in 10. It is neither confirmed nor added
                     // to the customer's order.
                     if (foodOrder == default || DataProvider.CurLevelIdx >= 5) {
-                        var orderType = UnityEngine.Random.Range(0, 10) < 5;
-                        if(Equals(orderType,true)){
+                        var isMilkshake = UnityEngine.Random.Range(0, 10) < 5;
+                        if(Equals(isMilkshake,true)){
                              foodOrder = ACFoodBeverageOrderModel.CreateMilkshake(DataProvider.CurLevelIdx);
                         }
                         else {
@@ -776,7 +776,7 @@ namespace Solmeren.Cook {
                     if (foodOrder != null) ConfirmOrder();
                     
                     if (gameModel.IsIceCreamMilkshakeOrderingComplete())
-                        sub();
+                        FinishServing();
                     break;
                 }
                 
@@ -790,7 +790,7 @@ namespace Solmeren.Cook {
                     ConfirmOrder();
 
                     if (gameModel.IsMilkshakeOrderingComplete())
-                        sub();
+                        FinishServing();
                     break;
                 }
                 
@@ -804,7 +804,7 @@ namespace Solmeren.Cook {
                     ConfirmOrder();
 
                     if (gameModel.IsCupcakeOrderingComplete())
-                        sub();
+                        FinishServing();
                     break;
                 }
             }
@@ -858,7 +858,7 @@ namespace Solmeren.Cook {
 
         
         
-        bool YesOrNo {
+        bool HasCustomer {
             get => customer != null;
         }
         
@@ -877,12 +877,12 @@ namespace Solmeren.Cook {
         /// of the time.
         /// </summary>
         List<string> GetRandomCreams() {
-            var listNum = GetRandomIdx(
+            var creamCount = GetRandomIdx(
                 new[] { 1, 2, 3 },
                 new [] { 3.0f, 5.0f, 2.0f }
                 );
 
-            switch (listNum) {
+            switch (creamCount) {
                 case 1: return (from i in CurLevel.itemLevels 
                     where i.item is ACIceCreamModel select i.item.name)
                     .OrderBy(_ => UnityEngine.Random.value).Take(1).ToList();
@@ -897,7 +897,7 @@ namespace Solmeren.Cook {
             return null;
         }
         
-        string GetRandomTopping() =>
+        string GetRandomDrink() =>
             (from i in gameModel.GetFbLvlItems() 
             where i.item is SolmerenCookDrinkModel select i.item.name).OrderBy(_ => UnityEngine.Random.value).FirstOrDefault();
         
@@ -906,28 +906,28 @@ namespace Solmeren.Cook {
             // Otherwise a new one is instantiated.
             if (_orderAnims.Count > 0 && !_orderAnims.Peek().IsPlaying)
                 return _orderAnims.Dequeue();
-            var oa = Instantiate(prefabOrderAnim, parentOrderAnim);
-            oa.Init(this);
-            return oa;
+            var anim = Instantiate(prefabOrderAnim, parentOrderAnim);
+            anim.Init(this);
+            return anim;
         }
         
-        void RetainOrderAnim(SolmerenCookIceCreamContent oa) => _orderAnims.Enqueue(oa);
+        void RetainOrderAnim(SolmerenCookIceCreamContent anim) => _orderAnims.Enqueue(anim);
         
         void InitIceBoxes() {
             // Only the first three boxes get models, chosen from fixed names, one of them drawn at
             // random. Any further boxes just get a caption. Each name must exist in the level's
             // item list.
-            various = new Text[3];
+            iceBoxLabels = new Text[3];
             for (var i = 0; i < iceBoxes.Count; ++i) {
                 switch (i)
                 {
                     case 0:
-                        various[0] = iceBoxes[0].label;
+                        iceBoxLabels[0] = iceBoxes[0].label;
                         iceBoxes[i].model = CurLevel.itemLevels.
                         Find(x => x.item.name == "c0025").item as ACIceCreamModel;
                         break;
                     case 1:
-                        various[1] = iceBoxes[1].label;
+                        iceBoxLabels[1] = iceBoxes[1].label;
                         switch(UnityEngine.Random.Range(0, 5)) {
                             case 0:
                                 iceBoxes[i].model = CurLevel.itemLevels.
@@ -952,7 +952,7 @@ namespace Solmeren.Cook {
                         }
                         break;
                     case 2:
-                        various[2] = iceBoxes[2].label;
+                        iceBoxLabels[2] = iceBoxes[2].label;
                         switch(UnityEngine.Random.Range(0, 3)) {
                             case 0:
                                 iceBoxes[i].model = CurLevel.itemLevels.
@@ -1152,9 +1152,9 @@ namespace Solmeren.Cook {
         
         void InitTimer() {
             _delayStartGame = new ObservableTimer(delayStartGame,
-                OnTimeStart => {
+                timer => {
                     // When the delay fires, its duration is set to zero before the game starts.
-                    OnTimeStart.Duration = 0.0f;
+                    timer.Duration = 0.0f;
                     StartGame();
                 });
             _delayStartGame.Interval           = 0.5f;

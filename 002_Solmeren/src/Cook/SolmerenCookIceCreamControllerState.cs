@@ -57,7 +57,7 @@ namespace Solmeren.Cook {
         SolmerenCookIceCreamGameModel gameModel;
         SolmerenCookStateController stateController = new SolmerenCookStateController();
         int iceCreamTrashedCount;
-        Text[] various;
+        Text[] iceBoxLabels;
         Dictionary<int, int> customerPosDepth = new Dictionary<int, int>();
         Dictionary<SolmerenCookIceCreamGameModel.SolmerenCookIceCreamCustomerPos, SolmerenCookIceCreamCustomer> customers =
             new Dictionary<SolmerenCookIceCreamGameModel.SolmerenCookIceCreamCustomerPos, SolmerenCookIceCreamCustomer>();
