@@ -65,7 +65,7 @@ namespace Solmeren.Cook {
             _gc = gc;
             Model = model;
 
-            var wrate = 6;
+            var perRow = 6;
             var menuTrans = parentProduct;
             var menuTransSize = menuTrans.GetComponent<RectTransform>().rect.size;
             // Half the menu width minus a 60-unit margin. For a 480-wide menu: 180, so itemW = 60.
@@ -78,14 +78,14 @@ namespace Solmeren.Cook {
                 // above, x runs from -120 to 180.
                 var x = -menuHOffset + itemW; 
 
-                x += (i % wrate) * itemW;
+                x += (i % perRow) * itemW;
                 var px = x;
                 var py = menuTransSize.y /2 + itemW/2;
                 int initSortOrder = model.autoSortOrder + i;
 
                 // Six items per row, with each further row placed one itemW higher. Item 7 goes to
                 // row 1.
-                if(i >= wrate) py += i / wrate * itemW;
+                if(i >= perRow) py += i / perRow * itemW;
 
                 var p = Instantiate(prefabProduct, parentProduct);
 
