@@ -18,8 +18,7 @@ namespace Solmeren.Cook
 		/// </summary>
 		public bool IsAvailable {
 			get {
-				var a = null != Model;
-				return a;
+				return null != Model;
 			}
 		}
 

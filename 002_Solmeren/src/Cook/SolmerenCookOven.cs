@@ -24,11 +24,10 @@ namespace Solmeren.Cook
 
 		public void OnPointerClick (PointerEventData ed)
 		{
-			var model = Model;
 			// Derives the timer fill from the progress ratio. The divisor is floored
 			// at 0.001 so a zero cookTime cannot divide by zero.
-			var level = Mathf.Abs ((model.currentCookTime /
-				Mathf.Max (model.cookTime, 0.001f)));
+			var level = Mathf.Abs ((Model.currentCookTime /
+				Mathf.Max (Model.cookTime, 0.001f)));
 			level = Mathf.Clamp01 (level);
 			timer.Show (level, 1f);
 			Bake ();

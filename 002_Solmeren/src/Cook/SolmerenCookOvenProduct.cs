@@ -16,11 +16,10 @@ namespace Solmeren.Cook
 		public SolmerenCookOvenProductModel Model { get; private set; }
 		public void Show ()
 		{
-			var model = Model;
 			// Food ids must contain a '-'. The part after the first one is kept, e.g. "x-cake"
 			// with prefix "oven" gives "oven_cake". The model keeps its food, so every Show
 			// of a shared model gives the same sprite.
-			var food = resourcePrefix + "_" + model.food.Split ('-') [1];
+			var food = resourcePrefix + "_" + Model.food.Split ('-') [1];
 			var path = "Artworks/Cook/" + food;
 			srTarget.sprite = Resources.Load<Sprite> (path);
 			Extensions.FitSprite (srTarget);
