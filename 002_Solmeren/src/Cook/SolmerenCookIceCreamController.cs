@@ -247,11 +247,10 @@ namespace Solmeren.Cook {
             // The thank-you step reads the customer field when the animation finishes, not at the
             // time of the tap. The animation object is put into the queue both before and after it
             // plays.
-            void Serve(ACIceCreamOrderModel op) {
+            void Serve(ACIceCreamOrderModel curOrder) {
                 DestroyControlIceCream();
                 var anim = GetOrderAnim();
                 RetainOrderAnim(anim);
-                var curOrder = op;
                 StartCoroutine(anim.AnimateIceOrdered(curOrder, () => {
                     var cust = customer;
                     anim.AnimateToThank(cust);
