@@ -757,7 +757,7 @@ namespace Solmeren.Cook {
                     // to the customer's order.
                     if (foodOrder == default || DataProvider.CurLevelIdx >= 5) {
                         var isMilkshake = UnityEngine.Random.Range(0, 10) < 5;
-                        if(Equals(isMilkshake,true)){
+                        if(isMilkshake){
                              foodOrder = ACFoodBeverageOrderModel.CreateMilkshake(DataProvider.CurLevelIdx);
                         }
                         else {
