@@ -165,10 +165,10 @@ namespace Solmeren.Cook
 		public void SetWorry()
 		{
 			Vector3 min = this._cam.rect.min;
-			Vector3 pos = this._cam.rect.max;
+			Vector3 max = this._cam.rect.max;
 			Vector3 position = this.character.transform.position;
 			// Targets the nearer screen edge; ties go to the right edge.
-			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - pos.x)) ? pos.x : min.x;
+			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - max.x)) ? max.x : min.x;
 			this.Move(x, UnityEngine.Random.Range(this.durationServed.min, this.durationServed.max), null);
 			this.eyes.SetWorry();
 			this.mouth.SetWorry();
@@ -177,9 +177,9 @@ namespace Solmeren.Cook
 		public void SetAngry()
 		{
 			Vector3 min = this._cam.rect.min;
-			Vector3 pos = this._cam.rect.max;
+			Vector3 max = this._cam.rect.max;
 			Vector3 position = this.character.transform.position;
-			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - pos.x)) ? pos.x : min.x;
+			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - max.x)) ? max.x : min.x;
 			this.Move(x, UnityEngine.Random.Range(this.durationServed.min, this.durationServed.max), null);
 			this.eyes.SetAngry();
 			this.mouth.SetAngry();
@@ -188,9 +188,9 @@ namespace Solmeren.Cook
 		public void SetGrateful()
 		{
 			Vector3 min = this._cam.rect.min;
-			Vector3 pos = this._cam.rect.max;
+			Vector3 max = this._cam.rect.max;
 			Vector3 position = this.character.transform.position;
-			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - pos.x)) ? pos.x : min.x;
+			float x = (Mathf.Abs(position.x - min.x) >= Mathf.Abs(position.x - max.x)) ? max.x : min.x;
 			this.Move(x, UnityEngine.Random.Range(this.durationServed.min, this.durationServed.max), null);
 			this.eyes.SetGrateful();
 			this.mouth.SetGrateful();
