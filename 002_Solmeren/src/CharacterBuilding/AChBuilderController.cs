@@ -111,18 +111,18 @@ namespace Solmeren.CharacterBuilding
             // Requires the save to contain a BG_COLOR entry, because an index of -1 would throw
             // here.
             var bgId = save[indexBg].value;
-            var bgc = AchColors.ColorModel.Values[bgId].Value;
-            SetBgColor(bgc);
+            var bgColor = AchColors.ColorModel.Values[bgId].Value;
+            SetBgColor(bgColor);
             
             character.SetPose((AChCharacter.Pose)_dataProvider.GetSavePose());
             
             // The colour list is every saved entry whose id contains "_color", plus the background
             // colour entry when one exists.
             var colors = save.FindAll(x => x.id.Contains("_color"));
-            var cbgId = save.FindIndex(x => x.id == CharacterPartModel.BG_COLOR);
-            if (cbgId>=0) 
+            var bgEntryIndex = save.FindIndex(x => x.id == CharacterPartModel.BG_COLOR);
+            if (bgEntryIndex>=0) 
             {
-                colors.Add(save[cbgId]);
+                colors.Add(save[bgEntryIndex]);
             }
             character.SetColors(colors);
             

@@ -45,8 +45,8 @@ namespace Solmeren.CharacterBuilding
             slider.SetData(slide, item.Value);
             for (int i = 0; i < parentItem.childCount; i++)
             {
-                var oldItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
-                oldItem.IsSelected = (item == oldItem);
+                var childItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
+                childItem.IsSelected = (item == childItem);
             }
             OnChange?.Invoke(AchColors.ColorModel.GetColor(item.Id));
         }
@@ -64,13 +64,13 @@ namespace Solmeren.CharacterBuilding
                 
                 var controller = this._controller;
                 var parts = selectionModel.colors.ConvertAll(x => x.min);
-                var colorModel = _controller.config.colorRanges;
-                foreach (var slide in colorModel)
+                var colorRanges = _controller.config.colorRanges;
+                foreach (var slide in colorRanges)
                 {
                     var newItem = Instantiate(prefabItem, parentItem);
-                    var isContain = parts.Contains(slide.min);
+                    var isOffered = parts.Contains(slide.min);
                     newItem.SetData(slide, GetColorValue(slide.min) );
-                    if (!isContain)
+                    if (!isOffered)
                     {
                         newItem.transform.Find("lock").gameObject.SetActive(true);
                         // The locked item shows its lock icon but hides the lock's foreground.

@@ -91,12 +91,12 @@ public class AChCharacter: MonoBehaviour
         this.Model = model;
         
         var pairs = GetComponentsInChildren<AChCharacterPartBase>();
-        var dict = new Dictionary<string, IChCharacterPart>();
+        var partsById = new Dictionary<string, IChCharacterPart>();
         for (var i = 0; i < pairs.Length; i++)
         {
             var pair = pairs[i];
             // Dictionary.Add throws if two child parts share the same id.
-            dict.Add(pair.id, pair);
+            partsById.Add(pair.id, pair);
         }
         
         // The list is kept when it already exists, so calling this again appends parts a second
@@ -107,7 +107,7 @@ public class AChCharacter: MonoBehaviour
         {
             // A model part with no matching child is logged and skipped; child parts absent from
             // the model stay uninitialised.
-            if (!dict.TryGetValue(p.id, out var part))
+            if (!partsById.TryGetValue(p.id, out var part))
             {
                 Debug.LogError($"key {p.id} is not found in child");
                 continue;
