@@ -41,8 +41,7 @@ namespace Solmeren.CharacterBuilding
             // when the picker is shown again.
             _cacheColorValues[item.Id] = item.Value;
 
-            var slide  = item.Range;
-            slider.SetData(slide, item.Value);
+            slider.SetData(item.Range, item.Value);
             for (int i = 0; i < parentItem.childCount; i++)
             {
                 var childItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
@@ -62,7 +61,6 @@ namespace Solmeren.CharacterBuilding
             if (parentItem.childCount == 0) 
             {
                 
-                var controller = this._controller;
                 var parts = selectionModel.colors.ConvertAll(x => x.min);
                 var colorRanges = _controller.config.colorRanges;
                 foreach (var slide in colorRanges)
@@ -84,7 +82,7 @@ namespace Solmeren.CharacterBuilding
                         {
                             if (!IsOffered(newItem))
                             {
-                                controller.ToPrevScene();
+                                _controller.ToPrevScene();
                                 return;
                             }
                         }

@@ -74,7 +74,7 @@ namespace Solmeren.CharacterBuilding
 					{
 						// A world-space move under 0.5 counts as a tap; more than that is treated
 						// as a scroll.
-						if (_dragDistance < 0.5f && OnTap != null) OnTap();
+						if (_dragDistance < 0.5f) OnTap?.Invoke();
 
 						AnimatePress(false);
 						return true;
