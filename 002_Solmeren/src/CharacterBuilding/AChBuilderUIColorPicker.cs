@@ -61,13 +61,13 @@ namespace Solmeren.CharacterBuilding
             if (parentItem.childCount == 0) 
             {
                 
-                var parts = selectionModel.colors.ConvertAll(x => x.min);
+                var offeredIds = selectionModel.colors.ConvertAll(x => x.min);
                 var colorRanges = _controller.config.colorRanges;
-                foreach (var slide in colorRanges)
+                foreach (var range in colorRanges)
                 {
                     var newItem = Instantiate(prefabItem, parentItem);
-                    var isOffered = parts.Contains(slide.min);
-                    newItem.SetData(slide, GetColorValue(slide.min) );
+                    var isOffered = offeredIds.Contains(range.min);
+                    newItem.SetData(range, GetColorValue(range.min) );
                     if (!isOffered)
                     {
                         newItem.transform.Find("lock").gameObject.SetActive(true);

@@ -90,13 +90,13 @@ public class AChCharacter: MonoBehaviour
         this.Config = config;
         this.Model = model;
         
-        var pairs = GetComponentsInChildren<AChCharacterPartBase>();
+        var childParts = GetComponentsInChildren<AChCharacterPartBase>();
         var partsById = new Dictionary<string, IChCharacterPart>();
-        for (var i = 0; i < pairs.Length; i++)
+        for (var i = 0; i < childParts.Length; i++)
         {
-            var pair = pairs[i];
+            var childPart = childParts[i];
             // Dictionary.Add throws if two child parts share the same id.
-            partsById.Add(pair.id, pair);
+            partsById.Add(childPart.id, childPart);
         }
         
         // The list is kept when it already exists, so calling this again appends parts a second
