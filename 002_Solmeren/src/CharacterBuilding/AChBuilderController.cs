@@ -110,8 +110,8 @@ namespace Solmeren.CharacterBuilding
             var indexBg = save.FindIndex(x => x.id == CharacterPartModel.BG_COLOR);
             // Requires the save to contain a BG_COLOR entry, because an index of -1 would throw
             // here.
-            var bgId = save[indexBg].value;
-            var bgColor = AchColors.ColorModel.Values[bgId].Value;
+            var bgColorIndex = save[indexBg].value;
+            var bgColor = AchColors.ColorModel.Values[bgColorIndex].Value;
             SetBgColor(bgColor);
             
             character.SetPose((AChCharacter.Pose)_dataProvider.GetSavePose());
