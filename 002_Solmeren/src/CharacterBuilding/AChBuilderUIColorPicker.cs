@@ -22,8 +22,7 @@ namespace Solmeren.CharacterBuilding
         public AChBuilderUIColorSlider slider;
         void SetStateSlider() 
         {
-            var curvalue = GetColorValue(SelectedItem.Id);
-            slider.CurrentValue = curvalue;
+            slider.CurrentValue = GetColorValue(SelectedItem.Id);
         }
         
         public void Show(bool flag) 
