@@ -22,8 +22,7 @@ namespace Solmeren.CharacterBuilding
         public AChBuilderUIColorSlider slider;
         void SetStateSlider() 
         {
-            var curvalue = GetColorValue(SelectedItem.Id);
-            slider.CurrentValue = curvalue;
+            slider.CurrentValue = GetColorValue(SelectedItem.Id);
         }
         
         public void Show(bool flag) 
@@ -41,12 +40,11 @@ namespace Solmeren.CharacterBuilding
             // when the picker is shown again.
             _cacheColorValues[item.Id] = item.Value;
 
-            var slide  = item.Range;
-            slider.SetData(slide, item.Value);
+            slider.SetData(item.Range, item.Value);
             for (int i = 0; i < parentItem.childCount; i++)
             {
-                var oldItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
-                oldItem.IsSelected = (item == oldItem);
+                var childItem = parentItem.GetChild(i).GetComponent<AChBuilderUIColorPickerItem>();
+                childItem.IsSelected = (item == childItem);
             }
             OnChange?.Invoke(AchColors.ColorModel.GetColor(item.Id));
         }
@@ -62,15 +60,14 @@ namespace Solmeren.CharacterBuilding
             if (parentItem.childCount == 0) 
             {
                 
-                var controller = this._controller;
-                var parts = selectionModel.colors.ConvertAll(x => x.min);
-                var colorModel = _controller.config.colorRanges;
-                foreach (var slide in colorModel)
+                var offeredIds = selectionModel.colors.ConvertAll(x => x.min);
+                var colorRanges = _controller.config.colorRanges;
+                foreach (var range in colorRanges)
                 {
                     var newItem = Instantiate(prefabItem, parentItem);
-                    var isContain = parts.Contains(slide.min);
-                    newItem.SetData(slide, GetColorValue(slide.min) );
-                    if (!isContain)
+                    var isOffered = offeredIds.Contains(range.min);
+                    newItem.SetData(range, GetColorValue(range.min) );
+                    if (!isOffered)
                     {
                         newItem.transform.Find("lock").gameObject.SetActive(true);
                         // The locked item shows its lock icon but hides the lock's foreground.
@@ -84,7 +81,7 @@ namespace Solmeren.CharacterBuilding
                         {
                             if (!IsOffered(newItem))
                             {
-                                controller.ToPrevScene();
+                                _controller.ToPrevScene();
                                 return;
                             }
                         }
