@@ -46,7 +46,7 @@ namespace Solmeren
         /// Moves the oldest active item (index 0) into the pool; with no active items a new one is
         /// created instead.
         /// </summary>
-        public void Release(Action<TComponent> theItem = null)
+        public void Release(Action<TComponent> onRelease = null)
         {
             TComponent item;
             if (ActiveItems.Count > 0)
@@ -60,7 +60,7 @@ namespace Solmeren
                 OnCreate?.Invoke(item);
             }
 
-            theItem?.Invoke(item);
+            onRelease?.Invoke(item);
             _poolItems.Enqueue(item);
         }
 
@@ -82,10 +82,10 @@ namespace Solmeren
                 return _poolItems.Dequeue();
             }
 
-            var ni = _parent.NewGO(_prefab);
-            OnCreate?.Invoke(ni);
+            var newItem = _parent.NewGO(_prefab);
+            OnCreate?.Invoke(newItem);
 
-            return ni;
+            return newItem;
         }
     }
 }

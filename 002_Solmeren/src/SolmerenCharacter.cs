@@ -198,15 +198,15 @@ namespace Solmeren {
             _timerDelay = new ObservableTimer(0l, 0l);
 
             // Throws if the object has no child named Holder.
-            var holderParts = transform.Find("Holder");
+            var holder = transform.Find("Holder");
             // GetComponentsInChildren also returns the Holder itself, so a part placed on it is
             // picked up too.
-            var ts = holderParts.GetComponentsInChildren<Transform>();
+            var holderChildren = holder.GetComponentsInChildren<Transform>();
 
             _parts = new List<ICharacterPart>();
 
-            for (int i=0;i<ts.Length; i++) {
-                var p = ts[i].GetComponent<SolmerenCharacterPart>();
+            for (int i=0;i<holderChildren.Length; i++) {
+                var p = holderChildren[i].GetComponent<SolmerenCharacterPart>();
 
                 if (p != null) {
                     p.InitCharacterPart(this);

@@ -5,11 +5,11 @@ using UnityEngine;
 namespace Solmeren {
     public class SolmerenDoubleTapChecker {
         private List<DateTime> _taps;
-        private double _msFromLast;
+        private double _windowMs;
 
         /// <param name="window">seconds within which a second tap counts as a double tap</param>
         public SolmerenDoubleTapChecker(float window) {
-            _msFromLast = window * 1000;
+            _windowMs = window * 1000;
             _taps = new List<DateTime>();
         }
 
@@ -25,7 +25,7 @@ namespace Solmeren {
             var now = DateTime.MinValue.AddSeconds(Time.timeAsDouble);
 
             if (_taps.Count > 0) {
-                if ((now - _taps[_taps.Count - 1]).TotalMilliseconds < _msFromLast) {
+                if ((now - _taps[_taps.Count - 1]).TotalMilliseconds < _windowMs) {
                     isDoubleTap = true;
                 }
             }

@@ -21,10 +21,10 @@ namespace Solmeren {
 		}
 		public bool OnPointerDown(Vector2 worldPos) {
 			var hit = Physics2D.Raycast(worldPos, Vector2.zero);
-			var closedItem = default(SolmerenHudScrollItemBase);
-			if (hit.collider != null && hit.collider.SafeGetComponent(out closedItem)) {
-				closedItem.Dragged();
-				OnItemFocused?.Invoke(closedItem);
+			var hitItem = default(SolmerenHudScrollItemBase);
+			if (hit.collider != null && hit.collider.SafeGetComponent(out hitItem)) {
+				hitItem.Dragged();
+				OnItemFocused?.Invoke(hitItem);
 				return true;
 			}
 			return false;
@@ -66,14 +66,14 @@ namespace Solmeren {
 				}
 			});
 			// The last item's row is taken as the current row for alignment.
-			var item0 = _items[_items.Count - 1];
-			var currentItems = _items.FindAll(i => i.CurPos.y == item0.CurPos.y);
+			var lastItem = _items[_items.Count - 1];
+			var currentItems = _items.FindAll(i => i.CurPos.y == lastItem.CurPos.y);
 			var res = 0;
 			// A row is re-aligned only when its item count is an exact multiple of maxColumnCount;
 			// maxColumnCount must not be zero.
 			Math.DivRem(currentItems.Count, maxColumnCount, out res);
 			if (res == 0 ) {
-				AlignRow(currentItems, item0.CurPos.y - spacing);
+				AlignRow(currentItems, lastItem.CurPos.y - spacing);
 			}
 		}
 		public virtual void InitGroup(SolmerenHudScrollSnap controller, int idx) {

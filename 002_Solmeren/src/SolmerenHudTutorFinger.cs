@@ -77,9 +77,9 @@ namespace Solmeren
         /// </summary>
         public T As<T>(bool assertIfNull = true) where T : SolmerenHudTutorFinger
         {
-            var asT = this as T;
-            if (assertIfNull) WValidate.IsNotNull(asT);
-            return asT;
+            var typed = this as T;
+            if (assertIfNull) WValidate.IsNotNull(typed);
+            return typed;
         }
 
         /// <summary>

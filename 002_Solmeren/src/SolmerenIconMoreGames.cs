@@ -66,9 +66,9 @@ namespace Solmeren {
 				return;
 			}
 			var cp = _rt.anchoredPosition;
-			var cp0 = WUtils.GetBezierMedPoint(cp, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), true);
-			var dis = Vector2.Distance(cp0, cp);
-			_bezier = new WBezierCurve(cp, cp0, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), dis / 250f);
+			var controlPoint = WUtils.GetBezierMedPoint(cp, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), true);
+			var dis = Vector2.Distance(controlPoint, cp);
+			_bezier = new WBezierCurve(cp, controlPoint, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), dis / 250f);
 			_bezier.onAct = pos => {
 				txtDesc.alpha = Mathf.Clamp01(txtDesc.alpha - 0.025f);
 				_rt.anchoredPosition = pos;
@@ -126,22 +126,22 @@ namespace Solmeren {
 		void SetNextModel() {
 			_curModelIdx = WUtils.NextIndex(models, _curModelIdx, 1);
 			var cg = GetComponent<CanvasGroup>();
-			var gg = txtDesc.gameObject.GetOrAddComponent<CanvasGroup>();
-			gg.alpha = 0;
+			var descGroup = txtDesc.gameObject.GetOrAddComponent<CanvasGroup>();
+			descGroup.alpha = 0;
 			WTween.For(new WAnimStruct(durationFade, delegate {
 				return Mathf.Clamp01(1 - cg.alpha / 1);
 			}))
 			.Then(new WAnimStruct(durationFade, delegate {
 				Render();
-				gg.alpha = 0;
+				descGroup.alpha = 0;
 				return Mathf.Clamp01(cg.alpha / 1);
 			}))
 			.Then(new WAnimStruct(durationFade, delegate {
-				return Mathf.Clamp01(gg.alpha - 0.0125f);
+				return Mathf.Clamp01(descGroup.alpha - 0.0125f);
 			}))
 			.Play(progress => { cg.alpha = progress; }, delegate {
 				cg.alpha = 1;
-				gg.alpha = 1;
+				descGroup.alpha = 1;
 				txtDesc.alpha = 1;
 			});
 		}

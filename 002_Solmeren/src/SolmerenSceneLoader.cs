@@ -16,7 +16,7 @@ namespace Solmeren
         /// Tasks handed to Load; until Load runs this stays null and UpdateSystem skips the base
         /// queue update entirely.
         /// </summary>
-        IEnumerable<Task> _debts;
+        IEnumerable<Task> _pendingTasks;
         public override void InitSystem()
         {
             base.InitSystem();
@@ -27,7 +27,7 @@ namespace Solmeren
         public override void UpdateSystem(float dt)
         {
             // No queue work happens before Load, which keeps ticking off until tasks exist.
-            if (_debts == null) return;
+            if (_pendingTasks == null) return;
 
             base.UpdateSystem(dt);
         }
@@ -35,12 +35,12 @@ namespace Solmeren
         #region Implementation
         public override void Load(IEnumerable<WTaskQueue.Task> tasks)
         {
-            _debts = tasks;
+            _pendingTasks = tasks;
             // Load shows the cover and re-runs InitSystem, so every call starts another alpha lerp
             // that hides the cover when it ends.
             canvasGroup.gameObject.SetActive(true);
             InitSystem();
-            base.Load(_debts);
+            base.Load(_pendingTasks);
         }
 
         void InitLerp(float from, float to, Action callback)

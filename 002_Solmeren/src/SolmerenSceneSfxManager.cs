@@ -36,10 +36,10 @@ namespace Solmeren
         {
             // Tick speed is the fade duration divided by 360; for the default 0.3 s that is about
             // 0.00083.
-            var duration360 = (duration / 360);
+            var tickSpeed = (duration / 360);
             _targetVolume = 0;
             Lerpers._(t => audioSource.volume = t, audioSource.volume, 0, duration)
-                .AddSpeedTick(duration360, () =>
+                .AddSpeedTick(tickSpeed, () =>
                 {
                     // Forces exact silence at the end instead of trusting the lerp's last value.
                     audioSource.volume = 0;
