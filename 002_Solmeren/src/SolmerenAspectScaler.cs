@@ -10,7 +10,7 @@ namespace Solmeren {
 
             // Scales by the smaller of the reference width and that width times the aspect, over
             // the screen width; at 1080x1920 with reference 1080, 1080*0.5625/1080 gives 0.5625.
-            var screenAspect = (float)Screen.width / (float)Screen.height;
+            var screenAspect = (float)Screen.width / Screen.height;
             var s = Mathf.Min(referenceWidth, referenceWidth * screenAspect) / Screen.width;
 
             l.localScale = new Vector3(s, s, s);
