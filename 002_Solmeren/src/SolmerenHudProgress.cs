@@ -138,11 +138,11 @@ namespace Solmeren
                 btn.InitProgress(m);
                 // The effect plays only when IsComplete turns true, not on a change from complete
                 // back to incomplete.
-                btn.IsComplete.OnValueChange = a => {
+                btn.IsComplete.OnValueChange = isComplete => {
                     IsDone.Value = AllDone;
-                    if (a) OnItemComplete?.Invoke(btn.Model);
+                    if (isComplete) OnItemComplete?.Invoke(btn.Model);
 
-                    if (a) btn.particleDone.PlayVFX();
+                    if (isComplete) btn.particleDone.PlayVFX();
                 };
 
                 btn.gameObject.SetActive(true);

@@ -99,9 +99,9 @@ namespace Solmeren
 				Sfx?.Play(sfxTap);
 		}
 
-		private void OnSfxChanged(bool a)
+		private void OnSfxChanged(bool flag)
 		{
-			OnChangeSfx?.Invoke(a);
+			OnChangeSfx?.Invoke(flag);
 			PlayTapSound();
 		}
 

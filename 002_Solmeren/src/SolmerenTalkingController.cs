@@ -99,7 +99,7 @@ namespace Solmeren
             _timer = 2.5f.CreateTimerRepeater(WaitPlay);
         }
 
-        void TryPlayNext(TalkingData data, int a)
+        void TryPlayNext(TalkingData data, int idx)
         {
             if (data == null)
             {
@@ -112,7 +112,7 @@ namespace Solmeren
                 OnChangeSprite?.Invoke(data.sprite);
                 data.action?.Invoke();
                 _curPlaying = data;
-                _curIdx = a + 1;
+                _curIdx = idx + 1;
             }
         }
 
