@@ -48,10 +48,10 @@ namespace Solmeren
 
         public void Move(Vector2 from, Vector2 to, Action onDone = null, Action<float> progress = null)
         {
-            var dis = Vector2.Distance(from, to);
+            var distance = Vector2.Distance(from, to);
             // Control distance is 30% of the move length, e.g. 10 units gives 3, with a floor of
             // 0.001 so a zero-length move still has a positive distance.
-            _bezier.ChangeControlDistance(Mathf.Max(dis * 0.3f, 0.001f));
+            _bezier.ChangeControlDistance(Mathf.Max(distance * 0.3f, 0.001f));
 
             Vector2 Func(float rate)
             {

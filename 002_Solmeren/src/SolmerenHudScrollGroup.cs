@@ -46,8 +46,8 @@ namespace Solmeren {
 					// toward the target.
 					if (item.RectTransform.localPosition.y <= Mathf.Max(-spacing, -spacing + stickyOffset.y) &&
 						item.RectTransform.localPosition.y > Mathf.Min(-spacing, -spacing + stickyOffset.y)) {
-						var p0 = new Vector2(0, item.RectTransform.localPosition.y);
-						item.RectTransform.localPosition = Vector2.Lerp(p0, new Vector2(0, -spacing + stickyOffset.y), t);
+						var curPos = new Vector2(0, item.RectTransform.localPosition.y);
+						item.RectTransform.localPosition = Vector2.Lerp(curPos, new Vector2(0, -spacing + stickyOffset.y), t);
 					}
 				}))
 				.Play(t => { }, delegate {

@@ -67,8 +67,8 @@ namespace Solmeren {
 			}
 			var cp = _rt.anchoredPosition;
 			var controlPoint = WUtils.GetBezierMedPoint(cp, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), true);
-			var dis = Vector2.Distance(controlPoint, cp);
-			_bezier = new WBezierCurve(cp, controlPoint, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), dis / 250f);
+			var distance = Vector2.Distance(controlPoint, cp);
+			_bezier = new WBezierCurve(cp, controlPoint, new Vector2(0, -(cp.y + _rt.sizeDelta.y)), distance / 250f);
 			_bezier.onAct = pos => {
 				txtDesc.alpha = Mathf.Clamp01(txtDesc.alpha - 0.025f);
 				_rt.anchoredPosition = pos;
