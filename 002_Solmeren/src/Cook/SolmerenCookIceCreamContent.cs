@@ -41,7 +41,7 @@ namespace Solmeren.Cook
 
             _mover.EndPointTransform = new GameObject("s").transform;
             _mover.EndPointTransform.SetParent(transform);
-            _mover.EndPointTransform.transform.position = @to;
+            _mover.EndPointTransform.transform.position = to;
 
             {
                 var targetPos = to - from;
@@ -52,11 +52,11 @@ namespace Solmeren.Cook
 
                 _mover.P1PointTransform = new GameObject("").transform;
                 _mover.P1PointTransform.SetParent(transform);
-                _mover.P1PointTransform.transform.position = @from + p1Pos;
+                _mover.P1PointTransform.transform.position = from + p1Pos;
 
                 _mover.P2PointTransform = new GameObject("").transform;
                 _mover.P2PointTransform.SetParent(transform);
-                _mover.P2PointTransform.transform.position = @from + p2Pos;
+                _mover.P2PointTransform.transform.position = from + p2Pos;
             }
 
             _mover.Reset();

@@ -118,12 +118,11 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         void OnEndingShown()
         {
-            ATWEndingBase ending = _ending;
-            if (ending == null)
+            if (_ending == null)
             {
                 return;
             }
-            StartCoroutine(WaitForEndingTime(ending.NextHideTime, delegate
+            StartCoroutine(WaitForEndingTime(_ending.NextHideTime, delegate
             {
                 _ending = GetEnding(_stat);
                 _ending.pathRes = pathResource;

@@ -73,14 +73,14 @@ namespace Solmeren.Cook.IceCream
             hudCoins.Hide();
             // This task hides the menu UI; it runs 0.1 seconds after being queued and is followed
             // by the scene change, so the hide tweens start before the load.
-            WDelegateTask task = (new WDelegateTask()).Set(() =>
+            WDelegateTask task = new WDelegateTask().Set(() =>
             {
                 popInfo.Hide();
                 title.HideLogo();
                 btnPlay.Hide();
             });
             task.LinkBefore(new WWaitForTask(new WaitForSeconds(0.1f)));
-            task.LinkAfter((new WDelegateTask()).Set(new Action<WDelegateTask>(_ => ToGameScene())));
+            task.LinkAfter(new WDelegateTask().Set(_ => ToGameScene()));
             _sceneLoader.Add(task);
             WPrefabPool.Ins.Get("OverlayFirstLevel", (item) =>
             {
@@ -109,12 +109,12 @@ namespace Solmeren.Cook.IceCream
         /// </summary>
         public void ToScene(string sceneId)
         {
-            IEnumerator en()
+            IEnumerator ChangeSceneNextFrame()
             {
                 yield return null;
                 ChangeScene(sceneId);
             }
-            WEngine.Ins.StartCoroutine(en());
+            WEngine.Ins.StartCoroutine(ChangeSceneNextFrame());
         }
         public void InitSceneController(ISceneStarter sceneStarter)
         {
@@ -157,12 +157,12 @@ namespace Solmeren.Cook.IceCream
         void AnimateTitle()
         {
             title.HideLogo();
-            WDelegateTask task = (new WDelegateTask()).Set(() =>
+            WDelegateTask task = new WDelegateTask().Set(() =>
             {
                 title.ShowLogo();
             });
             task.LinkBefore(new WWaitForTask(new WaitForSeconds(0.7f)));
-            task.LinkAfter((new WDelegateTask()).Set(() =>
+            task.LinkAfter(new WDelegateTask().Set(() =>
             {
                 btnPlay.transform.localScale = Vector3.one * 5;
                 btnPlay.textLabel.color = new Color(1, 1, 1, 0);
@@ -176,7 +176,7 @@ namespace Solmeren.Cook.IceCream
             WEngine.Ins.StartCoroutine(WTasks.Ins.NewSeq().
                 LinkAfter(task).
                 LinkAfter(new WWaitForTask(new WaitForSeconds(0.3f))).
-                LinkAfter((new WDelegateTask()).Set(new Action<WDelegateTask>(_ => EnablePlayButton()))).
+                LinkAfter(new WDelegateTask().Set(_ => EnablePlayButton())).
                 AsCoroutine()
             );
         }

@@ -85,7 +85,7 @@ namespace Solmeren.Cook.IceCream
             // Waits a frame at a time until every content entry is non-null, then selects the
             // saved tab or else the default. If an entry never becomes non-null, this keeps
             // restarting every frame.
-            IEnumerator en()
+            IEnumerator SelectTabWhenReady()
             {
                 yield return null;
                 if (contentsReady())
@@ -94,10 +94,10 @@ namespace Solmeren.Cook.IceCream
                 }
                 else
                 {
-                    WEngine.Ins.StartCoroutine(en());
+                    WEngine.Ins.StartCoroutine(SelectTabWhenReady());
                 }
             }
-            WEngine.Ins.StartCoroutine(en());
+            WEngine.Ins.StartCoroutine(SelectTabWhenReady());
         }
         private void Update()
         {
