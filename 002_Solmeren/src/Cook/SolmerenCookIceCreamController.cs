@@ -548,14 +548,12 @@ namespace Solmeren.Cook {
                 };
                 customer.OnServe = HandleOrder;
                 // When the customer leaves, a new order is tried for the same customer.
-                // No order is made once the mission is complete, and only then does the
+                // GenerateOrder returns null once the mission is complete, and only then does the
                 // customer really leave. CheckGameComplete runs on both paths.
                 customer.OnLeave = () => {
-                    var newOrder = gameModel.IsMissionCompleted() ? null : gameModel.CreateOrder();
+                    var newOrder = GenerateOrder(customer);
                     if (newOrder != null) {
                         CheckGameComplete();
-                        customer.activeOrderModel = newOrder;
-                        customer.ProcessOrder();
                         return;
                     }
                     

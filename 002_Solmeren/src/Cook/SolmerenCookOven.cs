@@ -26,8 +26,8 @@ namespace Solmeren.Cook
 		{
 			// Derives the timer fill from the progress ratio. The divisor is floored
 			// at 0.001 so a zero cookTime cannot divide by zero.
-			var level = Mathf.Abs ((Model.currentCookTime /
-				Mathf.Max (Model.cookTime, 0.001f)));
+			var level = Mathf.Abs (Model.currentCookTime /
+				Mathf.Max (Model.cookTime, 0.001f));
 			level = Mathf.Clamp01 (level);
 			timer.Show (level, 1f);
 			Bake ();

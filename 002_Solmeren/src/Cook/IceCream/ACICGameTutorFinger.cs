@@ -51,9 +51,10 @@ namespace Solmeren.Cook.IceCream {
                 if (vi == 1) {
                     srFinger.sprite = sprTap[_animController.AnimationDataIndex];
                     // PulseContinue is subscribed once, though DoubleTap may have subscribed it already.
-                    if (_delay != null) _delay.OnPassTimerDone -= PulseContinue;
-                    if (_delay != null)
+                    if (_delay != null) {
+                        _delay.OnPassTimerDone -= PulseContinue;
                         _delay.OnPassTimerDone += PulseContinue;
+                    }
                 }
             };
 
